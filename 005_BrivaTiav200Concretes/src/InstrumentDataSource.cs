@@ -1,7 +1,7 @@
 namespace BrivaTia.v200.Concretes
 {
     /// <summary>
-    /// Members take default values 0 to 5 in order, so inserting or reordering changes any stored
+    /// Members take default values in order, so inserting or reordering changes any stored
     /// numeric value.
     /// </summary>
     public enum InstrumentDataSource
@@ -11,7 +11,22 @@ namespace BrivaTia.v200.Concretes
         CSVFile,
         ImportFromExpress,
         LegacyLSDFile,
-        LSRxFile
+        LSRxFile,
+        // The names the import screens use, appended so that the stored names (Sample.DataSource
+        // is stored by name) and numbers above keep their meaning.
+        None,
+        Analyzer,
+        BinaryFile,
+        ComplianceFile,
+        Csv,
+        CsvFile,
+        EventdB,
+        File,
+        Imported,
+        LSD,
+        LSF,
+        LSR,
+        LsdFile
     }
 
     public enum ScheduleDay

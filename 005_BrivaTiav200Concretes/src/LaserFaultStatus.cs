@@ -12,7 +12,16 @@ namespace BrivaTia.v200.Concretes
         Power = 2, 
         Current = 4, 
         Supply = 8, 
-        Life = 16
+        Life = 16,
+        None = 0,
+        // Names the import code uses for the same bits; a fault without a known cause is Unknown.
+        PowerNotStabilized = Power,
+        LowCurrent = Current,
+        SupplyVoltageNotStabilized = Supply,
+        ShortLaserLifetime = Life,
+        Laser = Unknown,
+        Other = Unknown,
+        Faulted = Unknown
     }
 
 }

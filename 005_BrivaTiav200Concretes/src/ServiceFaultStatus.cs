@@ -3,13 +3,19 @@ using System;
 namespace BrivaTia.v200.Concretes
 {
     /// <summary>
-    /// No member equals 0, so an empty value carries no named status.
+    /// None (0) is an empty value with no status.
     /// </summary>
     [Flags]
     public enum ServiceFaultStatus
     {
         Unknown = 1, 
-        CalibrationDue = 2
+        CalibrationDue = 2,
+        None = 0,
+        // Names the import code uses for the same bit; a fault without a known cause is Unknown.
+        CalDue = CalibrationDue,
+        Service = Unknown,
+        Other = Unknown,
+        Faulted = Unknown
     }
 
 }

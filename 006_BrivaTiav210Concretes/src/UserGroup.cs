@@ -311,6 +311,21 @@ namespace BrivaTia.v210.Concretes
             return newUserGroup;
         }
 
+        /// <summary>
+        /// The group with every permission denied that stands for a user without an assigned
+        /// group (number UnassignedUserGroupNumber, v2.3 properties included). A held group is one
+        /// the instrument keeps (system type); otherwise it is user generated.
+        /// </summary>
+        public static UserGroup CreateDefault(string name, bool hold)
+        {
+            var userGroup = CreateDefault(name, UnassignedUserGroupNumber, 0, true);
+            if (hold)
+            {
+                userGroup.type = "system";
+            }
+            return userGroup;
+        }
+
         [field: NonSerializedAttribute()]
         public event PropertyChangedEventHandler PropertyChanged;
         protected void OnPropertyChanged(string propertyName)

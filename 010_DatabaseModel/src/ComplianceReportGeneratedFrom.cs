@@ -7,6 +7,8 @@ namespace Database.Model
 	public enum ComplianceReportGeneratedFrom
 	{
 		XChange,
-		GalriNor
+		GalriNor,
+		ComplianceReportPage,
+		ComplianceReportCreator
 	}
 }

@@ -83,6 +83,8 @@ namespace Database.Model
                          }).IsUnique();
             // Indexes
             modelBuilder.Entity<Setting>().HasIndex(setting => setting.Username);
+            // Username is the key to User.Username (EF Core 3 would otherwise add a shadow Username1).
+            modelBuilder.Entity<Setting>().HasOne(setting => setting.User).WithMany().HasForeignKey(setting => setting.Username);
 
             // Setup Unique Keys
             modelBuilder.Entity<Instrument>()
@@ -280,9 +282,8 @@ namespace Database.Model
                 command.ExecuteNonQuery ();
             }
 
-            // Lazy loading proxies require the navigation properties to be virtual.
+            // No lazy loading proxies: Microsoft.EntityFrameworkCore.Proxies has no net48 build for EF Core 3.1, so callers load navigations explicitly.
             optionsBuilder
-                .UseLazyLoadingProxies ()
                 .UseSqlite(connection, builder =>
                 {
                     // Five minutes is 300 seconds, allowing large queries and migrations to finish

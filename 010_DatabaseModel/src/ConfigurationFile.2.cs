@@ -8,7 +8,10 @@ namespace Database.Model
 	{
 		XChange,
 		GalriNor,
-		Unknown
+		Unknown,
+		Default,
+		Imported,
+		EameUpdate
 	}
 
 	/// <summary>
@@ -17,5 +20,7 @@ namespace Database.Model
 	public enum ConfigurationFileType
 	{
 		GalriNor,
+		LscxConfig,
+		Personal,
 	}
 }

@@ -170,7 +170,7 @@ namespace LegacyPortableDriver
     {
       // Stays 0 when every read fails; the check after the scan relies on that.
       var version = (uint)0;
-      IDriver driver = new ModbusDriverV149();
+      IDriver driver = new LORLEDOR.Instrument.Driver.Modbus_v149.ModbusDriver();
 
       driver.LoadDriver(connection, slaveAddress);
 
@@ -214,7 +214,7 @@ namespace LegacyPortableDriver
             // through it, so the value kept is the one the V150 driver reports.
             if (version > 149)
             {
-              driver = new ModbusDriverV150();
+              driver = new LORLEDOR.Instrument.Driver.Modbus_v150.ModbusDriver();
               version = GetRegisterMapVersion(driver, connection, x);
             }
 
@@ -243,7 +243,7 @@ namespace LegacyPortableDriver
 
           if (version > 149)
           {
-            driver = new ModbusDriverV150();
+            driver = new LORLEDOR.Instrument.Driver.Modbus_v150.ModbusDriver();
             version = GetRegisterMapVersion(driver, connection, slaveAddress);
           }
 

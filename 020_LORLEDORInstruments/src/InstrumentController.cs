@@ -629,7 +629,7 @@ namespace LORLEDOR.Instruments
             {
             }
             // if the instrument point is valid and its driver is added as generic because this io module cannot support that instrument driver
-            if (instPoint.Driver == null)
+            if (instPoint != null && instPoint.Driver == null)
             {
                 // if the location is not the default 0 and there is an exsiting instrument at a different location with a driver change the location to 0
                 if (!instPoint.Structure.Settings.Location.Equals(0) && connection.Instruments.Any(x => x.Structure.Settings.Location == instPoint.Structure.Settings.Location && x.Driver != null))

@@ -136,6 +136,85 @@ namespace LORLEDOR.Instrument.Driver.Modbus_v149
         /// <summary>
         /// command register "set baud rate 115.2K"
         /// </summary>
-        SetBaud1152K = 0x480
+        SetBaud1152K = 0x480,
+
+        // names used by the drivers for the commands above
+
+        /// <summary>
+        /// <see cref="SaveAll4xxxxRegisters"/>, sent after writing registers 41000 - 49999.
+        /// </summary>
+        SaveAll4xxxxRegistersToEeprom = SaveAll4xxxxRegisters,
+
+        /// <summary>
+        /// <see cref="SaveAll40xxxRegisters"/>, sent after writing registers 40000 - 40999.
+        /// </summary>
+        Refresh = SaveAll40xxxRegisters,
+
+        /// <summary>
+        /// <see cref="EnableRemoteControl"/>
+        /// </summary>
+        EnterRemote = EnableRemoteControl,
+
+        /// <summary>
+        /// <see cref="EnableLocalControl"/>
+        /// </summary>
+        LeaveRemote = EnableLocalControl,
+
+        /// <summary>
+        /// <see cref="StartPump"/>
+        /// </summary>
+        SetPumpToOn = StartPump,
+
+        /// <summary>
+        /// <see cref="StopPump"/>
+        /// </summary>
+        SetPumpToOff = StopPump,
+
+        /// <summary>
+        /// <see cref="ExternalStartCounter"/>: starts a new sample.
+        /// </summary>
+        StartSample = ExternalStartCounter,
+
+        /// <summary>
+        /// <see cref="ExternalStopCounter"/>: closes the current sample.
+        /// </summary>
+        StopSample = ExternalStopCounter,
+
+        /// <summary>
+        /// <see cref="InstrumentStart"/>
+        /// </summary>
+        Start = InstrumentStart,
+
+        /// <summary>
+        /// <see cref="InstrumentStop"/>
+        /// </summary>
+        Halt = InstrumentStop,
+
+        // commands that have no code above
+
+        /// <summary>
+        /// let the pump follow the sampling
+        /// </summary>
+        SetPumpToAuto = 0x15,
+
+        /// <summary>
+        /// send all records held in the buffer
+        /// </summary>
+        SendMeAllAvailableRecords = 0x16,
+
+        /// <summary>
+        /// run a shunt check
+        /// </summary>
+        ShuntCheck = 0x17,
+
+        /// <summary>
+        /// run a zero check
+        /// </summary>
+        ZeroCheck = 0x18,
+
+        /// <summary>
+        /// report the sample as an event
+        /// </summary>
+        SampleReportEvent = 0x19
     };
 }

@@ -23,6 +23,11 @@ namespace LORLEDOR.Instrument.Driver.Modbus_v149
         /// <summary>
         /// write multiple registers
         /// </summary>
-        WriteMultiple
+        WriteMultiple,
+
+        /// <summary>
+        /// read a register that is also written
+        /// </summary>
+        ReadWrite
     };
 }

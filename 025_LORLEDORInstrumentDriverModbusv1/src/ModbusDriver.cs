@@ -1674,8 +1674,8 @@ namespace LORLEDOR.Instrument.Driver.Modbus_v149
             {
                 if (modbusCommand.Value == ModbusCommand.CoilRead)
                 {
-                    // Get the byte number in array where current setting is held
-                    var registerNumber = modbusSetting.Registers.First().Number - 1;
+                    // Get the byte number in array where current setting is held; the reply starts at the batch's first coil
+                    var registerNumber = modbusSetting.Registers.First().Number - firstRegister.Number;
                     int arrayIndex = registerNumber / 8;
                     int currentBit = rawData[arrayIndex];
 

@@ -12,11 +12,12 @@ namespace BrivaTia.Instrument.JsonInterfaces
     {
         /// <summary>
         /// IP-based entries connect over a web socket. All others treat DeviceIp as a COM port or
-        /// USB path and go through SerialService.
+        /// USB path and go through SerialService. A persistent connection holds the instrument in
+        /// remote mode until it is closed.
         /// </summary>
-        public static async Task<IGalriNorInstrumentBase> Connect(AutoDiscoverResponse apex, bool remoteMode = true, int timeOutMilliseconds = 20000)
+        public static async Task<IGalriNorInstrumentBase> Connect(AutoDiscoverResponse apex, bool persistent = true, int timeout = 20000)
         {
-            return await GetInstrument(apex, remoteMode, timeOutMilliseconds).ConfigureAwait(false);
+            return await GetInstrument(apex, persistent, timeout).ConfigureAwait(false);
         }
 
         public static async Task<IGalriNorInstrumentBase> Connect(string comPort, bool remoteMode = true)

@@ -58,7 +58,7 @@ namespace BrivaTia.v250.Concretes
         /// When read from JSON, this property is created as AuthenticationParam, the concrete type
         /// named by the converter.
         /// </summary>
-        [JsonConverter(typeof(JsonInterfaceConverter<AuthenticationParam>))]
+        [JsonConverter(typeof(JsonInterfaceConverter<BrivaTia.v210.Concretes.AuthenticationParam>))]
         public IAuthenticationParam authenticationParam
         {
             get
@@ -111,7 +111,7 @@ namespace BrivaTia.v250.Concretes
         /// <summary>
         /// As with authenticationParam, JSON is read back as InstrumentSettingsOutputParam.
         /// </summary>
-        [JsonConverter(typeof(JsonInterfaceConverter<InstrumentSettingsOutputParam>))]
+        [JsonConverter(typeof(JsonInterfaceConverter<BrivaTia.v230.Concretes.InstrumentSettingsOutputParam>))]
         public IInstrumentSettingsOutputParam outputParam
         {
             get
@@ -414,7 +414,7 @@ namespace BrivaTia.v250.Concretes
             // The lambda captures propertyName, so the action still names the right property
             // whenever it runs.
             Action action = () => RaisePropertyChanged(propertyName);
-            PropertyChangedNotificationInterceptor.Intercept(this, action, propertyName, before, after);
+            BrivaTia.v250.PropertyChangedNotificationInterceptor.Intercept(this, action, propertyName, before, after);
         }
 
     }

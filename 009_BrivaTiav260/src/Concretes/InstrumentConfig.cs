@@ -23,10 +23,10 @@ namespace BrivaTia.v260.Concretes
     public ObservableCollection<Location> Locations { get; set; }
 
     [DataMember(Name = "recipes")]
-    public ObservableCollection<Recipe> Recipes { get; set; }
+    public ObservableCollection<BrivaTia.v230.Concretes.Recipe> Recipes { get; set; }
 
     [DataMember(Name = "certifications")]
-    public ObservableCollection<Certification> Certifications { get; set; }
+    public ObservableCollection<BrivaTia.v230.Concretes.Certification> Certifications { get; set; }
 
     [DataMember(Name = "presets")]
     public ObservableCollection<Preset> Presets { get; set; }
@@ -35,7 +35,7 @@ namespace BrivaTia.v260.Concretes
     public ObservableCollection<Group> Groups { get; set; }
 
     [DataMember(Name = "users")]
-    public ObservableCollection<User> Users { get; set; }
+    public ObservableCollection<BrivaTia.v210.Concretes.User> Users { get; set; }
 
     [DataMember(Name = "userGroups")]
     public ObservableCollection<UserGroup> UserGroups { get; set; }

@@ -60,15 +60,15 @@ namespace QuaveTix.Controls
         {
         }
 
-        public ConfirmationDialog(System.Windows.Forms.MessageBoxButtons buttons, System.Windows.Forms.MessageBoxIcon icon = System.Windows.Forms.MessageBoxIcon.Information, System.Action callbackOnClose = null)
+        public ConfirmationDialog(System.Windows.Forms.MessageBoxButtons buttons, System.Windows.Forms.MessageBoxIcon messageBoxIcon = System.Windows.Forms.MessageBoxIcon.Information, System.Action onClosed = null)
         {
             // InitializeComponent must run before Icon and Buttons are assigned, because their
             // setters reach into MessageIconGlyph and the buttons it creates.
             InitializeComponent();
 
-            Icon = icon;
+            Icon = messageBoxIcon;
             Buttons = buttons;
-            CallbackOnClose = callbackOnClose;
+            CallbackOnClose = onClosed;
         }
 
         /// <summary>

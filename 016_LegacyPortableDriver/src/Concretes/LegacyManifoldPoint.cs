@@ -6,6 +6,7 @@ using LORLEDOR.Core;
 using LORLEDOR.DataStructures;
 using LORLEDOR.Instrument.Class;
 using LORLEDOR.Instrument.Class.ManifoldPoint;
+using LORLEDOR.Instrument.Driver;
 using LORLEDOR.Instrument.Driver.Modbus_v150;
 using LegacyPortableDriver.Interfaces;
 using System;

@@ -350,7 +350,7 @@ namespace LegacyPortableDriver.Concretes
 
         public Task<bool> StopDataDownload()
         {
-            return Task.Run(() => ProcessCommand("Stop Data Buffer Download"));
+            return Task.Run(() => ProcessCommand("Stop Data Buffer Download", null));
         }
 
         public async Task<bool> UpdateLocationNames(IEnumerable<IDeviceSetting> locations, IProgress<BasicProgress> progress = null, CancellationToken cancellationToken = default)
@@ -407,9 +407,7 @@ namespace LegacyPortableDriver.Concretes
 
                                    var writeResults = Driver.Write(useSettings);
 
-                                   // result holds only the last batch's outcome, since each batch
-                                   // overwrites it.
-                                   result = writeResults.All(ll => ll.Value);
+                                   result = writeResults.All(ll => ll.Value) && result;
                                }, cancellationToken);
 
                 progressReport.CurrentProgress = processed += 10;

@@ -6,6 +6,7 @@ using LORLEDOR.DataStructures;
 using ChannelSetting = LORLEDOR.Cache.Instrument.Data.ChannelSetting;
 using InstrumentSetting = LORLEDOR.Cache.Instrument.Data.InstrumentSetting;
 using InstrumentStatus = LORLEDOR.Cache.Instrument.Data.InstrumentStatus;
+using Instrument = LORLEDOR.Cache.Instrument.Setting.Instrument;
 
 namespace LegacyPortableDriver.Concretes
 {

@@ -865,9 +865,9 @@ namespace LORLEDOR.Instrument.Class.Concretes
                                         do
                                         {
                                             // This stops once the walk passes the oldest stored
-                                            // record. When firstIndex is 0 and index wraps below
-                                            // zero as a uint, this check does not catch it.
-                                            if (index < firstIndex)
+                                            // record, also when the index wraps below zero as a
+                                            // uint (firstIndex 0) and so lies above lastIndex.
+                                            if (index < firstIndex || index > lastIndex)
                                             {
                                                 break;
                                             }

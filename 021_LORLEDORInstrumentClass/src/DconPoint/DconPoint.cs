@@ -1928,6 +1928,17 @@ namespace LORLEDOR.Instrument.Class.DconPoint
 							this.scanTimer.Interval = this.GetScanInterval(null, ScanType.Retry);
 							this.scanTimer.Start();
 							break;
+						//No new sample yet: look again soon.
+						case ScanState.Missing:
+							this.scanTimer.Interval = this.GetScanInterval(null, ScanType.Missing);
+							this.scanTimer.Start();
+							break;
+						//A record was sent: the next one starts a new aggregation.
+						case ScanState.Normal:
+							this.subSampleList.Clear();
+							this.scanTimer.Interval = this.GetScanInterval(this.settings.LastSampleTime, ScanType.Normal);
+							this.scanTimer.Start();
+							break;
 						//Actual sampling spool up.
 						case ScanState.Sample:
                             // subSampleIndex is incremented before the comparison, so it counts

@@ -521,7 +521,7 @@ namespace LORLEDOR.Instrument.Class.ManifoldPoint
             var deviceStatusData = (IBitmap)deviceStatusSetting.Data;
 
             status.Running = deviceStatusData.OptionEnabled("Running");
-            status.Sampling = deviceStatusData.OptionEnabled("Running");
+            status.Sampling = deviceStatusData.OptionEnabled("Sampling");
             status.NewData = deviceStatusData.OptionEnabled("New Data");
 
             // "Retransmit" and "Retransmitting" move to the setting cache
@@ -742,6 +742,7 @@ namespace LORLEDOR.Instrument.Class.ManifoldPoint
             if (!(data is IInstrumentStructure))
             {
                 base.SendMessage(type, success, data, message);
+                return;
             }
 
             // Each position with a location set gets its own copy of the structure, made by a JSON

@@ -399,8 +399,7 @@ namespace BrivaTia.v101
 
         public async Task<DateTime?> GetLastDataRecordTimestamp(int timeout = 0, bool enableJsonExceptions = false)
         {
-            // This sorts ascending, so with one record per page it returns the oldest timestamp.
-            var sort_timestamp = new[] { new { sortField = "timestamp", sortAscending = true } };
+            var sort_timestamp = new[] { new { sortField = "timestamp", sortAscending = false } };
             var option = new
             {
                 pagination = new { page = 1, pageSize = 1 },

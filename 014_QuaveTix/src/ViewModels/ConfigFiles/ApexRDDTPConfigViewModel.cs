@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using QuaveTix.Helpers;
-using QuaveTix.Messages;
 using DDTPControls;
 using DDTPInterface.Model.DDTPDevice;
 using Serilog;

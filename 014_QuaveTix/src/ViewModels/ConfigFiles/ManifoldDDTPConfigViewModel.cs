@@ -8,14 +8,11 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
-using QuaveTix.Commands;
 using QuaveTix.Helpers;
-using QuaveTix.Services;
 using DDTP = DDTPInterface.Model.DDTPDevice.DeviceInterface.Properties;
 using DDTPControls;
 using Newtonsoft.Json;
 using Serilog;
-using ZTesterService.Configurations;
 
 namespace QuaveTix.ViewModels.ConfigFiles
 {
@@ -439,7 +436,7 @@ namespace QuaveTix.ViewModels.ConfigFiles
             var alarmEnabled = Instrument.Instrument[$"{DDTP.VAC_ALT_ENABLED}"].NumericStringToBool();
 
             // Apply Settings.
-            Settings.VacuumSettings = new Models.VacuumSettings(Convert.ToInt32(Math.Round(vacuumSource)),
+            Settings.VacuumSettings = new VacuumSettings(Convert.ToInt32(Math.Round(vacuumSource)),
                                                                 Convert.ToInt32(Math.Round(alarmHigh)),
                                                                 Convert.ToInt32(Math.Round(alarmLow)), 
                                                                 alarmEnabled);
@@ -550,10 +547,10 @@ namespace QuaveTix.ViewModels.ConfigFiles
                 SampleSettings = new SampleSettingsViewModel(
                         sampleTime: Convert.ToInt32(sampleTime),
                         holdTime: 0,
-                        purgeTime: 0,
+                        delay: 0,
                         cycles: 0,
-                        endLocation: Convert.ToInt32(purgeTime),
-                        maxSampleSetting: 86399)
+                        purgeTime: Convert.ToInt32(purgeTime),
+                        maxSampleTime: 86399)
                 { MinSampleTime = 6},
                 ManualLocation = Convert.ToInt32(manualLocation),
                 EnableManualMode = manualEnabled.NumericStringToManualInterfaceEnabled()

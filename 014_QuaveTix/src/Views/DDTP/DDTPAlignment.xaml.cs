@@ -4,6 +4,7 @@ using System.Windows.Controls;
 using QuaveTix.ViewModels.ConfigFiles;
 using QuaveTix.Helpers;
 using QuaveTix.Controls;
+using QuaveTix.ViewModels;
 
 namespace QuaveTix.Views.DDTP
 {

@@ -65,13 +65,13 @@ namespace QuaveTix.Views.DDTP
                 }
 
                 BracketMode selectedBracketType = apexRDDTPConfigViewModel.Settings.SelectedBracketMode;
-                // Basic and Advanced unlock the fields and CommSupport locks them. Any other mode
+                // Disabled and Legacy unlock the fields and CommSupport locks them. Any other mode
                 // keeps the current state. The Modbus delay box and the DHCP refresh button are in
                 // neither list.
                 switch (selectedBracketType)
                 {
-                    case BracketMode.Basic:
-                    case BracketMode.Advanced:
+                    case BracketMode.Disabled:
+                    case BracketMode.Legacy:
                         ProtocolTypeComboBox.IsEnabled = true;
                         SerialProtocolAddressComboBox.IsEnabled = true;
                         SerialProtocolBaudrateComboBox.IsEnabled = true;

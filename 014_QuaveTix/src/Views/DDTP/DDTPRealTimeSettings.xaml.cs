@@ -22,15 +22,15 @@ namespace QuaveTix.Views.DDTP
             set
             {
                 samplingStatus = value;
-                // Unknown is shown like Inactive: Start visible and Idle heading.
+                // Unknown is shown like Idle: Start visible and Idle heading.
                 switch (value)
                 {
-                    case SamplingStatus.Active:
+                    case SamplingStatus.Sampling:
                         this.StartSampleButton.Visibility = Visibility.Collapsed;
                         this.StopSampleButton.Visibility = Visibility.Visible;
                         this.DeviceStatusLabel.Heading = (string)Application.Current.TryFindResource("Label_Instrument_Status_Sampling");
                         break;
-                    case SamplingStatus.Inactive:
+                    case SamplingStatus.Idle:
                     case SamplingStatus.Unknown:
                         this.StartSampleButton.Visibility = Visibility.Visible;
                         this.StopSampleButton.Visibility = Visibility.Collapsed;

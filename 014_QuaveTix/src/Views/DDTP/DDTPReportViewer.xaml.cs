@@ -1,4 +1,3 @@
-using Apex.Core.Enums.Enum;
 using QuaveTix.Controls;
 using QuaveTix.Helpers;
 using QuaveTix.Reports;

@@ -176,6 +176,7 @@ namespace QuaveTix.Views.Legacy
                 return;
             Locations.Clear();
 
+            Database.Entry(LocationList).Collection(list => list.LegacyLocations).Load();
             foreach (var loc in LocationList.LegacyLocations)
             {
                 Locations.Add(loc);

@@ -338,6 +338,28 @@ namespace QuaveTix.Views.Navigation
                     });
                     Items.Add(new ConfigurationMenuItem
                     {
+                        MenuLabel = (string) TryFindResource("Label_Manual_Interface"),
+                        Icon = MaterialIcon.cog,
+                        ContentType = ConfigurationMenuType.ManualInterface,
+                        ToolTip = new LorledorToolTip
+                        {
+                            Heading = (string) TryFindResource("Label_Manual_Interface"),
+                            Message = (string) TryFindResource("Config_Menu_Tooltip_Manual_Interface")
+                        }
+                    });
+                    Items.Add(new ConfigurationMenuItem
+                    {
+                        MenuLabel = (string) TryFindResource("Label_Real_Time"),
+                        Icon = MaterialIcon.clock,
+                        ContentType = ConfigurationMenuType.RealTime,
+                        ToolTip = new LorledorToolTip
+                        {
+                            Heading = (string) TryFindResource("Label_Real_Time"),
+                            Message = (string) TryFindResource("Config_Menu_Tooltip_Real_Time")
+                        }
+                    });
+                    Items.Add(new ConfigurationMenuItem
+                    {
                         MenuLabel = (string) TryFindResource("Label_Report"),
                         Icon = MaterialIcon.file_certificate,
                         ContentType = ConfigurationMenuType.DDTPPdfReport,

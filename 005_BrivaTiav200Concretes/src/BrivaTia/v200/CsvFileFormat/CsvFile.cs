@@ -196,18 +196,23 @@ namespace BrivaTia.v200.CsvFileFormat
 
                         try
                         {
+                            // The labels come from the columns that give the data: the raw count
+                            // columns, or the normalized ones when there are no raw columns.
+                            var channelLabels = this.particleChannels.Count > 0
+                                ? this.particleChannels.Select(pc => pc.Key).ToList()
+                                : this.normalizedParticleChannels.Select(npc => npc.Item1).ToList();
                             SimplifiedSample sample = new SimplifiedSample
                             {
                                 alarmStatus = new SimplifiedAlarmStatus
                                 {
-                                    alarmHigh = new System.Collections.ObjectModel.ObservableCollection<bool>(this.particleChannels.Select(pc => false)),
-                                    alarmLow = new System.Collections.ObjectModel.ObservableCollection<bool>(this.particleChannels.Select(pc => false)),
-                                    warningLow = new System.Collections.ObjectModel.ObservableCollection<bool>(this.particleChannels.Select(pc => false)),
-                                    warningHigh = new System.Collections.ObjectModel.ObservableCollection<bool>(this.particleChannels.Select(pc => false))
+                                    alarmHigh = new System.Collections.ObjectModel.ObservableCollection<bool>(channelLabels.Select(label => false)),
+                                    alarmLow = new System.Collections.ObjectModel.ObservableCollection<bool>(channelLabels.Select(label => false)),
+                                    warningLow = new System.Collections.ObjectModel.ObservableCollection<bool>(channelLabels.Select(label => false)),
+                                    warningHigh = new System.Collections.ObjectModel.ObservableCollection<bool>(channelLabels.Select(label => false))
                                 },
                                 analogLabels = new System.Collections.ObjectModel.ObservableCollection<string>(this.analogChannels.Select(ac => ac.Item1)),
                                 analogData = new System.Collections.ObjectModel.ObservableCollection<double?>(),
-                                channelLabels = new System.Collections.ObjectModel.ObservableCollection<string>(this.particleChannels.Select(pc => pc.Key)),
+                                channelLabels = new System.Collections.ObjectModel.ObservableCollection<string>(channelLabels),
                                 channelData = new System.Collections.ObjectModel.ObservableCollection<int>(),
                                 location = new SimplifiedLocation(),
                                 recordStatus = new RecordStatus(),
@@ -218,7 +223,7 @@ namespace BrivaTia.v200.CsvFileFormat
                                 },
                                 user = new User(null, null, null, 3, null, null, null, "", "", null, null, null, "userGenerated"),
                                 validAnalogs = new System.Collections.ObjectModel.ObservableCollection<bool>(this.analogChannels.Select(ac => ac.Item1 != null)),
-                                validChannels = new System.Collections.ObjectModel.ObservableCollection<bool>(this.particleChannels.Select(pc => pc.Key != null)),
+                                validChannels = new System.Collections.ObjectModel.ObservableCollection<bool>(channelLabels.Select(label => label != null)),
 
                             };
 

@@ -15,6 +15,10 @@ namespace BrivaTia.v200.LSDxFileFormat
         Service = 8, 
         ThresholdHigh = 16, 
         ThresholdLow = 32, 
-        BadSampler = 64
+        BadSampler = 64,
+        // Names the Express import reads for the same bits.
+        LaserFault = BadLaser,
+        FlowFault = BadFlow,
+        ServiceFault = Service
     }
 }

@@ -337,7 +337,7 @@ namespace BrivaTia.v230.Concretes
         {
             // Every setter calls this after the field is written, so a handler that reads the
             // property sees the new value, while the interceptor also gets the old value.
-            PropertyChangedNotificationInterceptor.Intercept(this, () => onPropertyChangedHandler(propertyName),
+            v230.PropertyChangedNotificationInterceptor.Intercept(this, () => onPropertyChangedHandler(propertyName),
                 propertyName, before, after);
         }
 

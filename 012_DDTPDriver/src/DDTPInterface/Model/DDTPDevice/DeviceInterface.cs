@@ -107,6 +107,10 @@ namespace DDTPInterface.Model.DDTPDevice
             /// The channel enabled.
             /// </summary>
             RelativeHumidityChannelEnabled,
+
+            TemperatureEnableSetting,
+
+            RelativeHumidityEnableSetting,
         }
 
         /// <summary>
@@ -153,6 +157,12 @@ namespace DDTPInterface.Model.DDTPDevice
             /// The threshold alarm low.
             /// </summary>
             ThresholdAlarmLow,
+
+            Active,
+
+            AlarmEnable,
+
+            AlarmHi,
         }
 
         /// <summary>
@@ -1218,6 +1228,310 @@ namespace DDTPInterface.Model.DDTPDevice
             DDTP_MANIFOLD_VACUUM_ALARM_LOW,
 
             ResetEthernet,
+
+            ALT_HIGH_VAC,
+
+            ALT_LOW_VAC,
+
+            APPENDSEQ_V150USER,
+
+            AUTOSTART,
+
+            BAUDRATE,
+
+            BaudRate,
+
+            BoardConfiguration,
+
+            BracketAddress0,
+
+            BracketAddress1,
+
+            BracketAddress2,
+
+            BracketAddress3,
+
+            BracketEnable,
+
+            BracketFriendlyModbusAddress,
+
+            BracketGateway0,
+
+            BracketGateway1,
+
+            BracketGateway2,
+
+            BracketGateway3,
+
+            BracketLocation,
+
+            BracketMode,
+
+            BracketProgramNext,
+
+            BracketSubnet0,
+
+            BracketSubnet1,
+
+            BracketSubnet2,
+
+            BracketSubnet3,
+
+            CALISTARTSTOP,
+
+            CFG_Max_Number_Of_Channels,
+
+            CURRENTSEQ_V14X,
+
+            CalibrationDateUnix,
+
+            CounterFirmBuildNumber,
+
+            CounterVersion,
+
+            CurrentGatewayAddr00,
+
+            CurrentGatewayAddr01,
+
+            CurrentGatewayAddr02,
+
+            CurrentGatewayAddr03,
+
+            CurrentIPAddr00,
+
+            CurrentIPAddr01,
+
+            CurrentIPAddr02,
+
+            CurrentIPAddr03,
+
+            CurrentSubnetAddr00,
+
+            CurrentSubnetAddr01,
+
+            CurrentSubnetAddr02,
+
+            CurrentSubnetAddr03,
+
+            DATABITS,
+
+            DDTPADDRESS,
+
+            DDTPMODEL,
+
+            DHCOLastAssingedAddr00,
+
+            DHCOLastAssingedAddr01,
+
+            DHCOLastAssingedAddr02,
+
+            DHCOLastAssingedAddr03,
+
+            DHCOLastAssingedGwayAddr00,
+
+            DHCOLastAssingedGwayAddr01,
+
+            DHCOLastAssingedGwayAddr02,
+
+            DHCOLastAssingedGwayAddr03,
+
+            DHCOLastAssingedSubnetAddr00,
+
+            DHCOLastAssingedSubnetAddr01,
+
+            DHCOLastAssingedSubnetAddr02,
+
+            DHCOLastAssingedSubnetAddr03,
+
+            DataBits,
+
+            DeviceAddress,
+
+            DeviceHealth,
+
+            DipSwitchSettings,
+
+            DisplayCFG_Analyze_Selection,
+
+            DisplayCFG_Byte_54,
+
+            DisplayCFG_Byte_55,
+
+            DisplayCFG_Enabled,
+
+            DisplayFirmBuildNumber,
+
+            DisplayVersion,
+
+            EEPROMSAVE_V150USER,
+
+            EEPromParam,
+
+            EnableDHCP,
+
+            EnableEthernet,
+
+            EthernetExists,
+
+            EthernetFirmBuildNumber,
+
+            EthernetVersion,
+
+            FlowRateUnits,
+
+            GOHOME,
+
+            GwayAddr00,
+
+            GwayAddr01,
+
+            GwayAddr02,
+
+            GwayAddr03,
+
+            HOLDTIME_V150USER,
+
+            Helium,
+
+            INCONTROL,
+
+            IPAddr00,
+
+            IPAddr01,
+
+            IPAddr02,
+
+            IPAddr03,
+
+            ISIDLE_V150USER,
+
+            InstrumentDateUnix,
+
+            InstrumentSerialNumber,
+
+            InstrumentVersion,
+
+            InstrumentVersionMinor,
+
+            MANUALLOCATION,
+
+            MAX_SEQUENCES,
+
+            MOVESTEPS,
+
+            MOVETOLOC,
+
+            MacAddr00,
+
+            MacAddr01,
+
+            MacAddr02,
+
+            MacAddr03,
+
+            MacAddr04,
+
+            MacAddr05,
+
+            MainFirmBuildNumber,
+
+            MemoryModified,
+
+            ModbusProtocolDelay,
+
+            MrModeEnabled,
+
+            PARITY,
+
+            PURGETIME,
+
+            PURGETIME_V150USER,
+
+            Parity,
+
+            PrBufferSize,
+
+            PrMaxSampleTime,
+
+            PrMcAddr00,
+
+            PrMcAddr01,
+
+            PrMcAddr02,
+
+            PrMcAddr03,
+
+            PrModeEnabled,
+
+            SAMPLETIME,
+
+            SAMPLETIME_V150USER,
+
+            SAMPLINGSTATUS,
+
+            SEQPOS_V14X,
+
+            SETHOME,
+
+            STARTSTOP,
+
+            STOPBITS,
+
+            SaveValuesCommand,
+
+            SbBracketMode,
+
+            SbCurrentModbusAddress,
+
+            SbGatewayAddr00,
+
+            SbGatewayAddr01,
+
+            SbGatewayAddr02,
+
+            SbGatewayAddr03,
+
+            SbIpAddr00,
+
+            SbIpAddr01,
+
+            SbIpAddr02,
+
+            SbIpAddr03,
+
+            SbProgramNext,
+
+            SbSetModbusAddress,
+
+            SbSubnetAddr00,
+
+            SbSubnetAddr01,
+
+            SbSubnetAddr02,
+
+            SbSubnetAddr03,
+
+            Setup,
+
+            SmartBracketCFG_Function,
+
+            StopBits,
+
+            SubNetAddr00,
+
+            SubNetAddr01,
+
+            SubNetAddr02,
+
+            SubNetAddr03,
+
+            SwitchLocation,
+
+            SwitchMACId,
+
+            VACCUM_SOURCE,
+
+            VAC_ALT_ENABLED,
         }
         #endregion
 

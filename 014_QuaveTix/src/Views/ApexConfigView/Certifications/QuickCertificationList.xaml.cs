@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Markup;
 using BrivaTia.v200.Concretes;
 using QuaveTix.Controls;
-using QuaveTix.Views.ApexConfigView.Export;
 using QuaveTix.ViewModels;
 using QuaveTix.ViewModels.Groups;
 using Telerik.Windows.Controls;

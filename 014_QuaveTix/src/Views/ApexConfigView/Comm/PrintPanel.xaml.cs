@@ -28,7 +28,7 @@ public partial class PrintPanel : UserControl, IComponentConnector
 	/// </summary>
 	private void OnDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
 	{
-		DataFormat printOptionsDataFormat;
+		BrivaTia.v200.Concretes.DataFormat printOptionsDataFormat;
 		switch (GalriNorViewModel?.Settings?.outputParam)
 		{
 			case InstrumentSettingsOutputParam v200 when v200.printOptions != null:
@@ -72,7 +72,7 @@ public partial class PrintPanel : UserControl, IComponentConnector
 
 	private void RawNorm_Checked(object sender, RoutedEventArgs e)
 	{
-		DataFormat printOptionsDataFormat;
+		BrivaTia.v200.Concretes.DataFormat printOptionsDataFormat;
 		switch (GalriNorViewModel?.Settings?.outputParam)
 		{
 			case InstrumentSettingsOutputParam v200 when v200.printOptions != null:
@@ -97,7 +97,7 @@ public partial class PrintPanel : UserControl, IComponentConnector
 
 	private void NormalizeUnits_Checked(object sender, RoutedEventArgs e)
 	{
-		DataFormat printOptionsDataFormat;
+		BrivaTia.v200.Concretes.DataFormat printOptionsDataFormat;
 		switch (GalriNorViewModel?.Settings?.outputParam)
 		{
 			case InstrumentSettingsOutputParam v200 when v200.printOptions != null:

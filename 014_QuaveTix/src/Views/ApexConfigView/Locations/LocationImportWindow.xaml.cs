@@ -38,8 +38,8 @@ namespace QuaveTix.Views.ApexConfigView.Locations
                 {
                     if (!string.IsNullOrWhiteSpace(lineOfText))
                     {
-                        if (Controls.InputValidatedTextBox.IsValidText(Controls.InputValidationType.LocationName,
-                            lineOfText) && !Controls.InputValidatedTextBox.ContainsRestrictedName(Controls.InputValidationType.LocationName, lineOfText))
+                        if (QuaveTix.Controls.InputValidatedTextBox.IsValidText(QuaveTix.Controls.InputValidationType.LocationName,
+                            lineOfText) && !QuaveTix.Controls.InputValidatedTextBox.ContainsRestrictedName(QuaveTix.Controls.InputValidationType.LocationName, lineOfText))
                         {
                             // The comparison ignores case, so "LAB" is rejected when "lab" already
                             // exists.

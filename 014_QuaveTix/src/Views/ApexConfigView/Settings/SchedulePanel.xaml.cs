@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using QuaveTix.ViewModels;
 using QuaveTix.ViewModels.Schedule;
-using QuaveTix.Views.ApexConfigView.UserManagement;
 using Telerik.Windows.Controls.TimeSpanPicker;
 
 namespace QuaveTix.Views.ApexConfigView.Settings

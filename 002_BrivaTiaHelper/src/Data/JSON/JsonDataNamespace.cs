@@ -1,0 +1,9 @@
+namespace BrivaTia.Helper.Data.JSON
+{
+    /// <summary>
+    /// Placeholder: callers import this namespace but take no type from it.
+    /// </summary>
+    internal static class JsonDataNamespace
+    {
+    }
+}

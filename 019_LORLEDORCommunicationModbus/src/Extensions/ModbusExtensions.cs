@@ -1,0 +1,7 @@
+namespace LORLEDOR.Communication.Modbus.Extensions
+{
+    // The files import this namespace; nothing in it is called.
+    internal static class ModbusExtensions
+    {
+    }
+}

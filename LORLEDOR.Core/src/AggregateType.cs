@@ -1,0 +1,9 @@
+namespace LORLEDOR.Core
+{
+    public enum AggregateType
+    {
+        Average,
+        Maximum,
+        Minimum,
+    }
+}

@@ -1,0 +1,8 @@
+namespace LORLEDOR.Core
+{
+    public enum EndianType
+    {
+        BigEndian,
+        LittleEndian,
+    }
+}

@@ -1,0 +1,7 @@
+namespace LORLEDOR.Core.Extensions
+{
+    // The files import this namespace; nothing in it is called.
+    internal static class CoreExtensions
+    {
+    }
+}

@@ -1,0 +1,14 @@
+namespace LORLEDOR.Core
+{
+    public enum ScanState
+    {
+        None,
+        Normal,
+        Sample,
+        Estimate,
+        Missing,
+        ReSample,
+        Retry,
+        Stop,
+    }
+}

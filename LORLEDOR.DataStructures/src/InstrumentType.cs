@@ -1,0 +1,23 @@
+using System;
+
+namespace LORLEDOR.DataStructures
+{
+    public enum InstrumentType
+    {
+        Unknown,
+    }
+
+    /// <summary>
+    /// Thrown when an instrument's location is not valid on its connection.
+    /// </summary>
+    public class InvalidLocationException : Exception
+    {
+        public InvalidLocationException()
+        {
+        }
+
+        public InvalidLocationException(string message) : base(message)
+        {
+        }
+    }
+}

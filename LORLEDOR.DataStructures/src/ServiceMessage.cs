@@ -1,0 +1,28 @@
+namespace LORLEDOR.DataStructures
+{
+    public interface IServiceMessage
+    {
+        string Type { get; set; }
+
+        bool Success { get; set; }
+
+        object Data { get; set; }
+
+        string Message { get; set; }
+    }
+
+    public class ServiceMessage : IServiceMessage
+    {
+        public string Type { get; set; }
+
+        public bool Success { get; set; }
+
+        public object Data { get; set; }
+
+        public string Message { get; set; }
+    }
+
+    public delegate void NewMessage(IServiceMessage message);
+
+    public delegate void NewSample(IDeviceRecord record);
+}

@@ -1,0 +1,210 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using BrivaTia.Communication;
+using BrivaTia.Communication.Concretes;
+using BrivaTia.Communication.MessageHandler;
+using BrivaTia.Instrument.JsonInterfaces;
+using BrivaTia.v200.Concretes;
+using GalriNorInstrumentStandIn;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace LMSXChange.Tests.BrivaTiaCommunication
+{
+    /// <summary>
+    /// The instrument session as ConnectionHelper (WebSocketJson.DetectInstrument) and
+    /// DataImportManager (connect, read, remote mode, close) use it, against the stand-in
+    /// instrument on 127.0.0.1.
+    /// </summary>
+    public class GalriNorCommunicationTests : IDisposable
+    {
+        private readonly InstrumentServer server;
+
+        public GalriNorCommunicationTests()
+        {
+            var state = InstrumentServer.NewState("Cleanroom 1", "GalriNor 3016", "20461", "2.0.4");
+            var admin = new User { username = "admin", type = "userGenerated" };
+            BrivaTia.v200.GalriNorPasswords.SetPassword(admin, "secret");
+            state["user"] = new JArray(JObject.FromObject(admin));
+            var records = new JArray();
+            for (var i = 1; i <= 5; i++)
+                records.Add(new JObject
+                {
+                    ["timestamp"] = new DateTime(2024, 3, 1, 8, i, 0, DateTimeKind.Utc).ToString("yyyy-MM-ddTHH:mm:ssZ"),
+                    ["Location"] = new JObject { ["name"] = "Fill line", ["locationNumber"] = 1 },
+                    ["Group"] = new JObject { ["name"] = "Room A" },
+                    ["channelLabels"] = new JArray("0.5", "5.0"),
+                    ["channelData"] = new JArray(100 + i, i)
+                });
+            state["dataRecord"] = records;
+            server = new InstrumentServer(0, state);
+            server.Start();
+        }
+
+        public void Dispose()
+        {
+            server.Dispose();
+        }
+
+        private Task<BrivaTia.v200.GalriNorInstrument> Detect()
+        {
+            return new WebSocketJson("127.0.0.1", server.Port.ToString()).DetectInstrument();
+        }
+
+        [Fact]
+        public async Task ConnectReadsTheInstrumentInfo()
+        {
+            var instrument = await Detect();
+            var info = await instrument.GetInstrumentInfo(0, false);
+
+            Assert.Equal("20461", info.SerialNumber);
+            Assert.Equal("GalriNor 3016", info.ModelName);
+            Assert.Equal("Cleanroom 1", info.Name);
+            Assert.Equal("IDLE", info.CurrentStatus.RunningStatus);
+            Assert.Equal(new Version(2, 0, 4), BrivaTia.Communication.Extensions.AutoDiscoveryFirmwareExtensions.GetVersion(info.Firmware));
+            await instrument.Close(false, false, false);
+        }
+
+        [Fact]
+        public async Task WrongPasswordIsRefusedAndRightOneLogsIn()
+        {
+            var instrument = await Detect();
+
+            var refused = await instrument.Login("admin", "guess");
+            var accepted = await instrument.Login("admin", "secret");
+
+            Assert.False(refused.success);
+            Assert.True(accepted.success);
+            Assert.Equal("admin", accepted.user.username);
+            await instrument.Close(false, true, false);
+        }
+
+        [Fact]
+        public async Task ReadsAPageOfDataRecordsAndTheRecordCount()
+        {
+            var instrument = await Detect();
+
+            var count = await instrument.GetDataRecordsCount();
+            var page2 = await instrument.GetRecords("Room A", "Fill line", page: 2, pageSize: 2);
+            var page4 = await instrument.GetRecords("Room A", "Fill line", page: 4, pageSize: 2);
+
+            Assert.Equal(5, count);
+            Assert.Equal(new[] { 103, 104 }, new[] { page2[0].channelData[0], page2[1].channelData[0] });
+            Assert.Equal(new DateTime(2024, 3, 1, 8, 3, 0, DateTimeKind.Utc), page2[0].timestamp.ToUniversalTime());
+            Assert.Empty(page4);
+            await instrument.Close(false, false, false);
+        }
+
+        [Fact]
+        public async Task BroadcastReachesOnNewBroadcastMessage()
+        {
+            var communication = await new WebSocketJson("127.0.0.1", server.Port.ToString()).GetCommunication();
+            var received = new TaskCompletionSource<(JsonMessageHeader, string)>();
+            communication.OnNewBroadcastMessage += (header, message) => received.TrySetResult((header, message));
+
+            server.AddDataRecord(new JObject { ["timestamp"] = "2024-03-01T09:00:00Z", ["channelData"] = new JArray(7, 1) });
+            var finished = await Task.WhenAny(received.Task, Task.Delay(10000));
+
+            Assert.Same(received.Task, finished);
+            var (header, whole) = await received.Task;
+            Assert.Equal("dataRecord", header.group);
+            Assert.Equal(7, (await GalriNorCommunication.DeSerializeObject<SimplifiedSample>(whole)).channelData[0]);
+            await communication.Close(false, false, false);
+        }
+
+        private static AutoDiscoverResponse Discovered(InstrumentServer instrument)
+        {
+            return new AutoDiscoverResponse { DeviceIp = "127.0.0.1", Port = instrument.Port.ToString() };
+        }
+
+        [Fact]
+        public async Task DownloadSessionTakesRemoteControlAndCloseRestoresLocalMode()
+        {
+            var instrument = await ApexFactory.Connect(Discovered(server), false, 20000);
+            var remoteBefore = await instrument.GetRemoteMode();
+            await instrument.SetRemoteControl(true);
+            var remoteWhileConnected = server.RemoteMode;
+
+            await instrument.Close(true, true);
+
+            Assert.False(remoteBefore);
+            Assert.True(remoteWhileConnected);
+            Assert.False(server.RemoteMode);
+        }
+
+        [Theory]
+        [InlineData("1.9.2", typeof(BrivaTia.v101.GalriNorInstrument))]
+        [InlineData("2.0.4", typeof(BrivaTia.v200.GalriNorInstrument))]
+        [InlineData("2.1.0", typeof(BrivaTia.v210.GalriNorInstrument))]
+        [InlineData("2.6.1", typeof(BrivaTia.v260.GalriNorInstrument))]
+        [InlineData("2.7.0", null)]
+        public async Task TheFirmwareChoosesTheDriver(string firmware, Type driver)
+        {
+            using (var instrument = new InstrumentServer(0, InstrumentServer.NewState("Cleanroom 2", "GalriNor 3016", "20462", firmware)))
+            {
+                instrument.Start();
+
+                var connection = await ApexFactory.Connect(Discovered(instrument), false, 20000);
+
+                Assert.Equal(driver, connection?.GetType());
+                if (connection != null)
+                    await connection.Close(false, false);
+            }
+        }
+
+        /// <summary>
+        /// A socket whose peer answers as the test says: each sent message goes to Answer.
+        /// </summary>
+        private class ScriptedSocket : IJsonSocket
+        {
+            public Action<JObject, Action<string>> Answer = (request, reply) => { };
+
+            public event ConnectEvent OnConnect;
+            public event DisconnectEvent OnDisconnect;
+            public event NewMessageEvent OnNewMessage;
+
+            public Task<bool> Connect() => Task.FromResult(true);
+
+            public void Send(string message, int timeOutMilliseconds)
+            {
+                Answer(JObject.Parse(message), text => Task.Run(() => OnNewMessage?.Invoke(text)));
+            }
+
+            public void Dispose()
+            {
+                OnDisconnect?.Invoke(this, "closed");
+            }
+        }
+
+        [Fact]
+        public async Task APeerThatDoesNotAnswerIsNoInstrument()
+        {
+            var communication = new GalriNorCommunication(new ScriptedSocket(), 300);
+
+            Assert.Null(await communication.Connect(false, false));
+        }
+
+        [Fact]
+        public async Task AReplyIsMatchedByItsIdAndOtherMessagesAreBroadcasts()
+        {
+            var socket = new ScriptedSocket();
+            socket.Answer = (request, reply) =>
+            {
+                reply("{\"command\":\"broadcast\",\"group\":\"status\",\"data\":{\"runningState\":\"SAMPLING\"}}");
+                reply("{\"id\":" + ((long)request["id"] + 1000) + ",\"command\":\"read\",\"group\":\"status\",\"data\":{\"runningState\":\"STALE\"}}");
+                reply("{\"id\":" + request["id"] + ",\"command\":\"read\",\"group\":\"status\",\"data\":{\"runningState\":\"IDLE\"}}");
+            };
+            var communication = new GalriNorCommunication(socket, 5000);
+            var broadcasts = new List<string>();
+            communication.OnNewBroadcastMessage += (header, message) => { lock (broadcasts) broadcasts.Add(header.group); };
+
+            var reply = await communication.Send(new JsonMessageHeader("read", "status", null));
+
+            Assert.Equal("IDLE", (await GalriNorCommunication.DeSerializeObject<Status>(reply)).runningState);
+            await Task.Delay(200);
+            lock (broadcasts)
+                Assert.Equal(2, broadcasts.Count);
+        }
+    }
+}

@@ -1,0 +1,80 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using DDTPControls;
+using DDTPDevice;
+using DDTPInterface.Model.DDTPDevice;
+using QuaveTix.ViewModels.ConfigFiles;
+using Xunit;
+
+namespace LMSXChange.Tests.DDTP
+{
+    /// <summary>
+    /// The DDTP configuration screens' jobs through their view models: read the device's settings,
+    /// change one and save it, drive a manifold. The device is the stand-in, holding a value for
+    /// every property of the command table.
+    /// </summary>
+    public class DDTPConfigViewModelTests
+    {
+        private static Dictionary<string, string> DeviceState(params (string Name, string Value)[] values)
+        {
+            var table = System.Xml.Linq.XDocument.Load(typeof(DeviceInterface).Assembly
+                .GetManifestResourceStream("DDTPInterface.Model.DDTPDevice.PropertiesConfig.xml"));
+            var state = table.Root.Element("Main").Elements().ToDictionary(e => e.Name.LocalName, e => "1");
+            foreach (var (name, value) in new[]
+                     {
+                         ("InstrumentSerialNumber", "1234567890"), ("SerialNumber", "ABCDEFGHIJ"), ("InstrumentVersion", "107"),
+                         ("InstrumentDateUnix", "1700000000"), ("BracketMode", "0"), ("SbBracketMode", "0"), ("DipSwitchSettings", "0")
+                     }.Concat(values))
+            {
+                state[name] = value;
+            }
+
+            return state;
+        }
+
+        [Fact]
+        public async Task ApexRReadsTheDeviceSettingsAndSavesOnlyWhatChanged()
+        {
+            var state = DeviceState(("Model", "ApexR5"), ("CFG_Max_Number_Of_Channels", "2"), ("SampleTime", "60"),
+                ("DisplayCFG_Analyze_Selection", "3"), ("Label0", "0.3um"), ("Label1", "0.5um"), ("Active0", "1"),
+                ("Active1", "1"), ("AlarmEnable0", "0"), ("AlarmEnable1", "0"), ("AlarmHi0", "100"), ("AlarmHi1", "100"));
+            using (var device = new DDTPDeviceStandIn(state))
+            {
+                var viewModel = new ApexRDDTPConfigViewModel(new DDTPInstrument(new DeviceInterface(device.PortName), device.PortName));
+
+                Assert.True(await viewModel.Initialize());
+                Assert.Equal(60, viewModel.Settings.SampleSettings.SampleTime);
+                Assert.Equal("ABCDEFG-HIJ", viewModel.Settings.SensorSerialNumber);
+                Assert.Equal(new[] { "0.3um", "0.5um" }, viewModel.Settings.Channels.Select(channel => channel.Label));
+
+                viewModel.Settings.SampleSettings.SampleTime = 90;
+                viewModel.Settings.Channels[1].AlarmHigh = "250";
+                viewModel.SaveSettingsToInstrument();
+
+                Assert.Equal("90", device.WaitForWrite("SampleTime"));
+                Assert.Equal("250", device.WaitForWrite("AlarmHi1"));
+                Assert.Equal("1", device.WaitForWrite("SaveValuesCommand"));
+                Assert.DoesNotContain(device.Writes, write => write.StartsWith("HoldTime|") || write.StartsWith("AlarmHi0|"));
+            }
+        }
+
+        [Fact]
+        public async Task ManifoldReadsItsSettingsAndMovesToALocation()
+        {
+            var state = DeviceState(("Model", "Manifold32"), ("DDTPMODEL", "32"), ("MAX_SEQUENCES", "2"),
+                ("SEQPOS_V14X", "0"), ("VACCUM_SOURCE", "-40000.4"));
+            using (var device = new DDTPDeviceStandIn(state))
+            {
+                var viewModel = new ManifoldDDTPConfigViewModel(new DDTPInstrument(new DeviceInterface(device.PortName), device.PortName));
+
+                Assert.True(await viewModel.Initialize());
+                Assert.Equal(32, viewModel.Settings.MaxManifoldLocations);
+                Assert.Equal(-40000, viewModel.Settings.VacuumSettings.CurrentValue);
+
+                viewModel.MoveToLocation(5);
+                Assert.Equal("5", device.WaitForWrite("MOVETOLOC"));
+            }
+        }
+    }
+}

@@ -1,0 +1,56 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using DconModule;
+using LORLEDOR.DataStructures;
+using LORLEDOR.Instrument.Class.Concretes;
+using LORLEDOR.Instrument.Driver.IcpDas.Dcon_7017mC;
+using Xunit;
+
+namespace LMSXChange.Tests.Dcon
+{
+    /// <summary>
+    /// The 7017mC logger download walks the module buffer from the newest record down to First
+    /// Buffer Index; with First Buffer Index 0 the walk must end there, not wrap to 0xFFFFFFFF.
+    /// </summary>
+    public class DconBufferDownloadTests
+    {
+        [Fact]
+        public void IcpDas7017mCPoint_DownloadsTheModuleBufferNewestFirstAndStopsAtTheOldest()
+        {
+            var module = new DconModuleState(1, "7017mC16", 16) { BufferCommand = 1, OverwriteMode = 1 };
+            var start = new DateTime(2026, 1, 2, 3, 4, 0);
+            for (int i = 0; i < 3; i++)
+                module.AddRecord(start.AddSeconds(30 * i), Enumerable.Range(0, 16).Select(c => c + i / 10.0).ToArray());
+            var id = Guid.NewGuid();
+            var records = new List<IDeviceRecord>();
+
+            using (var server = new DconModuleServer(module))
+            using (var connection = DconDriverTests.Connect(server))
+            using (var point = new IcpDas7017mCPoint())
+            {
+                var driver = new Dcon7017mCDriver();
+                driver.LoadDriver(connection, 1);
+                point.Load(id, Guid.Empty, driver, new TestSettingCacheFactory(id), null, new TestLogger(), new TestConfiguration());
+                point.OnNewSample += r => { lock (records) records.Add(r); };
+                point.ChangeSettings(new Dictionary<string, string> { { "Analog Channel 1 Line Number", "3" } });
+                Assert.True(point.Initialize());
+
+                Assert.True(point.StartFullCacheDownload());
+                for (int wait = 0; wait < 100 && records.Count < 3; wait++)
+                    Thread.Sleep(100);
+                Thread.Sleep(500);
+
+                lock (records)
+                {
+                    Assert.Equal(new[] { "3.2", "3.1", "3" }, records.Select(r => ((ChannelRecord)r.Channels.Single()).Value));
+                    Assert.All(records, r => Assert.Equal(SampleType.Historic.ToString(), r.Type));
+                    Assert.Equal(start, records.Last().TimeStamp.Value.DateTime);
+                }
+
+                Assert.DoesNotContain("$01LRFFFFFFFF", module.Received);
+            }
+        }
+    }
+}
