@@ -238,8 +238,11 @@ namespace BrivaTia.v200.Concretes
                 return;
             }
 
-            var attribute = FindProperty(sender.GetType(), propertyName)?.GetCustomAttribute<AuditLoggingAttribute>(true);
-            if (attribute?.DisableChangeLogging == true || Equals(before, after))
+            // Only edits are logged: properties with a public setter (a get-only or non-public
+            // property, such as IsSystem or a hash, only follows other changes).
+            var property = FindProperty(sender.GetType(), propertyName);
+            var attribute = property?.GetCustomAttribute<AuditLoggingAttribute>(true);
+            if (property?.GetSetMethod() == null || attribute?.DisableChangeLogging == true || Equals(before, after))
             {
                 return;
             }

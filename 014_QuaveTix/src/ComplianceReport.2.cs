@@ -19,6 +19,58 @@ namespace QuaveTix
     {
         public static IReportDocument GenerateComplianceReportDocument(Database.Model.ComplianceReport complianceReport)
         {
+            var complianceDatum = GetComplianceDatum(complianceReport);
+            var referenceCertification = complianceDatum.ReferenceCertification;
+            var channelData = complianceDatum.Locations;
+            var missingChannels = complianceDatum.MissingChannels;
+
+            var reportTelerik = new ComplianceReport(referenceCertification)
+            {
+                ReportName = { Value = complianceReport.Name },
+            };
+            // A pass needs at least one row, no failed location, no failed particle size, and a
+            // result for every enabled channel. A location with a null result counts as not failed
+            // here.
+            reportTelerik.CertificationStatus.Value = (channelData.Any())
+                && !(channelData.Any() && channelData.Any(location => location.IsLocationFailure.GetValueOrDefault() || location.IsParticleSizeFailure))
+                && !missingChannels.Any() ? (string)Application.Current.TryFindResource("Label_Compliance_Report_Pass") : (string)Application.Current.TryFindResource("Label_Compliance_Report_Fail");
+            reportTelerik.CreatedBy.Value = complianceReport.CreatedByUsername;
+            reportTelerik.ReportDateValue.Value = (complianceReport.CreatedOn.ToLocalTime()).ToString(CultureInfo.CurrentCulture);
+            // An explicit report start date takes priority. Otherwise the earliest computed sample
+            // start is used, and the field is null when there is no data.
+            reportTelerik.SampleDataStart.Value = complianceReport.DataStartDate != null ? complianceReport.DataStartDate.Value.ToLocalTime().ToString(CultureInfo.CurrentCulture) : channelData.Any() ? channelData.Min(locationData => locationData.MinSampleTimestamp)?.ToLocalTime().ToString(CultureInfo.CurrentCulture) : null;
+            reportTelerik.SampleDataEnd.Value = complianceReport.DataEndDate != null ? complianceReport.DataEndDate.Value.ToLocalTime().ToString(CultureInfo.CurrentCulture) : channelData.Any() ? channelData.Max(locationData => locationData.MaxSampleTimestamp)?.ToLocalTime().ToString(CultureInfo.CurrentCulture) : null;
+            reportTelerik.SubReportInstruments.ReportSource = new InstanceReportSource()
+            {
+                ReportDocument = new Reports.InstrumentsReport
+                {
+                    DataSource = complianceDatum.Instruments,
+                },
+            };
+            reportTelerik.DataSource = channelData;
+            // A report with no data at all shows the no-data message. The missing-size message
+            // only appears when some data exists, so the two never show together.
+            if (!channelData.Any())
+            {
+                reportTelerik.Label_Global_Error.Value = (string)Application.Current.TryFindResource("Label_Errors");
+                reportTelerik.GlobalError.Value = (string)Application.Current.TryFindResource("Tooltip_Compliance_Report_No_Data");
+            }
+            else if (missingChannels.Any())
+            {
+                reportTelerik.Label_Global_Error.Value = (string)Application.Current.TryFindResource("Label_Errors");
+                reportTelerik.GlobalError.Value = string.Format((string)Application.Current.TryFindResource("Tooltip_Particle_Sizes_No_Data"),
+                    string.Join(",", missingChannels));
+            }
+
+            return reportTelerik;
+        }
+
+        /// <summary>
+        /// Reads the stored samples a compliance report selects and works out, per particle size
+        /// and location, the counts, averages, limits, failures and the 95% UCL the report shows.
+        /// </summary>
+        public static ComplianceDatum GetComplianceDatum(Database.Model.ComplianceReport complianceReport)
+        {
             // Get the particle sizes from the report
             List<string> channelSizes = complianceReport.CertificationAlarmLimits
                 .Where(i => i.IsEnabled)
@@ -78,6 +130,31 @@ namespace QuaveTix
 
             // Unused, but required for some of the method calls
             var sampleParam = SampleParam.CreateDefault();
+
+            // The standard the report names, for the flow rate and model of one instrument (or
+            // for none, the reference that judges the limits).
+            CertBase GetCertification(FlowParam roomFlowParam, string instrumentModelName)
+            {
+                var calibration = new Calibration { ChannelParam = calibrationChannelParam, FlowParam = roomFlowParam };
+                CertBase certification = roomParam.roomType switch
+                {
+                    Iso146441_2015.CertificationType => new Iso146441_2015(roomParam, channelParam, sampleParam, null, calibration, instrumentModelName),
+                    Iso146441.CertificationType => new Iso146441(roomParam, channelParam, sampleParam, null, calibration, instrumentModelName),
+                    EuGmp.CertificationType => new EuGmp(roomParam, channelParam, sampleParam, null, calibration, instrumentModelName),
+                    EuGmp2022.CertificationType => new EuGmp2022(roomParam, channelParam, sampleParam, null, calibration, instrumentModelName),
+                    Fed209E.CertificationType => new Fed209E(roomParam, channelParam, sampleParam, null, calibration, instrumentModelName),
+                    _ => throw new NotSupportedException("New certification type needs to be implemented"),
+                };
+                // EU GMP 2022 takes the editable alarm limits set in the report (as .3 takes the instrument's).
+                if (certification is EuGmp2022 euGmp2022 && euGmp2022.AlarmLimits.TryGetValue(euGmp2022.GetGradeLookupWithRoomStatus(), out var alarmLimits))
+                {
+                    foreach (var alarmLimit in complianceReport.CertificationAlarmLimits.Where(i => i.IsEnabled && i.IsEditable && i.AlarmLimit.HasValue))
+                    {
+                        alarmLimits[alarmLimit.ChannelSize] = alarmLimit.AlarmLimit.Value;
+                    }
+                }
+                return certification;
+            }
 
             var instrumentIdToCertification = new Dictionary<int, (Instrument instrument, CertBase certification)>();
             // The reference certification is built with no flow rate or model, and it is the one
@@ -194,7 +271,10 @@ namespace QuaveTix
                                 {
                                     location.SampleVolumeMin = sampleVolume;
                                 }
-                                location.ConcentrationSum += certification.GetType() == typeof(Fed209E) ? (double)reader[$"DataNormalizedFT3{index}"] : (double)reader[$"DataNormalizedM3{index}"];
+                                double concentration = certification.GetType() == typeof(Fed209E) ? (double)reader[$"DataNormalizedFT3{index}"] : (double)reader[$"DataNormalizedM3{index}"];
+                                location.ConcentrationSum += concentration;
+                                if (location.ConcentrationMin == null || concentration < location.ConcentrationMin) location.ConcentrationMin = concentration;
+                                if (location.ConcentrationMax == null || concentration > location.ConcentrationMax) location.ConcentrationMax = concentration;
 
                                 // Track min sample timestamps
                                 // Get the sample timestamp from the database
@@ -289,21 +369,25 @@ namespace QuaveTix
             // Locations with SampleCount 0 are still listed, so the report shows them along with
             // their data failures.
             var channelData = particleSizeAndSampleLocationToAggregateSampleData.SelectMany(particleSizeGroup => particleSizeGroup.Value
-                .Select(i => new
+                .Select(i => new ComplianceDatum.Location
                 {
                     ParticleSize = particleSizeGroup.Key,
+                    ChannelLabel = particleSizeGroup.Key,
                     LocationName = i.Value.LocationName,
-                    i.Value.ConcentrationAverage,
-                    i.Value.SampleCount,
-                    i.Value.ConcentrationMin,
-                    i.Value.ConcentrationMax,
-                    i.Value.ConcentrationSum,
+                    ConcentrationAverage = i.Value.ConcentrationAverage,
+                    SampleCount = i.Value.SampleCount,
+                    SampleVolume = i.Value.SampleVolumeMin,
+                    RawSampleAverage = i.Value.RawSampleAverage,
+                    MinSampleVolumeLimit = minSampleVolume,
+                    ConcentrationMin = i.Value.ConcentrationMin,
+                    ConcentrationMax = i.Value.ConcentrationMax,
+                    ConcentrationSum = i.Value.ConcentrationSum,
                     TargetConcentrationLimit = i.Value.TargetConcentrationLimit,
                     IsLocationFailure = i.Value.IsLocationFailure,
                     IsParticleSizeFailure = particleSizeToExtraData[particleSizeGroup.Key].Item1.Intersect(referenceCertification.LocationFailures).Any(),
-                    ParticleSizeFailures = particleSizeToExtraData[particleSizeGroup.Key].Item1,
+                    CertificationFailures = particleSizeToExtraData[particleSizeGroup.Key].Item1,
                     DataFailures = i.Value.DataFailures,
-                    Upper95Uncertainty = particleSizeToExtraData[particleSizeGroup.Key].Item2,
+                    Samples95Ucl = particleSizeToExtraData[particleSizeGroup.Key].Item2,
                     MinSampleTimestamp = i.Value.MinSampleTimestamp,
                     MaxSampleTimestamp = i.Value.MaxSampleTimestamp,
                 }))
@@ -315,45 +399,13 @@ namespace QuaveTix
             // is found by comparing the enabled sizes against the rows.
             var missingChannels = channelSizes.Where(particleSize => !channelData.Any(location => location.ParticleSize == particleSize)).ToList();
 
-            var reportTelerik = new ComplianceReport(referenceCertification)
+            return new ComplianceDatum
             {
-                ReportName = { Value = complianceReport.Name },
+                ReferenceCertification = referenceCertification,
+                Instruments = instrumentIdToCertification.Values.Select(i => i.instrument).OrderBy(i => i.SerialNumber).ToList(),
+                Locations = channelData,
+                MissingChannels = missingChannels,
             };
-            // A pass needs at least one row, no failed location, no failed particle size, and a
-            // result for every enabled channel. A location with a null result counts as not failed
-            // here.
-            reportTelerik.CertificationStatus.Value = (channelData.Any())
-                && !(channelData.Any() && channelData.Any(location => location.IsLocationFailure.GetValueOrDefault() || location.IsParticleSizeFailure))
-                && !missingChannels.Any() ? (string)Application.Current.TryFindResource("Label_Compliance_Report_Pass") : (string)Application.Current.TryFindResource("Label_Compliance_Report_Fail");
-            reportTelerik.CreatedBy.Value = complianceReport.CreatedByUsername;
-            reportTelerik.ReportDateValue.Value = (complianceReport.CreatedOn.ToLocalTime()).ToString(CultureInfo.CurrentCulture);
-            // An explicit report start date takes priority. Otherwise the earliest computed sample
-            // start is used, and the field is null when there is no data.
-            reportTelerik.SampleDataStart.Value = complianceReport.DataStartDate != null ? complianceReport.DataStartDate.Value.ToLocalTime().ToString(CultureInfo.CurrentCulture) : channelData.Any() ? channelData.Min(locationData => locationData.MinSampleTimestamp)?.ToLocalTime().ToString(CultureInfo.CurrentCulture) : null;
-            reportTelerik.SampleDataEnd.Value = complianceReport.DataEndDate != null ? complianceReport.DataEndDate.Value.ToLocalTime().ToString(CultureInfo.CurrentCulture) : channelData.Any() ? channelData.Max(locationData => locationData.MaxSampleTimestamp)?.ToLocalTime().ToString(CultureInfo.CurrentCulture) : null;
-            reportTelerik.SubReportInstruments.ReportSource = new InstanceReportSource()
-            {
-                ReportDocument = new Reports.InstrumentsReport
-                {
-                    DataSource = instrumentIdToCertification.Values.Select(i => i.instrument).OrderBy(i => i.SerialNumber).ToList(),
-                },
-            };
-            reportTelerik.DataSource = channelData;
-            // A report with no data at all shows the no-data message. The missing-size message
-            // only appears when some data exists, so the two never show together.
-            if (!channelData.Any())
-            {
-                reportTelerik.Label_Global_Error.Value = (string)Application.Current.TryFindResource("Label_Errors");
-                reportTelerik.GlobalError.Value = (string)Application.Current.TryFindResource("Tooltip_Compliance_Report_No_Data");
-            }
-            else if (missingChannels.Any())
-            {
-                reportTelerik.Label_Global_Error.Value = (string)Application.Current.TryFindResource("Label_Errors");
-                reportTelerik.GlobalError.Value = string.Format((string)Application.Current.TryFindResource("Tooltip_Particle_Sizes_No_Data"),
-                    string.Join(",", missingChannels));
-            }
-
-            return reportTelerik;
         }
     }
 }

@@ -8,6 +8,10 @@ namespace LORLEDOR.DataStructures
         string ChannelType { get; set; }
 
         string Label { get; set; }
+
+        string Value { get; set; }
+
+        ChannelSettings Settings { get; set; }
     }
 
     public class ChannelRecord : IChannelRecord

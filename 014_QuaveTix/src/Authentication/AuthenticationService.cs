@@ -83,7 +83,8 @@ namespace QuaveTix.Authentication
 				{
 					// Each get opens a new context and returns an untracked copy, so changes made
 					// to the result are never saved.
-					return db.Users.AsNoTracking().SingleOrDefault(user => string.Equals(user.Username, AuthenticatedUsername, StringComparison.OrdinalIgnoreCase));
+					// Usernames compare ignoring case (SQL lower() folds ASCII letters).
+					return db.Users.AsNoTracking().SingleOrDefault(user => user.Username.ToLower() == AuthenticatedUsername.ToLower());
 				}
 			}
 		}
@@ -268,7 +269,7 @@ namespace QuaveTix.Authentication
 			// "admin" is reserved, and both it and the duplicate check ignore case, so "Admin" or
 			// an existing "bob" as "BOB" returns null.
 			if (string.Equals(username, "admin", StringComparison.OrdinalIgnoreCase) ||
-				db.Users.SingleOrDefault(user => user.Username.Equals(username, StringComparison.OrdinalIgnoreCase)) != null)
+				db.Users.SingleOrDefault(user => user.Username.ToLower() == username.ToLower()) != null)
 			{
 				return null;
 			}
@@ -340,6 +341,25 @@ namespace QuaveTix.Authentication
 		}
 
 		/// <summary>
+		/// Opens a context in which the signed-in user is checked to still exist, for work done in
+		/// that user's name (e.g. creating an account). The caller disposes the context. With no
+		/// one signed in (users disabled) the context is returned as it is.
+		/// </summary>
+		public ConfigDbContext VerifyCurrentUserFromDatabase()
+		{
+			var db = new ConfigDbContext();
+			var username = AuthenticatedUsername;
+
+			if (username != null && !db.Users.Any(user => user.Username.ToLower() == username.ToLower()))
+			{
+				db.Dispose();
+				throw new InvalidOperationException($"The signed-in user {username} no longer exists.");
+			}
+
+			return db;
+		}
+
+		/// <summary>
 		/// Validates the credentials that have been provided for a user.
 		/// </summary>
 		/// <param name="username">The username of the user.</param>
@@ -350,7 +370,7 @@ namespace QuaveTix.Authentication
 			using (var db = new ConfigDbContext())
 			{
 				// Find the user with the provided username
-				var user = db.Users.SingleOrDefault(potentialUser => string.Equals(potentialUser.Username, username, StringComparison.OrdinalIgnoreCase));
+				var user = db.Users.SingleOrDefault(potentialUser => potentialUser.Username.ToLower() == username.ToLower());
 
 				if (user == null)
 				{
@@ -364,7 +384,8 @@ namespace QuaveTix.Authentication
 				// check.
 				if (user.ConsecutiveFailedLogins >= MaxFailedLoginAttempts && SettingsService.Current.IsFailedLoginLockEnabled)
 				{
-					if(DateTime.UtcNow - user.AccountLockedOn.ToUniversalTime() >= AccountLockoutDuration)
+					// Stored in UTC; the database gives it back with Kind Unspecified.
+					if(DateTime.UtcNow - DateTime.SpecifyKind(user.AccountLockedOn, DateTimeKind.Utc) >= AccountLockoutDuration)
 					{
 						user.ConsecutiveFailedLogins = 0;
 						db.SaveChanges();
@@ -453,7 +474,8 @@ namespace QuaveTix.Authentication
 				db.SaveChanges();
 
 				// Local accounts whose password is older than the allowed age are flagged as expired
-				return (user, SettingsService.Current.MaxPasswordAgeInDays != 0 && user.AccountType == "local" && DateTime.UtcNow - user.PasswordCreatedOn.ToUniversalTime() > TimeSpan.FromDays(SettingsService.Current.MaxPasswordAgeInDays) ? LoginStatus.PasswordAgeExpired : LoginStatus.Success);
+				// (PasswordCreatedOn is stored in UTC and read back with Kind Unspecified)
+				return (user, SettingsService.Current.MaxPasswordAgeInDays != 0 && user.AccountType == "local" && DateTime.UtcNow - DateTime.SpecifyKind(user.PasswordCreatedOn, DateTimeKind.Utc) > TimeSpan.FromDays(SettingsService.Current.MaxPasswordAgeInDays) ? LoginStatus.PasswordAgeExpired : LoginStatus.Success);
 			}
 		}
 
@@ -728,7 +750,7 @@ PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
 
 protected void OnPropertyChanged(string propertyName, object before, object after)
 	{
-		PropertyChangedNotificationInterceptor.Intercept(this, () => OnPropertyChanged(propertyName), propertyName, before, after);
+		ViewModels.PropertyChangedNotificationInterceptor.Intercept(this, () => OnPropertyChanged(propertyName), propertyName, before, after);
 	}
 
 #endregion

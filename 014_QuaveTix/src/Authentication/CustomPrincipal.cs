@@ -20,11 +20,12 @@ namespace QuaveTix.Authentication
         }
 
         /// <summary>
-        /// Role match is exact and case-sensitive, checked against the stored identity's roles.
+        /// Role match is exact and case-sensitive, checked against the identity's roles (none for
+        /// the anonymous identity).
         /// </summary>
         public bool IsInRole(string role)
         {
-            return this.identity.Roles.Contains(role);
+            return this.Identity.Roles.Contains(role);
         }
     }
 }

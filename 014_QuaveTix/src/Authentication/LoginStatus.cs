@@ -1,15 +1,20 @@
 namespace QuaveTix.Authentication
 {
     /// <summary>
-    /// Outcome of a sign-in attempt; only OK means the user got in.
+    /// Outcome of a sign-in attempt; only Success (OK) lets the user in. An expired password
+    /// (PasswordAgeExpired) lets the user in but requires a password change, so the two names
+    /// are one value.
     /// </summary>
     public enum LoginStatus
     {
-        OK,
+        Success,
+        OK = Success,
         InvalidUsername,
-        IncorrectPassword,
+        InvalidPassword,
+        IncorrectPassword = InvalidPassword,
         AccountIsLocked,
-        PasswordChangeRequired,
+        PasswordAgeExpired,
+        PasswordChangeRequired = PasswordAgeExpired,
         Error
     }
 }

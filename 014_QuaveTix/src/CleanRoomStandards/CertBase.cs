@@ -24,6 +24,12 @@ namespace QuaveTix.CleanRoomStandards
 
         public override int DefaultCycles => MinCycles;
 
+        /// <summary>
+        /// The failure keys of a particle size that fail the classification: over the limit, over
+        /// it at the 95% UCL, or too few samples in the room.
+        /// </summary>
+        public virtual IEnumerable<string> LocationFailures => ["IsOverLimit", "IsOverLimit95Ucl", "IsNotEnoughRoomSamples"];
+
         public override string[] GetAllowedFlowUnits
         {
             get

@@ -116,7 +116,7 @@ namespace QuaveTix.Helpers
         /// <summary>
         /// Converts a Numeric String into a Bool.
         /// </summary>
-        public static bool NumericStringToBool(string numericValue)
+        public static bool NumericStringToBool(this string numericValue)
         {
             // Any value other than "1", including null or "2", reads as false.
             switch (numericValue)
@@ -135,7 +135,7 @@ namespace QuaveTix.Helpers
         /// <summary>
         /// Converts a Numeric String into a Bool specifically for Manual Interface.
         /// </summary>
-        public static bool NumericStringToManualInterfaceEnabled(string numericValue)
+        public static bool NumericStringToManualInterfaceEnabled(this string numericValue)
         {
             // Only "3" means enabled, and the reverse conversion writes "3" or "0", so other
             // stored codes are not kept on a round trip.
@@ -145,7 +145,7 @@ namespace QuaveTix.Helpers
         /// <summary>
         /// Converts a Bool to a Numeric String for Manual Interface.
         /// </summary>
-        public static string ManualInterfaceEnabledToNumericString(bool value)
+        public static string ManualInterfaceEnabledToNumericString(this bool value)
         {
             return value ? "3" : "0";
         }
@@ -173,7 +173,7 @@ namespace QuaveTix.Helpers
         /// <summary>
         /// Converts a Bool to a Numeric String.
         /// </summary>
-        public static string BoolToBoolNumberString(bool boolean)
+        public static string BoolToBoolNumberString(this bool boolean)
         {
             return boolean ? "1" : "0";
         }
@@ -207,7 +207,7 @@ namespace QuaveTix.Helpers
         /// <summary>
         /// Converts a Numeric String to an appropriate ProtocolType.
         /// </summary>
-        public static ProtocolType GetProtocolType(string value)
+        public static ProtocolType GetProtocolType(this string value)
         {
             // Code "4" is not mapped and reads as Undefined, the same as unknown input.
             switch (value)
@@ -238,7 +238,7 @@ namespace QuaveTix.Helpers
         /// <summary>
         /// Converts a Numeric String to an appropriate StopBits.
         /// </summary>
-        public static StopBits GetStopBits(string val)
+        public static StopBits GetStopBits(this string val)
         {
             // Unknown codes give StopBits.None. GetRawStopBits turns that back into "0", so "0"
             // survives a round trip but other unknown codes do not.
@@ -258,7 +258,7 @@ namespace QuaveTix.Helpers
         /// <summary>
         /// Converts a Numeric String to an appropriate Parity.
         /// </summary>
-        public static Parity GetParity(string val)
+        public static Parity GetParity(this string val)
         {
             // Unknown codes fall back to Parity.None, the same as "0". Mark and Space are not
             // represented.
@@ -281,7 +281,7 @@ namespace QuaveTix.Helpers
         /// <summary>
         /// Converts a ProtocolType to its Raw String representation.
         /// </summary>
-        public static string GetRawProtocolType(ProtocolType type)
+        public static string GetRawProtocolType(this ProtocolType type)
         {
             switch (type)
             {
@@ -314,7 +314,7 @@ namespace QuaveTix.Helpers
         /// <summary>
         /// Converts a StopBits to its Raw String representation.
         /// </summary>
-        public static string GetRawStopBits(StopBits value)
+        public static string GetRawStopBits(this StopBits value)
         {
             // None, OnePointFive and any other value are written as "0".
             switch (value)
@@ -333,7 +333,7 @@ namespace QuaveTix.Helpers
         /// <summary>
         /// Converts a Parity to its Raw String representation.
         /// </summary>
-        public static string GetRawParity(Parity value)
+        public static string GetRawParity(this Parity value)
         {
             // Mark and Space are written as "0", the same as None.
             switch (value)
@@ -372,7 +372,7 @@ namespace QuaveTix.Helpers
         /// <summary>
         /// Converts a Decimal with the wrong notation to the correct System Notation.
         /// </summary>
-        public static string GetSystemDecimalNumber(string value)
+        public static string GetSystemDecimalNumber(this string value)
         {
             string decimalSeparator = System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
             if (!string.IsNullOrEmpty(decimalSeparator))
@@ -399,7 +399,7 @@ namespace QuaveTix.Helpers
         /// <summary>
         /// Gets Seconds from a Date/Time for Unix purposes.
         /// </summary>
-        public static double GetSecondsFrom(System.DateTime datetime)
+        public static double GetSecondsFrom(this System.DateTime datetime)
         {
             // Subtract ignores DateTimeKind, so a local or unspecified time is counted as if it
             // were UTC.

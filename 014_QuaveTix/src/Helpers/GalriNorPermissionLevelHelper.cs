@@ -27,6 +27,7 @@ using V250GalriNorInstrument = BrivaTia.v250.GalriNorInstrument;
 using V250Concretes = BrivaTia.v250.Concretes;
 using V260GalriNorInstrument = BrivaTia.v260.GalriNorInstrument;
 using V260Concretes = BrivaTia.v260.Concretes;
+using LoginStatus = BrivaTia.v210.Concretes.LoginStatus;
 
 namespace QuaveTix.Helpers
 {

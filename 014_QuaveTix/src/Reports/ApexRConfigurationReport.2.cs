@@ -269,7 +269,7 @@ namespace QuaveTix.Reports
             // Only dual devices show the PR/MR mode row. The row is made visible first and then
             // hidden again for AutoSelect. Ethernet shows the PR mode flag and Serial shows the MR
             // mode flag.
-            if (viewModel.Settings.DeviceModelType == DeviceModelType.Dual)
+            if (viewModel.Settings.DeviceModelType == DDTPViewModel.DeviceModel.Dual)
             {
                 PRMRProtocolLabel.Visible = true;
                 PRMRProtocolEnabled.Visible = true;
@@ -379,7 +379,7 @@ namespace QuaveTix.Reports
             }
         }
 
-        public static IEnumerable<ReportChannelLine> ConvertChannelsToReportChannels(IEnumerable<NORVOMEXChannelViewModel> channels)
+        public static IEnumerable<ReportChannelLine> ConvertChannelsToReportChannels(IEnumerable<DDTPChannelViewModel> channels)
         {
             // Select is deferred, so the channels are read only when the result is enumerated, and
             // each enumeration builds new lines. A null channels argument makes Select throw at

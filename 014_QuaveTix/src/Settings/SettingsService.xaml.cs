@@ -79,7 +79,7 @@ namespace QuaveTix.Settings
                 {
                     // Enabling users without a local admin could lock everyone out, so the flow
                     // stops before any prompt when none exists.
-                    var adminUser = ctx.Users.FirstOrDefault(u => u.IsAdmin && u.AccountType == "local");
+                    var adminUser = ctx.Users.FirstOrDefault(u => u.Level == (int)AccessLevel.SystemAdministrator && u.AccountType == "local"); // u.IsAdmin, written so SQL can evaluate it
 
                     if (adminUser == null)
                     {
@@ -197,6 +197,16 @@ namespace QuaveTix.Settings
         public bool IsAuditTrailImportedWithData
         {
             get => GetSettingValue<bool>(nameof(IsAuditTrailImportedWithData));
+            set => SetSettingValue(value);
+        }
+
+        /// <summary>
+        /// Whether the start and end dates picked on the import screen also limit what is
+        /// imported, not only what is shown there. On unless turned off.
+        /// </summary>
+        public bool IsDataImportFilteringAllowed
+        {
+            get => GetSettingValue<bool>(nameof(IsDataImportFilteringAllowed));
             set => SetSettingValue(value);
         }
 
@@ -661,6 +671,7 @@ namespace QuaveTix.Settings
         {
             { nameof(IsAuditTrailImportedWithData), true },
             { nameof(IsComplianceReportsImportedWithData), true },
+            { nameof(IsDataImportFilteringAllowed), true },
             { nameof(AutoLogoutTimeInMinutes), 10 },
             { nameof(PreferredTemperatureUnit), TemperatureUnit.Celsius },
             { nameof(PreferredDataTableExportFileFormat), ".xlsx" },

@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 using QuaveTix.Annotations;
-using QuaveTix.Utilities;
 using QuaveTix.ViewModels.Groups;
 using QuaveTix.ViewModels.Locations;
 

@@ -25,7 +25,8 @@ namespace QuaveTix.ViewModels
         {
             ApexR,
             ApexRXp,
-            Manifold
+            Manifold,
+            Dual
         }
 
         /// <summary>

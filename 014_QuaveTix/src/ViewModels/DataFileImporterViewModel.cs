@@ -26,7 +26,7 @@ namespace QuaveTix.ViewModels
         private string modelName;
         private string serialNumber;
 
-        public DataFileImporterViewModel(StreamReader dataStream, InstrumentDataSource dataSource = InstrumentDataSource.BinaryFile)
+        public DataFileImporterViewModel(StreamReader dataStream, InstrumentDataSource dataSource = InstrumentDataSource.LSDxFile)
         {
             this.dataStream = dataStream;
             DataSource = dataSource;
@@ -134,16 +134,16 @@ namespace QuaveTix.ViewModels
             {
                 switch (DataSource)
                 {
-                    case InstrumentDataSource.BinaryFile:
+                    case InstrumentDataSource.LSDxFile:
                         file = new LSDxFile(dataStream);
                         break;
-                    case InstrumentDataSource.ComplianceFile:
+                    case InstrumentDataSource.LSRxFile:
                         file = new LSRxFile(dataStream);
                         break;
-                    case InstrumentDataSource.CsvFile:
+                    case InstrumentDataSource.Csv:
                         file = new CsvFile(dataStream);
                         break;
-                    case InstrumentDataSource.LsdFile:
+                    case InstrumentDataSource.LSD:
                         // This format is handed the underlying stream rather than the reader.
                         file = new BrivaTia.v200.LSDxFileFormat.LSDFile(dataStream.BaseStream);
                         break;

@@ -247,7 +247,9 @@ namespace QuaveTix.ViewModels
         /// Recomputes the full hash on every read, so each binding refresh serializes the whole
         /// configuration. It stays true until LastUpdatedHash is set after a load or a save.
         /// </summary>
+        [PropertyChanged.DoNotNotify]
         public bool UnsavedChanges => GetDataHash() != LastUpdatedHash;
+        [PropertyChanged.DoNotNotify]
         protected string LastUpdatedHash { get; set; }
 
         private ObservableCollection<IUserViewModel> _users;
@@ -315,6 +317,7 @@ namespace QuaveTix.ViewModels
 
         }
 
+        [PropertyChanged.DoNotNotify]
         public AuditLogger AuditLogger { get; set; }
 
         public LocationViewModel CreateLocation(string locationName = null, bool updateLocationLists = true)
@@ -894,7 +897,7 @@ namespace QuaveTix.ViewModels
                         Presets = new ObservableCollection<Preset>(Presets?.Select(p => p.Preset) ?? new ObservableCollection<Preset>()),
                         Groups = new ObservableCollection<Group>((Groups?.Where(g => !g.IsNoGroup())
                             .Select(g => g.Group)) ?? new ObservableCollection<Group>()),
-                        Users = new ObservableCollection<User>((Users?.Select(u => ((UserViewModelV200)u).User)) ?? new ObservableCollection<User>()),
+                        Users = new ObservableCollection<BrivaTia.v200.Concretes.User>((Users?.Select(u => ((UserViewModelV200)u).User)) ?? new ObservableCollection<BrivaTia.v200.Concretes.User>()),
                         Locations = new ObservableCollection<Location>(Locations?.GetLocations() ?? new ObservableCollection<Location>()),
                         Validation = Validation,
                         ConfigName = string.Empty,

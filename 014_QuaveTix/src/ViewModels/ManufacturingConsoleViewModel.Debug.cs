@@ -28,6 +28,8 @@ namespace QuaveTix.ViewModels
         /// Marks a protocol that is not known or not set; kept at 10 to stay clear of real protocol
         /// numbers.
         /// </summary>
-        Undefined = 10
+        Undefined = 10,
+
+        AutoSelect = 11
     }
 }

@@ -12,6 +12,8 @@ namespace QuaveTix.ViewModels
         /// </summary>
         Ethernet,
         Serial,
-        SoftwareSettings
+        SoftwareSettings,
+
+        AutoSelect
     }
 }

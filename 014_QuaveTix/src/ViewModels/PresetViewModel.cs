@@ -12,7 +12,6 @@ using Application = System.Windows.Application;
 using Conversion = BrivaTia.Helper.Conversion;
 using BrivaTia.v200.Interfaces;
 using QuaveTix.CleanRoomStandards;
-using QuaveTix.CollectionHelpers;
 using QuaveTix.Helpers;
 using QuaveTix.ViewModels.Groups;
 using LORLEDOR.DataStructures;

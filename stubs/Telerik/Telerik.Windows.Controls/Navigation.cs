@@ -92,7 +92,14 @@ namespace Telerik.Windows.Controls
         protected override void OnItemsChanged(NotifyCollectionChangedEventArgs e)
         {
             base.OnItemsChanged(e);
-            if (selectedItem != null && !Items.Contains(selectedItem))
+            if (selectedItem == null && Items.Count > 0)
+            {
+                // The first tab (or the one marked selected) is selected as tabs are added, without
+                // selection events, so a page can read its selected tab before it is loaded.
+                selectedItem = Items.OfType<RadTabItem>().FirstOrDefault(tab => tab.IsSelected) ?? Items[0];
+                (selectedItem as RadTabItem)?.SetCurrentValue(RadTabItem.IsSelectedProperty, true);
+            }
+            else if (selectedItem != null && !Items.Contains(selectedItem))
             {
                 Select(Items.Count > 0 ? Items[0] : null);
             }
@@ -127,12 +134,42 @@ namespace Telerik.Windows.Controls
     public class RadNavigationView : Selector
     {
         public static readonly DependencyProperty ContentProperty =
-            DependencyProperty.Register(nameof(Content), typeof(object), typeof(RadNavigationView));
+            DependencyProperty.Register(nameof(Content), typeof(object), typeof(RadNavigationView),
+                new PropertyMetadata(null, OnContentChanged));
 
         public object Content
         {
             get => GetValue(ContentProperty);
             set => SetValue(ContentProperty, value);
+        }
+
+        // The content is a logical child, so its pages inherit the view's DataContext and resources.
+        protected override IEnumerator LogicalChildren => LogicalChildrenWithContent();
+
+        private IEnumerator LogicalChildrenWithContent()
+        {
+            var items = base.LogicalChildren;
+            while (items != null && items.MoveNext())
+            {
+                yield return items.Current;
+            }
+            if (Content != null)
+            {
+                yield return Content;
+            }
+        }
+
+        private static void OnContentChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var view = (RadNavigationView)d;
+            if (e.OldValue != null)
+            {
+                view.RemoveLogicalChild(e.OldValue);
+            }
+            if (e.NewValue != null)
+            {
+                view.AddLogicalChild(e.NewValue);
+            }
         }
     }
 }

@@ -81,18 +81,17 @@ namespace LMSXChange.Tests.InstrumentVersions
 
             user.password = "hash";
             editor.Preset.sampleParam = new SampleParam();
+            editor.Group.userGroupNumber = UserGroup.UnassignedUserGroupNumber;
             editor.Users.Add(new V210User { username = "bob" });
             logger.AuditLogEntries = null;
             editor.Group.name = "not logged while detached";
 
-            Assert.Equal(2, entries.Count);
-            Assert.Equal("password", entries[0].PropertyName);
+            Assert.Equal(new[] { "password", "userGroupNumber", "Users" }, entries.Select(e => e.PropertyName));
             Assert.Null(entries[0].Before);
             Assert.Null(entries[0].After);
-            Assert.True(entries[1].IsCollectionModified);
-            Assert.Equal("Users", entries[1].PropertyName);
-            Assert.Equal("bob", ((V210User)entries[1].After).username);
-            Assert.Equal(1, entries[1].CollectionIndexAfter);
+            Assert.True(entries[2].IsCollectionModified);
+            Assert.Equal("bob", ((V210User)entries[2].After).username);
+            Assert.Equal(1, entries[2].CollectionIndexAfter);
         }
     }
 }

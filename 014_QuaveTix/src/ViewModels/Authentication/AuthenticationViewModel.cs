@@ -1,5 +1,4 @@
 using QuaveTix.Authentication;
-using QuaveTix.Models;
 using Database.Model;
 using System;
 using System.ComponentModel;

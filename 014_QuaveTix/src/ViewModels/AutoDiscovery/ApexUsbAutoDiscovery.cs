@@ -118,9 +118,8 @@ namespace QuaveTix.ViewModels.AutoDiscovery
 
                     var instrument = await ApexFactory.Connect(devicePath, false);
 
-                    // With no retries and no reconnect, a device that does not answer fails fast
-                    // and is skipped by the empty catch.
-                    auto = await instrument.GetInstrumentInfo(retryCount: 0, reconnectOnFailure: false);
+                    // A device that does not answer fails and is skipped by the empty catch.
+                    auto = await instrument.GetInstrumentInfo();
 
                     await instrument.Close(false);
 
@@ -146,7 +145,7 @@ namespace QuaveTix.ViewModels.AutoDiscovery
                 {
                     var instrument = await ApexFactory.Connect(devicePath, false);
 
-                    var auto = await instrument.GetInstrumentInfo(retryCount: 0, reconnectOnFailure: false);
+                    var auto = await instrument.GetInstrumentInfo();
 
                     await instrument.Close(false);
 

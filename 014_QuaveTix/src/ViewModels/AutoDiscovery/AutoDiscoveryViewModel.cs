@@ -10,10 +10,10 @@ using BrivaTia.Communication.AutoDiscovery;
 using BrivaTia.Communication.Concretes;
 using BrivaTia.Instrument.JsonInterfaces;
 using QuaveTix.Helpers;
-using QuaveTix.ViewModels.InstrumentDiscovery;
 using Database.Model;
 using DDTPControls;
 using LegacyPortableDriver.Concretes;
+using Microsoft.EntityFrameworkCore;
 using Serilog;
 
 namespace QuaveTix.ViewModels.AutoDiscovery
@@ -41,14 +41,14 @@ namespace QuaveTix.ViewModels.AutoDiscovery
 
         private void AddCachedConnections()
         {
-            List<Instrument> instruments;
+            List<Database.Model.Instrument> instruments;
             using (var cache = new ConfigDbContext())
             {
                 instruments =
                     cache.Instruments.AsNoTracking().Where(i => i.AutoReconnect == true).ToList();
             }
 
-            foreach (Instrument instrument in instruments)
+            foreach (Database.Model.Instrument instrument in instruments)
             {
                 AddInstrument(new CachedInstrumentConnection
                 {
@@ -142,6 +142,10 @@ namespace QuaveTix.ViewModels.AutoDiscovery
         {
             // The stale sweep runs every 10 seconds regardless of the interval.
             timer = new Timer(RemoveStaleConnections, null, TimeSpan.Zero, TimeSpan.FromSeconds(10));
+            if (IncludeUSB)
+            {
+                StartUsb();
+            }
             IEnumerable<string> networkInterfaces = MultiApexAutoDiscovery.GetNetworkInterfaces();
             //trigger the scan on the individual network interfaces
             foreach (string networkInterface in networkInterfaces)
@@ -211,7 +215,7 @@ namespace QuaveTix.ViewModels.AutoDiscovery
             autoDiscovery.Clear();
         }
 
-        public void AddInstrument(ILorledorInstrument instrument, bool? saveConnectionDetails = null)
+        public void AddInstrument(ILorledorInstrument instrument, bool? saveToCache = null)
         {
             // The null check covers only this line; a null instrument still reaches the
             // dereferences below.
@@ -224,7 +228,7 @@ namespace QuaveTix.ViewModels.AutoDiscovery
             // Only discovered connections are written to the database; cached ones came from it
             // already. If the saved record says not to auto-reconnect, the device is not listed at
             // all.
-            if (!(instrument is CachedInstrumentConnection) && DatabaseHelper.Upsert(instrument, null, saveConnectionDetails).AutoReconnect == false)
+            if (!(instrument is CachedInstrumentConnection) && DatabaseHelper.Upsert(instrument, null, saveToCache).AutoReconnect == false)
             {
                 return;
             }

@@ -65,6 +65,12 @@ namespace QuaveTix.ViewModels.ConfigFiles
             }
         }
 
+        /// <summary>
+        /// The configuration as read from the file; the view models work on a clone of it.
+        /// </summary>
+        [AuditLogging(DisableChangeLogging = true, DisableChangeLoggingOnChildren = true)]
+        public GalriNorDataSnapshot DataSnapshot { get; set; }
+
         public GalriNorConfigFileViewModel(ConfigurationFile configurationFile)
         {
             NameChangeTimer.Elapsed += NameChangeTimer_Elapsed;
@@ -267,9 +273,7 @@ namespace QuaveTix.ViewModels.ConfigFiles
             catch (Exception ex)
             {
                 Log.Error(ex, "Error loading data from config file");
-                // Returns true even on failure, so callers cannot tell a failed load from a
-                // successful one by this result.
-                return Task.FromResult(true);
+                return Task.FromResult(false);
             }
         }
 
@@ -512,9 +516,8 @@ namespace QuaveTix.ViewModels.ConfigFiles
                 foreach (var locationViewModel in Locations.Items)
                 {
                     // A location joins the group matching its last listed group number, or group 0
-                    // if none matches. dirty: false keeps this load from marking the file as
-                    // edited.
-                    locationViewModel.MoveToGroup(Groups.FirstOrDefault(g => g.GroupNumber == locationViewModel.Location.groups.LastOrDefault()) ?? NoGroup, dirty: false);
+                    // if none matches.
+                    locationViewModel.MoveToGroup(Groups.FirstOrDefault(g => g.GroupNumber == locationViewModel.Location.groups.LastOrDefault()) ?? NoGroup, false);
                     // Every location is also added to group 0's selection, whatever group it was
                     // moved into.
                     NoGroup.SelectedLocations.Add(locationViewModel);

@@ -14,8 +14,6 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Threading.Tasks;
 
-using SampleSettingsViewModel = QuaveTix.ViewModels.ManifoldControls.SampleSettingsViewModel;
-
 namespace QuaveTix.ViewModels.ConfigFiles
 {
     public class LegacyManifoldConfigViewModel : LegacyInstrumentConfigViewModel

@@ -118,7 +118,7 @@ namespace QuaveTix.ViewModels.DataDownload
                         results = await i200.GetAuditTrail(page, pageSize).ConfigureAwait(true);
                         break;
 
-                    case GalriNorInstrument i100:
+                    case BrivaTia.v101.GalriNorInstrument i100:
                         var v101_AuditTrailItem = await i100.GetAuditTrail(page, pageSize).ConfigureAwait(true);
                         // The JSON round trip copies the v101 record onto AuditTrail by matching
                         // property names. Newtonsoft ignores members with no match, so they are
@@ -164,7 +164,7 @@ namespace QuaveTix.ViewModels.DataDownload
                     totalRecords = await i200.GetAuditTrailCount().ConfigureAwait(true);
                     break;
 
-                case GalriNorInstrument i100:
+                case BrivaTia.v101.GalriNorInstrument i100:
                     totalRecords = await i100.GetAuditTrailCount().ConfigureAwait(true);
                     break;
 

@@ -137,7 +137,7 @@ namespace QuaveTix.ViewModels.DataDownload
 
         public void Close()
         {
-            instrument.Close(ejectMSD: true, restart: true);
+            instrument.Close();
         }
 
         public async Task<Calibration> GetCalibration()
@@ -177,7 +177,7 @@ namespace QuaveTix.ViewModels.DataDownload
             var downloadedRecords = 0;
             // Page numbers start at 1 for GetHistoricSamples.
             var page = 1;
-            var pageSize = ApexBufferedDataViewModel.GetPageSize(totalRecords, instrument.InstrumentInfo.IsIpBased, instrument.InstrumentInfo.IsUsbBased, instrument.InstrumentInfo.IsSerialPortBased);
+            var pageSize = ApexBufferedDataViewModel.GetPageSize(totalRecords, instrument.InstrumentInfo.IsIpBased, instrument.InstrumentInfo.IsUsbBased, instrument.InstrumentInfo.IsSerialPortBased, false);
             IList<SimplifiedSample> historicSamples;
             // Cancellation is checked only before each page request, so a page already being
             // fetched still completes. The loop stops on the first empty page, which means the
@@ -228,9 +228,8 @@ namespace QuaveTix.ViewModels.DataDownload
             recordsPackage.DataRecords = DataRecords;
             DataDownloadProgress = 100;
             IsDownloading = false;
-            // The instrument is closed with eject and restart after every run, including a
-            // cancelled one.
-            await instrument.Close(ejectMSD: true, restart: true);
+            // The instrument is closed after every run, including a cancelled one.
+            await instrument.Close();
             return true;
         }
 

@@ -8,7 +8,7 @@ using System.Timers;
 using BrivaTia.Communication.AutoDiscovery;
 using BrivaTia.v200.Concretes;
 using BrivaTia.v200.Concretes.DataDownload;
-using BrivaTia.v200.CsvFileFormat.CsvFile;
+using static BrivaTia.v200.CsvFileFormat.CsvFile;
 using QuaveTix.Helpers;
 using QuaveTix.ViewModels.Locations;
 using Database.Model;
@@ -240,6 +240,7 @@ namespace QuaveTix.ViewModels.DataDownload
             }
             catch
             {
+                IsDownloadingLocations = false;
                 return false;
             }
             IsDownloadingLocations = false;
@@ -270,7 +271,7 @@ namespace QuaveTix.ViewModels.DataDownload
         /// case enumerates it against the current DataRecords. Duplicate numbers in
         /// missingLocations give a record one pass per match, and the last one wins.
         /// </summary>
-        public void ProcessMissingLocations(LegacyMissingLocationResolution resolution,
+        public void ProcessMissingLocations(LegacyMissingLocationResolution? resolution,
             IEnumerable<LegacyLocation> missingLocations)
         {
             // Join the records which have missing locations with the missing locations

@@ -8,7 +8,6 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
 using QuaveTix.Controls;
-using QuaveTix.Datasource;
 using QuaveTix.Helpers;
 using QuaveTix.ValueConverters;
 using QuaveTix.ViewModels.DataTables;
@@ -558,7 +557,7 @@ namespace QuaveTix.ViewModels.Graphs
                     Max = LinearMax
                 },
                 Series = new List<GraphAxisSeries>(),
-                ControlLines = new List<GraphControlLine>()
+                ControlLines = new List<Database.Model.GraphControlLine>()
             };
 
             // Series are saved in list order, which is the sorted order that AddItem maintains.

@@ -18,6 +18,23 @@ namespace QuaveTix.ViewModels.Locations
         /// <summary>
         /// Skip all records stored in missing locations
         /// </summary>
-        SkipRecords
+        SkipRecords,
+
+        /// <summary>
+        /// The location assignment screen's "Assign locations": each missing location takes the
+        /// name chosen for it from a location list (as AssignNew)
+        /// </summary>
+        Replace = AssignNew,
+
+        /// <summary>
+        /// The location assignment screen's "Ignore missing locations": the records keep the
+        /// instrument's own location names (as KeepExisting)
+        /// </summary>
+        Ignore = KeepExisting,
+
+        /// <summary>
+        /// The location assignment screen's "Map to a single location"
+        /// </summary>
+        MapSingle
     }
 }

@@ -2,7 +2,6 @@ namespace QuaveTix.Views.ApexConfigManager
 {
     using QuaveTix.Authentication;
     using QuaveTix.Controls.MainPanel;
-    using QuaveTix.Utils;
     using QuaveTix.ViewModels;
     using QuaveTix.ViewModels.Navigation;
     using BrivaTia.v210.Concretes;
@@ -221,10 +220,10 @@ namespace QuaveTix.Views.ApexConfigManager
             {
                 return false;
             }
-            else if (this.NavMenu.Items[this.NavMenu.NavigationView.SelectedIndex].Visibility == Visibility.Collapsed)
+            else if (this.NavMenu.NavigationView.SelectedIndex == -1 || this.NavMenu.Items[this.NavMenu.NavigationView.SelectedIndex].Visibility == Visibility.Collapsed)
             {
-                // The current section was just hidden, so jump to the first visible one found
-                // above.
+                // Nothing is selected yet, or the current section was just hidden, so jump to the
+                // first visible one found above.
                 this.NavMenu.NavigationView.SelectedIndex = lowestShownItemIndex;
             }
             return true;

@@ -495,14 +495,14 @@ namespace QuaveTix.Views.ApexConfigManager
 
         private void ChangePassword_OnClick(object sender, RadRoutedEventArgs e)
         {
-            var userConcrete = new User();
+            var userConcrete = new BrivaTia.v210.Concretes.User();
             // Single throws unless exactly one user matches the name, ignoring case. The current
             // hash and salt are copied so the view model can check the old password.
             using (var dbContext = new ConfigDbContext())
             {
                 // Grab the active user model
-                var user = dbContext.Users.Single(u => string.Equals(u.Username,
-                    AuthenticationService.Current.AuthenticatedUsername, StringComparison.OrdinalIgnoreCase));
+                var user = dbContext.Users.Single(u => u.Username.ToLower() ==
+                    AuthenticationService.Current.AuthenticatedUsername.ToLower());
 
                 // Copy the password settings to the concrete model for validating password
                 userConcrete.password = user.HashedPassword;
@@ -535,8 +535,8 @@ namespace QuaveTix.Views.ApexConfigManager
                 {
                     // The user is loaded again because the first context has already been
                     // disposed.
-                    var user = dbContext.Users.Single(u => string.Equals(u.Username,
-                        AuthenticationService.Current.AuthenticatedUsername, StringComparison.OrdinalIgnoreCase));
+                    var user = dbContext.Users.Single(u => u.Username.ToLower() ==
+                        AuthenticationService.Current.AuthenticatedUsername.ToLower());
 
                     // Every password change gets a new salt, so the stored hash changes even when
                     // the same password is entered again.
@@ -548,7 +548,7 @@ namespace QuaveTix.Views.ApexConfigManager
                     user.PasswordCreatedOn = DateTime.UtcNow;
 
                     // Update the audit log for the changed password event
-                    DatabaseHelper.Record(new AuditLog
+                    DatabaseHelper.Record(new Database.Model.AuditLog
                     {
                         Identifier = string.Format((string)TryFindResource("AuditLog_App_User_Password_Changed"), 
                             user.Username),

@@ -204,7 +204,7 @@ namespace QuaveTix.Views.ApexConfigManager
         {
             // Every property change passes through the interceptor with its old and new values
             // before PropertyChanged is raised.
-            PropertyChangedNotificationInterceptor.Intercept(this, () => RaisePropertyChanged(propertyName), propertyName, before, after);
+            QuaveTix.ViewModels.PropertyChangedNotificationInterceptor.Intercept(this, () => RaisePropertyChanged(propertyName), propertyName, before, after);
         }
         #endregion
 
@@ -364,7 +364,7 @@ namespace QuaveTix.Views.ApexConfigManager
             }
 
             UserGroup loggedInUserPermissions = perms_loggedInUserPermission;
-            var navMenuPermissionsUpdated = InstrumentConfig.UpdateNavMenuPermissions(loggedInUserPermissions, editEnabled: false);
+            var navMenuPermissionsUpdated = InstrumentConfig.UpdateNavMenuPermissions(loggedInUserPermissions, showAboutTab: false);
             // Null permissions, meaning no login was needed, skip this check. Otherwise editing
             // needs settingScreen.edit and a true result from UpdateNavMenuPermissions, which has
             // already been applied to the menu before the check.
@@ -622,9 +622,8 @@ namespace QuaveTix.Views.ApexConfigManager
             try
             {
                 var instrumentModel = selectedInstrument.ModelName.ToLowerInvariant();
-                // Models containing "apex" open the DDTP config view, and those containing "umc"
-                // get an unsupported message. Any other model does nothing beyond showing and
-                // hiding the overlay.
+                // Models containing "apex" open the DDTP config view, those containing "umc" get an
+                // unsupported message, and any other model (a manifold) opens the manifold view.
                 if (instrumentModel.Contains("apex"))
                 {
                     await Task.Run(async () =>
@@ -645,6 +644,20 @@ namespace QuaveTix.Views.ApexConfigManager
                     TelerikRadWindowExt.ShowConfirmationDialogOverlay(new ConfirmationDialog
                     {
                         MessageText = (string)FindResource("Message_Error_Unsupported_Legacy_Instrument")
+                    });
+                }
+                else
+                {
+                    await Task.Run(async () =>
+                    {
+                        var manifoldDdtpConfig = new ManifoldDDTPConfigViewModel(selectedInstrument);
+                        await manifoldDdtpConfig.Initialize();
+
+                        Application.Current.Dispatcher.Invoke(() =>
+                        {
+                            OpenDDTPConfigView(manifoldDdtpConfig);
+                            manifoldDdtpConfig.OnSettingsLoaded();
+                        });
                     });
                 }
 
@@ -672,7 +685,7 @@ namespace QuaveTix.Views.ApexConfigManager
             }
 
             UserGroup loggedInUserPermissions = perms_loggedInUserPermission;
-            var navMenuPermissionsUpdated = InstrumentConfig.UpdateNavMenuPermissions(loggedInUserPermissions, editEnabled: true);
+            var navMenuPermissionsUpdated = InstrumentConfig.UpdateNavMenuPermissions(loggedInUserPermissions, showAboutTab: true);
             // Same rule as for config files, but the nav menu is updated with editing enabled.
             if (loggedInUserPermissions != null
                 && !(loggedInUserPermissions.mainScreenPermissions?.settingScreen?.edit == true && navMenuPermissionsUpdated))
@@ -877,14 +890,14 @@ namespace QuaveTix.Views.ApexConfigManager
 
         private (bool LoggedIn, UserGroup LoggedInUserPermissions) LogInToConfiguration(IGalriNorInstrumentBase selectedInstrument)
         {
-            var loginWindow = new GalriNorLoginWindow(selectedInstrument, IsConfiguration: true);
+            var loginWindow = new GalriNorLoginWindow(selectedInstrument, enableLocalMode: true);
             TelerikRadWindowExt.ShowDialogWithParent(loginWindow, this);
             return (loginWindow.ViewModel.IsAuthenticated, loginWindow.ViewModel.LoggedInUserPermissions);
         }
 
         private (bool LoggedIn, UserGroup LoggedInUserPermissions) LogInToConfiguration(GalriNorConfigFileViewModel selectedConfigFile)
         {
-            var loginWindow = new GalriNorLoginWindow(selectedConfigFile, IsConfiguration: true);
+            var loginWindow = new GalriNorLoginWindow(selectedConfigFile, enableLocalMode: true);
             TelerikRadWindowExt.ShowDialogWithParent(loginWindow, this);
             return (loginWindow.ViewModel.IsAuthenticated, loginWindow.ViewModel.LoggedInUserPermissions);
         }
@@ -932,7 +945,7 @@ namespace QuaveTix.Views.ApexConfigManager
 
                                 // A converted JSON import records both an upgrade entry and the
                                 // import entry below.
-                                DatabaseHelper.Record(new AuditLog
+                                DatabaseHelper.Record(new Database.Model.AuditLog
                                 {
                                     Identifier = string.Format((string)TryFindResource("AuditLog_Upgrade_Config_File"), configFile.Name),
                                     Username = AuthenticationService.Current.AuthenticatedUsername,
@@ -963,7 +976,7 @@ namespace QuaveTix.Views.ApexConfigManager
                             File.ReadAllBytes(openFileDialog.FileName);
                     }
 
-                    DatabaseHelper.Record(new AuditLog
+                    DatabaseHelper.Record(new Database.Model.AuditLog
                     {
                         Identifier = string.Format((string)TryFindResource("AuditLog_Import_Config_File"), configFile.Name),
                         Username = AuthenticationService.Current.AuthenticatedUsername,
@@ -1074,7 +1087,7 @@ namespace QuaveTix.Views.ApexConfigManager
             }
 
             // Logged for both legacy and Apex instruments, keyed by serial number.
-            DatabaseHelper.Record(new AuditLog
+            DatabaseHelper.Record(new Database.Model.AuditLog
             {
                 Identifier = string.Format((string)TryFindResource("AuditLog_Configuration_Downloaded"), instrument.SerialNumber),
                 Username = AuthenticationService.Current.AuthenticatedUsername,
@@ -1145,7 +1158,7 @@ namespace QuaveTix.Views.ApexConfigManager
                 // paths, here and after a successful login.
                 if (!InstrumentNeedsAuth(updatedInstrument))
                 {
-                    instrument.Copy(updatedInstrument);
+                    device.Copy(updatedInstrument);
                     return (true, null);
                 }
 
@@ -1153,7 +1166,7 @@ namespace QuaveTix.Views.ApexConfigManager
 
                 if (userPerms.LoggedIn)
                 {
-                    instrument.Copy(updatedInstrument);
+                    device.Copy(updatedInstrument);
                 }
 
                 return userPerms;
@@ -1390,7 +1403,7 @@ namespace QuaveTix.Views.ApexConfigManager
                                     // before uploading, and a failed download aborts with the
                                     // connection closed. No skips the download and uploads
                                     // straight away. Cancel was handled above.
-                                    if (confirmationDialog.Result == System.Windows.Forms.DialogResult.Yes && !await (this.ParentOfType<ApexConfigManagerWindow>()).DataPanel.NavMenu.DataImportManager.DownloadDataWithExistingConnection(galriNorInstrumentConnection, haltAfterDownload: false, loggedInUserPermissions))
+                                    if (confirmationDialog.Result == System.Windows.Forms.DialogResult.Yes && !await (this.ParentOfType<ApexConfigManagerWindow>()).DataPanel.NavMenu.DataImportManager.DownloadDataWithExistingConnection(galriNorInstrumentConnection, useRemoteMode: false, loggedInUserPermissions))
                                     {
                                         await galriNorInstrumentConnection.Close(
                                             clearBufferThroughSource: true, clearBufferThroughImmediately: true);
@@ -1437,7 +1450,7 @@ namespace QuaveTix.Views.ApexConfigManager
             }
 
             // Hidden instruments are marked inactive in the database, not deleted.
-            DatabaseHelper.Upsert(SelectedInstrument, active: false);
+            DatabaseHelper.Upsert(SelectedInstrument, saveConnectionDetails: false);
             ApexAutoDiscoveryList.AutoDiscoveryViewModel.RemoveDeviceFromList(SelectedInstrument);
         }
 
@@ -1606,9 +1619,10 @@ namespace QuaveTix.Views.ApexConfigManager
                 return;
             }
 
-            // GalriNor and GalriNorPro get a new GalriNor file, and every other type a legacy config.
-            if (createGalriNorConfigFileWindow.ConfigurationType.Equals(ConfigurationType.GalriNor)
-                || createGalriNorConfigFileWindow.ConfigurationType.Equals(ConfigurationType.GalriNorPro))
+            // GalriNor3 and GalriNor50 (the types the window offers file types and versions for) get a
+            // new GalriNor file, and every other type a legacy config.
+            if (createGalriNorConfigFileWindow.ConfigurationType.Equals(ConfigurationType.GalriNor3)
+                || createGalriNorConfigFileWindow.ConfigurationType.Equals(ConfigurationType.GalriNor50))
             {
                 ConfigFileList.CreateNewConfig(
                     createGalriNorConfigFileWindow.InstrumentConfigFileName,
@@ -1663,7 +1677,7 @@ namespace QuaveTix.Views.ApexConfigManager
                             // Writes the stored bytes unchanged; no conversion happens on copy.
                             File.WriteAllBytes(saveFileDialog.FileName, galriNorConfigFileViewModel.ConfigurationFile.FileContent);
 
-                            DatabaseHelper.Record(new AuditLog
+                            DatabaseHelper.Record(new Database.Model.AuditLog
                             {
                                 Identifier = string.Format((string)TryFindResource("AuditLog_Copy_Config_File"), Path.GetFileNameWithoutExtension(galriNorConfigFileViewModel.Name)),
                                 Username = AuthenticationService.Current.AuthenticatedUsername,
@@ -1723,7 +1737,7 @@ namespace QuaveTix.Views.ApexConfigManager
                     }
 
                     db.ConfigurationFiles.Add(upgradedConfigurationFile);
-                    DatabaseHelper.Record(new AuditLog
+                    DatabaseHelper.Record(new Database.Model.AuditLog
                     {
                         Identifier = string.Format((string)TryFindResource("AuditLog_Upgrade_Config_File_With_Version"), apexConfig.Name, configVersion),
                         Username = AuthenticationService.Current.AuthenticatedUsername,

@@ -76,7 +76,7 @@ namespace QuaveTix.Views.ApexConfigManager
                 LoadConfigFile(configurationFile);
             }
 
-            DatabaseHelper.Record(new AuditLog
+            DatabaseHelper.Record(new Database.Model.AuditLog
             {
                 Identifier = string.Format((string)TryFindResource("AuditLog_Create_Config_File_With_Version"), displayName,
                     lscxFileVersion),
@@ -118,7 +118,10 @@ namespace QuaveTix.Views.ApexConfigManager
 
                     using (var stream = new MemoryStream())
                     {
-                        await ConfigurationHelper.SaveConfigToStream(apex, stream);
+                        // The configuration is read from the instrument over a connection of its own.
+                        var instrument = (BrivaTia.v200.IGalriNorInstrumentWithStandardConcretes)await BrivaTia.Instrument.JsonInterfaces.ApexFactory.Connect(apex, persistent: false);
+                        await ConfigurationHelper.SaveConfigToStream(await instrument.GetConfig(), stream);
+                        await instrument.Close();
                         configurationFile.FileContent = stream.ToArray();
                     }
 
@@ -147,10 +150,10 @@ namespace QuaveTix.Views.ApexConfigManager
             // only logged.
             if (legacyInstrument?.Instrument.NumberOfLocationNames < 1)
             {
-                _ = TelerikRadWindowExt.ShowConfirmationDialogOverlay(new ConfirmationDialog()
+                TelerikRadWindowExt.ShowConfirmationDialogOverlay(new ConfirmationDialog()
                 {
                     MessageText = (string)TryFindResource("Message_Legacy_Instrument_Location_Names_Not_Supported")
-                }, scaleSize: false);
+                });
                 return false;
             }
 
@@ -170,7 +173,7 @@ namespace QuaveTix.Views.ApexConfigManager
                 lorledorProgressBar.ProgressBar.IsIndeterminate = false;
                 lorledorProgressBar.CancellationTokenSource = cancellationTokenSource;
 
-                _ = TelerikRadWindowExt.ShowOverlay(lorledorProgressBar);
+                TelerikRadWindowExt.ShowOverlay(lorledorProgressBar);
 
                 try
                 {
@@ -251,14 +254,14 @@ namespace QuaveTix.Views.ApexConfigManager
                         TelerikRadWindowExt.HideOverlay(lorledorProgressBar);
                     }
 
-                    _ = TelerikRadWindowExt.ShowConfirmationDialogOverlay(new ConfirmationDialog
+                    TelerikRadWindowExt.ShowConfirmationDialogOverlay(new ConfirmationDialog
                     {
                         MessageText = string.Format(
                             (string)TryFindResource("AuditLog_Locations_Imported_From_Legacy_Device"), numberOfLocations,
                             serialNo)
-                    }, scaleSize: false);
+                    });
 
-                    DatabaseHelper.Record(new AuditLog
+                    DatabaseHelper.Record(new Database.Model.AuditLog
                     {
                         Identifier = string.Format((string)TryFindResource("AuditLog_Locations_Imported_From_Legacy_Device"),
                             numberOfLocations, serialNo),
@@ -273,10 +276,10 @@ namespace QuaveTix.Views.ApexConfigManager
                 }
                 catch (Exception ex)
                 {
-                    _ = TelerikRadWindowExt.ShowConfirmationDialogOverlay(new ConfirmationDialog
+                    TelerikRadWindowExt.ShowConfirmationDialogOverlay(new ConfirmationDialog
                     {
                         MessageText = TryFindResource("Message_Error_Download_Legacy_Locations") as string
-                    }, scaleSize: false);
+                    });
                 }
             }
             catch (Exception ex)
@@ -321,7 +324,7 @@ namespace QuaveTix.Views.ApexConfigManager
 
                     // The audit entry is written through the same context, so it is committed by
                     // the same SaveChanges as the locations.
-                    DatabaseHelper.Record(new AuditLog
+                    DatabaseHelper.Record(new Database.Model.AuditLog
                     {
                         Identifier = string.Format((string)TryFindResource("AuditLog_Create_Config_File"), configurationList.Name),
                         Username = AuthenticationService.Current.AuthenticatedUsername,
@@ -341,9 +344,7 @@ namespace QuaveTix.Views.ApexConfigManager
             }
             catch (Exception ex)
             {
-                // The exception is passed as a template argument rather than as the exception
-                // parameter.
-                Log.Warning($"There was a problem creating a new {configurationType} location list.", ex);
+                Log.Warning(ex, $"There was a problem creating a new {configurationType} location list.");
                 return false;
             }
 
@@ -370,14 +371,14 @@ namespace QuaveTix.Views.ApexConfigManager
 
             if (legacyInstrument?.Instrument.NumberOfLocationNames < 1)
             {
-                _ = TelerikRadWindowExt.ShowConfirmationDialogOverlay(new ConfirmationDialog
+                TelerikRadWindowExt.ShowConfirmationDialogOverlay(new ConfirmationDialog
                 {
                     MessageText = (string)TryFindResource("Message_Legacy_Instrument_Location_Names_Not_Supported")
-                }, scaleSize: false);
+                });
                 return result;
             }
 
-            var confirmationDialog = new ConfirmationDialog(messageBoxButtons: MessageBoxButtons.YesNo,
+            var confirmationDialog = new ConfirmationDialog(buttons: MessageBoxButtons.YesNo,
                 messageBoxIcon: MessageBoxIcon.Asterisk)
             {
                 MessageText = TryFindResource("Message_Confirm_Overwrite_Legacy_Instrument_Locations").ToString()
@@ -385,11 +386,11 @@ namespace QuaveTix.Views.ApexConfigManager
             // The dialog callback runs after this method has returned, so the value returned below
             // is always false. The real upload outcome is only reflected in the dialog and audit
             // log that UploadLegacyLocations shows.
-            _ = TelerikRadWindowExt.ShowConfirmationDialogOverlay(confirmationDialog,
+            TelerikRadWindowExt.ShowConfirmationDialogOverlay(confirmationDialog,
                 async () =>
                 {
                     result = await UploadLegacyLocations(confirmationDialog.Result, legacyInstrument.Instrument, legacyConfig);
-                }, scaleSize: false);
+                });
             return result;
         }
 
@@ -413,7 +414,7 @@ namespace QuaveTix.Views.ApexConfigManager
             lorledorProgressBar.ProgressBar.Maximum = instrument.NumberOfLocationNames;
             lorledorProgressBar.ProgressBar.IsIndeterminate = false;
             lorledorProgressBar.CancellationTokenSource = cancellationTokenSource;
-            _ = TelerikRadWindowExt.ShowOverlay(lorledorProgressBar);
+            TelerikRadWindowExt.ShowOverlay(lorledorProgressBar);
 
             var numberOfLocationsUpdated = 0;
             try
@@ -480,12 +481,12 @@ namespace QuaveTix.Views.ApexConfigManager
                 }
                 finally { TelerikRadWindowExt.HideOverlay(lorledorProgressBar); }
 
-                _ = TelerikRadWindowExt.ShowConfirmationDialogOverlay(new ConfirmationDialog
+                TelerikRadWindowExt.ShowConfirmationDialogOverlay(new ConfirmationDialog
                 {
                     MessageText = string.Format((string)TryFindResource("AuditLog_Locations_Uploaded_To_Legacy_Device"), numberOfLocationsUpdated, serialNo)
-                }, scaleSize: false);
+                });
 
-                DatabaseHelper.Record(new AuditLog
+                DatabaseHelper.Record(new Database.Model.AuditLog
                 {
                     Identifier = string.Format((string)TryFindResource("AuditLog_Locations_Uploaded_To_Legacy_Device"), numberOfLocationsUpdated, serialNo),
                     Username = AuthenticationService.Current.AuthenticatedUsername,
@@ -498,10 +499,10 @@ namespace QuaveTix.Views.ApexConfigManager
             }
             catch (Exception ex)
             {
-                _ = TelerikRadWindowExt.ShowConfirmationDialogOverlay(new ConfirmationDialog
+                TelerikRadWindowExt.ShowConfirmationDialogOverlay(new ConfirmationDialog
                 {
                     MessageText = (string)TryFindResource("Message_Error_Upload_Legacy_Locations")
-                }, scaleSize: false);
+                });
             }
 
             return uploaded;
@@ -521,11 +522,11 @@ namespace QuaveTix.Views.ApexConfigManager
             }
             else
             {
-                _ = TelerikRadWindowExt.ShowConfirmationDialogOverlay(new ConfirmationDialog()
+                TelerikRadWindowExt.ShowConfirmationDialogOverlay(new ConfirmationDialog()
                 {
                     MessageText = string.Format((string)TryFindResource("Message_Error_Parsing_File"),
                         configurationFile.Name)
-                }, scaleSize: false);
+                });
             }
         }
 
@@ -606,7 +607,7 @@ namespace QuaveTix.Views.ApexConfigManager
             if (configProp == null) { return false; }
 
             // Nothing is removed unless the user confirms.
-            var result = await TelerikRadWindowExt.ShowTaskOverlay(new ConfirmationDialog(messageBoxButtons: MessageBoxButtons.YesNo, messageBoxIcon: MessageBoxIcon.Asterisk) { MessageText = string.Format((string)TryFindResource("Message_Delete_Config_File"), configProp.Name) });
+            var result = await TelerikRadWindowExt.ShowTaskOverlay(new ConfirmationDialog(buttons: MessageBoxButtons.YesNo, messageBoxIcon: MessageBoxIcon.Asterisk) { MessageText = string.Format((string)TryFindResource("Message_Delete_Config_File"), configProp.Name) });
             if (!result)
             {
                 return false;
@@ -629,7 +630,7 @@ namespace QuaveTix.Views.ApexConfigManager
                     if (list != null && !list.IsDefault) { db.Remove(list); }
                 }
 
-                DatabaseHelper.Record(new AuditLog
+                DatabaseHelper.Record(new Database.Model.AuditLog
                 {
                     Identifier = string.Format((string)TryFindResource("AuditLog_Delete_Config_File"), configProp.Name),
                     Username = AuthenticationService.Current.AuthenticatedUsername,

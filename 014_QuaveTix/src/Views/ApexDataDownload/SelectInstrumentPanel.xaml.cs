@@ -174,7 +174,7 @@ namespace QuaveTix.Views.ApexDataDownload
                     using (var memoryStream = new MemoryStream(fileBytes))
                     using (var reader = new StreamReader(memoryStream))
                     {
-                        var lsdxFile = new DataFileImportWindow(reader, logo: new BitmapImage(new Uri("pack://application:,,,/Icons/InstrumentLorledorGalriNor3_48x48.png")), dataSource: source);
+                        var lsdxFile = new DataFileImportWindow(reader, onSaveData: null, imageSource: new BitmapImage(new Uri("pack://application:,,,/Icons/InstrumentLorledorGalriNor3_48x48.png")), dataSource: source);
                         lsdxFile.ShowDialogWithParent(this);
 
                         // Null when the dialog closes without producing records; such a file adds

@@ -241,7 +241,7 @@ namespace QuaveTix.Views.ApexUploadConfig
 
                 // add an entry to the audit log that this has suceeded
                 DatabaseHelper.Record(
-                    new AuditLog
+                    new Database.Model.AuditLog
                     {
                         Identifier = string.Format(
                             (string)TryFindResource("AuditLog_Configuration_Uploaded_Successfully"),
@@ -285,7 +285,7 @@ namespace QuaveTix.Views.ApexUploadConfig
 
                         // add an entry to the audit log that this has partially failed
                         DatabaseHelper.Record(
-                            new AuditLog
+                            new Database.Model.AuditLog
                             {
                                 Identifier = string.Format(
                                     (string)TryFindResource("AuditLog_Configuration_Upload_Partial_Fail"),
@@ -303,7 +303,7 @@ namespace QuaveTix.Views.ApexUploadConfig
                         Log.Warning(ex, "Error restoring original configuration to instrument after a failed upload");
 
                         // add an entry to the audit log that this has failed
-                        DatabaseHelper.Record(new AuditLog
+                        DatabaseHelper.Record(new Database.Model.AuditLog
                             {
                                 Identifier = string.Format((string)TryFindResource("AuditLog_Configuration_Upload_Fail"),
                                                  newConfig.ConfigName, this.galriNorInstrument.InstrumentInfo.SerialNumber),

@@ -27,6 +27,13 @@ namespace QuaveTix.Views.Navigation
             // Created before InitializeComponent so the ItemsSource binding starts with a
             // collection rather than null.
             this.Items = new ObservableCollection<ViewModels.Navigation.AuditLogMenuItem>();
+            // The audit log has one screen; its item selects the tab whose Header is its ContentType.
+            this.Items.Add(new ViewModels.Navigation.AuditLogMenuItem
+            {
+                MenuLabel = (string)this.TryFindResource("Tab_Audit_Log"),
+                Icon = Fonts.MaterialIcon.information_outline,
+                ContentType = ViewModels.Navigation.AuditLogMenuType.AuditLogTable
+            });
 
             this.InitializeComponent();
             // Subscribed after InitializeComponent, because NavigationView is only assigned there.
@@ -42,7 +49,7 @@ namespace QuaveTix.Views.Navigation
             // Tabs are matched by Header against the item's ContentType; with no match, tab is
             // null and the tab selection is cleared.
             TabItem tab = ContentTab.Items.Cast<TabItem>()
-                .FirstOrDefault(item => item.Header.Equals(selectedMenuItem.ContentType));
+                .FirstOrDefault(item => Equals(item.Header, selectedMenuItem.ContentType));
             if (ContentTab.SelectedItem == null || !ContentTab.SelectedItem.Equals(tab))
             {
                 ContentTab.SelectedItem = tab;

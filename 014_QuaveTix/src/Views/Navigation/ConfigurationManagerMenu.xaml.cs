@@ -68,6 +68,13 @@ namespace QuaveTix.Views.Navigation
             // Runs before InitializeComponent so the collection exists during XAML loading. It
             // notifies with before null.
             this.Items = new ObservableCollection<ConfigurationManagerMenuItem>();
+            // Only the GalriNor configuration list has a screen; its item shows that list.
+            this.Items.Add(new ConfigurationManagerMenuItem
+            {
+                MenuLabel = (string)this.TryFindResource("Tab_Configuration"),
+                Icon = Fonts.MaterialIcon.cog,
+                ContentType = ConfigurationManagerMenuType.GalriNor
+            });
             this.InitializeComponent();
 
             // NavigationView is only assigned by InitializeComponent.
@@ -91,7 +98,7 @@ namespace QuaveTix.Views.Navigation
             // Picks the tab whose Header equals the item's ContentType value. If none matches,
             // selectedTab is null and the tab selection is cleared.
             var selectedTab = this.ContentTab.Items.Cast<TabItem>()
-                                                   .FirstOrDefault(tab => tab.Header.Equals(selectedMenuItem.ContentType));
+                                                   .FirstOrDefault(tab => Equals(tab.Header, selectedMenuItem.ContentType));
             // Assigns only when the tab differs, so an already selected tab does not get a
             // redundant selection change.
             if (this.ContentTab.SelectedItem is null || !this.ContentTab.SelectedItem.Equals(selectedTab))

@@ -20,6 +20,7 @@ using Serilog;
 using DialogResult = System.Windows.Forms.DialogResult;
 using MessageBoxButtons = System.Windows.Forms.MessageBoxButtons;
 using MessageBoxIcon = System.Windows.Forms.MessageBoxIcon;
+using MainPanel = QuaveTix.Controls.MainPanel;
 
 namespace QuaveTix.Views.Navigation
 {
@@ -80,6 +81,27 @@ namespace QuaveTix.Views.Navigation
         public ConfigurationNavigationMenu()
         {
           this.Items = new System.Collections.ObjectModel.ObservableCollection<QuaveTix.ViewModels.Navigation.ConfigurationMenuItem>();
+          // One item per section; ApexConfigManager.UpdateNavMenuPermissions looks each up by its
+          // ContentType, and each selects the tab whose Header is that ContentType.
+          foreach (var (contentType, label, icon) in new[]
+          {
+            (QuaveTix.ViewModels.Navigation.ConfigurationMenuType.Location, "Header_Locations", QuaveTix.Fonts.MaterialIcon.chart_bubble),
+            (QuaveTix.ViewModels.Navigation.ConfigurationMenuType.Group, "Header_Groups", QuaveTix.Fonts.MaterialIcon.chart_gantt),
+            (QuaveTix.ViewModels.Navigation.ConfigurationMenuType.Preset, "Header_Presets", QuaveTix.Fonts.MaterialIcon.clock),
+            (QuaveTix.ViewModels.Navigation.ConfigurationMenuType.Routine, "Header_Routines", QuaveTix.Fonts.MaterialIcon.calendar),
+            (QuaveTix.ViewModels.Navigation.ConfigurationMenuType.Certification, "Header_Certifications", QuaveTix.Fonts.MaterialIcon.file_certificate),
+            (QuaveTix.ViewModels.Navigation.ConfigurationMenuType.User, "Header_Users", QuaveTix.Fonts.MaterialIcon.monitor),
+            (QuaveTix.ViewModels.Navigation.ConfigurationMenuType.Connectivity, "Label_Connectivity", QuaveTix.Fonts.MaterialIcon.router_network),
+            (QuaveTix.ViewModels.Navigation.ConfigurationMenuType.InstrumentSettings, "Label_Instrument_Settings", QuaveTix.Fonts.MaterialIcon.cog),
+          })
+          {
+            this.Items.Add(new QuaveTix.ViewModels.Navigation.ConfigurationMenuItem
+            {
+              MenuLabel = (string) this.TryFindResource(label),
+              Icon = icon,
+              ContentType = contentType,
+            });
+          }
           this.PreviewKeyDown += new System.Windows.Input.KeyEventHandler(this.OnKeyDown);
           this.InitializeComponent();
           ((Selector) this.NavigationView).SelectionChanged += new SelectionChangedEventHandler(this.NavigationViewSelectionChanged);
@@ -346,7 +368,7 @@ namespace QuaveTix.Views.Navigation
           object selectedItem = ((Selector) this.NavigationView).SelectedItem;
           if (!(selectedItem is QuaveTix.ViewModels.Navigation.ConfigurationMenuItem itemToDisplay))
             return;
-          TabItem tabItem = this.ContentTab.Items.Cast<TabItem>().FirstOrDefault<TabItem>(tab => tab.Header.Equals((object) itemToDisplay.ContentType));
+          TabItem tabItem = this.ContentTab.Items.Cast<TabItem>().FirstOrDefault<TabItem>(tab => Equals(tab.Header, (object) itemToDisplay.ContentType));
           // The tab is reassigned only when it differs from the one already shown.
           if (this.ContentTab.SelectedItem != null && this.ContentTab.SelectedItem.Equals((object) tabItem))
             return;

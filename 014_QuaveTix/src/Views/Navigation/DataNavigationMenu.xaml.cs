@@ -28,6 +28,17 @@ namespace QuaveTix.Views.Navigation
             // Created before InitializeComponent so the ItemsSource binding starts with a
             // collection; SelectionChanged is wired in the XAML.
             this.Items = new ObservableCollection<DataMenuItem>();
+            // One item per data screen; each selects the tab whose Header is its ContentType.
+            foreach (var (contentType, label, icon) in new[]
+            {
+                (DataMenuType.DataTable, "Label_Data_Table", Fonts.MaterialIcon.monitor),
+                (DataMenuType.Import, "Label_Import", Fonts.MaterialIcon.transit_connection),
+                (DataMenuType.ComplianceReport, "Label_Compliance_Report", Fonts.MaterialIcon.file_certificate),
+                (DataMenuType.Graphs, "Label_Graphs", Fonts.MaterialIcon.chart_areaspline),
+            })
+            {
+                this.Items.Add(new DataMenuItem { MenuLabel = (string)this.TryFindResource(label), Icon = icon, ContentType = contentType });
+            }
 
             this.InitializeComponent();
         }
@@ -78,7 +89,7 @@ namespace QuaveTix.Views.Navigation
                 // Nothing blocks the move, so the tab whose Header equals the item's ContentType
                 // is shown; with no match, tab is null.
                 TabItem tab = ContentTab.Items.Cast<TabItem>()
-                    .FirstOrDefault(item => item.Header.Equals(selectedMenuItem.ContentType));
+                    .FirstOrDefault(item => Equals(item.Header, selectedMenuItem.ContentType));
                 if (ContentTab.SelectedItem == null || !ContentTab.SelectedItem.Equals(tab))
                 {
                     ContentTab.SelectedItem = tab;

@@ -3,7 +3,6 @@ using QuaveTix.Authentication;
 using QuaveTix.Controls;
 using QuaveTix.Controls.MainPanel;
 using QuaveTix.Helpers;
-using QuaveTix.Interfaces;
 using QuaveTix.ViewModels;
 using QuaveTix.ViewModels.ConfigFiles;
 using QuaveTix.ViewModels.Locations;
@@ -337,7 +336,7 @@ namespace QuaveTix.Views.Navigation
 
                 // The audit record is written only after a successful import, with the same
                 // formatted text as the message shown.
-                DatabaseHelper.Record(new AuditLog
+                DatabaseHelper.Record(new Database.Model.AuditLog
                                       {
                                           Identifier = string.Format((string)TryFindResource("AuditLog_Locations_Imported_From_Express"), count),
                                           Username = AuthenticationService.Current.AuthenticatedUsername,
@@ -510,7 +509,7 @@ namespace QuaveTix.Views.Navigation
 
             // Tabs are found by a Header equal to the item's ContentType, as set in the XAML. A
             // menu type with no such tab clears the tab selection.
-            var selectedTab = ContentTab.Items.Cast<TabItem>().FirstOrDefault(tab => tab.Header.Equals(selectedMenuItem.ContentType));
+            var selectedTab = ContentTab.Items.Cast<TabItem>().FirstOrDefault(tab => Equals(tab.Header, selectedMenuItem.ContentType));
             // Assigning only on a change avoids a selection change for the tab already shown.
             if (ContentTab.SelectedItem == null || !ContentTab.SelectedItem.Equals(selectedTab))
             {

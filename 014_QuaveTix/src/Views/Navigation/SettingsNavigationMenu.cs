@@ -33,6 +33,9 @@ namespace QuaveTix.Views.Navigation
             // Created before InitializeComponent so the ItemsSource binding through the ancestor
             // UserControl finds a collection.
             Items = new ObservableCollection<SettingsMenuItem>();
+            // One item per settings screen; each selects the tab whose Header is its ContentType.
+            Items.Add(new SettingsMenuItem { MenuLabel = (string)TryFindResource("Tab_Settings"), Icon = Fonts.MaterialIcon.cog, ContentType = SettingsMenuType.Settings });
+            Items.Add(new SettingsMenuItem { MenuLabel = (string)TryFindResource("Header_Users"), Icon = Fonts.MaterialIcon.monitor, ContentType = SettingsMenuType.Users });
 
             InitializeComponent();
 
@@ -134,7 +137,7 @@ namespace QuaveTix.Views.Navigation
             // Tabs are found by a Header equal to the selected item's ContentType.
             var selectedTab = ContentTab.Items.Cast<TabItem>()
                                         .FirstOrDefault(
-                                                        tab => tab.Header.Equals(selectedMenuItem.ContentType));
+                                                        tab => Equals(tab.Header, selectedMenuItem.ContentType));
 
             // Assigning only on a change avoids a selection change for the tab already shown.
             if (ContentTab.SelectedItem == null || !ContentTab.SelectedItem.Equals(selectedTab))

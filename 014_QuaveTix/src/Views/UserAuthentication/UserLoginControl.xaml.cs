@@ -131,8 +131,8 @@ namespace QuaveTix.Views.UserAuthentication
 
 				switch (status)
 				{
-					case LoginStatus.Success:
-					case LoginStatus.PasswordChangeRequired:
+					case QuaveTix.Authentication.LoginStatus.Success:
+					case QuaveTix.Authentication.LoginStatus.PasswordChangeRequired:
 						UserLoggedIn?.Invoke(this, new LoggedInEventArgs() { AuthenticationViewModel = ViewModel });
 						ResetViewModel();
 						break;
@@ -141,13 +141,13 @@ namespace QuaveTix.Views.UserAuthentication
 						ViewModel.Status = message;
 						break;
 				}
-				if (status != LoginStatus.PasswordChangeRequired) return;
+				if (status != QuaveTix.Authentication.LoginStatus.PasswordChangeRequired) return;
 				
 				var instrumentUser = new BrivaTia.v210.Concretes.User();
 				using (var db = new ConfigDbContext())
 				{
-					var dbUser = db.Users.Single(user => string.Equals(user.Username,
-						AuthenticationService.Current.AuthenticatedUsername, System.StringComparison.OrdinalIgnoreCase));
+					var dbUser = db.Users.Single(user => user.Username.ToLower() ==
+						AuthenticationService.Current.AuthenticatedUsername.ToLower());
 					instrumentUser.password = dbUser.HashedPassword;
 					instrumentUser.salt = dbUser.HashedPasswordSalt;
 				}
@@ -169,13 +169,13 @@ namespace QuaveTix.Views.UserAuthentication
 					{
 						using (var db = new ConfigDbContext())
 						{
-							var dbUser = db.Users.Single(user => string.Equals(user.Username,
-								AuthenticationService.Current.AuthenticatedUsername, System.StringComparison.OrdinalIgnoreCase));
+							var dbUser = db.Users.Single(user => user.Username.ToLower() ==
+								AuthenticationService.Current.AuthenticatedUsername.ToLower());
 							var salt = GalriNorPasswords.GenerateSalt();
 							dbUser.HashedPasswordSalt = salt;
 							dbUser.HashedPassword = GalriNorPasswords.CreateHash(userViewModel.Password, salt);
 							dbUser.PasswordCreatedOn = System.DateTime.UtcNow;
-							DatabaseHelper.Record(new AuditLog()
+							DatabaseHelper.Record(new Database.Model.AuditLog()
 							{
 								Identifier = string.Format(TryFindResource("AuditLog_App_User_Password_Changed") as string, dbUser.Username),
 								Username = AuthenticationService.Current.AuthenticatedUsername,
@@ -206,7 +206,7 @@ namespace QuaveTix.Views.UserAuthentication
 			if (ServicePasswordBox.Password == generator.GetPassword(PasscodeType.ServiceUser))
 			{
 				DatabaseHelper.Record(
-					new AuditLog()
+					new Database.Model.AuditLog()
 					{
 						Identifier = TryFindResource("AuditLog_Service_Login_Success") as string,
 						CreatedOn = DateTime.UtcNow
@@ -216,7 +216,7 @@ namespace QuaveTix.Views.UserAuthentication
 			else
 			{
 				DatabaseHelper.Record(
-					new AuditLog()
+					new Database.Model.AuditLog()
 					{
 						Identifier = TryFindResource("AuditLog_Service_Login_Fail") as string,
 						CreatedOn = DateTime.UtcNow
@@ -308,7 +308,7 @@ namespace QuaveTix.Views.UserAuthentication
 
 		protected void OnPropertyChanged(string propertyName, object before, object after)
 		{
-			PropertyChangedNotificationInterceptor.Intercept(this, () => RaisePropertyChanged(propertyName), propertyName, before, after);
+			QuaveTix.ViewModels.PropertyChangedNotificationInterceptor.Intercept(this, () => RaisePropertyChanged(propertyName), propertyName, before, after);
 		}
 	}
 }

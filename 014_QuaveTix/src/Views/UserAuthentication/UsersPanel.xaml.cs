@@ -147,7 +147,7 @@ namespace QuaveTix.Views.UserAuthentication
 
             // One audit record per text change, with only the After value set; Before is never
             // recorded for names.
-            DatabaseHelper.Record( new AuditLog
+            DatabaseHelper.Record( new Database.Model.AuditLog
             {
                 PropertyName = this.TryFindResource( "Header_User_FirstName" ) as string,
                 After = user.FirstName,
@@ -165,7 +165,7 @@ namespace QuaveTix.Views.UserAuthentication
             if( !( sender is InputValidatedTextBox box ) || !( box.DataContext is User user ) )
                 return;
 
-            DatabaseHelper.Record( new AuditLog
+            DatabaseHelper.Record( new Database.Model.AuditLog
             {
                 PropertyName = this.TryFindResource( "Header_User_LastName" ) as string,
                 After = user.LastName,
@@ -189,7 +189,7 @@ namespace QuaveTix.Views.UserAuthentication
                 e.RemovedItems[0] is UserLevel before &&
                 e.AddedItems[0] is UserLevel after )
             {
-                DatabaseHelper.Record( new AuditLog
+                DatabaseHelper.Record( new Database.Model.AuditLog
                 {
                     PropertyName = this.TryFindResource( "Header_User_Group" ) as string,
                     Before = before.DisplayName,
@@ -274,10 +274,8 @@ namespace QuaveTix.Views.UserAuthentication
                     // Usernames are compared case-insensitively, matching the self-delete check
                     // above.
                     var otherLocalAdmins = this.db.Users.Where( user => user.AccountType == "local" &&
-                                                                        user.IsAdmin &&
-                                                                        !string.Equals( user.Username,
-                                                                                        selectedUser.Username,
-                                                                                        StringComparison.OrdinalIgnoreCase ) );
+                                                                        user.Level == (int)AccessLevel.SystemAdministrator &&
+                                                                        user.Username.ToLower() != selectedUser.Username.ToLower() );
 
                     if( otherLocalAdmins.Any() == false )
                     {
@@ -305,7 +303,7 @@ namespace QuaveTix.Views.UserAuthentication
                  this.db.Users.Remove( selectedUser );
 
 
-                 DatabaseHelper.Record( new AuditLog
+                 DatabaseHelper.Record( new Database.Model.AuditLog
                  {
                      Identifier = string.Format( this.TryFindResource( "AuditLog_App_User_Deleted" ) as string, selectedUser.Username ),
                      Username = AuthenticationService.Current.AuthenticatedUsername,
@@ -361,7 +359,7 @@ namespace QuaveTix.Views.UserAuthentication
                 // Stamped in UTC, like the audit records.
                 user.PasswordCreatedOn = DateTime.UtcNow;
 
-                DatabaseHelper.Record( new AuditLog
+                DatabaseHelper.Record( new Database.Model.AuditLog
                 {
                     Identifier = string.Format( this.TryFindResource( "AuditLog_App_User_Password_Changed" ) as string, user.Username ),
                     Username = AuthenticationService.Current.AuthenticatedUsername,

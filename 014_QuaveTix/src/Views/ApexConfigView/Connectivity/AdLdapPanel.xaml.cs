@@ -1,6 +1,5 @@
 using BrivaTia.v200.Concretes;
 using QuaveTix.Authentication;
-using QuaveTix.Extensions;
 using QuaveTix.Settings;
 using QuaveTix.ViewModels;
 using System;

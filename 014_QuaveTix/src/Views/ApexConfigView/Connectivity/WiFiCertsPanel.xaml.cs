@@ -11,7 +11,6 @@ using System.Windows.Controls;
 using BrivaTia.v250.Concretes;
 using QuaveTix.Controls;
 using QuaveTix.Helpers;
-using QuaveTix.Resources;
 using QuaveTix.ViewModels.ConfigFiles;
 using Org.BouncyCastle.Crypto;
 using Org.BouncyCastle.Crypto.Parameters;

@@ -10,7 +10,6 @@ using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using QuaveTix.Controls;
 using QuaveTix.Helpers;
-using FilterableTextColumn = QuaveTix.Controls.FilterableTextColumn;
 
 namespace QuaveTix.Views.ApexConfigView.Locations
 {

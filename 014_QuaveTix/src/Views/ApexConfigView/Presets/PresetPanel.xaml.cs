@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Windows;
-using QuaveTix.Models;
 using System.ComponentModel;
 using System.Windows.Input;
 using System.Windows.Controls;
@@ -9,9 +8,7 @@ using System.Runtime.CompilerServices;
 using BrivaTia.Helper.Data.JSON;
 using QuaveTix.Annotations;
 using QuaveTix.ViewModels;
-using QuaveTix.Controls.Base;
 using QuaveTix.Helpers;
-using QuaveTix.Views.Dialogs;
 using QuaveTix.Controls;
 using Telerik.Windows.Controls.GridView;
 using Telerik.Windows.Data;

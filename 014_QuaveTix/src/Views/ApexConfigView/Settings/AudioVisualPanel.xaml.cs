@@ -13,7 +13,6 @@ using BrivaTia.v220.MeasurementParams;
 using BrivaTia.v230.Concretes;
 using BrivaTia.v230.FixedParams;
 using QuaveTix.ViewModels;
-using QuaveTix.ViewModels.ConnectionMonitor;
 using Telerik.Windows.Controls;
 
 namespace QuaveTix.Views.ApexConfigView.Settings

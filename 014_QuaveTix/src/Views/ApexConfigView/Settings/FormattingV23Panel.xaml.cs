@@ -1,7 +1,6 @@
 using BrivaTia.v200.Concretes;
 using BrivaTia.v230.Concretes;
 using QuaveTix.ViewModels;
-using QuaveTix.Views.ApexTasksView;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
@@ -478,7 +477,7 @@ namespace QuaveTix.Views.ApexConfigView.Settings
 
             // The choices come from a fresh default, while the list edited is the one in the
             // current settings.
-            ObservableCollection<CsvField> fieldCollection = new ObservableCollection<CsvField>(PrintOptions.CreateDefault().headerFormat);
+            ObservableCollection<CsvField> fieldCollection = new ObservableCollection<CsvField>(BrivaTia.v230.Concretes.PrintOptions.CreateDefault().headerFormat);
 
             FormattingOptionSelectorWindow formattingOptionSelectorWindow = new FormattingOptionSelectorWindow();
             formattingOptionSelectorWindow.FormattingOptionSelector.SetDataSource(fieldCollection, outputParam.printOptions.headerFormat);
@@ -494,7 +493,7 @@ namespace QuaveTix.Views.ApexConfigView.Settings
                 return;
             }
 
-            var printOptions = PrintOptions.CreateDefault();
+            var printOptions = BrivaTia.v230.Concretes.PrintOptions.CreateDefault();
 
             // This is located by type and field name, so renaming the default Celsius field stops
             // the Fahrenheit insertion.
@@ -536,7 +535,7 @@ namespace QuaveTix.Views.ApexConfigView.Settings
                 return;
             }
 
-            ObservableCollection<CsvField> fieldCollection = new ObservableCollection<CsvField>(PrintOptions.CreateDefault().summaryFormat);
+            ObservableCollection<CsvField> fieldCollection = new ObservableCollection<CsvField>(BrivaTia.v230.Concretes.PrintOptions.CreateDefault().summaryFormat);
 
             FormattingOptionSelectorWindow formattingOptionSelectorWindow = new FormattingOptionSelectorWindow();
             formattingOptionSelectorWindow.FormattingOptionSelector.SetDataSource(fieldCollection, outputParam.printOptions.summaryFormat);
@@ -553,7 +552,7 @@ namespace QuaveTix.Views.ApexConfigView.Settings
             }
 
             ObservableCollection<CsvField> fieldCollection = new ObservableCollection<CsvField>(CsvFormatOptions.CreateDefault(
-                (GalriNorViewModel.Type ?? (GalriNorViewModel.Calibration != null ? GalriNorViewModel.Calibration.InstrumentParam?.Model : GalriNorViewModel.Instrument.InstrumentInfo?.ModelName)) == ConfigurationType.Apex.ToString(), decimalMark: GalriNorViewModel.Settings.displayParam.decimalMark).headerFormat);
+                (GalriNorViewModel.Type ?? (GalriNorViewModel.Calibration != null ? GalriNorViewModel.Calibration.InstrumentParam?.Model : GalriNorViewModel.Instrument.InstrumentInfo?.ModelName)) == ConfigurationType.Apex.ToString(), true, true, decimalMark: GalriNorViewModel.Settings.displayParam.decimalMark).headerFormat);
 
             FormattingOptionSelectorWindow formattingOptionSelectorWindow = new FormattingOptionSelectorWindow();
             formattingOptionSelectorWindow.FormattingOptionSelector.SetDataSource(fieldCollection, outputParam.csvFormatOptions.headerFormat);
@@ -573,7 +572,7 @@ namespace QuaveTix.Views.ApexConfigView.Settings
             // exists, and from the instrument otherwise. A match with Apex selects the Apex
             // defaults.
             var csvFormatOptions = CsvFormatOptions.CreateDefault((GalriNorViewModel.Type ??
-                (GalriNorViewModel.Calibration != null ? GalriNorViewModel.Calibration.InstrumentParam?.Model : GalriNorViewModel.Instrument.InstrumentInfo?.ModelName)) == ConfigurationType.Apex.ToString(), decimalMark: GalriNorViewModel.Settings.displayParam.decimalMark);
+                (GalriNorViewModel.Calibration != null ? GalriNorViewModel.Calibration.InstrumentParam?.Model : GalriNorViewModel.Instrument.InstrumentInfo?.ModelName)) == ConfigurationType.Apex.ToString(), true, true, decimalMark: GalriNorViewModel.Settings.displayParam.decimalMark);
             // Add Temp (F)
             var tempCelsiusCsvField = csvFormatOptions.columnFormat.FirstOrDefault(c => c.type == "static" && c.fieldName == "Temp (°C)");
 
@@ -676,7 +675,7 @@ namespace QuaveTix.Views.ApexConfigView.Settings
             }
 
             ObservableCollection<CsvField> fieldCollection = new ObservableCollection<CsvField>(PdfFormatOptions.CreateDefault(
-                (GalriNorViewModel.Type ?? (GalriNorViewModel.Calibration != null ? GalriNorViewModel.Calibration.InstrumentParam?.Model : GalriNorViewModel.Instrument.InstrumentInfo?.ModelName)) == ConfigurationType.Apex.ToString(), decimalMark: GalriNorViewModel.Settings.displayParam.decimalMark).headerFormat);
+                (GalriNorViewModel.Type ?? (GalriNorViewModel.Calibration != null ? GalriNorViewModel.Calibration.InstrumentParam?.Model : GalriNorViewModel.Instrument.InstrumentInfo?.ModelName)) == ConfigurationType.Apex.ToString(), true, true, decimalMark: GalriNorViewModel.Settings.displayParam.decimalMark).headerFormat);
 
             FormattingOptionSelectorWindow formattingOptionSelectorWindow = new FormattingOptionSelectorWindow();
             formattingOptionSelectorWindow.FormattingOptionSelector.SetDataSource(fieldCollection, outputParam.pdfFormatOptions.headerFormat);
@@ -693,7 +692,7 @@ namespace QuaveTix.Views.ApexConfigView.Settings
             }
 
             var pdfFormatOptions = PdfFormatOptions.CreateDefault((GalriNorViewModel.Type ??
-                (GalriNorViewModel.Calibration != null ? GalriNorViewModel.Calibration.InstrumentParam?.Model : GalriNorViewModel.Instrument.InstrumentInfo?.ModelName)) == ConfigurationType.Apex.ToString(), decimalMark: GalriNorViewModel.Settings.displayParam.decimalMark);
+                (GalriNorViewModel.Calibration != null ? GalriNorViewModel.Calibration.InstrumentParam?.Model : GalriNorViewModel.Instrument.InstrumentInfo?.ModelName)) == ConfigurationType.Apex.ToString(), true, true, decimalMark: GalriNorViewModel.Settings.displayParam.decimalMark);
             // Add Temp (F)
             var tempCelsiusCsvField = pdfFormatOptions.columnFormat.FirstOrDefault(c => c.type == "static" && c.fieldName == "Temp (°C)");
 

@@ -2,7 +2,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using QuaveTix.Controls;
-using QuaveTix.Extensions;
 using QuaveTix.Helpers;
 using QuaveTix.ViewModels;
 using Telerik.Windows.Controls;

@@ -1,7 +1,6 @@
 using QuaveTix.Authentication;
 using QuaveTix.Controls;
 using QuaveTix.Helpers;
-using QuaveTix.Utilities;
 using QuaveTix.ViewModels;
 using System;
 using System.Linq;
@@ -12,7 +11,6 @@ using BrivaTia.v210.Concretes;
 using QuaveTix.ViewModels.Users;
 using Telerik.Windows.Controls;
 using System.ComponentModel;
-using QuaveTix.ViewModels.Channels;
 namespace QuaveTix.Views.ApexConfigView.Settings
 {
     /// <summary>

@@ -7,7 +7,6 @@ using BrivaTia.v220.MeasurementParams;
 using BrivaTia.v230.Concretes;
 using BrivaTia.v230.FixedParams;
 using QuaveTix.ViewModels;
-using QuaveTix.ViewModels.UserManagement;
 
 namespace QuaveTix.Views.ApexConfigView.Settings
 {

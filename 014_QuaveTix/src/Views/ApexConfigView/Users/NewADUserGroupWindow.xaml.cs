@@ -2,7 +2,7 @@ namespace QuaveTix.Views.ApexConfigView.Users
 {
     using System.ComponentModel;
     using System.Windows;
-    using Authentication;
+    using QuaveTix.Authentication;
     using QuaveTix.Controls;
     using ViewModels;
     using Telerik.Windows.Controls;

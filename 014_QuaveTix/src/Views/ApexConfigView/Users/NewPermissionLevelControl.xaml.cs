@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Input;
 using BrivaTia.v210.Concretes;
 using QuaveTix.Authentication;
-using QuaveTix.CommonComponents;
 using QuaveTix.Helpers;
 using QuaveTix.ViewModels;
 using QuaveTix.ViewModels.Users;

@@ -14,7 +14,6 @@ namespace QuaveTix.Views.ApexConfigView.Users
     using System.Windows.Forms;
     using QuaveTix.Controls;
     using QuaveTix.Helpers;
-    using QuaveTix.Properties;
     using QuaveTix.ViewModels;
     using QuaveTix.ViewModels.Users;
     using QuaveTix.Views.ApexConfigView.Users;

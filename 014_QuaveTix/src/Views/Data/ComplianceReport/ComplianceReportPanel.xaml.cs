@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using Database.Model;
+using Microsoft.EntityFrameworkCore;
 using Telerik.Windows.Controls;
 using QuaveTix.Authentication;
 using QuaveTix.Controls;
@@ -80,7 +81,8 @@ namespace QuaveTix.Views.Data.ComplianceReport
         private void AddComplianceReport()
         {
             // Defaults for the new report are taken from an empty certification.
-            var lorledorCertification = Certification.CreateNewEmptyCertification(roomParamClassOverride: 1);
+            var lorledorCertification = Certification.CreateNewEmptyCertification(null, 0);
+            lorledorCertification.roomParam.classOrGrade = "1";
             var complianceReport = new Database.Model.ComplianceReport
             {
                 Name = "Report",
@@ -125,7 +127,7 @@ namespace QuaveTix.Views.Data.ComplianceReport
                 {
                     db.ComplianceReports.Add(complianceReport);
                     // The audit entry is given the same context before SaveChanges is called.
-                    DatabaseHelper.Record(new AuditLog
+                    DatabaseHelper.Record(new Database.Model.AuditLog
                     {
                         Identifier = string.Format(TryFindResource("AuditLog_Compliance_Report_Created") as string, $"{complianceReport.Name} ({complianceReport.CertificationType})"),
                         Username = AuthenticationService.Current.AuthenticatedUsername,
@@ -221,7 +223,7 @@ namespace QuaveTix.Views.Data.ComplianceReport
                 using (var db = new ConfigDbContext())
                 {
                     db.ComplianceReports.Add(copyComplianceReport);
-                    DatabaseHelper.Record(new AuditLog
+                    DatabaseHelper.Record(new Database.Model.AuditLog
                     {
                         Identifier = string.Format(TryFindResource("AuditLog_Compliance_Report_Created") as string, $"{copyComplianceReport.Name} ({copyComplianceReport.CertificationType})"),
                         Username = AuthenticationService.Current.AuthenticatedUsername,
@@ -259,7 +261,7 @@ namespace QuaveTix.Views.Data.ComplianceReport
 
                     // FindResource throws if the key is missing, unlike TryFindResource used
                     // elsewhere.
-                    DatabaseHelper.Record(new AuditLog
+                    DatabaseHelper.Record(new Database.Model.AuditLog
                     {
                         Identifier = string.Format(FindResource("AuditLog_Compliance_Report_Deleted") as string, $"{selectedComplianceReport.Name} ({selectedComplianceReport.CertificationType})"),
                         Username = AuthenticationService.Current.AuthenticatedUsername,

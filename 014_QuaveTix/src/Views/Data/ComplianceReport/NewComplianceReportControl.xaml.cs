@@ -12,7 +12,6 @@ using System.Windows.Data;
 using BrivaTia.v200.Concretes;
 using QuaveTix.CleanRoomStandards;
 using QuaveTix.Helpers;
-using QuaveTix.Properties;
 using QuaveTix.ViewModels;
 using Database.Model;
 using Microsoft.EntityFrameworkCore.Internal;
@@ -160,19 +159,19 @@ namespace QuaveTix.Views.Data.ComplianceReport
             switch (ComplianceReport.CertificationType)
             {
                 case "ISO 14644-1: 2015":
-                    cleanRoomStandard = new Iso146441_2015(roomParam);
+                    cleanRoomStandard = new Iso146441_2015(roomParam, null, null, null, null, null);
                     break;
                 case "ISO 14644-1: 1999":
-                    cleanRoomStandard = new Iso146441(roomParam);
+                    cleanRoomStandard = new Iso146441(roomParam, null, null, null, null, null);
                     break;
                 case "EU GMP":
-                    cleanRoomStandard = new EuGmp(roomParam);
+                    cleanRoomStandard = new EuGmp(roomParam, null, null, null, null, null);
                     break;
                 case "EU GMP: 2022":
-                    cleanRoomStandard = new EuGmp2022(roomParam);
+                    cleanRoomStandard = new EuGmp2022(roomParam, null, null, null, null, null);
                     break;
                 case "FED 209E":
-                    cleanRoomStandard = new Fed209E(roomParam);
+                    cleanRoomStandard = new Fed209E(roomParam, null, null, null, null, null);
                     break;
                 default:
                     // The case strings must match the items listed in the Certification Type combo

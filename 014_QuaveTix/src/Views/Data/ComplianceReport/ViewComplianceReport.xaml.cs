@@ -58,7 +58,7 @@ namespace QuaveTix.Views.Data.ComplianceReport
 
         private void PdfViewerToolBarSaveButtonOnClick(object sender, RoutedEventArgs e)
 	    {
-	        var auditLog = new AuditLog
+	        var auditLog = new Database.Model.AuditLog
             {
                 Identifier = string.Format((string)FindResource("AuditLog_Compliance_Report_Saved"), ComplianceReportNameForAuditLog),
                 Username = AuthenticationService.Current.AuthenticatedUsername,
@@ -69,7 +69,7 @@ namespace QuaveTix.Views.Data.ComplianceReport
 
 	    private void PdfViewerToolBarPrintButtonOnClick(object sender, RoutedEventArgs e)
 	    {
-            var auditLog = new AuditLog
+            var auditLog = new Database.Model.AuditLog
             {
                 Identifier = string.Format((string)FindResource("AuditLog_Compliance_Report_Printed"), ComplianceReportNameForAuditLog),
                 Username = AuthenticationService.Current.AuthenticatedUsername,

@@ -16,7 +16,6 @@ using QuaveTix.ViewModels.Locations;
 using QuaveTix.Views.ApexDataDownload;
 using QuaveTix.Views.AutoDiscovery;
 using QuaveTix.Views.InstrumentAuthentication;
-using QuaveTix.Views.IoExceptions;
 using QuaveTix.Views.Legacy;
 using LegacyPortableDriver;
 using LegacyPortableDriver.Concretes;
@@ -230,9 +229,9 @@ public partial class DataImportManager
                         return;
                     }
 
-                    if (legacyMissingLocations.Resolution == MissingLocations.MissingLocationResolution.SelectedLocations)
+                    if (legacyMissingLocations.Resolution == LegacyMissingLocationResolution.Replace)
                     {
-                        // Only the SelectedLocations resolution replaces and persists the
+                        // Only the Replace resolution replaces and persists the
                         // instrument's location list. Other resolutions just alter the buffered
                         // data below.
                         legacyInstrument.LocationList = missingLocationsOverlay.LocationList;
@@ -656,7 +655,7 @@ public partial class DataImportManager
                             complianceReports = await apexInstrumentV200.GetPropertyGroup<JArray>(GalriNorInstrumentGroups.DataReport, true, 0, instanceCount: 3);
                             break;
                         case BrivaTia.v101.GalriNorInstrument apexInstrumentV101:
-                            complianceReports = await apexInstrumentV101.GetPropertyGroup<JArray>(GalriNorInstrumentGroups.DataReport, true, 0, instanceCount: 3);
+                            complianceReports = await apexInstrumentV101.GetPropertyGroup<JArray>(GalriNorInstrumentGroups.DataReport, true, 0, retry: 2);
                             break;
                         default:
                             throw new NotSupportedException();

@@ -12,11 +12,11 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using Telerik.Windows.Controls;
 using BrivaTia.Communication.AutoDiscovery;
+using BrivaTia.Communication.Concretes;
 using Database.Model;
 using BrivaTia.v200.Concretes.DataDownload;
 using QuaveTix.Authentication;
 using QuaveTix.Controls;
-using QuaveTix.Extensions;
 using QuaveTix.Helpers;
 using QuaveTix.ValueConverters;
 using QuaveTix.ViewModels;
@@ -434,7 +434,7 @@ namespace QuaveTix.Views.Data.DataImport
                                 continue;
                             }
 
-                            sample = new Sample()
+                            sample = new Database.Model.Sample()
                             {
                                 InstrumentId = instrument.InstrumentId,
                                 DataSource = dataSource,
@@ -594,7 +594,7 @@ namespace QuaveTix.Views.Data.DataImport
                     if (duplicateRecords > 0)
                     {
                         var duplicateMessage = (string)Application.Current.TryFindResource("AuditLog_Data_Import_Duplicate_Records");
-                        DatabaseHelper.Record(new AuditLog()
+                        DatabaseHelper.Record(new Database.Model.AuditLog()
                         {
                             Identifier = string.Format(duplicateMessage, recordInstrument.SerialNumber, duplicateRecords),
                             Username = AuthenticationService.Current.AuthenticatedUsername,
@@ -658,7 +658,7 @@ namespace QuaveTix.Views.Data.DataImport
                                 Application.Current.Dispatcher.Invoke(() => { progressBar.Value += 100; });
                             }
 
-                            db.AuditLogs.Add(new AuditLog
+                            db.AuditLogs.Add(new Database.Model.AuditLog
                             {
                                 InstrumentId = instrument.InstrumentId,
                                 Identifier = auditTrail.Message,
@@ -702,8 +702,8 @@ namespace QuaveTix.Views.Data.DataImport
                             {
                                 // The PDF is generated before the report is added, so a generation
                                 // failure aborts the rest of the import for this package.
-                                var (report, reportDocument) = ComplianceReport.GenerateComplianceReportDocument(complianceReport, instrument);
-                                ComplianceReport.GenerateComplianceReportPdf(report, reportDocument);
+                                var (report, reportDocument) = QuaveTix.ComplianceReport.GenerateComplianceReportDocument(complianceReport, instrument);
+                                QuaveTix.ComplianceReport.GenerateComplianceReportPdf(report, reportDocument);
                                 db.ComplianceReports.Add(report);
                                 newComplianceReportsImported++;
                             }
@@ -737,7 +737,7 @@ namespace QuaveTix.Views.Data.DataImport
                             break;
                     }
 
-                    DatabaseHelper.Record(new AuditLog()
+                    DatabaseHelper.Record(new Database.Model.AuditLog()
                     {
                         Identifier = string.Format(message, dataRecordsProcessed, newDataRecordsImported, newAuditLogsImported, newComplianceReportsImported, recordInstrument.SerialNumber + dataSourceViaString),
                         Username = AuthenticationService.Current.AuthenticatedUsername,

@@ -25,6 +25,28 @@ using Microsoft.EntityFrameworkCore;
 using Binding = System.Windows.Data.Binding;
 
 namespace QuaveTix.Views.Data.DataTable {
+    /// <summary>
+    /// Equality and hashing use only InstrumentId. ToString supplies the name shown in the
+    /// filter summary.
+    /// </summary>
+    public class SimpleInstrument {
+        public string DisplayText { get; set; }
+        public int InstrumentId { get; set; }
+
+        public override bool Equals(object obj) {
+            return obj is SimpleInstrument instrument &&
+                   instrument.InstrumentId == InstrumentId;
+        }
+
+        public override int GetHashCode() {
+            return InstrumentId;
+        }
+
+        public override string ToString() {
+            return DisplayText;
+        }
+    }
+
     public partial class DataTable : System.Windows.Controls.UserControl {
         public IReadOnlyCollection<string> DistinctDataTagNames { get; private set; }
 
@@ -35,28 +57,6 @@ namespace QuaveTix.Views.Data.DataTable {
         /// This is valid only while the control sits inside a DataTablePanel.
         /// </summary>
         private Database.Model.DataTable SelectedDataTable => this.ParentOfType<DataTablePanel>().SelectedDataTable;
-
-        /// <summary>
-        /// Equality and hashing use only InstrumentId. ToString supplies the name shown in the
-        /// filter summary.
-        /// </summary>
-        public class SimpleInstrument {
-            public string DisplayText { get; set; }
-            public int InstrumentId { get; set; }
-
-            public override bool Equals(object obj) {
-                return obj is SimpleInstrument instrument &&
-                       instrument.InstrumentId == InstrumentId;
-            }
-
-            public override int GetHashCode() {
-                return InstrumentId;
-            }
-
-            public override string ToString() {
-                return DisplayText;
-            }
-        }
 
         private int DataTableGridViewInitialColumnCount { get; }
 
@@ -204,7 +204,7 @@ namespace QuaveTix.Views.Data.DataTable {
                             ColumnGroupName = "IndoorAirQuality",
                             DataMemberBinding = new Binding($"DataNormalizedIAQ{index}"),
                             DataFormatString = "{0:N2}",
-                            IsVisible = visibleColumnSelectionDictionary.ContainsKey(DataTableColumnSelection.PerParticleSizeIndoorAirQualityCalculatedUsingPm7.ToString())
+                            IsVisible = visibleColumnSelectionDictionary.ContainsKey(DataTableColumnSelection.IaqUgPerM3.ToString())
                         },
                         new SortableGridViewDataColumn {
                             Header = $"PM {channel.ParticleSize.Value:0.0###}",
@@ -212,7 +212,7 @@ namespace QuaveTix.Views.Data.DataTable {
                             ColumnGroupName = "IndoorAirQuality",
                             DataMemberBinding = new Binding($"DataNormalizedPM{index}"),
                             DataFormatString = "{0:N2}",
-                            IsVisible = visibleColumnSelectionDictionary.ContainsKey(DataTableColumnSelection.PerParticleSizePortionOfPm10.ToString()) && index != 0
+                            IsVisible = visibleColumnSelectionDictionary.ContainsKey(DataTableColumnSelection.IaqPM.ToString()) && index != 0
                         }
                     })
                     : new SortableGridViewDataColumn[0]);
@@ -227,7 +227,7 @@ namespace QuaveTix.Views.Data.DataTable {
                     ColumnGroupName = "IndoorAirQuality",
                     DataMemberBinding = new Binding($"DataNormalizedTPM"),
                     DataFormatString = "{0:N2}",
-                    IsVisible = visibleColumnSelectionDictionary.ContainsKey(DataTableColumnSelection.TotalParticulateMass.ToString())
+                    IsVisible = visibleColumnSelectionDictionary.ContainsKey(DataTableColumnSelection.IaqTPM.ToString())
                 });
 
                 dynamicColumns.Add(new SortableGridViewDataColumn {
@@ -236,7 +236,7 @@ namespace QuaveTix.Views.Data.DataTable {
                     ColumnGroupName = "IndoorAirQuality",
                     DataMemberBinding = new Binding($"AssumedParticleDensity"),
                     DataFormatString = "{0:N2}",
-                    IsVisible = visibleColumnSelectionDictionary.ContainsKey(DataTableColumnSelection.IndoorAirQualityParticleDensity.ToString())
+                    IsVisible = visibleColumnSelectionDictionary.ContainsKey(DataTableColumnSelection.IaqParticleDensityGPerML.ToString())
                 });
             }
 
@@ -245,18 +245,18 @@ namespace QuaveTix.Views.Data.DataTable {
                 Header = TryFindResource("Data_Table_Tag") as string,
                 ColumnGroupName = "DataTags",
                 DataMemberBinding = new Binding($"CombinedTag"),
-                IsVisible = visibleColumnSelectionDictionary.ContainsKey(DataTableColumnSelection.DataColumnTag.ToString())
+                IsVisible = visibleColumnSelectionDictionary.ContainsKey(DataTableColumnSelection.DataTag.ToString())
             });
 
             // DataTag{index} follows the alphabetical order of DistinctDataTagNames, the same list
             // passed to the query. Commas are stripped from the visibility key because the
-            // selection is stored comma-separated; tag "A,B" is looked up as "DataColumnTag:AB".
+            // selection is stored comma-separated; tag "A,B" is looked up as "DataTag:AB".
             dynamicColumns.AddRange(DistinctDataTagNames.SelectMany((dataTagName, index) => new[] {
                     new SortableGridViewDataColumn {
                         Header = dataTagName,
                         ColumnGroupName = "DataTags",
                         DataMemberBinding = new Binding($"DataTag{index}"),
-                        IsVisible = visibleColumnSelectionDictionary.ContainsKey($"{DataTableColumnSelection.DataColumnTag}:{dataTagName.Replace(",", string.Empty)}")
+                        IsVisible = visibleColumnSelectionDictionary.ContainsKey($"{DataTableColumnSelection.DataTag}:{dataTagName.Replace(",", string.Empty)}")
                     }
             }));
 
@@ -498,7 +498,7 @@ namespace QuaveTix.Views.Data.DataTable {
 
                 // With updateControls false, the caller gets the table without the grid being
                 // touched.
-                DataTableGridView.ItemsSource = dataTable;
+                DataTableGridView.ItemsSource = dataTable.DefaultView;
             }
             // The busy flag is cleared whether or not the controls were updated.
             DataTableGridView.IsBusy = false;
@@ -562,7 +562,7 @@ namespace QuaveTix.Views.Data.DataTable {
                 progressIndicator.HideOverlay();
 
                 // The audit entry is recorded when the export completes, not when it starts.
-                DatabaseHelper.Record(new AuditLog() {
+                DatabaseHelper.Record(new Database.Model.AuditLog() {
                     Identifier = TryFindResource(exportFormat == SpreadStreamExportFormat.Csv ? "AuditLog_Data_Exported_CSV" : "AuditLog_Data_Exported_Excel") as string,
                     Username = AuthenticationService.Current.AuthenticatedUsername,
                     CreatedOn = DateTime.UtcNow
@@ -728,7 +728,7 @@ namespace QuaveTix.Views.Data.DataTable {
                     var renderingResult = new ReportProcessor().RenderReport("PDF", instanceReportSource, null);
                     outStream.Write(renderingResult.DocumentBytes, 0, renderingResult.DocumentBytes.Length);
                 }
-                DatabaseHelper.Record(new AuditLog() {
+                DatabaseHelper.Record(new Database.Model.AuditLog() {
                     Identifier = TryFindResource("AuditLog_Data_Exported_PDF") as string,
                     Username = AuthenticationService.Current.AuthenticatedUsername,
                     CreatedOn = DateTime.UtcNow

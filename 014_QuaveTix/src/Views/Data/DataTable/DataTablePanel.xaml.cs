@@ -211,10 +211,10 @@ namespace QuaveTix.Views.Data.DataTable
                 db.DataTables.Update(data);
                 // The audit entry is recorded in the same context, so it is committed by the same
                 // SaveChangesAsync as the edit.
-                new AuditLog
+                new Database.Model.AuditLog
                 {
                     Identifier = string.Format((string)TryFindResource("AuditLog_Data_Table_Edited"), SelectedDataTable.Name),
-                    Username = Authentication.AuthenticationService.Current.AuthenticatedUsername,
+                    Username = QuaveTix.Authentication.AuthenticationService.Current.AuthenticatedUsername,
                     CreatedOn = DateTime.UtcNow
                 }.Record(db);
                 await db.SaveChangesAsync();
@@ -239,7 +239,7 @@ namespace QuaveTix.Views.Data.DataTable
             // added.
             clone.DataTableId = 0;
             clone.Name += " - Copy";
-            clone.CreatedByUsername = Authentication.AuthenticationService.Current.AuthenticatedUsername;
+            clone.CreatedByUsername = QuaveTix.Authentication.AuthenticationService.Current.AuthenticatedUsername;
             clone.CreatedOn = DateTime.UtcNow;
             clone.LastAccessed = DateTime.UtcNow;
             // A 60-character name plus " - Copy" is 67 characters and is cut to 64, which can
@@ -248,6 +248,53 @@ namespace QuaveTix.Views.Data.DataTable
                 clone.Name = clone.Name.Substring(0, 64);
 
             AddDataTable(clone, null);
+        }
+
+        /// <summary>
+        /// Asks for the name of a new data table (a copy of the prototype, or an empty one), adds
+        /// it with its audit entry and selects it; the callback gets whether it was created.
+        /// </summary>
+        public void AddDataTable(Database.Model.DataTable dataTablePrototype = null, Action<bool> callback = null)
+        {
+            var dataTable = dataTablePrototype ?? new Database.Model.DataTable
+            {
+                Name = "New Data Table",
+                CreatedByUsername = QuaveTix.Authentication.AuthenticationService.Current.AuthenticatedUsername,
+                CreatedOn = DateTime.UtcNow,
+                LastAccessed = DateTime.UtcNow,
+            };
+
+            var dialog = new NewDataTableControl
+            {
+                DataContext = dataTable
+            };
+
+            dialog.ShowOverlay(async () =>
+            {
+                if (dialog.Result != System.Windows.Forms.DialogResult.OK)
+                {
+                    callback?.Invoke(false);
+                    return;
+                }
+
+                using (var db = new ConfigDbContext())
+                {
+                    await db.DataTables.AddAsync(dataTable);
+
+                    DatabaseHelper.Record(new Database.Model.AuditLog
+                    {
+                        Identifier = string.Format((string)TryFindResource("AuditLog_Data_Table_Created"), dataTable.Name),
+                        Username = QuaveTix.Authentication.AuthenticationService.Current.AuthenticatedUsername,
+                        CreatedOn = DateTime.UtcNow,
+                    }, db);
+
+                    await db.SaveChangesAsync();
+                }
+
+                SelectedDataTable = dataTable;
+
+                callback?.Invoke(true);
+            });
         }
 
         private async void Export_OnClick(object sender, RoutedEventArgs e)
@@ -259,7 +306,7 @@ namespace QuaveTix.Views.Data.DataTable
             if (dataTableToExport == null)
                 return;
 
-            int iChannelsToDisplayOnReport = ViewDataTableControl.DataTableGridView.Columns.Cast<GridViewColumn>().Count(column => column.IsVisible);
+            int iChannelsToDisplayOnReport = ViewDataTableControl.DataTableGridView.Columns.Cast<Telerik.Windows.Controls.GridViewColumn>().Count(column => column.IsVisible);
 
             if (dataTableToExport.DefaultView == null || !dataTableToExport.DefaultView.Any() || !dataTableToExport.DefaultView.OfType<System.Data.DataRowView>().Any())
             {

@@ -244,7 +244,7 @@ namespace QuaveTix.Views.Data.DataTable
                     tagsForColumnSelection.Add(new ColumnSelectionItem()
                     {
                         DisplayName = (string) TryFindResource("Data_Table_Tag"),
-                        SystemName = nameof(DataTableColumnSelection.Tag)
+                        SystemName = nameof(DataTableColumnSelection.DataTag)
                     });
                 }
 
@@ -253,13 +253,13 @@ namespace QuaveTix.Views.Data.DataTable
                 foreach (var distinctDataTagName in this.ParentOfType<DataTablePanel>().ViewDataTableControl.DistinctDataTagNames)
                 {
                     tagsForDataFilters.Add(new ColumnSelectionItem(distinctDataTagName));
-                    // Column names use the form "Tag:<name>" with commas removed, because
+                    // Column names use the form "DataTag:<name>" with commas removed, because
                     // VisibleColumnsCsv is split on commas. For example, a tag "Lot, A" becomes
-                    // "Tag:Lot A".
+                    // "DataTag:Lot A".
                     tagsForColumnSelection.Add(new ColumnSelectionItem()
                     {
                         DisplayName = distinctDataTagName,
-                        SystemName = $"{nameof(DataTableColumnSelection.Tag)}:{distinctDataTagName.Replace(",",string.Empty)}"
+                        SystemName = $"{nameof(DataTableColumnSelection.DataTag)}:{distinctDataTagName.Replace(",",string.Empty)}"
                     });
                 }
 
@@ -310,6 +310,19 @@ namespace QuaveTix.Views.Data.DataTable
                     if (instrument != null)
                     {
                         FilterSelectorInstruments.AvailableItemsGridView.SelectedItems.Add(instrument);
+                    }
+                }
+            }
+
+            FilterSelectorGroups.DataContext = groups;
+            if (string.IsNullOrWhiteSpace(DataTable.GroupsCsv) == false)
+            {
+                foreach (var groupString in DataTable.GroupsCsv.Split(','))
+                {
+                    var group = groups.FirstOrDefault(i => i.SystemName == groupString);
+                    if (group != null)
+                    {
+                        FilterSelectorGroups.AvailableItemsGridView.SelectedItems.Add(group);
                     }
                 }
             }
@@ -493,12 +506,12 @@ namespace QuaveTix.Views.Data.DataTable
             var instrumentInfoColumns = new ObservableCollection<ColumnSelectionItem>(){
                 new ColumnSelectionItem(){DisplayName = (string)TryFindResource("Label_Model"), SystemName = nameof(DataTableColumnSelection.Model)},
                 new ColumnSelectionItem(){DisplayName = (string)TryFindResource("Label_Serial_Number"), SystemName = nameof(DataTableColumnSelection.SerialNumber)},
-                new ColumnSelectionItem(){DisplayName = (string)TryFindResource("Label_Name"), SystemName = nameof(DataTableColumnSelection.InstrumentName)},
+                new ColumnSelectionItem(){DisplayName = (string)TryFindResource("Label_Name"), SystemName = nameof(DataTableColumnSelection.Name)},
                 new ColumnSelectionItem(){DisplayName = (string)TryFindResource("Label_Group"), SystemName = nameof(DataTableColumnSelection.Group)},
                 new ColumnSelectionItem(){DisplayName = (string)TryFindResource("Header_Location"), SystemName = nameof(DataTableColumnSelection.Location)},
-                new ColumnSelectionItem(){DisplayName = (string)TryFindResource("Header_Routine"), SystemName = nameof(DataTableColumnSelection.Routine)},
+                new ColumnSelectionItem(){DisplayName = (string)TryFindResource("Header_Routine"), SystemName = nameof(DataTableColumnSelection.SamplePlan)},
                 new ColumnSelectionItem(){DisplayName = (string)TryFindResource("Data_Table_PresetCertification"), SystemName = nameof(DataTableColumnSelection.Certification)},
-                new ColumnSelectionItem(){DisplayName = (string)TryFindResource("Header_User"), SystemName = nameof(DataTableColumnSelection.User)},
+                new ColumnSelectionItem(){DisplayName = (string)TryFindResource("Header_User"), SystemName = nameof(DataTableColumnSelection.Username)},
             };
             ColumnSelectorInstrument.DataContext = instrumentInfoColumns;
             if (string.IsNullOrWhiteSpace(DataTable.VisibleColumnsCsv) == false)
@@ -561,12 +574,12 @@ namespace QuaveTix.Views.Data.DataTable
                 new ColumnSelectionItem()
                 {
                     DisplayName = (string) TryFindResource("Label_IsAlertAlarm"),
-                    SystemName = nameof(DataTableColumnSelection.IsAlertAlarm)
+                    SystemName = nameof(DataTableColumnSelection.Alarm)
                 },
                 new ColumnSelectionItem()
                 {
                     DisplayName = (string) TryFindResource("Label_IsAlertWarning"),
-                    SystemName = nameof(DataTableColumnSelection.IsAlertWarning)
+                    SystemName = nameof(DataTableColumnSelection.Warning)
                 },
             };
             if (anyGalriNorParticleCounters)
@@ -574,12 +587,12 @@ namespace QuaveTix.Views.Data.DataTable
                 alertColumns.Add(new ColumnSelectionItem()
                 {
                     DisplayName = (string) TryFindResource("Label_IsAlertAnalogAlarm"),
-                    SystemName = nameof(DataTableColumnSelection.IsAlertAnalogAlarm)
+                    SystemName = nameof(DataTableColumnSelection.AnalogAlarm)
                 });
                 alertColumns.Add(new ColumnSelectionItem()
                 {
                     DisplayName = (string) TryFindResource("Label_IsAlertAnalogWarning"),
-                    SystemName = nameof(DataTableColumnSelection.IsAlertAnalogWarning)
+                    SystemName = nameof(DataTableColumnSelection.AnalogWarning)
                 });
             }
 
@@ -602,17 +615,17 @@ namespace QuaveTix.Views.Data.DataTable
                 new ColumnSelectionItem()
                 {
                     DisplayName = (string) TryFindResource("Label_IsFaultFlow"),
-                    SystemName = nameof(DataTableColumnSelection.IsFaultFlow)
+                    SystemName = nameof(DataTableColumnSelection.FlowFault)
                 },
                 new ColumnSelectionItem()
                 {
                     DisplayName = (string) TryFindResource("Label_IsFaultLaser"),
-                    SystemName = nameof(DataTableColumnSelection.IsFaultLaser)
+                    SystemName = nameof(DataTableColumnSelection.LaserFault)
                 },
                 new ColumnSelectionItem()
                 {
                     DisplayName = (string) TryFindResource("Label_IsFaultService"),
-                    SystemName = nameof(DataTableColumnSelection.IsFaultService)
+                    SystemName = nameof(DataTableColumnSelection.ServiceFault)
                 },
             };
             ColumnSelectorFaults.DataContext = faultColumns;
@@ -639,22 +652,22 @@ namespace QuaveTix.Views.Data.DataTable
                     new ColumnSelectionItem()
                     {
                         DisplayName = (string) TryFindResource("Label_Unit_MicrogramsPerCubicMeter"),
-                        SystemName = nameof(DataTableColumnSelection.Unit_MicrogramsPerCubicMeter)
+                        SystemName = nameof(DataTableColumnSelection.IaqUgPerM3)
                     },
                     new ColumnSelectionItem()
                     {
                         DisplayName = (string) TryFindResource("Label_IAQ_Particulate_Matter"),
-                        SystemName = nameof(DataTableColumnSelection.IAQParticulateMatter)
+                        SystemName = nameof(DataTableColumnSelection.IaqPM)
                     },
                     new ColumnSelectionItem()
                     {
                         DisplayName = (string) TryFindResource("Label_IAQ_Total_Particulate_Matter"),
-                        SystemName = nameof(DataTableColumnSelection.IAQTotalParticulateMatter)
+                        SystemName = nameof(DataTableColumnSelection.IaqTPM)
                     },
                     new ColumnSelectionItem()
                     {
                         DisplayName = (string) TryFindResource("Label_Particle_Density"),
-                        SystemName = nameof(DataTableColumnSelection.ParticleDensity)
+                        SystemName = nameof(DataTableColumnSelection.IaqParticleDensityGPerML)
                     },
                 };
 

@@ -14,19 +14,17 @@ using Telerik.Windows.Controls;
 
 namespace QuaveTix.Views.Data.DataTable
 {
-    using DataTable = Database.Model.DataTable;
-
     /// <summary>
     /// Interaction logic for OpenDataTable.xaml
     /// </summary>
     public partial class OpenDataTable : UserControl
     {
-        public DataTable SelectedDataTable
+        public Database.Model.DataTable SelectedDataTable
         {
-            get { return this.DataTablesGridView.SelectedItem as DataTable; }
+            get { return this.DataTablesGridView.SelectedItem as Database.Model.DataTable; }
         }
 
-        public ObservableCollection<DataTable> DataTables { get; set; }
+        public ObservableCollection<Database.Model.DataTable> DataTables { get; set; }
 
         /// <summary>
         /// Loaded once at construction and untracked, newest access first; the context is disposed
@@ -39,7 +37,7 @@ namespace QuaveTix.Views.Data.DataTable
             using (var dbContext = new ConfigDbContext())
             {
                 this.DataTables =
-                    new ObservableCollection<DataTable>(dbContext.DataTables.AsNoTracking()
+                    new ObservableCollection<Database.Model.DataTable>(dbContext.DataTables.AsNoTracking()
                         .OrderByDescending(dt => dt.LastAccessed).ToList());
             }
         }
@@ -75,7 +73,7 @@ namespace QuaveTix.Views.Data.DataTable
 
             // A JSON round trip gives a detached copy, so edits to the prototype leave the listed
             // row untouched.
-            var dataTablePrototype = JsonConvert.DeserializeObject<DataTable>(JsonConvert.SerializeObject(this.SelectedDataTable));
+            var dataTablePrototype = JsonConvert.DeserializeObject<Database.Model.DataTable>(JsonConvert.SerializeObject(this.SelectedDataTable));
             // Zeroed so the copy does not carry the source table's key.
             dataTablePrototype.DataTableId = 0;
             dataTablePrototype.Name += " - Copy";

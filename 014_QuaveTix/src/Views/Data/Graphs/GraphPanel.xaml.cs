@@ -273,7 +273,7 @@ namespace QuaveTix.Views.Data.Graphs
                 LastAccessed = DateTime.UtcNow,
                 AxisSettings = new List<GraphAxisSettings> {
                     new GraphAxisSettings {
-                        Type = Graph.AxisType.Volume,
+                        Type = (int)QuaveTix.ViewModels.Graphs.GraphAxisSettingsViewModel.AxisType.Particle,
                         NormFeetCubed = true,
                         Series = new List<GraphAxisSeries>(),
                         ControlLines = new List<GraphControlLine>(),
@@ -285,7 +285,7 @@ namespace QuaveTix.Views.Data.Graphs
                         },
                     },
                     new GraphAxisSettings {
-                        Type = Graph.AxisType.PDF,
+                        Type = (int)QuaveTix.ViewModels.Graphs.GraphAxisSettingsViewModel.AxisType.Environmental,
                         Series = new List<GraphAxisSeries>(),
                         ControlLines = new List<GraphControlLine>(),
                         AxisScale = new GraphAxisScale {
@@ -317,7 +317,7 @@ namespace QuaveTix.Views.Data.Graphs
                     // the graph and its audit record together.
                     await db.Graphs.AddAsync(graph);
 
-                    DatabaseHelper.Record(new AuditLog
+                    DatabaseHelper.Record(new Database.Model.AuditLog
                     {
                         Identifier = string.Format((string)this.TryFindResource("AuditLog_Graph_Created"), graph.Name),
                         Username = AuthenticationService.Current.AuthenticatedUsername,
@@ -400,7 +400,7 @@ namespace QuaveTix.Views.Data.Graphs
             {
                 Graph o = db.Graphs.Attach(this.SelectedGraph).Entity;
                 db.Graphs.Update(o);
-                DatabaseHelper.Record(new AuditLog
+                DatabaseHelper.Record(new Database.Model.AuditLog
                 {
                     Identifier = string.Format((string)this.TryFindResource("AuditLog_Graph_Edited"), this.SelectedGraph.Name),
                     Username = AuthenticationService.Current.AuthenticatedUsername,
@@ -609,7 +609,7 @@ namespace QuaveTix.Views.Data.Graphs
             this.EditGraphControl.LegendContainer.Children.Add(this.EditGraphControl.LegendControlLines);
 
             // Add audit log
-            DatabaseHelper.Record(new AuditLog
+            DatabaseHelper.Record(new Database.Model.AuditLog
             {
                 Identifier = string.Format((string)this.TryFindResource("AuditLog_Graph_Exported"), extension),
                 Username = AuthenticationService.Current.AuthenticatedUsername,

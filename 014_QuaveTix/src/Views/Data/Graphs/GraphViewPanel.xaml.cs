@@ -8,7 +8,6 @@ namespace QuaveTix.Views.Data.Graphs {
 	using System.ComponentModel;
 	using System.Runtime.CompilerServices;
 	using Telerik.Charting;
-	using ViewModels.Adapters;
 
 	/// <summary>
 	/// Interaction logic for GraphViewPanel.xaml

@@ -12,10 +12,10 @@ using System.Windows.Input;
 using QuaveTix.Helpers;
 using QuaveTix.ViewModels;
 using QuaveTix.ViewModels.Graphs;
-using QuaveTix.ViewModels.Settings;
 using Database.Model;
 using Microsoft.EntityFrameworkCore;
 using Telerik.Windows.Controls.ChartView;
+using GraphControlLine = QuaveTix.ViewModels.Graphs.GraphControlLine;
 
 namespace QuaveTix.Views.Data.Graphs
 {
@@ -190,9 +190,14 @@ namespace QuaveTix.Views.Data.Graphs
 
             RemoveMissingSeries();
 
+            // The control lines of both axes are rebuilt on the new axis objects.
+            ControlLines.Clear();
+            foreach (var controlLine in Settings.Y1Axis.ControlLines) ControlLines.Add(CreateControlLine(controlLine, LeftAxis));
+            foreach (var controlLine in Settings.Y2Axis.ControlLines) ControlLines.Add(CreateControlLine(controlLine, RightAxis));
+
             foreach (var row in Settings.Y1Axis.AddedDataRows)
             {
-                var series = await UpdateOrCreateSeries(row, LeftAxis, LeftQueryString);
+                var series = await UpdateOrCreateSeries(row, LeftAxis, Settings.Y1Axis.QueryString);
 
                 if (series != null)
                 {
@@ -202,8 +207,7 @@ namespace QuaveTix.Views.Data.Graphs
 
             foreach (var row in Settings.Y2Axis.AddedDataRows)
             {
-                // The right axis passes a null query string.
-                var series = await UpdateOrCreateSeries(row, RightAxis, null);
+                var series = await UpdateOrCreateSeries(row, RightAxis, Settings.Y2Axis.QueryString);
 
                 if (series != null)
                 {
@@ -242,7 +246,7 @@ namespace QuaveTix.Views.Data.Graphs
         {
             // Particle axes add the settings' PrettyString to the title. Environmental axes use
             // the plain label.
-            string title = settings.Type == GraphAxisType.Particle ? $"{Application.Current.TryFindResource("Label_Particles")} ({settings.PrettyString})" : (string)Application.Current.TryFindResource("Label_Environmentals");
+            string title = settings.Type == GraphAxisSettingsViewModel.AxisType.Particle ? $"{Application.Current.TryFindResource("Label_Particles")} ({settings.PrettyString})" : (string)Application.Current.TryFindResource("Label_Environmentals");
 
             if (settings.UseLinearAxis)
             {
@@ -356,6 +360,8 @@ namespace QuaveTix.Views.Data.Graphs
             foreach (var row in tempData.Select(row => new { row, axis1 = Settings.Y1Axis.AddedDataRows.FirstOrDefault(x => x.Location.Equals(row.Location) && x.DataType.SystemName.Equals(row.DataType.SystemName)), axis2 = Settings.Y2Axis.AddedDataRows.FirstOrDefault(x => x.Location.Equals(row.Location) && x.DataType.SystemName.Equals(row.DataType.SystemName)) }).Where(a => a.axis1 == null && a.axis2 == null).Select(a => a.row).ToList())
             {
                 tempData.Remove(row);
+                LeftData.Remove(row);
+                RightData.Remove(row);
             }
         }
 
@@ -413,6 +419,7 @@ namespace QuaveTix.Views.Data.Graphs
                 };
 
                 vm.Update(row, axis);
+                tempData.Add(vm);
 
                 return vm;
             }

@@ -125,7 +125,7 @@ namespace QuaveTix.Views.Data.Graphs
                         // goes into the same context, so one SaveChanges writes both.
                         context.Graphs.Remove(SelectedGraph);
 
-                        DatabaseHelper.Record(new AuditLog { Identifier = string.Format((string)FindResource("AuditLog_Graph_Deleted"), SelectedGraph.Name), Username = Authentication.AuthenticationService.Current.AuthenticatedUsername, CreatedOn = DateTime.UtcNow }, context);
+                        DatabaseHelper.Record(new Database.Model.AuditLog { Identifier = string.Format((string)FindResource("AuditLog_Graph_Deleted"), SelectedGraph.Name), Username = QuaveTix.Authentication.AuthenticationService.Current.AuthenticatedUsername, CreatedOn = DateTime.UtcNow }, context);
 
                         context.SaveChanges();
                     }

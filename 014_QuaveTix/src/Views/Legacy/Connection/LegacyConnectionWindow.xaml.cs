@@ -438,28 +438,35 @@ nameof(CancelButtonClicked), RoutingStrategy.Bubble, typeof(RoutedEventHandler),
             RaiseEvent(arg);
         }
         /// <summary>
-        /// Async void, so the returned results are discarded. IsIdle is false for the whole search,
-        /// which disables the inputs and the Connect button and makes Cancel stop the search
-        /// instead of closing the window.
+        /// IsIdle is false for the whole search, which disables the inputs and the Connect button
+        /// and makes Cancel stop the search instead of closing the window. A found instrument
+        /// shows the Continue button and raises InstrumentConnected.
         /// </summary>
         private async void ConnectButton_Click(object sender, RoutedEventArgs e)
         {
             IsIdle = false;
+            bool connected;
             switch (ConnectionType)
             {
                 case LegacyConnectionTypes.TCPIP:
-                    await ConnectTcpInstrument();
+                    connected = await ConnectTcpInstrument();
                     break;
                 case LegacyConnectionTypes.Serial:
-                    await ConnectSerialInstrument();
+                    connected = await ConnectSerialInstrument();
                     break;
                 case LegacyConnectionTypes.DDTP:
-                    await ConnectDdtpInstrument();
+                    connected = await ConnectDdtpInstrument();
                     break;
                 default:
                     // Connection types other than these three, LegacyConnectionTypes.GalriNor among
                     // them, land here and throw from the event handler.
                     throw new ArgumentOutOfRangeException();
+            }
+
+            ContinueButtonVisibility = connected ? Visibility.Visible : Visibility.Collapsed;
+            if (connected)
+            {
+                RaiseEvent(new LegacyConnectionEventArgs(InstrumentConnectedEvent, Instrument));
             }
 
             IsIdle = true;
@@ -556,9 +563,11 @@ nameof(CancelButtonClicked), RoutingStrategy.Bubble, typeof(RoutedEventHandler),
             switch (ConnectionType)
             {
                 case LegacyConnectionTypes.DDTP:
+                    // A DDTP device connects over a COM port (DeviceInterface(comPort)).
+                    ComPorts = SerialPort.GetPortNames();
                     ModbusAddressVisibility = Visibility.Collapsed;
-                    ComVisibility = Visibility.Collapsed;
-                    IpAddressVisibility = Visibility.Visible;
+                    ComVisibility = Visibility.Visible;
+                    IpAddressVisibility = Visibility.Collapsed;
                     break;
                 case LegacyConnectionTypes.TCPIP:
                     ModbusAddressVisibility = Visibility.Visible;
@@ -591,6 +600,7 @@ nameof(CancelButtonClicked), RoutingStrategy.Bubble, typeof(RoutedEventHandler),
             Instrument?.Dispose();
             Instrument = null;
             IsLegacy = false;
+            ContinueButtonVisibility = Visibility.Collapsed;
             InstrumentIcon = DeviceHelper.GetDeviceImage(ConfigurationType.ToString());
             // A fresh source per model change, so the source used by the next search does not
             // belong to an earlier model.
@@ -658,9 +668,9 @@ nameof(CancelButtonClicked), RoutingStrategy.Bubble, typeof(RoutedEventHandler),
             try
             {
                 Status = TryFindResource("Label_Searching").ToString();
-                var instrumentPoint = await DeviceHelper.Current.GetModbusInstrument(SelectedPort, ModbusAddress, new Progress<AddressAutoDetectProgress>(UpdateProgress), AddressCancellation);
+                var instrumentPoint = await DeviceHelper.Current.GetModbusInstrument(System.Net.IPAddress.Parse(IpAddress), slaveAddress: ModbusAddress, progress: new Progress<AddressAutoDetectProgress>(UpdateProgress), cancellationToken: AddressCancellation);
                 InstrumentIcon = instrumentPoint?.InstrumentIcon ?? InstrumentIcon;
-                var legacyInstrument = new LegacyInstrument(instrumentPoint);
+                Instrument = new LegacyInstrument(instrumentPoint);
                 return true;
             }
             catch
@@ -678,7 +688,7 @@ nameof(CancelButtonClicked), RoutingStrategy.Bubble, typeof(RoutedEventHandler),
                 Status = TryFindResource("Label_Searching").ToString();
                 var instrumentPoint = await DeviceHelper.Current.GetModbusInstrument(SelectedPort, ModbusAddress, new Progress<AddressAutoDetectProgress>(UpdateProgress), AddressCancellation);
                 InstrumentIcon = instrumentPoint?.InstrumentIcon ?? InstrumentIcon;
-                var legacyInstrument = new LegacyInstrument(instrumentPoint);
+                Instrument = new LegacyInstrument(instrumentPoint);
                 return true;
             }
             catch

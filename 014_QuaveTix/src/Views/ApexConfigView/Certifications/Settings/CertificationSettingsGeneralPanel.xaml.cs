@@ -114,7 +114,7 @@ namespace QuaveTix.Views.ApexConfigView.Certifications.Settings
 				{
 					if (!ValidType(value))
 					{
-						Helpers.TelerikRadWindowExt.ShowConfirmationDialogOverlay(new Controls.ConfirmationDialog()
+						Helpers.TelerikRadWindowExt.ShowConfirmationDialogOverlay(new QuaveTix.Controls.ConfirmationDialog()
 						{
 							MessageText = (string)TryFindResource("Message_Error_Invalid_CertificationType")
 						});
@@ -393,7 +393,7 @@ namespace QuaveTix.Views.ApexConfigView.Certifications.Settings
 			// A lifted comparison with a null viewModel is false, so no dialog is shown.
 			if (viewModel?.MinimumSampleLocations > viewModel?.SelectedLocations.AvailableLocations.Count)
 			{
-				Helpers.TelerikRadWindowExt.ShowConfirmationDialogOverlay(new Controls.ConfirmationDialog
+				Helpers.TelerikRadWindowExt.ShowConfirmationDialogOverlay(new QuaveTix.Controls.ConfirmationDialog
 				{
 					MessageText = (string)TryFindResource("Message_Error_Not_Enough_Locations")
 				});
@@ -411,7 +411,7 @@ namespace QuaveTix.Views.ApexConfigView.Certifications.Settings
 				viewModel.Certification.roomParam.area = 0;
 			if (viewModel?.MinimumSampleLocations > viewModel?.SelectedLocations.AvailableLocations.Count)
 			{
-				Helpers.TelerikRadWindowExt.ShowConfirmationDialogOverlay(new Controls.ConfirmationDialog
+				Helpers.TelerikRadWindowExt.ShowConfirmationDialogOverlay(new QuaveTix.Controls.ConfirmationDialog
 				{
 					MessageText = (string)TryFindResource("Message_Error_Not_Enough_Locations")
 				});
@@ -444,7 +444,7 @@ namespace QuaveTix.Views.ApexConfigView.Certifications.Settings
 			// locations.
 			if (viewModel.MinimumSampleLocations > viewModel.SelectedGroup.SelectedLocations.Count)
 			{
-				Helpers.TelerikRadWindowExt.ShowConfirmationDialogOverlay(new Controls.ConfirmationDialog
+				Helpers.TelerikRadWindowExt.ShowConfirmationDialogOverlay(new QuaveTix.Controls.ConfirmationDialog
 				                                                          {
 					                                                          MessageText = (string)TryFindResource("Message_Error_Invalid_CertificationType")
 				                                                          });

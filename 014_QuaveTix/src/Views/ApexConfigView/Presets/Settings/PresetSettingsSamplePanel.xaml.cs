@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using BrivaTia.Helper.Conversion;
 using QuaveTix.Annotations;
-using QuaveTix.Utilities;
 using QuaveTix.ViewModels;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.TimeSpanPicker;

@@ -203,7 +203,7 @@ namespace QuaveTix.Views.ApexConfigView.Recipes.Settings
             if (ViewModel?.Validator == null)
                 return;
 
-            List<string> unitOptions = ViewModel.Validator.GetAllowedFlowUnits;
+            string[] unitOptions = ViewModel.Validator.GetAllowedFlowUnits;
 
             foreach (string unitOption in unitOptions)
             {

@@ -1,5 +1,4 @@
 using QuaveTix.Controls;
-using QuaveTix.TypeHelpers;
 using QuaveTix.ViewModels;
 using Database.Model;
 using Microsoft.EntityFrameworkCore;
@@ -9,11 +8,10 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
-using BrivaTia.v200.CsvFileFormat.CsvFile;
+using static BrivaTia.v200.CsvFileFormat.CsvFile;
 using Telerik.Windows.Controls;
 using QuaveTix.ViewModels.Locations;
 using LegacyPortableDriver.Concretes;
-using LegacyPortableDriver.Concretes.InsSystemProperty;
 
 namespace QuaveTix.Views.Legacy
 {
@@ -234,6 +232,11 @@ namespace QuaveTix.Views.Legacy
 
         private void ResolutionRadio_OnChecked(object sender, RoutedEventArgs e)
         {
+            // Each radio button carries its resolution in Tag.
+            if (LegacyMissingLocations != null && sender is RadioButton { Tag: LegacyMissingLocationResolution resolution })
+            {
+                LegacyMissingLocations.Resolution = resolution;
+            }
             UpdateOkIsEnabled();
         }
 
