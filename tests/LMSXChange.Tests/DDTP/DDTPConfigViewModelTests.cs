@@ -1,9 +1,12 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using DDTPControls;
 using DDTPDevice;
 using DDTPInterface.Model.DDTPDevice;
+using Database.Model;
+using Microsoft.EntityFrameworkCore;
 using QuaveTix.ViewModels.ConfigFiles;
 using Xunit;
 
@@ -14,8 +17,17 @@ namespace LMSXChange.Tests.DDTP
     /// change one and save it, drive a manifold. The device is the stand-in, holding a value for
     /// every property of the command table.
     /// </summary>
+    [Collection("LMSXChange.db")]
     public class DDTPConfigViewModelTests
     {
+        // The view models store the instrument they open: the database is migrated first, as at start.
+        public DDTPConfigViewModelTests()
+        {
+            Directory.CreateDirectory(ConfigDbContext.AppDataPath);
+            using (var db = new ConfigDbContext())
+                db.Database.Migrate();
+        }
+
         private static Dictionary<string, string> DeviceState(params (string Name, string Value)[] values)
         {
             var table = System.Xml.Linq.XDocument.Load(typeof(DeviceInterface).Assembly

@@ -38,16 +38,15 @@ namespace LMSXChange.Tests.Dcon
                 Assert.True(point.Initialize());
 
                 Assert.True(point.StartFullCacheDownload());
-                for (int wait = 0; wait < 100 && records.Count < 3; wait++)
+                // A live scan may send a record meanwhile: only the downloaded (historic) ones count.
+                Func<List<IDeviceRecord>> historic = () => { lock (records) return records.Where(r => r.Type == SampleType.Historic.ToString()).ToList(); };
+                for (int wait = 0; wait < 100 && historic().Count < 3; wait++)
                     Thread.Sleep(100);
                 Thread.Sleep(500);
 
-                lock (records)
-                {
-                    Assert.Equal(new[] { "3.2", "3.1", "3" }, records.Select(r => ((ChannelRecord)r.Channels.Single()).Value));
-                    Assert.All(records, r => Assert.Equal(SampleType.Historic.ToString(), r.Type));
-                    Assert.Equal(start, records.Last().TimeStamp.Value.DateTime);
-                }
+                var downloaded = historic();
+                Assert.Equal(new[] { "3.2", "3.1", "3" }, downloaded.Select(r => ((ChannelRecord)r.Channels.Single()).Value));
+                Assert.Equal(start, downloaded.Last().TimeStamp.Value.DateTime);
 
                 Assert.DoesNotContain("$01LRFFFFFFFF", module.Received);
             }
