@@ -1,10 +1,10 @@
 using System;
 using System.Data.SQLite;
 using System.IO;
-using System.Linq;
 using Database.Model;
 using Microsoft.EntityFrameworkCore;
 using QuaveTix.Logging;
+using QuaveTix.Settings;
 using Serilog;
 using Serilog.Events;
 using Xunit;
@@ -39,9 +39,9 @@ namespace LMSXChange.Tests.Start
             {
                 Assert.Empty(db.Database.GetPendingMigrations());
                 Assert.Equal(db.Database.GetMigrations(), db.Database.GetAppliedMigrations());
-                // AuthenticationService's first use reads a setting: the table is there and empty.
-                Assert.Empty(db.Settings.ToList());
             }
+            // The start's next step, AuthenticationService.Current, reads this setting: its default on a new database.
+            Assert.Equal(10, SettingsService.Current.AutoLogoutTimeInMinutes);
         }
 
         [Fact]

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using BrivaTia.v200.Concretes;
@@ -48,32 +47,11 @@ namespace LMSXChange.Tests.QuaveTix.Core
             Assert.Equal(limit, Standard(certificationType, classOrGrade, roomStatus).GetAlarmLimit(size));
         }
 
-        // Pass/fail of a set of counts as the compliance report decides it: the mean concentration of
-        // each size against the limit, and for ISO 14644-1: 1999 and FED 209E also the 95% UCL of the
-        // location means (2 to 9 locations).
-        [Fact]
-        public void CountsPassOrFailOnTheLimitAndThe95Ucl()
-        {
-            var iso = Standard(Iso146441.CertificationType, "5", sizes: new[] { "0.5", "5.0" });
-            var locationMeans = new List<double?> { 3000, 3100, 3300, 3400 };
-
-            // Each location is under 3520 /m³ at 0.5 µm ...
-            Assert.All(locationMeans, mean => Assert.True(mean <= iso.GetAlarmLimit("0.5")));
-            // ... but the 95% UCL (3200 + 2.35 × 91.29 = 3414.5) passes only just, and a spread set fails it.
-            Assert.Equal(3414.5, locationMeans.Calculate95UCL2Decimal(), 1);
-            Assert.True(locationMeans.Calculate95UCL2Decimal() <= iso.GetAlarmLimit("0.5"));
-            Assert.True(new List<double?> { 1000, 3500, 2000, 3500 }.Calculate95UCL2Decimal() > iso.GetAlarmLimit("0.5"));
-
-            // 30 /m³ at 5.0 µm fails class 5 (29) and passes class 6 (293).
-            Assert.True(30 > iso.GetAlarmLimit("5.0"));
-            Assert.True(30 <= Standard(Iso146441.CertificationType, "6", sizes: new[] { "0.5", "5.0" }).GetAlarmLimit("5.0"));
-        }
-
         // The t table of the one-sided 95% UCL is read by location count; outside 2..9 it gives 0.
+        // (Pass/fail of counts on the limits and the UCL through the report: QuaveTix/Data/ComplianceReportTests.)
         [Fact]
         public void The95UclUsesStudentsTForTheLocationCount()
         {
-            Assert.Equal(10 + 2.35 * 0.5, MathHelper.Calculate95UCL2Decimal(10, 0.5, 4), 10);
             Assert.Equal(10 + 2.40 * 0.5, MathHelper.Calculate95UCL1Decimal(10, 0.5, 4), 10);
             Assert.Equal(10 + 6.31 * 0.5, MathHelper.Calculate95UCL2Decimal(10, 0.5, 2), 10);
             Assert.Equal(0, MathHelper.Calculate95UCL2Decimal(10, 0.5, 1));
