@@ -21,8 +21,8 @@ namespace LORLEDOR.DataStructures
     {
         public InstrumentStructure()
         {
-            Settings = new DeviceSettings { ExtendedSettings = new List<DeviceSetting>() };
-            Status = new DeviceStatus { StatusList = new List<KeyValuePair<string, bool>>() };
+            Settings = new DeviceSettings();
+            Status = new DeviceStatus();
             Channels = new List<ChannelSettings>();
         }
 

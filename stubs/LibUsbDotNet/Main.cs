@@ -30,9 +30,7 @@ namespace LibUsbDotNet.Main
 
     public enum ErrorCode
     {
-        None = 0,
-        IoTimedOut = -7,
-        DeviceNotFound = -5
+        None = 0
     }
 
     public class EndpointDataEventArgs : EventArgs

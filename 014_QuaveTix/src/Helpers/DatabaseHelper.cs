@@ -688,9 +688,9 @@ namespace QuaveTix.Helpers
              int pageSize = 0,
              int pageIndex = 0,
              bool matchAnyStringFilter = false,
-             bool queryTotalItemCount = true,
+             bool includeTotalItemCount = true,
              bool? showLpcDataInsteadofApcData = null,
-             Dictionary<string, bool>? unitsSelectedForVisibleColumns = null
+             Dictionary<string, bool>? unitsSelected = null
          )
         {
             if (distinctDataTagNames == null)
@@ -765,25 +765,25 @@ namespace QuaveTix.Helpers
 
                 if (distinctChannels[i].IsParticleChannel)
                 {
-                    if (unitsSelectedForVisibleColumns == null)
+                    if (unitsSelected == null)
                     {
                         textQuery += $", cast(sv{i}.Data as int) as Data{i}"; // Need to cast the data as an int for particles because otherwise adding a comma to the string will break the display.
                     }
                     else
                     {
-                        // Only key presence in unitsSelectedForVisibleColumns matters; values are ignored.
+                        // Only key presence in unitsSelected matters; values are ignored.
                         // ContainsKey is written into the SQL as 'True' or 'False' and compared
                         // with 'False', so a missing key turns the column to null for that counter
                         // type.
-                        textQuery += $@", case when ({"Instruments"}.{nameof(Database.Model.Instrument.IsLiquidParticleCounter)} = 0 and '{unitsSelectedForVisibleColumns.ContainsKey("Air_raw")}' = '{false}') or ({"Instruments"}.{nameof(Database.Model.Instrument.IsLiquidParticleCounter)} = 1 and '{unitsSelectedForVisibleColumns.ContainsKey("Liquid_raw")}' = '{false}') then null else cast(sv{i}.Data as int) end as Data{i}"; // Need to cast the data as an int for particles because otherwise adding a comma to the string will break the display.
+                        textQuery += $@", case when ({"Instruments"}.{nameof(Database.Model.Instrument.IsLiquidParticleCounter)} = 0 and '{unitsSelected.ContainsKey("Air_raw")}' = '{false}') or ({"Instruments"}.{nameof(Database.Model.Instrument.IsLiquidParticleCounter)} = 1 and '{unitsSelected.ContainsKey("Liquid_raw")}' = '{false}') then null else cast(sv{i}.Data as int) end as Data{i}"; // Need to cast the data as an int for particles because otherwise adding a comma to the string will break the display.
                     }
 
                     // The count divided by the sample volume in ft³. The m³, L and mL columns
                     // below use the same formula with their own factors.
                     textQuery += $@", case
                             when sv{i}.Data is null or {"Instruments"}.{nameof(Database.Model.Instrument.FlowRateUnits)} is null or ({"Instruments"}.{nameof(Database.Model.Instrument.IsLiquidParticleCounter)} = 1 and {"Instruments"}.{nameof(Database.Model.Instrument.ViewVolume)} = 0)
-                                {(unitsSelectedForVisibleColumns != null ? $" or ({"Instruments"}.{nameof(Database.Model.Instrument.IsLiquidParticleCounter)} = 0 and '{unitsSelectedForVisibleColumns.ContainsKey("Air_ft³")}' = '{false}') " : null)}
-                                {(unitsSelectedForVisibleColumns != null ? $" or ({"Instruments"}.{nameof(Database.Model.Instrument.IsLiquidParticleCounter)} = 1 and '{unitsSelectedForVisibleColumns.ContainsKey("Liquid_ft³")}' = '{false}') " : null)}
+                                {(unitsSelected != null ? $" or ({"Instruments"}.{nameof(Database.Model.Instrument.IsLiquidParticleCounter)} = 0 and '{unitsSelected.ContainsKey("Air_ft³")}' = '{false}') " : null)}
+                                {(unitsSelected != null ? $" or ({"Instruments"}.{nameof(Database.Model.Instrument.IsLiquidParticleCounter)} = 1 and '{unitsSelected.ContainsKey("Liquid_ft³")}' = '{false}') " : null)}
                             then null
                             when {"Instruments"}.{nameof(Database.Model.Instrument.ModelName)} like '%GalriNor%' then sv{i}.Data / ({"Samples"}.{nameof(Sample.SampleTimeSeconds)} / 60.0 * ({"Instruments"}.{nameof(Database.Model.Instrument.FlowRate)} * (case when {"Instruments"}.{nameof(Database.Model.Instrument.ViewVolume)} = 0 then 1.0 else {"Instruments"}.{nameof(Database.Model.Instrument.ViewVolume)} / 100.0 end) / (case when lower({"Instruments"}.{nameof(Database.Model.Instrument.FlowRateUnits)}) = 'mlpm' then 28316.0 when upper({"Instruments"}.{nameof(Database.Model.Instrument.FlowRateUnits)}) = 'LPM' then 28.316 else 1.0 end)))
                             else sv{i}.Data / ({"Samples"}.{nameof(Sample.SampleTimeSeconds)} / 60.0 * ({"Instruments"}.{nameof(Database.Model.Instrument.FlowRate)} * (case when {"Instruments"}.{nameof(Database.Model.Instrument.ViewVolume)} = 0 then 1.0 else {"Instruments"}.{nameof(Database.Model.Instrument.ViewVolume)} / 100.0 end) / (case when lower({"Instruments"}.{nameof(Database.Model.Instrument.FlowRateUnits)}) = 'mlpm' then 28316.84659 when upper({"Instruments"}.{nameof(Database.Model.Instrument.FlowRateUnits)}) = 'LPM' then 28.31684659 else 1.0 end)))
@@ -791,8 +791,8 @@ namespace QuaveTix.Helpers
 
                     textQuery += $@", case
                             when sv{i}.Data is null or {"Instruments"}.{nameof(Database.Model.Instrument.FlowRateUnits)} is null or ({"Instruments"}.{nameof(Database.Model.Instrument.IsLiquidParticleCounter)} = 1 and {"Instruments"}.{nameof(Database.Model.Instrument.ViewVolume)} = 0)
-                                {(unitsSelectedForVisibleColumns != null ? $" or ({"Instruments"}.{nameof(Database.Model.Instrument.IsLiquidParticleCounter)} = 0 and '{unitsSelectedForVisibleColumns.ContainsKey("Air_m³")}' = '{false}') " : null)}
-                                {(unitsSelectedForVisibleColumns != null ? $" or ({"Instruments"}.{nameof(Database.Model.Instrument.IsLiquidParticleCounter)} = 1 and '{unitsSelectedForVisibleColumns.ContainsKey("Liquid_m³")}' = '{false}') " : null)}
+                                {(unitsSelected != null ? $" or ({"Instruments"}.{nameof(Database.Model.Instrument.IsLiquidParticleCounter)} = 0 and '{unitsSelected.ContainsKey("Air_m³")}' = '{false}') " : null)}
+                                {(unitsSelected != null ? $" or ({"Instruments"}.{nameof(Database.Model.Instrument.IsLiquidParticleCounter)} = 1 and '{unitsSelected.ContainsKey("Liquid_m³")}' = '{false}') " : null)}
                             then null
                             when {"Instruments"}.{nameof(Database.Model.Instrument.ModelName)} like '%GalriNor%' then sv{i}.Data / ({"Samples"}.{nameof(Sample.SampleTimeSeconds)} / 60.0 * ({"Instruments"}.{nameof(Database.Model.Instrument.FlowRate)} * (case when {"Instruments"}.{nameof(Database.Model.Instrument.ViewVolume)} = 0 then 1.0 else {"Instruments"}.{nameof(Database.Model.Instrument.ViewVolume)} / 100.0 end) * (case when lower({"Instruments"}.{nameof(Database.Model.Instrument.FlowRateUnits)}) = 'mlpm' then 0.000001 when upper({"Instruments"}.{nameof(Database.Model.Instrument.FlowRateUnits)}) = 'LPM' then 0.001 else 0.028316 end)))
                             else sv{i}.Data / ({"Samples"}.{nameof(Sample.SampleTimeSeconds)} / 60.0 * ({"Instruments"}.{nameof(Database.Model.Instrument.FlowRate)} * (case when {"Instruments"}.{nameof(Database.Model.Instrument.ViewVolume)} = 0 then 1.0 else {"Instruments"}.{nameof(Database.Model.Instrument.ViewVolume)} / 100.0 end) * (case when lower({"Instruments"}.{nameof(Database.Model.Instrument.FlowRateUnits)}) = 'mlpm' then 0.000001 when upper({"Instruments"}.{nameof(Database.Model.Instrument.FlowRateUnits)}) = 'LPM' then 0.001 else 0.02831684659 end)))
@@ -800,8 +800,8 @@ namespace QuaveTix.Helpers
 
                     textQuery += $@", case
                             when sv{i}.Data is null or {"Instruments"}.{nameof(Database.Model.Instrument.FlowRateUnits)} is null or ({"Instruments"}.{nameof(Database.Model.Instrument.IsLiquidParticleCounter)} = 1 and {"Instruments"}.{nameof(Database.Model.Instrument.ViewVolume)} = 0)
-                                {(unitsSelectedForVisibleColumns != null ? $" or ({"Instruments"}.{nameof(Database.Model.Instrument.IsLiquidParticleCounter)} = 0 and '{unitsSelectedForVisibleColumns.ContainsKey("Air_L")}' = '{false}') " : null)}
-                                {(unitsSelectedForVisibleColumns != null ? $" or ({"Instruments"}.{nameof(Database.Model.Instrument.IsLiquidParticleCounter)} = 1 and '{unitsSelectedForVisibleColumns.ContainsKey("Liquid_L")}' = '{false}') " : null)}
+                                {(unitsSelected != null ? $" or ({"Instruments"}.{nameof(Database.Model.Instrument.IsLiquidParticleCounter)} = 0 and '{unitsSelected.ContainsKey("Air_L")}' = '{false}') " : null)}
+                                {(unitsSelected != null ? $" or ({"Instruments"}.{nameof(Database.Model.Instrument.IsLiquidParticleCounter)} = 1 and '{unitsSelected.ContainsKey("Liquid_L")}' = '{false}') " : null)}
                             then null
                             when {"Instruments"}.{nameof(Database.Model.Instrument.ModelName)} like '%GalriNor%' then sv{i}.Data / ({"Samples"}.{nameof(Sample.SampleTimeSeconds)} / 60.0 * ({"Instruments"}.{nameof(Database.Model.Instrument.FlowRate)} * (case when {"Instruments"}.{nameof(Database.Model.Instrument.ViewVolume)} = 0 then 1.0 else {"Instruments"}.{nameof(Database.Model.Instrument.ViewVolume)} / 100.0 end) * (case when lower({"Instruments"}.{nameof(Database.Model.Instrument.FlowRateUnits)}) = 'mlpm' then 0.001 when upper({"Instruments"}.{nameof(Database.Model.Instrument.FlowRateUnits)}) = 'LPM' then 1.0 else 28.316 end)))
                             else sv{i}.Data / ({"Samples"}.{nameof(Sample.SampleTimeSeconds)} / 60.0 * ({"Instruments"}.{nameof(Database.Model.Instrument.FlowRate)} * (case when {"Instruments"}.{nameof(Database.Model.Instrument.ViewVolume)} = 0 then 1.0 else {"Instruments"}.{nameof(Database.Model.Instrument.ViewVolume)} / 100.0 end) * (case when lower({"Instruments"}.{nameof(Database.Model.Instrument.FlowRateUnits)}) = 'mlpm' then 0.001 when upper({"Instruments"}.{nameof(Database.Model.Instrument.FlowRateUnits)}) = 'LPM' then 1.0 else 28.31684659 end)))
@@ -809,8 +809,8 @@ namespace QuaveTix.Helpers
 
                     textQuery += $@", case
                             when sv{i}.Data is null or {"Instruments"}.{nameof(Database.Model.Instrument.FlowRateUnits)} is null or ({"Instruments"}.{nameof(Database.Model.Instrument.IsLiquidParticleCounter)} = 1 and {"Instruments"}.{nameof(Database.Model.Instrument.ViewVolume)} = 0)
-                                {(unitsSelectedForVisibleColumns != null ? $" or ({"Instruments"}.{nameof(Database.Model.Instrument.IsLiquidParticleCounter)} = 0 and '{unitsSelectedForVisibleColumns.ContainsKey("Air_mL")}' = '{false}') " : null)}
-                                {(unitsSelectedForVisibleColumns != null ? $" or ({"Instruments"}.{nameof(Database.Model.Instrument.IsLiquidParticleCounter)} = 1 and '{unitsSelectedForVisibleColumns.ContainsKey("Liquid_mL")}' = '{false}') " : null)}
+                                {(unitsSelected != null ? $" or ({"Instruments"}.{nameof(Database.Model.Instrument.IsLiquidParticleCounter)} = 0 and '{unitsSelected.ContainsKey("Air_mL")}' = '{false}') " : null)}
+                                {(unitsSelected != null ? $" or ({"Instruments"}.{nameof(Database.Model.Instrument.IsLiquidParticleCounter)} = 1 and '{unitsSelected.ContainsKey("Liquid_mL")}' = '{false}') " : null)}
                             then null
                             when {"Instruments"}.{nameof(Database.Model.Instrument.ModelName)} like '%GalriNor%' then sv{i}.Data / ({"Samples"}.{nameof(Sample.SampleTimeSeconds)} / 60.0 * ({"Instruments"}.{nameof(Database.Model.Instrument.FlowRate)} * (case when {"Instruments"}.{nameof(Database.Model.Instrument.ViewVolume)} = 0 then 1.0 else {"Instruments"}.{nameof(Database.Model.Instrument.ViewVolume)} / 100.0 end) * (case when lower({"Instruments"}.{nameof(Database.Model.Instrument.FlowRateUnits)}) = 'mlpm' then 1.0 when upper({"Instruments"}.{nameof(Database.Model.Instrument.FlowRateUnits)}) = 'LPM' then 1000.0 else 28316.0 end)))
                             else sv{i}.Data / ({"Samples"}.{nameof(Sample.SampleTimeSeconds)} / 60.0 * ({"Instruments"}.{nameof(Database.Model.Instrument.FlowRate)} * (case when {"Instruments"}.{nameof(Database.Model.Instrument.ViewVolume)} = 0 then 1.0 else {"Instruments"}.{nameof(Database.Model.Instrument.ViewVolume)} / 100.0 end) * (case when lower({"Instruments"}.{nameof(Database.Model.Instrument.FlowRateUnits)}) = 'mlpm' then 1.0 when upper({"Instruments"}.{nameof(Database.Model.Instrument.FlowRateUnits)}) = 'LPM' then 1000.0 else 28316.84659 end)))
@@ -1060,7 +1060,7 @@ namespace QuaveTix.Helpers
 
             // The count wraps the query before order and limit are added, so it is the total
             // across all pages.
-            if (queryTotalItemCount)
+            if (includeTotalItemCount)
             {
                 using (var dbContext = new ConfigDbContext())
                 {

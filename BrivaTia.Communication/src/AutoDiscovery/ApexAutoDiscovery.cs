@@ -16,7 +16,6 @@ namespace BrivaTia.Communication.AutoDiscovery
         /// <param name="timeToLive">How many network hops a request may cross.</param>
         protected ApexAutoDiscovery(int interval, string keyword, int timeToLive)
         {
-            Interval = interval;
             Keyword = keyword;
             TimeToLive = timeToLive;
             BroadcastTimer = new Timer(Math.Max(interval, 1) * 1000d) { AutoReset = true };
@@ -24,8 +23,6 @@ namespace BrivaTia.Communication.AutoDiscovery
         }
 
         public event Action<AutoDiscoverResponse> AutoDiscoverResponseReceived;
-
-        protected int Interval { get; }
 
         protected string Keyword { get; }
 

@@ -53,11 +53,6 @@ namespace LORLEDOR.Instrument.Driver.IcpDas.Dcon_7017
             return base.ConvertAscii(configuration, setting, data);
         }
 
-        public override string ConvertToAscii(IDataConfiguration configuration, ISetting setting, object value)
-        {
-            return base.ConvertToAscii(configuration, setting, value);
-        }
-
         protected override IModuleConfiguration ParseModuleConfiguration(string data)
         {
             Module7017Configuration configuration = new Module7017Configuration();

@@ -133,11 +133,9 @@ namespace LMSXChange.Tests.BrivaTiaCommunication
             Assert.False(server.RemoteMode);
         }
 
+        // Firmware 2.0 to 2.6: InstrumentVersionTests.
         [Theory]
         [InlineData("1.9.2", typeof(BrivaTia.v101.GalriNorInstrument))]
-        [InlineData("2.0.4", typeof(BrivaTia.v200.GalriNorInstrument))]
-        [InlineData("2.1.0", typeof(BrivaTia.v210.GalriNorInstrument))]
-        [InlineData("2.6.1", typeof(BrivaTia.v260.GalriNorInstrument))]
         [InlineData("2.7.0", null)]
         public async Task TheFirmwareChoosesTheDriver(string firmware, Type driver)
         {
@@ -150,6 +148,26 @@ namespace LMSXChange.Tests.BrivaTiaCommunication
                 Assert.Equal(driver, connection?.GetType());
                 if (connection != null)
                     await connection.Close(false, false);
+            }
+        }
+
+        [Fact]
+        public async Task V101LastRecordTimestampIsTheNewest()
+        {
+            var state = InstrumentServer.NewState("Cleanroom 3", "GalriNor 3016", "20463", "1.9.2");
+            state["dataRecord"] = new JArray(
+                new JObject { ["timestamp"] = "2024-03-01T08:02:00Z" },
+                new JObject { ["timestamp"] = "2024-03-01T08:09:00Z" },
+                new JObject { ["timestamp"] = "2024-03-01T08:05:00Z" });
+            using (var instrument = new InstrumentServer(0, state))
+            {
+                instrument.Start();
+                var connection = (BrivaTia.v101.GalriNorInstrument)await ApexFactory.Connect(Discovered(instrument), false, 20000);
+
+                var last = await connection.GetLastDataRecordTimestamp();
+
+                Assert.Equal(new DateTime(2024, 3, 1, 8, 9, 0, DateTimeKind.Utc), last?.ToUniversalTime());
+                await connection.Close(false, false);
             }
         }
 

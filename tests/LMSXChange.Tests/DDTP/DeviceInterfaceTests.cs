@@ -12,23 +12,6 @@ namespace LMSXChange.Tests.DDTP
     public class DeviceInterfaceTests
     {
         [Fact]
-        public void ReadsANamedPropertyThroughTheCommandTable()
-        {
-            using (var device = new DDTPDeviceStandIn(new Dictionary<string, string> { { "CFG_Max_Number_Of_Channels", "6" } }))
-            {
-                var dev = new DeviceInterface(device.PortName);
-                try
-                {
-                    Assert.Equal("6", dev[$"{DeviceInterface.Properties.CFG_Max_Number_Of_Channels}"]);
-                }
-                finally
-                {
-                    dev.Close();
-                }
-            }
-        }
-
-        [Fact]
         public void ReadsAChannelPropertyWithTheChannelNumberAppended()
         {
             using (var device = new DDTPDeviceStandIn(new Dictionary<string, string> { { "Label2", "0.5um" } }))

@@ -28,12 +28,19 @@ namespace LMSXChange.Tests.DatabaseModel
             return db;
         }
 
-        private static List<string[]> Rows(DbConnection connection, string sql)
+        private static List<string[]> Rows(DbConnection connection, string sql, params object[] values)
         {
             var rows = new List<string[]>();
             using (var command = connection.CreateCommand())
             {
                 command.CommandText = sql;
+                for (var i = 0; i < values.Length; i++)
+                {
+                    var parameter = command.CreateParameter();
+                    parameter.ParameterName = "@p" + i;
+                    parameter.Value = values[i];
+                    command.Parameters.Add(parameter);
+                }
                 using (var reader = command.ExecuteReader())
                     while (reader.Read())
                         rows.Add(Enumerable.Range(0, reader.FieldCount).Select(i => Convert.ToString(reader.GetValue(i))).ToArray());
@@ -46,11 +53,11 @@ namespace LMSXChange.Tests.DatabaseModel
             var schema = new SortedSet<string>();
             foreach (var table in Rows(connection, "select name from sqlite_master where type = 'table' and name not like 'sqlite_%' and name <> '__EFMigrationsHistory'").Select(row => row[0]))
             {
-                foreach (var column in Rows(connection, $"pragma table_info('{table}')"))
+                foreach (var column in Rows(connection, "select * from pragma_table_info(@p0)", table))
                     schema.Add($"{table}.{column[1]} {column[2]}{(column[3] == "1" ? " not null" : "")}");
-                foreach (var index in Rows(connection, $"pragma index_list('{table}')").Where(index => index[3] != "pk"))
-                    schema.Add($"{table} index ({string.Join(",", Rows(connection, $"pragma index_info('{index[1]}')").Select(column => column[2]))}){(index[2] == "1" ? " unique" : "")}");
-                foreach (var foreignKey in Rows(connection, $"pragma foreign_key_list('{table}')"))
+                foreach (var index in Rows(connection, "select * from pragma_index_list(@p0)", table).Where(index => index[3] != "pk"))
+                    schema.Add($"{table} index ({string.Join(",", Rows(connection, "select * from pragma_index_info(@p0)", index[1]).Select(column => column[2]))}){(index[2] == "1" ? " unique" : "")}");
+                foreach (var foreignKey in Rows(connection, "select * from pragma_foreign_key_list(@p0)", table))
                     schema.Add($"{table}.{foreignKey[3]} -> {foreignKey[2]}.{foreignKey[4]}");
             }
             return schema;
@@ -135,7 +142,7 @@ namespace LMSXChange.Tests.DatabaseModel
 
                 // The data source is stored by name, which the raw SQL of the migrations compares.
                 Assert.Equal("ImportFromExpress", Rows(db.Database.GetDbConnection(),
-                    $"select DataSource from Samples where SampleId = {sample.SampleId}").Single()[0]);
+                    "select DataSource from Samples where SampleId = @p0", sample.SampleId).Single()[0]);
             }
         }
 

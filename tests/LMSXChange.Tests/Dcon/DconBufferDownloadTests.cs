@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using DconModule;
+using LegacyPortableDriver.Concretes;
+using LMSXChange.Tests.Lorledor;
+using LORLEDOR.Cache.Instrument.Setting;
 using LORLEDOR.DataStructures;
 using LORLEDOR.Instrument.Class.Concretes;
 using LORLEDOR.Instrument.Driver.IcpDas.Dcon_7017mC;
@@ -32,19 +35,20 @@ namespace LMSXChange.Tests.Dcon
             {
                 var driver = new Dcon7017mCDriver();
                 driver.LoadDriver(connection, 1);
-                point.Load(id, Guid.Empty, driver, new TestSettingCacheFactory(id), null, new TestLogger(), new TestConfiguration());
+                point.Load(id, Guid.Empty, driver, new MemorySettingCacheFactory { Instruments = { new Instrument { Id = id } } }, null, new MockLogger(), new MockConfigurationProvider());
                 point.OnNewSample += r => { lock (records) records.Add(r); };
                 point.ChangeSettings(new Dictionary<string, string> { { "Analog Channel 1 Line Number", "3" } });
                 Assert.True(point.Initialize());
 
                 Assert.True(point.StartFullCacheDownload());
-                // A live scan may send a record meanwhile: only the downloaded (historic) ones count.
+                // A live scan may send a record meanwhile, and then fetch the records older than
+                // the one it read as a gap: only the first walk's (historic) records count.
                 Func<List<IDeviceRecord>> historic = () => { lock (records) return records.Where(r => r.Type == SampleType.Historic.ToString()).ToList(); };
                 for (int wait = 0; wait < 100 && historic().Count < 3; wait++)
                     Thread.Sleep(100);
                 Thread.Sleep(500);
 
-                var downloaded = historic();
+                var downloaded = historic().Take(3).ToList();
                 Assert.Equal(new[] { "3.2", "3.1", "3" }, downloaded.Select(r => ((ChannelRecord)r.Channels.Single()).Value));
                 Assert.Equal(start, downloaded.Last().TimeStamp.Value.DateTime);
 

@@ -7,8 +7,6 @@ using LORLEDOR.Core;
 using LORLEDOR.Instrument.Driver.IcpDas;
 using LORLEDOR.Instrument.Driver.IcpDas.Dcon_7017;
 using LORLEDOR.Instrument.Driver.IcpDas.Dcon_7017mC;
-using LORLEDOR.Instrument.Driver.IcpDas.Dcon_7045;
-using LORLEDOR.Instrument.Driver.IcpDas.Dcon_7067;
 using Xunit;
 
 namespace LMSXChange.Tests.Dcon
@@ -63,8 +61,6 @@ namespace LMSXChange.Tests.Dcon
         [InlineData(typeof(Dcon7017Driver), "7017mC16", CompatibilityMatch.Partial)]
         [InlineData(typeof(Dcon7017mCDriver), "7017mC16", CompatibilityMatch.Exact)]
         [InlineData(typeof(Dcon7017mCDriver), "7017", CompatibilityMatch.None)]
-        [InlineData(typeof(Dcon7045Driver), "7067", CompatibilityMatch.None)]
-        [InlineData(typeof(Dcon7067Driver), "7067", CompatibilityMatch.Exact)]
         public void Drivers_MatchTheModuleName(Type driverType, string moduleName, CompatibilityMatch expected)
         {
             using (var server = new DconModuleServer(new DconModuleState(1, moduleName, 8)))

@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using DconModule;
+using LegacyPortableDriver.Concretes;
+using LMSXChange.Tests.Lorledor;
+using LORLEDOR.Cache.Instrument.Setting;
 using LORLEDOR.DataStructures;
 using LORLEDOR.Instrument.Class.Concretes;
 using LORLEDOR.Instrument.Driver.IcpDas.Dcon_7017mC;
@@ -31,7 +34,7 @@ namespace LMSXChange.Tests.Dcon
             {
                 var driver = new Dcon7017mCDriver();
                 driver.LoadDriver(connection, 1);
-                point.Load(id, Guid.Empty, driver, new TestSettingCacheFactory(id), null, new TestLogger(), new TestConfiguration());
+                point.Load(id, Guid.Empty, driver, new MemorySettingCacheFactory { Instruments = { new Instrument { Id = id } } }, null, new MockLogger(), new MockConfigurationProvider());
                 point.OnNewSample += r => { if (r.Type == null) lock (records) records.Add(r); };
                 point.ChangeSettings(new Dictionary<string, string> { { "Analog Channel 1 Line Number", "3" }, { "Sample Time", "1" } });
                 Assert.True(point.Initialize());

@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using DconModule;
-using LORLEDOR.Cache.Instrument.Data;
+using LegacyPortableDriver.Concretes;
+using LMSXChange.Tests.Lorledor;
 using LORLEDOR.Cache.Instrument.Setting;
-using LORLEDOR.Core;
 using LORLEDOR.DataStructures;
 using LORLEDOR.Instrument.Class.IcpDas_7017;
 using LORLEDOR.Instrument.Class.IcpDas_7067;
@@ -33,7 +33,7 @@ namespace LMSXChange.Tests.Dcon
             {
                 var driver = new Dcon7017Driver();
                 driver.LoadDriver(connection, 1);
-                point.Load(id, driver, new TestSettingCacheFactory(id), null, new TestLogger(), new TestConfiguration());
+                point.Load(id, driver, new MemorySettingCacheFactory { Instruments = { new Instrument { Id = id } } }, null, new MockLogger(), new MockConfigurationProvider());
                 point.OnNewSample += r => { record = r; received.Set(); };
 
                 var changes = point.ChangeSettings(new Dictionary<string, string>
@@ -70,7 +70,7 @@ namespace LMSXChange.Tests.Dcon
             {
                 var driver = new Dcon7067Driver();
                 driver.LoadDriver(connection, 2);
-                point.Load(id, Guid.Empty, driver, new TestSettingCacheFactory(id), null, new TestLogger(), new TestConfiguration());
+                point.Load(id, Guid.Empty, driver, new MemorySettingCacheFactory { Instruments = { new Instrument { Id = id } } }, null, new MockLogger(), new MockConfigurationProvider());
                 Assert.True(point.Initialize());
                 point.ChangeSettings(new Dictionary<string, string>
                 {
@@ -88,76 +88,5 @@ namespace LMSXChange.Tests.Dcon
                 Assert.Equal(0x02, module.SafeValue);
             }
         }
-    }
-
-    internal class TestConfiguration : Dictionary<string, string>, IConfigurationProvider
-    {
-    }
-
-    internal class TestLogger : ILogger
-    {
-        public string FilePath => null;
-
-        public LogType LoggingLevel => LogType.Debug;
-
-        public void Log(string message, LogType level)
-        {
-        }
-    }
-
-    /// <summary>
-    /// An in-memory setting cache holding the one instrument under test.
-    /// </summary>
-    internal class TestSettingCacheFactory : ISettingCacheFactory, ISettingCache
-    {
-        private readonly Instrument instrument;
-
-        public TestSettingCacheFactory(Guid id)
-        {
-            instrument = new Instrument { Id = id };
-        }
-
-        public ISettingCache CreateSettingCache() => this;
-
-        public IEnumerable<Instrument> SelectInstruments(Guid? id = null, Guid? connectionId = null, string location = null)
-        {
-            return id == null || id == instrument.Id ? new[] { instrument } : new Instrument[0];
-        }
-
-        public Instrument UpdateInstrument(Guid id, string location, Connection connection, IList<KeyValuePair<string, string>> settings)
-        {
-            instrument.Location = location;
-            foreach (var setting in settings ?? new List<KeyValuePair<string, string>>())
-                UpdateInstrumentSetting(id, setting.Key, setting.Value);
-            return instrument;
-        }
-
-        public bool UpdateInstrumentSetting(Guid instrumentId, string name, string value)
-        {
-            var existing = instrument.InstrumentSetting.Settings.FirstOrDefault(s => s.Name.Value == name);
-            if (existing == null)
-            {
-                existing = new InstrumentSettingKeyValue { Name = new Property { Value = name }, Value = new Property() };
-                instrument.InstrumentSetting.Settings.Add(existing);
-            }
-            existing.Value.Value = value;
-            return true;
-        }
-
-        public IEnumerable<Connection> SelectConnections(Guid? id = null, Guid? connectionId = null, string name = null) => new Connection[0];
-
-        public LORLEDOR.Cache.Instrument.Setting.DataCollector SelectDataCollector() => throw new NotSupportedException();
-        public LORLEDOR.Cache.Instrument.Setting.DataCollector CreateDataCollector(string name) => throw new NotSupportedException();
-        public IEnumerable<ConnectionType> SelectConnectionTypes(string name) => throw new NotSupportedException();
-        public ConnectionType CreateConnectionType(string name) => throw new NotSupportedException();
-        public Connection CreateConnection(string name, ConnectionType connectionType, LORLEDOR.Cache.Instrument.Setting.DataCollector dataCollector, IList<KeyValuePair<string, string>> settings) => throw new NotSupportedException();
-        public Connection UpdateConnection(Guid id, string name, IList<KeyValuePair<string, string>> settings) => throw new NotSupportedException();
-        public bool DeleteConnection(IConnection connection) => throw new NotSupportedException();
-        public Instrument CreateInstrument(string location, Connection connection, IList<KeyValuePair<string, string>> settings) => throw new NotSupportedException();
-        public bool DeleteInstrument(Instrument instrument) => throw new NotSupportedException();
-        public void BeginTransaction() { }
-        public void Commit() { }
-        public void RollBack() { }
-        public void Dispose() { }
     }
 }

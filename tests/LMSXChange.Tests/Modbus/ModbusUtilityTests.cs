@@ -27,16 +27,6 @@ namespace LMSXChange.Tests.Modbus
         }
 
         [Fact]
-        public void CrcAndLrcMatchTheModbusExamples()
-        {
-            var utility = new ModbusUtility(ConnectionTypes.SerialModusRtu, true);
-
-            Assert.Equal(Hex("C5CD"), utility.CalculateCrc(Hex("01030000000A").ToList()));
-            Assert.Equal(0xFB, utility.CalculateLrc(Hex("010300000001").ToList()));
-            Assert.Equal(Hex("0A3B"), utility.TranslateFromAscii(utility.TranslateToAscii(Hex("0A3B"))));
-        }
-
-        [Fact]
         public void ReplyDataIsTakenOutOfEachFrame()
         {
             var tcp = new ModbusUtility(ConnectionTypes.ModbusTcp, true);

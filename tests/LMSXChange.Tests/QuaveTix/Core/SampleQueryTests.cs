@@ -75,7 +75,7 @@ namespace LMSXChange.Tests.QuaveTix.Core
             // Data table: the first page (2 rows) of the instrument's samples from 9:00 on, sorted by
             // the 0.5 µm column, highest first, and the total of all pages.
             var (tableCommand, total) = DatabaseHelper.GetSamplesDbCommand(channels, new List<string>(), null, null, instrument, null, null, null, null, null, null, null, null, null,
-                Start.AddHours(1), null, "Data0", "desc", 2, 0, queryTotalItemCount: true, unitsSelectedForVisibleColumns: new Dictionary<string, bool> { { "Air_raw", true } });
+                Start.AddHours(1), null, "Data0", "desc", 2, 0, includeTotalItemCount: true, unitsSelected: new Dictionary<string, bool> { { "Air_raw", true } });
             Assert.Equal(3, total);
             Assert.Equal(new[] { ("Room B", 40d), ("Room A", 30d) }, Read(tableCommand));
 

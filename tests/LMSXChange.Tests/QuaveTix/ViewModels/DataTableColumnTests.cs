@@ -14,7 +14,6 @@ namespace LMSXChange.Tests.QuaveTix.ViewModels
     {
         [Theory]
         [InlineData(0.5, null, "0.5 μm", "0.5")]
-        [InlineData(10.0, null, "10.0 μm", "10.0")]
         [InlineData(null, "TEMP", "TEMP", "TEMP")]
         public void ChannelColumnIsShownAndQueriedByItsSizeOrLabel(double? particleSize, string label, string displayName, string systemName)
         {

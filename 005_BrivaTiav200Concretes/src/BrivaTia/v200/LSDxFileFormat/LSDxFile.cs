@@ -33,7 +33,7 @@ namespace BrivaTia.v200.LSDxFileFormat
         {
             try
             {
-                FileHeader = JsonConvert.DeserializeObject<LSDFileHeader>(ReadLine(fileStream.ReadLine()));
+                FileHeader = JsonConvert.DeserializeObject<LSDFileHeader>(LSRxFile.ReadLine(fileStream.ReadLine()));
             }
             catch
             {
@@ -75,7 +75,7 @@ namespace BrivaTia.v200.LSDxFileFormat
                         }
 
                         // A bad checksum ends the parse with false.
-                        var json = ReadLine(line);
+                        var json = LSRxFile.ReadLine(line);
                         try
                         {
                             if (Samples.Count < FileHeader.TotalRecords)
@@ -103,14 +103,6 @@ namespace BrivaTia.v200.LSDxFileFormat
                     return false;
                 }
             });
-        }
-
-        private static string ReadLine(string line)
-        {
-            var checkSum = line.Substring(line.Length - 8);
-            line = line.Substring(0, line.Length - 8);
-            if (!LSRxFile.VerifyCheckSum(line, checkSum)) throw new Exception("Invalid Checksum");
-            return line;
         }
     }
 }

@@ -128,7 +128,7 @@ namespace BrivaTia.v200.LSDxFileFormat
             return string.Equals(CalculateCheckSum(data), checksum, StringComparison.OrdinalIgnoreCase);
         }
 
-        private static string ReadLine(string line)
+        internal static string ReadLine(string line)
         {
             //Split out the check sum
             var checkSum = line.Substring(line.Length - 8);

@@ -474,7 +474,7 @@ namespace QuaveTix.Views.Data.DataTable {
             }
 
             (DbCommand dbCommand, int totalItemCount) = await Task.Run(() => {
-                return DatabaseHelper.GetSamplesDbCommand(distinctChannels, DistinctDataTagNames.ToList(), filterChannels, filterModels, filterInstruments, filterGroups, filterLocations, filterPresets, filterSamplePlans, filterCertifications, filterUsers, filterTags, filterAlerts, filterFaults, dateTimeStart, dateTimeEnd, sortColumn, sortDirection, pageSize, pageIndex, queryTotalItemCount: queryTotalItemCount, unitsSelectedForVisibleColumns: unitsSelectedForVisibleColumns);
+                return DatabaseHelper.GetSamplesDbCommand(distinctChannels, DistinctDataTagNames.ToList(), filterChannels, filterModels, filterInstruments, filterGroups, filterLocations, filterPresets, filterSamplePlans, filterCertifications, filterUsers, filterTags, filterAlerts, filterFaults, dateTimeStart, dateTimeEnd, sortColumn, sortDirection, pageSize, pageIndex, includeTotalItemCount: queryTotalItemCount, unitsSelected: unitsSelectedForVisibleColumns);
             });
 
             var dataTable = new System.Data.DataTable();

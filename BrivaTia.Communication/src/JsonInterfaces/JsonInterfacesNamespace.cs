@@ -1,0 +1,9 @@
+namespace BrivaTia.Communication.JsonInterfaces
+{
+    /// <summary>
+    /// Placeholder: callers import this namespace but take no type from it.
+    /// </summary>
+    internal static class JsonInterfacesNamespace
+    {
+    }
+}
