@@ -4,7 +4,6 @@ namespace LORLEDOR.Communication
 	using System.Collections.Generic;
 	using System.Linq;
 	using LORLEDOR.Core;
-	using LORLEDOR.DataStructures;
 	using LORLEDOR.Instrument.Class;
 
 	/// <summary>
@@ -63,7 +62,7 @@ namespace LORLEDOR.Communication
 					(serialNumber == null || i.Structure?.Settings?.SerialNumber == serialNumber) &&
 					(!location.HasValue || i.Structure?.Settings?.Location == location.Value) &&
 					(modelName == null || i.Structure?.Settings?.ModelName == modelName) &&
-					(productName == null || (i.Structure?.Settings as DeviceSettings)?.ProductName == productName)).ToList();
+					(productName == null || i.Structure?.Settings?.ProductName == productName)).ToList();
 			}
 		}
 

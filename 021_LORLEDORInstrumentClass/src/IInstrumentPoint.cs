@@ -28,13 +28,7 @@ namespace LORLEDOR.Instrument.Class
 
         IConnection Connection { get; set; }
 
-        IConfigurationProvider ConfigurationProvider { get; }
-
         TimeSpan ClockUpdateTime { get; set; }
-
-        DateTimeOffset? CurrentRecordTimestamp { get; set; }
-
-        IList<KeyValuePair<string, string>> SupportedProductModels { get; }
 
         CompatibilityMatch GetDeviceCompatibility(IDriver driver);
 

@@ -52,7 +52,6 @@ namespace DconModule
         public bool WatchdogEnabled { get; set; }
         public int WatchdogTenths { get; set; }
         public bool WatchdogTimedOut { get; set; }
-        public int HostOkCount { get; set; }
         /// <summary>Data logger: records in index order from FirstIndex.</summary>
         public List<KeyValuePair<DateTime, double[]>> Records { get; private set; }
         public uint FirstIndex { get; set; }
@@ -79,10 +78,7 @@ namespace DconModule
             {
                 Received.Add(command);
                 if (command == "~**")
-                {
-                    HostOkCount++;
                     return null;
-                }
 
                 string ok = "!" + AA;
                 string body = command.Substring(3);

@@ -24,7 +24,7 @@ namespace Telerik.Windows.Controls
     /// <summary>
     /// Tabs (RadTabItem children). Setting SelectedItem first raises PreviewSelectionChanged (a handler
     /// that sets Handled keeps the old tab), then marks the tab selected and raises SelectionChanged.
-    /// Once loaded with nothing selected, the tab marked IsSelected, else the first, is selected.
+    /// As tabs are added with nothing selected, the tab marked IsSelected, else the first, is selected.
     /// Its events carry RadSelectionChangedEventArgs, so it is an ItemsControl with its own selection
     /// rather than a WPF TabControl, whose SelectionChanged has another handler type.
     /// </summary>
@@ -37,17 +37,6 @@ namespace Telerik.Windows.Controls
             nameof(SelectionChanged), RoutingStrategy.Bubble, typeof(RadSelectionChangedEventHandler), typeof(RadTabControl));
 
         private object selectedItem;
-
-        public RadTabControl()
-        {
-            Loaded += (sender, e) =>
-            {
-                if (selectedItem == null)
-                {
-                    Select(Items.OfType<RadTabItem>().FirstOrDefault(tab => tab.IsSelected) ?? (Items.Count > 0 ? Items[0] : null));
-                }
-            };
-        }
 
         public event RadSelectionChangedEventHandler PreviewSelectionChanged
         {

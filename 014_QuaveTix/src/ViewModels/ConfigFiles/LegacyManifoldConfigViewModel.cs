@@ -148,7 +148,7 @@ namespace QuaveTix.ViewModels.ConfigFiles
             }
             catch (Exception ex)
             {
-                Log.Warning("There was a problem saving the legacy settings changes.", ex);
+                Log.Warning(ex, "There was a problem saving the legacy settings changes.");
             }
 
             return false;
