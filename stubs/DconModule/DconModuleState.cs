@@ -24,6 +24,7 @@ namespace DconModule
             Firmware = "A1.00";
             TypeCode = "1A";
             BaudCode = "06";
+            Protocol = "10";
             DataFormat = 0;
             Channels = channels;
             ChannelsEnabled = (1 << channels) - 1;
@@ -38,6 +39,8 @@ namespace DconModule
         public string Firmware { get; set; }
         public string TypeCode { get; set; }
         public string BaudCode { get; set; }
+        /// <summary>The protocols the module speaks and the one in use ($AAP).</summary>
+        public string Protocol { get; set; }
         /// <summary>Data format byte FF: bits 0-1 format, bit 6 checksum.</summary>
         public int DataFormat { get; set; }
         public int Channels { get; set; }
@@ -134,7 +137,7 @@ namespace DconModule
                 case "M": return ok + Name;
                 case "F": return ok + Firmware;
                 case "2": return ok + TypeCode + BaudCode + DataFormat.ToString("X2");
-                case "P": return ok + "10";
+                case "P": return ok + Protocol;
                 case "5": ChannelsEnabled = Convert.ToInt32(body.Substring(1), 16); return ok;
                 case "6":
                     if (TypeCode == "40")
