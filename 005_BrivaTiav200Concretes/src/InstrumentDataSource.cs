@@ -1,7 +1,7 @@
 namespace BrivaTia.v200.Concretes
 {
     /// <summary>
-    /// Members take default values in order, so inserting or reordering changes any stored
+    /// Members take default values 0 to 5 in order, so inserting or reordering changes any stored
     /// numeric value.
     /// </summary>
     public enum InstrumentDataSource
@@ -12,21 +12,22 @@ namespace BrivaTia.v200.Concretes
         ImportFromExpress,
         LegacyLSDFile,
         LSRxFile,
-        // The names the import screens use, appended so that the stored names (Sample.DataSource
-        // is stored by name) and numbers above keep their meaning.
-        None,
-        Analyzer,
-        BinaryFile,
-        ComplianceFile,
-        Csv,
-        CsvFile,
-        EventdB,
-        File,
-        Imported,
-        LSD,
-        LSF,
-        LSR,
-        LsdFile
+        // The names the import screens and helpers give the sources above: each is its source,
+        // so the numbers above keep their meaning.
+        None = Instrument,
+        Analyzer = LSDxFile,
+        BinaryFile = LSDxFile,
+        ComplianceFile = LSRxFile,
+        Csv = CSVFile,
+        CsvFile = CSVFile,
+        EventdB = LSRxFile,
+        File = CSVFile,
+        Imported = ImportFromExpress,
+        LSD = LegacyLSDFile,
+        LSR = LSRxFile,
+        LsdFile = LegacyLSDFile,
+        // RecordsImportSelection names it next to LSD, so it keeps a value of its own.
+        LSF = 6
     }
 
     public enum ScheduleDay

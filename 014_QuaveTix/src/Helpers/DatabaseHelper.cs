@@ -440,6 +440,10 @@ namespace QuaveTix.Helpers
                                     currentInstrument.IsLiquidParticleCounter = (currentInstrument.ModelName?.ContainsIgnoreCase("Vertex") ?? false) ||
                                                                                 (currentInstrument.ModelName?.ContainsIgnoreCase("LPC") ?? false) ||
                                                                                 (currentInstrument.FlowRateUnits?.ContainsIgnoreCase("mlpm") ?? false);
+                                    // Saved so a new instrument has the InstrumentId its samples take;
+                                    // its first row starts a sample of its own.
+                                    dbContext.SaveChanges();
+                                    currentSample = null;
                                 }
 
                                 // Timestamps are compared in UTC on both sides.

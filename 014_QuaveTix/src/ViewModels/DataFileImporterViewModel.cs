@@ -26,7 +26,7 @@ namespace QuaveTix.ViewModels
         private string modelName;
         private string serialNumber;
 
-        public DataFileImporterViewModel(StreamReader dataStream, InstrumentDataSource dataSource = InstrumentDataSource.LSDxFile)
+        public DataFileImporterViewModel(StreamReader dataStream, InstrumentDataSource dataSource = InstrumentDataSource.BinaryFile)
         {
             this.dataStream = dataStream;
             DataSource = dataSource;
@@ -134,16 +134,16 @@ namespace QuaveTix.ViewModels
             {
                 switch (DataSource)
                 {
-                    case InstrumentDataSource.LSDxFile:
+                    case InstrumentDataSource.BinaryFile:
                         file = new LSDxFile(dataStream);
                         break;
-                    case InstrumentDataSource.LSRxFile:
+                    case InstrumentDataSource.ComplianceFile:
                         file = new LSRxFile(dataStream);
                         break;
-                    case InstrumentDataSource.Csv:
+                    case InstrumentDataSource.CsvFile:
                         file = new CsvFile(dataStream);
                         break;
-                    case InstrumentDataSource.LSD:
+                    case InstrumentDataSource.LsdFile:
                         // This format is handed the underlying stream rather than the reader.
                         file = new BrivaTia.v200.LSDxFileFormat.LSDFile(dataStream.BaseStream);
                         break;
