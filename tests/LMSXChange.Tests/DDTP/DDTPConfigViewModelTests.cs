@@ -14,7 +14,7 @@ namespace LMSXChange.Tests.DDTP
 {
     /// <summary>
     /// The DDTP configuration screens' jobs through their view models: read the device's settings,
-    /// change one and save it, drive a manifold. The device is the stand-in, holding a value for
+    /// change several and save them, drive a manifold. The device is the stand-in, holding a value for
     /// every property of the command table.
     /// </summary>
     [Collection("LMSXChange.db")]
@@ -45,29 +45,50 @@ namespace LMSXChange.Tests.DDTP
             return state;
         }
 
-        [Fact]
-        public async Task ApexRReadsTheDeviceSettingsAndSavesOnlyWhatChanged()
+        [Theory]
+        [InlineData("ApexR5")]
+        [InlineData("ApexR5P")]
+        public async Task ApexRSavesEachEditOnceAndReadsItBack(string model)
         {
-            var state = DeviceState(("Model", "ApexR5"), ("CFG_Max_Number_Of_Channels", "2"), ("SampleTime", "60"),
+            var state = DeviceState(("Model", model), ("CFG_Max_Number_Of_Channels", "2"), ("SampleTime", "60"),
                 ("DisplayCFG_Analyze_Selection", "3"), ("Label0", "0.3um"), ("Label1", "0.5um"), ("Active0", "1"),
-                ("Active1", "1"), ("AlarmEnable0", "0"), ("AlarmEnable1", "0"), ("AlarmHi0", "100"), ("AlarmHi1", "100"));
+                ("Active1", "1"), ("AlarmEnable0", "0"), ("AlarmEnable1", "0"), ("AlarmHi0", "100"), ("AlarmHi1", "100"),
+                ("EnableDHCP", "0"), ("SbBracketMode", "1"), ("SwitchLocation", "3"));
             using (var device = new DDTPDeviceStandIn(state))
             {
                 var viewModel = new ApexRDDTPConfigViewModel(new DDTPInstrument(new DeviceInterface(device.PortName), device.PortName));
-
                 Assert.True(await viewModel.Initialize());
                 Assert.Equal(60, viewModel.Settings.SampleSettings.SampleTime);
                 Assert.Equal("ABCDEFG-HIJ", viewModel.Settings.SensorSerialNumber);
-                Assert.Equal(new[] { "0.3um", "0.5um" }, viewModel.Settings.Channels.Select(channel => channel.Label));
 
+                viewModel.Settings.UseSystemTime = true;
                 viewModel.Settings.SampleSettings.SampleTime = 90;
+                viewModel.Settings.StaticNetworkSettings.IPAddress.Address03 = "42";
                 viewModel.Settings.Channels[1].AlarmHigh = "250";
-                viewModel.SaveSettingsToInstrument();
+                viewModel.Settings.SmartBracketLocation = "7";
+                // One undo step an edit.
+                Assert.Equal(5, viewModel.AuditLogger.AuditLogEntries.Count);
 
-                Assert.Equal("90", device.WaitForWrite("SampleTime"));
-                Assert.Equal("250", device.WaitForWrite("AlarmHi1"));
+                int AuditRows()
+                {
+                    using (var db = new ConfigDbContext())
+                        return db.AuditLogs.Count(a => a.ConfigFileName == viewModel.Name);
+                }
+
+                var rowsBefore = AuditRows();
+                Assert.True(await viewModel.SaveChanges());
+                Assert.Equal(rowsBefore + 5, AuditRows());
+                Assert.False(viewModel.UnsavedChanges);
                 Assert.Equal("1", device.WaitForWrite("SaveValuesCommand"));
                 Assert.DoesNotContain(device.Writes, write => write.StartsWith("HoldTime|") || write.StartsWith("AlarmHi0|"));
+
+                var readBack = new ApexRDDTPConfigViewModel(new DDTPInstrument(new DeviceInterface(device.PortName), device.PortName));
+                Assert.True(await readBack.Initialize());
+                Assert.InRange(readBack.Settings.InstrumentDate, System.DateTime.Now.AddMinutes(-1), System.DateTime.Now);
+                Assert.Equal(90, readBack.Settings.SampleSettings.SampleTime);
+                Assert.Equal("42", readBack.Settings.StaticNetworkSettings.IPAddress.Address03);
+                Assert.Equal("250", readBack.Settings.Channels[1].AlarmHigh);
+                Assert.Equal("7", readBack.Settings.SmartBracketLocation);
             }
         }
 

@@ -45,11 +45,10 @@ namespace LMSXChange.Tests.DDTP
         [Fact]
         public void ANameMissingFromTheTableReadsNullWithoutAsking()
         {
-            using (var device = new DDTPDeviceStandIn(new Dictionary<string, string> { { "1", "x" } }))
+            using (var device = new DDTPDeviceStandIn(new Dictionary<string, string> { { "NoSuchName", "x" } }))
             {
                 var dev = new DeviceInterface(device.PortName);
-                // The number form of a name, as DDTPConfigViewModel once built its keys.
-                Assert.Null(dev[((int)DeviceInterface.Properties.SampleTime).ToString()]);
+                Assert.Null(dev["NoSuchName"]);
             }
         }
     }

@@ -9,7 +9,8 @@ using System.Threading.Tasks;
 using BrivaTia.v200.Concretes;
 using QuaveTix.Helpers;
 using DDTPControls;
-using DDTPInterface.Model.DDTPDevice;
+using DDTPInterface.Model;
+using DDTPDevice = DDTPInterface.Model.DDTPDevice;
 using Database.Model;
 using Newtonsoft.Json;
 using Serilog;
@@ -39,6 +40,7 @@ namespace QuaveTix.ViewModels.ConfigFiles
         private bool _modbusDelaySupport;
         private DDTPViewModel _settings;
 
+        [PropertyChanged.DoNotNotify]
         public AuditLogger AuditLogger { get; set; }
 
         #endregion
@@ -336,7 +338,7 @@ namespace QuaveTix.ViewModels.ConfigFiles
             // The DIP-switch value decides the interface. False always means Ethernet. True means
             // Serial, unless the model has a pump or a manifold is present, in which case the
             // board-configuration bits decide.
-            var value = Instrument.Instrument[$"{DeviceInterface.Properties.DipSwitchSettings}"];
+            var value = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.DipSwitchSettings).ToString()];
             if (value.NumericStringToBool())
             {
                 if (apexWithPump || manifold)
@@ -345,7 +347,7 @@ namespace QuaveTix.ViewModels.ConfigFiles
                     // is the second-highest bit of a byte. For example, 64 gives "01000000", so
                     // index 1 is '1' and the result is SoftwareSettings. Values above 255 give
                     // longer strings, and index 1 then no longer refers to that bit.
-                    var binaryValue = Convert.ToString(Convert.ToInt32(Instrument.Instrument[$"{DeviceInterface.Properties.BoardConfiguration}"]), 2).PadLeft(8, '0');
+                    var binaryValue = Convert.ToString(Convert.ToInt32(Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.BoardConfiguration).ToString()]), 2).PadLeft(8, '0');
                     instrumentVersion = binaryValue[1] == '1' ? InstrumentVersion.SoftwareSettings : InstrumentVersion.Serial;
                 }
                 else
@@ -423,7 +425,7 @@ namespace QuaveTix.ViewModels.ConfigFiles
                 ModbusDelaySupport = firmwareVersion >= 109;
             }
 
-            var ethernetExists = Instrument.Instrument[$"{DeviceInterface.Properties.EthernetExists}"];
+            var ethernetExists = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.EthernetExists).ToString()];
             ethernetSupport = ethernetExists.NumericStringToBool();
         }
 
@@ -438,14 +440,14 @@ namespace QuaveTix.ViewModels.ConfigFiles
                 // A ten-character serial number gets a dash after the seventh character. For
                 // example, "ABCDEFGHIJ" becomes "ABCDEFG-HIJ". Any other length leaves
                 // SensorSerialNumber unset.
-                var sensorSerialNumber = Instrument.Instrument[$"{DeviceInterface.Properties.SerialNumber}"];
+                var sensorSerialNumber = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.SerialNumber).ToString()];
                 if (sensorSerialNumber.Length == 10)
                 {
                     configViewModel.SensorSerialNumber = sensorSerialNumber.Insert(7, "-");
                 }
 
                 var firmwareVersion = Instrument.Firmware;
-                var buildNumber = Instrument.Instrument[$"{DeviceInterface.Properties.MainFirmBuildNumber}"];
+                var buildNumber = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.MainFirmBuildNumber).ToString()];
                 // Convert.ToInt32 throws on a non-numeric build string. The outer catch then logs
                 // a warning and the whole load returns false.
                 var intBuildNumber = Convert.ToInt32(buildNumber);
@@ -459,16 +461,16 @@ namespace QuaveTix.ViewModels.ConfigFiles
                 GetInstrumentVersion(manifold);
 
                 //  Counter Firmware Information
-                var FirmwareVersion = Instrument.Instrument[$"{DeviceInterface.Properties.CounterVersion}"];
-                var CntBuildNumber = Instrument.Instrument[$"{DeviceInterface.Properties.CounterFirmBuildNumber}"];
+                var FirmwareVersion = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.CounterVersion).ToString()];
+                var CntBuildNumber = Instrument.Instrument[((int)DDTPDevice.DeviceInterface.Properties.CounterFirmBuildNumber).ToString()];
                 configViewModel.CounterFirmware = ClassHelper.FirmwareBuilderConstructor(FirmwareVersion, CntBuildNumber);
                 //  Display Firmware Information
-                FirmwareVersion = Instrument.Instrument[$"{DeviceInterface.Properties.DisplayVersion}"];
-                var DispBuildNumber = Instrument.Instrument[$"{DeviceInterface.Properties.DisplayFirmBuildNumber}"];
+                FirmwareVersion = Instrument.Instrument[((int)DDTPDevice.DeviceInterface.Properties.DisplayVersion).ToString()];
+                var DispBuildNumber = Instrument.Instrument[((int)DDTPDevice.DeviceInterface.Properties.DisplayFirmBuildNumber).ToString()];
                 configViewModel.DisplayFirmware =  ClassHelper.FirmwareBuilderConstructor(FirmwareVersion, DispBuildNumber);
                 //  Ethernet Firmware Information
-                FirmwareVersion = Instrument.Instrument[$"{DeviceInterface.Properties.EthernetVersion}"];
-                var EthBuildNumber = Instrument.Instrument[$"{DeviceInterface.Properties.EthernetFirmBuildNumber}"];
+                FirmwareVersion = Instrument.Instrument[((int)DDTPDevice.DeviceInterface.Properties.EthernetVersion).ToString()];
+                var EthBuildNumber = Instrument.Instrument[((int)DDTPDevice.DeviceInterface.Properties.EthernetFirmBuildNumber).ToString()];
                 configViewModel.EthernetFirmware = ClassHelper.FirmwareBuilderConstructor(FirmwareVersion, EthBuildNumber);
 
                 configViewModel.InstrumentVersion = instrumentVersion;
@@ -478,24 +480,24 @@ namespace QuaveTix.ViewModels.ConfigFiles
                 {
                     // This fills the field, which the DHCP check below depends on. The field keeps
                     // its previous value, or the enum default, when protocols are unsupported.
-                    protocolType = Instrument.Instrument[$"{DeviceInterface.Properties.ProtocolType}"].GetProtocolType();
+                    protocolType = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.ProtocolType).ToString()].GetProtocolType();
                 }
 
-                configViewModel.RecordsCounts = Convert.ToInt32(Instrument.Instrument[$"{DeviceInterface.Properties.MemoryModified}"]);
-                configViewModel.EEPromParam = Instrument.Instrument[$"{DeviceInterface.Properties.EEPromParam}"];
-                configViewModel.InstrumentDate = ClassHelper.GetDateTimeFromUnixSeconds(Instrument.Instrument[$"{DeviceInterface.Properties.InstrumentDateUnix}"]);
-                configViewModel.CalibrationDate = ClassHelper.GetDateTimeFromUnixSeconds(Instrument.Instrument[$"{DeviceInterface.Properties.CalibrationDateUnix}"]);
-                configViewModel.CalibrationDue = ClassHelper.GetDateTimeFromUnixSeconds(Instrument.Instrument[$"{DeviceInterface.Properties.CalibrationDueDateUnix}"]);
-                var sampleTime = Convert.ToInt32(Instrument.Instrument[$"{DeviceInterface.Properties.SampleTime}"]);
-                var holdTime = Convert.ToInt32(Instrument.Instrument[$"{DeviceInterface.Properties.HoldTime}"]);
-                var delay = Convert.ToInt32(Instrument.Instrument[$"{DeviceInterface.Properties.Delay}"]);
-                var helium = Convert.ToInt32(Instrument.Instrument[$"{DeviceInterface.Properties.Helium}"]);
+                configViewModel.RecordsCounts = Convert.ToInt32(Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.MemoryModified).ToString()]);
+                configViewModel.EEPromParam = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.EEPromParam).ToString()];
+                configViewModel.InstrumentDate = ClassHelper.GetDateTimeFromUnixSeconds(Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.InstrumentDateUnix).ToString()]);
+                configViewModel.CalibrationDate = ClassHelper.GetDateTimeFromUnixSeconds(Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.CalibrationDateUnix).ToString()]);
+                configViewModel.CalibrationDue = ClassHelper.GetDateTimeFromUnixSeconds(Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.CalibrationDueDateUnix).ToString()]);
+                var sampleTime = Convert.ToInt32(Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.SampleTime).ToString()]);
+                var holdTime = Convert.ToInt32(Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.HoldTime).ToString()]);
+                var delay = Convert.ToInt32(Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.Delay).ToString()]);
+                var helium = Convert.ToInt32(Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.Helium).ToString()]);
                 configViewModel.SampleSettings = new SampleSettingsViewModel(sampleTime, holdTime, delay, helium);
-                var deviceHealth = Instrument.Instrument[$"{DeviceInterface.Properties.DeviceHealth}"];
+                var deviceHealth = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.DeviceHealth).ToString()];
                 configViewModel.DeviceStatus = new DeviceHealthStatus(deviceHealth);
                 configViewModel.DeviceOption = GetDeviceOptionSettings();
-                var dipSwitchSettings = Instrument.Instrument[$"{DeviceInterface.Properties.DipSwitchSettings}"];
-                var boardConfiguration = Instrument.Instrument[$"{DeviceInterface.Properties.BoardConfiguration}"];
+                var dipSwitchSettings = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.DipSwitchSettings).ToString()];
+                var boardConfiguration = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.BoardConfiguration).ToString()];
                 configViewModel.DipSwitchSettings = new DipSwitchSettings(dipSwitchSettings, boardConfiguration);
 
                 if (instrumentVersion == InstrumentVersion.SoftwareSettings || instrumentVersion == InstrumentVersion.Ethernet)
@@ -503,13 +505,13 @@ namespace QuaveTix.ViewModels.ConfigFiles
                     if (macAddressSupport)
                     {
                         configViewModel.MacAddress =
-                            ClassHelper.ConvertStringDecimalToHex(Instrument.Instrument[$"{DeviceInterface.Properties.MacAddr00}"]) + ":" +
-                            ClassHelper.ConvertStringDecimalToHex(Instrument.Instrument[$"{DeviceInterface.Properties.MacAddr01}"])
+                            ClassHelper.ConvertStringDecimalToHex(Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.MacAddr00).ToString()]) + ":" +
+                            ClassHelper.ConvertStringDecimalToHex(Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.MacAddr01).ToString()])
                             + ":" + ClassHelper.ConvertStringDecimalToHex(
-                            Instrument.Instrument[$"{DeviceInterface.Properties.MacAddr02}"]) + ":" +
-                            ClassHelper.ConvertStringDecimalToHex(Instrument.Instrument[$"{DeviceInterface.Properties.MacAddr03}"]) + ":" +
-                            ClassHelper.ConvertStringDecimalToHex(Instrument.Instrument[$"{DeviceInterface.Properties.MacAddr04}"]) + ":" +
-                            ClassHelper.ConvertStringDecimalToHex(Instrument.Instrument[$"{DeviceInterface.Properties.MacAddr05}"]);
+                            Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.MacAddr02).ToString()]) + ":" +
+                            ClassHelper.ConvertStringDecimalToHex(Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.MacAddr03).ToString()]) + ":" +
+                            ClassHelper.ConvertStringDecimalToHex(Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.MacAddr04).ToString()]) + ":" +
+                            ClassHelper.ConvertStringDecimalToHex(Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.MacAddr05).ToString()]);
                     }
                 }
 
@@ -518,20 +520,20 @@ namespace QuaveTix.ViewModels.ConfigFiles
                 {
                     if (ethernetSupport || manifold)
                     {
-                        configViewModel.EthernetEnabled = Instrument.Instrument[$"{DeviceInterface.Properties.EnableEthernet}"].NumericStringToBool();
+                        configViewModel.EthernetEnabled = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.EnableEthernet).ToString()].NumericStringToBool();
 
-                        var addr00 = Instrument.Instrument[$"{DeviceInterface.Properties.IPAddr00}"];
-                        var addr01 = Instrument.Instrument[$"{DeviceInterface.Properties.IPAddr01}"];
-                        var addr02 = Instrument.Instrument[$"{DeviceInterface.Properties.IPAddr02}"];
-                        var addr03 = Instrument.Instrument[$"{DeviceInterface.Properties.IPAddr03}"];
-                        var subnetAddress00 = Instrument.Instrument[$"{DeviceInterface.Properties.SubNetAddr00}"];
-                        var subnetAddress01 = Instrument.Instrument[$"{DeviceInterface.Properties.SubNetAddr01}"];
-                        var subnetAddress02 = Instrument.Instrument[$"{DeviceInterface.Properties.SubNetAddr02}"];
-                        var subnetAddress03 = Instrument.Instrument[$"{DeviceInterface.Properties.SubNetAddr03}"];
-                        var gatewayAddress00 = Instrument.Instrument[$"{DeviceInterface.Properties.GwayAddr00}"];
-                        var gatewayAddress01 = Instrument.Instrument[$"{DeviceInterface.Properties.GwayAddr01}"];
-                        var gatewayAddress02 = Instrument.Instrument[$"{DeviceInterface.Properties.GwayAddr02}"];
-                        var gatewayAddress03 = Instrument.Instrument[$"{DeviceInterface.Properties.GwayAddr03}"];
+                        var addr00 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.IPAddr00).ToString()];
+                        var addr01 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.IPAddr01).ToString()];
+                        var addr02 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.IPAddr02).ToString()];
+                        var addr03 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.IPAddr03).ToString()];
+                        var subnetAddress00 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.SubNetAddr00).ToString()];
+                        var subnetAddress01 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.SubNetAddr01).ToString()];
+                        var subnetAddress02 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.SubNetAddr02).ToString()];
+                        var subnetAddress03 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.SubNetAddr03).ToString()];
+                        var gatewayAddress00 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.GwayAddr00).ToString()];
+                        var gatewayAddress01 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.GwayAddr01).ToString()];
+                        var gatewayAddress02 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.GwayAddr02).ToString()];
+                        var gatewayAddress03 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.GwayAddr03).ToString()];
 
                         var ipAddress = new IPAddressViewModel(addr00, addr01, addr02, addr03);
                         var subnetAddress = new SubnetViewModel(subnetAddress00, subnetAddress01, subnetAddress02, subnetAddress03);
@@ -544,7 +546,7 @@ namespace QuaveTix.ViewModels.ConfigFiles
                         // protocol block.
                         if (protocolType != ProtocolType.PR_PROTOCOL && dhcpSupport)
                         {
-                            configViewModel.DHCPEnabled = Instrument.Instrument[$"{DeviceInterface.Properties.EnableDHCP}"].NumericStringToBool();
+                            configViewModel.DHCPEnabled = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.EnableDHCP).ToString()].NumericStringToBool();
                             configViewModel.DHCPNetworkSettings = GetDHCPSettings();
                         }
                     }
@@ -552,8 +554,8 @@ namespace QuaveTix.ViewModels.ConfigFiles
 
                 if (protocolSupport)
                 {
-                    configViewModel.PrModeEnabled = Instrument.Instrument[$"{DeviceInterface.Properties.PrModeEnabled}"].NumericStringToBool();
-                    configViewModel.MrModeEnabled = Instrument.Instrument[$"{DeviceInterface.Properties.MrModeEnabled}"].NumericStringToBool();
+                    configViewModel.PrModeEnabled = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.PrModeEnabled).ToString()].NumericStringToBool();
+                    configViewModel.MrModeEnabled = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.MrModeEnabled).ToString()].NumericStringToBool();
 
                     switch (instrumentVersion)
                     {
@@ -582,12 +584,12 @@ namespace QuaveTix.ViewModels.ConfigFiles
 
                     // This local hides the field with the same name, so ProtocolSerialSettings
                     // always takes a fresh read from the device.
-                    var protocolType = Instrument.Instrument[$"{DeviceInterface.Properties.ProtocolType}"].GetProtocolType();
-                    var device = Convert.ToInt32(Instrument.Instrument[$"{DeviceInterface.Properties.DeviceAddress}"]);
-                    var baudRate = Instrument.Instrument[$"{DeviceInterface.Properties.BaudRate}"];
-                    var dataBits = Instrument.Instrument[$"{DeviceInterface.Properties.DataBits}"];
-                    var stopBits = Instrument.Instrument[$"{DeviceInterface.Properties.StopBits}"];
-                    var parity = Instrument.Instrument[$"{DeviceInterface.Properties.Parity}"];
+                    var protocolType = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.ProtocolType).ToString()].GetProtocolType();
+                    var device = Convert.ToInt32(Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.DeviceAddress).ToString()]);
+                    var baudRate = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.BaudRate).ToString()];
+                    var dataBits = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.DataBits).ToString()];
+                    var stopBits = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.StopBits).ToString()];
+                    var parity = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.Parity).ToString()];
                     configViewModel.ProtocolSerialSettings = new ProtocolSerialSettings
                     {
                         ProtocolType = protocolType,
@@ -596,35 +598,35 @@ namespace QuaveTix.ViewModels.ConfigFiles
                         DataBits = Convert.ToInt32(dataBits),
                         StopBits = stopBits.GetStopBits(),
                         Parity = parity.GetParity(),
-                        ModbusDelay = ModbusDelaySupport ? Convert.ToInt32(Instrument.Instrument[$"{DeviceInterface.Properties.ModbusProtocolDelay}"]) : 0
+                        ModbusDelay = ModbusDelaySupport ? Convert.ToInt32(Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.ModbusProtocolDelay).ToString()]) : 0
                     };
 
                     if (configViewModel.PrModeEnabled)
                     {
-                        var mcAddress00 = Instrument.Instrument[$"{DeviceInterface.Properties.PrMcAddr00}"];
-                        var mcAddress01 = Instrument.Instrument[$"{DeviceInterface.Properties.PrMcAddr01}"];
-                        var mcAddress02 = Instrument.Instrument[$"{DeviceInterface.Properties.PrMcAddr02}"];
-                        var mcAddress03 = Instrument.Instrument[$"{DeviceInterface.Properties.PrMcAddr03}"];
+                        var mcAddress00 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.PrMcAddr00).ToString()];
+                        var mcAddress01 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.PrMcAddr01).ToString()];
+                        var mcAddress02 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.PrMcAddr02).ToString()];
+                        var mcAddress03 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.PrMcAddr03).ToString()];
                         // PRSettings is created only when PR mode is enabled. Otherwise it stays
                         // at whatever DDTPViewModel gives it by default.
                         configViewModel.ProtocolSerialSettings.PRSettings = new ProtocolPRSettings
                         {
-                            MaxSampleTime = Convert.ToInt32(Instrument.Instrument[$"{DeviceInterface.Properties.PrMaxSampleTime}"]),
-                            BufferSize = Convert.ToInt32(Instrument.Instrument[$"{DeviceInterface.Properties.PrBufferSize}"]),
+                            MaxSampleTime = Convert.ToInt32(Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.PrMaxSampleTime).ToString()]),
+                            BufferSize = Convert.ToInt32(Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.PrBufferSize).ToString()]),
                             DiscoveryMulticastAddress = new IPAddressViewModel(mcAddress00, mcAddress01, mcAddress02, mcAddress03)
                         };
                     }
 
                     // The PR values and the multicast address are also copied to top-level
                     // properties whenever protocols are supported, not only in PR mode.
-                    configViewModel.ProtocolMaxSampleTime =  Convert.ToInt32(Instrument.Instrument[$"{DeviceInterface.Properties.PrMaxSampleTime}"]);
-                    configViewModel.ProtocolBufferSize =  Convert.ToInt32(Instrument.Instrument[$"{DeviceInterface.Properties.PrBufferSize}"]);
+                    configViewModel.ProtocolMaxSampleTime =  Convert.ToInt32(Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.PrMaxSampleTime).ToString()]);
+                    configViewModel.ProtocolBufferSize =  Convert.ToInt32(Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.PrBufferSize).ToString()]);
 
 
-                    var multicastAddress00 = Instrument.Instrument[$"{DeviceInterface.Properties.PrMcAddr00}"];
-                    var multicastAddress01 = Instrument.Instrument[$"{DeviceInterface.Properties.PrMcAddr01}"];
-                    var multicastAddress02 = Instrument.Instrument[$"{DeviceInterface.Properties.PrMcAddr02}"];
-                    var multicastAddress03 = Instrument.Instrument[$"{DeviceInterface.Properties.PrMcAddr03}"];
+                    var multicastAddress00 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.PrMcAddr00).ToString()];
+                    var multicastAddress01 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.PrMcAddr01).ToString()];
+                    var multicastAddress02 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.PrMcAddr02).ToString()];
+                    var multicastAddress03 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.PrMcAddr03).ToString()];
                     configViewModel.MultiCastAddress = new IPAddressViewModel(multicastAddress00, multicastAddress01, multicastAddress02, multicastAddress03);
                 }
 
@@ -640,33 +642,33 @@ namespace QuaveTix.ViewModels.ConfigFiles
                 // value, which fails the whole load.
                 if (!smartBracketSupport)
                 {
-                    var selectedBracketMode = Instrument.Instrument[$"{DeviceInterface.Properties.BracketMode}"];
+                    var selectedBracketMode = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.BracketMode).ToString()];
                     configViewModel.SelectedBracketMode = (BracketMode) Enum.ToObject(typeof(BracketMode), int.Parse(selectedBracketMode));
                 }
 
                 // The bracket MAC id and location are read on every device, including those
                 // without smart-bracket support.
-                configViewModel.SmartBracketMACId = Instrument.Instrument[$"{DeviceInterface.Properties.SwitchMACId}"];
-                configViewModel.SmartBracketLocation = Instrument.Instrument[$"{DeviceInterface.Properties.SwitchLocation}"];
+                configViewModel.SmartBracketMACId = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.SwitchMACId).ToString()];
+                configViewModel.SmartBracketLocation = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.SwitchLocation).ToString()];
 
                 if (smartBracketSupport)
                 {
-                    var selectedBracketMode = Instrument.Instrument[$"{DeviceInterface.Properties.SbBracketMode}"];
+                    var selectedBracketMode = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.SbBracketMode).ToString()];
                     configViewModel.SelectedBracketMode = (BracketMode) Enum.ToObject(typeof(BracketMode), int.Parse(selectedBracketMode));
-                    configViewModel.SmartBracketProgramNext = Instrument.Instrument[$"{DeviceInterface.Properties.SbProgramNext}"].NumericStringToBool();
-                    configViewModel.SmartBracketSetModbusAddress = Convert.ToInt32(Instrument.Instrument[$"{DeviceInterface.Properties.SbSetModbusAddress}"]);
-                    var ipAddress = Instrument.Instrument[$"{DeviceInterface.Properties.SbIpAddr00}"];
-                    var ipAddress01 = Instrument.Instrument[$"{DeviceInterface.Properties.SbIpAddr01}"];
-                    var ipAddress02 = Instrument.Instrument[$"{DeviceInterface.Properties.SbIpAddr02}"];
-                    var ipAddress03 = Instrument.Instrument[$"{DeviceInterface.Properties.SbIpAddr03}"];
-                    var subnetAddress = Instrument.Instrument[$"{DeviceInterface.Properties.SbSubnetAddr00}"];
-                    var subnetAddress01 = Instrument.Instrument[$"{DeviceInterface.Properties.SbSubnetAddr01}"];
-                    var subnetAddress02 = Instrument.Instrument[$"{DeviceInterface.Properties.SbSubnetAddr02}"];
-                    var subnetAddress03 = Instrument.Instrument[$"{DeviceInterface.Properties.SbSubnetAddr03}"];
-                    var gatewayAddress = Instrument.Instrument[$"{DeviceInterface.Properties.SbGatewayAddr00}"];
-                    var gatewayAddress01 = Instrument.Instrument[$"{DeviceInterface.Properties.SbGatewayAddr01}"];
-                    var gatewayAddress02 = Instrument.Instrument[$"{DeviceInterface.Properties.SbGatewayAddr02}"];
-                    var gatewayAddress03 = Instrument.Instrument[$"{DeviceInterface.Properties.SbGatewayAddr03}"];
+                    configViewModel.SmartBracketProgramNext = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.SbProgramNext).ToString()].NumericStringToBool();
+                    configViewModel.SmartBracketSetModbusAddress = Convert.ToInt32(Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.SbSetModbusAddress).ToString()]);
+                    var ipAddress = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.SbIpAddr00).ToString()];
+                    var ipAddress01 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.SbIpAddr01).ToString()];
+                    var ipAddress02 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.SbIpAddr02).ToString()];
+                    var ipAddress03 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.SbIpAddr03).ToString()];
+                    var subnetAddress = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.SbSubnetAddr00).ToString()];
+                    var subnetAddress01 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.SbSubnetAddr01).ToString()];
+                    var subnetAddress02 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.SbSubnetAddr02).ToString()];
+                    var subnetAddress03 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.SbSubnetAddr03).ToString()];
+                    var gatewayAddress = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.SbGatewayAddr00).ToString()];
+                    var gatewayAddress01 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.SbGatewayAddr01).ToString()];
+                    var gatewayAddress02 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.SbGatewayAddr02).ToString()];
+                    var gatewayAddress03 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.SbGatewayAddr03).ToString()];
 
                     var ipAddressViewModel = new IPAddressViewModel(ipAddress, ipAddress01, ipAddress02, ipAddress03);
                     var subnetViewModel = new SubnetViewModel(subnetAddress, subnetAddress01, subnetAddress02, subnetAddress03);
@@ -674,20 +676,20 @@ namespace QuaveTix.ViewModels.ConfigFiles
 
                     configViewModel.SmartBrackSetNetworkSettings = new NetworkSettingsViewModel(ipAddressViewModel, subnetViewModel, gatewayViewModel);
 
-                    configViewModel.SmartBracketCurrentModbusAddress = Convert.ToInt32(Instrument.Instrument[$"{DeviceInterface.Properties.SbCurrentModbusAddress}"]);
+                    configViewModel.SmartBracketCurrentModbusAddress = Convert.ToInt32(Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.SbCurrentModbusAddress).ToString()]);
 
-                    var addr00 = Instrument.Instrument[$"{DeviceInterface.Properties.CurrentIPAddr00}"];
-                    var addr01 = Instrument.Instrument[$"{DeviceInterface.Properties.CurrentIPAddr01}"];
-                    var addr02 = Instrument.Instrument[$"{DeviceInterface.Properties.CurrentIPAddr02}"];
-                    var addr03 = Instrument.Instrument[$"{DeviceInterface.Properties.CurrentIPAddr03}"];
-                    var currentSubnetAddress00 = Instrument.Instrument[$"{DeviceInterface.Properties.CurrentSubnetAddr00}"];
-                    var currentSubnetAddress01 = Instrument.Instrument[$"{DeviceInterface.Properties.CurrentSubnetAddr01}"];
-                    var currentSubnetAddress02 = Instrument.Instrument[$"{DeviceInterface.Properties.CurrentSubnetAddr02}"];
-                    var currentSubnetAddress03 = Instrument.Instrument[$"{DeviceInterface.Properties.CurrentSubnetAddr03}"];
-                    var currentGatewayAddress00 = Instrument.Instrument[$"{DeviceInterface.Properties.CurrentGatewayAddr00}"];
-                    var currentGatewayAddress01 = Instrument.Instrument[$"{DeviceInterface.Properties.CurrentGatewayAddr01}"];
-                    var currentGatewayAddress02 = Instrument.Instrument[$"{DeviceInterface.Properties.CurrentGatewayAddr02}"];
-                    var currentGatewayAddress03 = Instrument.Instrument[$"{DeviceInterface.Properties.CurrentGatewayAddr03}"];
+                    var addr00 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.CurrentIPAddr00).ToString()];
+                    var addr01 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.CurrentIPAddr01).ToString()];
+                    var addr02 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.CurrentIPAddr02).ToString()];
+                    var addr03 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.CurrentIPAddr03).ToString()];
+                    var currentSubnetAddress00 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.CurrentSubnetAddr00).ToString()];
+                    var currentSubnetAddress01 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.CurrentSubnetAddr01).ToString()];
+                    var currentSubnetAddress02 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.CurrentSubnetAddr02).ToString()];
+                    var currentSubnetAddress03 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.CurrentSubnetAddr03).ToString()];
+                    var currentGatewayAddress00 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.CurrentGatewayAddr00).ToString()];
+                    var currentGatewayAddress01 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.CurrentGatewayAddr01).ToString()];
+                    var currentGatewayAddress02 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.CurrentGatewayAddr02).ToString()];
+                    var currentGatewayAddress03 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.CurrentGatewayAddr03).ToString()];
 
                     var currentIpAddressViewModel = new IPAddressViewModel(addr00, addr01, addr02, addr03);
                     var currentSubnetViewModel = new SubnetViewModel(currentSubnetAddress00, currentSubnetAddress01, currentSubnetAddress02, currentSubnetAddress03);
@@ -713,12 +715,12 @@ namespace QuaveTix.ViewModels.ConfigFiles
 
         public void ReloadDeviceOptionSettings()
         {
-            Settings.DeviceOption.LoadSettings(Instrument.Instrument[$"{DeviceInterface.Properties.Setup}"]);
+            Settings.DeviceOption.LoadSettings(Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.Setup).ToString()]);
         }
 
         private DeviceOptionSettings GetDeviceOptionSettings()
         {
-            return new DeviceOptionSettings(Instrument.Instrument[$"{DeviceInterface.Properties.Setup}"]);
+            return new DeviceOptionSettings(Instrument.Instrument[((int)DDTPDevice.DeviceInterface.Properties.Setup).ToString()]);
         }
 
         public void ReloadDHCPSettings()
@@ -732,18 +734,18 @@ namespace QuaveTix.ViewModels.ConfigFiles
 
         public NetworkSettingsViewModel GetDHCPSettings()
         {
-            var ipAddress00 = Instrument.Instrument[$"{DeviceInterface.Properties.DHCOLastAssingedAddr00}"];
-            var ipAddress01 = Instrument.Instrument[$"{DeviceInterface.Properties.DHCOLastAssingedAddr01}"];
-            var ipAddress02 = Instrument.Instrument[$"{DeviceInterface.Properties.DHCOLastAssingedAddr02}"];
-            var ipAddress03 = Instrument.Instrument[$"{DeviceInterface.Properties.DHCOLastAssingedAddr03}"];
-            var subnetAddress00 = Instrument.Instrument[$"{DeviceInterface.Properties.DHCOLastAssingedSubnetAddr00}"];
-            var subnetAddress01 = Instrument.Instrument[$"{DeviceInterface.Properties.DHCOLastAssingedSubnetAddr01}"];
-            var subnetAddress02 = Instrument.Instrument[$"{DeviceInterface.Properties.DHCOLastAssingedSubnetAddr02}"];
-            var subnetAddress03 = Instrument.Instrument[$"{DeviceInterface.Properties.DHCOLastAssingedSubnetAddr03}"];
-            var gatewayAddress00 = Instrument.Instrument[$"{DeviceInterface.Properties.DHCOLastAssingedGwayAddr00}"];
-            var gatewayAddress01 = Instrument.Instrument[$"{DeviceInterface.Properties.DHCOLastAssingedGwayAddr01}"];
-            var gatewayAddress02 = Instrument.Instrument[$"{DeviceInterface.Properties.DHCOLastAssingedGwayAddr02}"];
-            var gatewayAddress03 = Instrument.Instrument[$"{DeviceInterface.Properties.DHCOLastAssingedGwayAddr03}"];
+            var ipAddress00 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.DHCOLastAssingedAddr00).ToString()];
+            var ipAddress01 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.DHCOLastAssingedAddr01).ToString()];
+            var ipAddress02 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.DHCOLastAssingedAddr02).ToString()];
+            var ipAddress03 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.DHCOLastAssingedAddr03).ToString()];
+            var subnetAddress00 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.DHCOLastAssingedSubnetAddr00).ToString()];
+            var subnetAddress01 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.DHCOLastAssingedSubnetAddr01).ToString()];
+            var subnetAddress02 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.DHCOLastAssingedSubnetAddr02).ToString()];
+            var subnetAddress03 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.DHCOLastAssingedSubnetAddr03).ToString()];
+            var gatewayAddress00 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.DHCOLastAssingedGwayAddr00).ToString()];
+            var gatewayAddress01 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.DHCOLastAssingedGwayAddr01).ToString()];
+            var gatewayAddress02 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.DHCOLastAssingedGwayAddr02).ToString()];
+            var gatewayAddress03 = Instrument.Instrument[((int) DDTPDevice.DeviceInterface.Properties.DHCOLastAssingedGwayAddr03).ToString()];
 
             var ipAddress = new IPAddressViewModel(ipAddress00, ipAddress01, ipAddress02, ipAddress03);
             var subnetAddress = new SubnetViewModel(subnetAddress00, subnetAddress01, subnetAddress02, subnetAddress03);
@@ -758,7 +760,7 @@ namespace QuaveTix.ViewModels.ConfigFiles
             {
                 // The device read runs on a worker thread to keep the caller responsive. Any
                 // exception is logged and turned into a null result.
-                return await Task.Run(() => { return Instrument.Instrument[$"{DeviceInterface.Properties.InstrumentSerialNumber}"]; });
+                return await Task.Run(() => { return Instrument.Instrument[((int)DDTPDevice.DeviceInterface.Properties.InstrumentSerialNumber).ToString()]; });
             }
             catch (Exception ex)
             {
@@ -798,11 +800,11 @@ namespace QuaveTix.ViewModels.ConfigFiles
             // even if the date was not edited. Otherwise it is written only if the date changed.
             if (Settings.UseSystemTime)
             {
-                dictionary.Add($"{DeviceInterface.Properties.InstrumentDateUnix}",  DateTime.Now.GetSecondsFrom().ToString(CultureInfo.InvariantCulture));
+                dictionary.Add(((int) DDTPDevice.DeviceInterface.Properties.InstrumentDateUnix).ToString(),  ((long) DateTime.Now.GetSecondsFrom()).ToString(CultureInfo.InvariantCulture));
             }
             else if(Settings.InstrumentDate != nonModifiedModel.InstrumentDate)
             {
-                dictionary.Add($"{DeviceInterface.Properties.InstrumentDateUnix}", Settings.InstrumentDate.GetSecondsFrom().ToString(CultureInfo.InvariantCulture));
+                dictionary.Add(((int) DDTPDevice.DeviceInterface.Properties.InstrumentDateUnix).ToString(), ((long) Settings.InstrumentDate.GetSecondsFrom()).ToString(CultureInfo.InvariantCulture));
             }
 
             return dictionary;
@@ -816,15 +818,15 @@ namespace QuaveTix.ViewModels.ConfigFiles
             // never written back by this method.
             if (Settings.SampleSettings.SampleTime != nonModifiedModel.SampleSettings.SampleTime)
             {
-                dictionary.Add($"{DeviceInterface.Properties.SampleTime}", Settings.SampleSettings.SampleTime.ToString());
+                dictionary.Add(((int) DDTPDevice.DeviceInterface.Properties.SampleTime).ToString(), Settings.SampleSettings.SampleTime.ToString());
             }
             if (Settings.SampleSettings.HoldTime != nonModifiedModel.SampleSettings.HoldTime)
             {
-                dictionary.Add($"{DeviceInterface.Properties.HoldTime}", Settings.SampleSettings.HoldTime.ToString());
+                dictionary.Add(((int) DDTPDevice.DeviceInterface.Properties.HoldTime).ToString(), Settings.SampleSettings.HoldTime.ToString());
             }
             if (Settings.SampleSettings.DelayTime != nonModifiedModel.SampleSettings.DelayTime)
             {
-                dictionary.Add($"{DeviceInterface.Properties.Delay}", Settings.SampleSettings.DelayTime.ToString());
+                dictionary.Add(((int) DDTPDevice.DeviceInterface.Properties.Delay).ToString(), Settings.SampleSettings.DelayTime.ToString());
             }
 
             return dictionary;
@@ -840,7 +842,7 @@ namespace QuaveTix.ViewModels.ConfigFiles
             {
                 if (Settings.DHCPEnabled != nonModifiedModel.DHCPEnabled)
                 {
-                    dictionary.Add($"{DeviceInterface.Properties.EnableDHCP}", Settings.DHCPEnabled.BoolToBoolNumberString());
+                    dictionary.Add(((int) DDTPDevice.DeviceInterface.Properties.EnableDHCP).ToString(), Settings.DHCPEnabled.BoolToBoolNumberString());
                 }
 
                 // With DHCP on, static addresses are never written, even if they were edited.
@@ -850,26 +852,26 @@ namespace QuaveTix.ViewModels.ConfigFiles
                     // the device never holds a half-updated address.
                     if (!Settings.StaticNetworkSettings.IPAddress.Equals(nonModifiedModel.StaticNetworkSettings.IPAddress))
                     {
-                        dictionary.Add($"{DeviceInterface.Properties.IPAddr00}", Settings.StaticNetworkSettings.IPAddress.Address00);
-                        dictionary.Add($"{DeviceInterface.Properties.IPAddr01}", Settings.StaticNetworkSettings.IPAddress.Address01);
-                        dictionary.Add($"{DeviceInterface.Properties.IPAddr02}", Settings.StaticNetworkSettings.IPAddress.Address02);
-                        dictionary.Add($"{DeviceInterface.Properties.IPAddr03}", Settings.StaticNetworkSettings.IPAddress.Address03);
+                        dictionary.Add(((int) DDTPDevice.DeviceInterface.Properties.IPAddr00).ToString(), Settings.StaticNetworkSettings.IPAddress.Address00);
+                        dictionary.Add(((int) DDTPDevice.DeviceInterface.Properties.IPAddr01).ToString(), Settings.StaticNetworkSettings.IPAddress.Address01);
+                        dictionary.Add(((int) DDTPDevice.DeviceInterface.Properties.IPAddr02).ToString(), Settings.StaticNetworkSettings.IPAddress.Address02);
+                        dictionary.Add(((int) DDTPDevice.DeviceInterface.Properties.IPAddr03).ToString(), Settings.StaticNetworkSettings.IPAddress.Address03);
                     }
 
                     if (!Settings.StaticNetworkSettings.Subnet.Equals(nonModifiedModel.StaticNetworkSettings.Subnet))
                     {
-                        dictionary.Add($"{DeviceInterface.Properties.SubNetAddr00}", Settings.StaticNetworkSettings.Subnet.Address00);
-                        dictionary.Add($"{DeviceInterface.Properties.SubNetAddr01}", Settings.StaticNetworkSettings.Subnet.Address01);
-                        dictionary.Add($"{DeviceInterface.Properties.SubNetAddr02}", Settings.StaticNetworkSettings.Subnet.Address02);
-                        dictionary.Add($"{DeviceInterface.Properties.SubNetAddr03}", Settings.StaticNetworkSettings.Subnet.Address03);
+                        dictionary.Add(((int) DDTPDevice.DeviceInterface.Properties.SubNetAddr00).ToString(), Settings.StaticNetworkSettings.Subnet.Address00);
+                        dictionary.Add(((int) DDTPDevice.DeviceInterface.Properties.SubNetAddr01).ToString(), Settings.StaticNetworkSettings.Subnet.Address01);
+                        dictionary.Add(((int) DDTPDevice.DeviceInterface.Properties.SubNetAddr02).ToString(), Settings.StaticNetworkSettings.Subnet.Address02);
+                        dictionary.Add(((int) DDTPDevice.DeviceInterface.Properties.SubNetAddr03).ToString(), Settings.StaticNetworkSettings.Subnet.Address03);
                     }
 
                     if (!Settings.StaticNetworkSettings.Gateway.Equals(nonModifiedModel.StaticNetworkSettings.Gateway))
                     {
-                        dictionary.Add($"{DeviceInterface.Properties.GwayAddr00}", Settings.StaticNetworkSettings.Gateway.Address00);
-                        dictionary.Add($"{DeviceInterface.Properties.GwayAddr01}", Settings.StaticNetworkSettings.Gateway.Address01);
-                        dictionary.Add($"{DeviceInterface.Properties.GwayAddr02}", Settings.StaticNetworkSettings.Gateway.Address02);
-                        dictionary.Add($"{DeviceInterface.Properties.GwayAddr03}", Settings.StaticNetworkSettings.Gateway.Address03);
+                        dictionary.Add(((int) DDTPDevice.DeviceInterface.Properties.GwayAddr00).ToString(), Settings.StaticNetworkSettings.Gateway.Address00);
+                        dictionary.Add(((int) DDTPDevice.DeviceInterface.Properties.GwayAddr01).ToString(), Settings.StaticNetworkSettings.Gateway.Address01);
+                        dictionary.Add(((int) DDTPDevice.DeviceInterface.Properties.GwayAddr02).ToString(), Settings.StaticNetworkSettings.Gateway.Address02);
+                        dictionary.Add(((int) DDTPDevice.DeviceInterface.Properties.GwayAddr03).ToString(), Settings.StaticNetworkSettings.Gateway.Address03);
                     }
                 }
             }
@@ -885,7 +887,7 @@ namespace QuaveTix.ViewModels.ConfigFiles
             // the dictionary's order.
             if (Settings.ProtocolSerialSettings.ProtocolType != nonModifiedModel.ProtocolSerialSettings.ProtocolType)
             {
-                dictionary.Add($"{DeviceInterface.Properties.ProtocolType}", Settings.ProtocolSerialSettings.ProtocolType.GetRawProtocolType());
+                dictionary.Add(((int) DDTPDevice.DeviceInterface.Properties.ProtocolType).ToString(), Settings.ProtocolSerialSettings.ProtocolType.GetRawProtocolType());
             }
 
             // Serial line settings are compared only for the two Modbus serial types. MR types
@@ -895,39 +897,39 @@ namespace QuaveTix.ViewModels.ConfigFiles
             {
                 if (Settings.ProtocolSerialSettings.Address != nonModifiedModel.ProtocolSerialSettings.Address)
                 {
-                    dictionary.Add($"{DeviceInterface.Properties.DeviceAddress}", Settings.ProtocolSerialSettings.Address.ToString());
+                    dictionary.Add(((int) DDTPDevice.DeviceInterface.Properties.DeviceAddress).ToString(), Settings.ProtocolSerialSettings.Address.ToString());
                 }
 
                 if (Settings.ProtocolSerialSettings.BaudRate != nonModifiedModel.ProtocolSerialSettings.BaudRate)
                 {
-                    dictionary.Add($"{DeviceInterface.Properties.BaudRate}",Settings.ProtocolSerialSettings.BaudRate.ToString());
+                    dictionary.Add(((int) DDTPDevice.DeviceInterface.Properties.BaudRate).ToString(),Settings.ProtocolSerialSettings.BaudRate.ToString());
                 }
 
                 if (Settings.ProtocolSerialSettings.DataBits != nonModifiedModel.ProtocolSerialSettings.DataBits)
                 {
-                    dictionary.Add($"{DeviceInterface.Properties.DataBits}", Settings.ProtocolSerialSettings.DataBits.ToString());
+                    dictionary.Add(((int) DDTPDevice.DeviceInterface.Properties.DataBits).ToString(), Settings.ProtocolSerialSettings.DataBits.ToString());
                 }
 
                 if (Settings.ProtocolSerialSettings.Parity != nonModifiedModel.ProtocolSerialSettings.Parity)
                 {
-                    dictionary.Add($"{DeviceInterface.Properties.Parity}", Settings.ProtocolSerialSettings.Parity.GetRawParity());
+                    dictionary.Add(((int)DDTPDevice.DeviceInterface.Properties.Parity).ToString(), Settings.ProtocolSerialSettings.Parity.GetRawParity());
                 }
 
                 if (Settings.ProtocolSerialSettings.StopBits != nonModifiedModel.ProtocolSerialSettings.StopBits)
                 {
-                    dictionary.Add($"{DeviceInterface.Properties.StopBits}", Settings.ProtocolSerialSettings.StopBits.GetRawStopBits());
+                    dictionary.Add(((int) DDTPDevice.DeviceInterface.Properties.StopBits).ToString(), Settings.ProtocolSerialSettings.StopBits.GetRawStopBits());
                 }
 
                 if (Settings.ProtocolSerialSettings.ModbusDelay != nonModifiedModel.ProtocolSerialSettings.ModbusDelay && ModbusDelaySupport)
                 {
-                    dictionary.Add($"{DeviceInterface.Properties.ModbusProtocolDelay}", Settings.ProtocolSerialSettings.ModbusDelay.ToString());
+                    dictionary.Add(((int) DDTPDevice.DeviceInterface.Properties.ModbusProtocolDelay).ToString(), Settings.ProtocolSerialSettings.ModbusDelay.ToString());
                 }
             }
             else if (Settings.ProtocolSerialSettings.ProtocolType == ProtocolType.MR_PROTOCOL || Settings.ProtocolSerialSettings.ProtocolType == ProtocolType.MR_FLOW_PROTOCOL)
             {
                 if (Settings.ProtocolSerialSettings.Address != nonModifiedModel.ProtocolSerialSettings.Address)
                 {
-                    dictionary.Add($"{DeviceInterface.Properties.DeviceAddress}", Settings.ProtocolSerialSettings.Address.ToString());
+                    dictionary.Add(((int) DDTPDevice.DeviceInterface.Properties.DeviceAddress).ToString(), Settings.ProtocolSerialSettings.Address.ToString());
                 }
             }
             else if (Settings.ProtocolSerialSettings.ProtocolType == ProtocolType.PR_PROTOCOL)
@@ -936,20 +938,20 @@ namespace QuaveTix.ViewModels.ConfigFiles
                 // PR mode was enabled.
                 if (Settings.ProtocolSerialSettings.PRSettings.MaxSampleTime != nonModifiedModel.ProtocolSerialSettings.PRSettings.MaxSampleTime)
                 {
-                    dictionary.Add($"{DeviceInterface.Properties.PrMaxSampleTime}", Settings.ProtocolSerialSettings.PRSettings.MaxSampleTime.ToString());
+                    dictionary.Add(((int) DDTPDevice.DeviceInterface.Properties.PrMaxSampleTime).ToString(), Settings.ProtocolSerialSettings.PRSettings.MaxSampleTime.ToString());
                 }
 
                 if (Settings.ProtocolSerialSettings.PRSettings.BufferSize != nonModifiedModel.ProtocolSerialSettings.PRSettings.BufferSize)
                 {
-                    dictionary.Add($"{DeviceInterface.Properties.PrBufferSize}", Settings.ProtocolSerialSettings.PRSettings.BufferSize.ToString());
+                    dictionary.Add(((int) DDTPDevice.DeviceInterface.Properties.PrBufferSize).ToString(), Settings.ProtocolSerialSettings.PRSettings.BufferSize.ToString());
                 }
 
                 if (!Settings.ProtocolSerialSettings.PRSettings.DiscoveryMulticastAddress.Equals(nonModifiedModel.ProtocolSerialSettings.PRSettings.DiscoveryMulticastAddress))
                 {
-                    dictionary.Add($"{DeviceInterface.Properties.PrMcAddr00}",  Settings.ProtocolSerialSettings.PRSettings.DiscoveryMulticastAddress.Address00);
-                    dictionary.Add($"{DeviceInterface.Properties.PrMcAddr01}",  Settings.ProtocolSerialSettings.PRSettings.DiscoveryMulticastAddress.Address01);
-                    dictionary.Add($"{DeviceInterface.Properties.PrMcAddr02}",  Settings.ProtocolSerialSettings.PRSettings.DiscoveryMulticastAddress.Address02);
-                    dictionary.Add($"{DeviceInterface.Properties.PrMcAddr03}",  Settings.ProtocolSerialSettings.PRSettings.DiscoveryMulticastAddress.Address03);
+                    dictionary.Add(((int) DDTPDevice.DeviceInterface.Properties.PrMcAddr00).ToString(),  Settings.ProtocolSerialSettings.PRSettings.DiscoveryMulticastAddress.Address00);
+                    dictionary.Add(((int) DDTPDevice.DeviceInterface.Properties.PrMcAddr01).ToString(),  Settings.ProtocolSerialSettings.PRSettings.DiscoveryMulticastAddress.Address01);
+                    dictionary.Add(((int) DDTPDevice.DeviceInterface.Properties.PrMcAddr02).ToString(),  Settings.ProtocolSerialSettings.PRSettings.DiscoveryMulticastAddress.Address02);
+                    dictionary.Add(((int) DDTPDevice.DeviceInterface.Properties.PrMcAddr03).ToString(),  Settings.ProtocolSerialSettings.PRSettings.DiscoveryMulticastAddress.Address03);
                 }
             }
 
@@ -964,7 +966,7 @@ namespace QuaveTix.ViewModels.ConfigFiles
         {
             // Writing SaveCommand to this register asks the device to store the values written so
             // far. Callers send it after the changed properties.
-            return new Dictionary<string, string> { { $"{DeviceInterface.Properties.SaveValuesCommand}", SaveCommand } };
+            return new Dictionary<string, string> { { ((int) DDTPDevice.DeviceInterface.Properties.SaveValuesCommand).ToString(), SaveCommand } };
         }
 
         /// <summary>
@@ -978,7 +980,7 @@ namespace QuaveTix.ViewModels.ConfigFiles
                 Instrument.Instrument[entry.Key] = entry.Value;
                 // Writing the smart-bracket Modbus address adds an extra 2500 ms pause, for about
                 // 2.55 s in total, before the next write.
-                if (entry.Key == $"{DeviceInterface.Properties.SbSetModbusAddress}")
+                if (entry.Key == ((int)DDTPDevice.DeviceInterface.Properties.SbSetModbusAddress).ToString())
                 {
                     Thread.Sleep(SmartBracketLocationAddressWriteDelay);
                 }

@@ -622,8 +622,9 @@ namespace QuaveTix.Views.ApexConfigManager
             try
             {
                 var instrumentModel = selectedInstrument.ModelName.ToLowerInvariant();
-                // Models containing "apex" open the DDTP config view, those containing "umc" get an
-                // unsupported message, and any other model (a manifold) opens the manifold view.
+                // Models containing "apex" open the DDTP config view, and those containing "umc"
+                // get an unsupported message. Any other model does nothing beyond showing and
+                // hiding the overlay.
                 if (instrumentModel.Contains("apex"))
                 {
                     await Task.Run(async () =>
@@ -644,20 +645,6 @@ namespace QuaveTix.Views.ApexConfigManager
                     TelerikRadWindowExt.ShowConfirmationDialogOverlay(new ConfirmationDialog
                     {
                         MessageText = (string)FindResource("Message_Error_Unsupported_Legacy_Instrument")
-                    });
-                }
-                else
-                {
-                    await Task.Run(async () =>
-                    {
-                        var manifoldDdtpConfig = new ManifoldDDTPConfigViewModel(selectedInstrument);
-                        await manifoldDdtpConfig.Initialize();
-
-                        Application.Current.Dispatcher.Invoke(() =>
-                        {
-                            OpenDDTPConfigView(manifoldDdtpConfig);
-                            manifoldDdtpConfig.OnSettingsLoaded();
-                        });
                     });
                 }
 

@@ -1871,6 +1871,12 @@ namespace DDTPInterface.Model.DDTPDevice
         /// </returns>
         private string GetCommand(string index)
         {
+            // A numeric key is the number of a Properties member.
+            if (int.TryParse(index, NumberStyles.None, CultureInfo.InvariantCulture, out int number))
+            {
+                return this.GetCommand((Properties)number);
+            }
+
             return this.properties.Cast<XmlElement>().Where(xmlElement => xmlElement.Name == index.ToString()).Select(xmlElement => xmlElement.GetAttribute(ReadCommand)).FirstOrDefault();
         }
         #endregion
