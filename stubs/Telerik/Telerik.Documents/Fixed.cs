@@ -1,5 +1,6 @@
 // Stand-in for Telerik Documents, fixed (PDF) documents: the members QuaveTix calls (Helpers/ExportHelper,
-// the PDF viewers). The page model keeps what it is given; writing a PDF file is not rebuilt here.
+// the PDF viewers). The page model keeps the images drawn on each page; PdfFormatProvider writes the
+// pages with their images as PDF through PDFsharp. Other content (text, paths) is not rebuilt.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -144,12 +145,30 @@ namespace Telerik.Windows.Documents.Fixed.FormatProviders.Pdf
     public class PdfFormatProvider
     {
         /// <summary>
-        /// Not rebuilt: writing PDF is the part of the library this stand-in does not replace, so it
-        /// throws rather than write an empty or false file.
+        /// Writes each page at its size with its images at their places; page units are device
+        /// independent pixels (1/96 inch), PDF's are points (1/72 inch). The stream stays open.
         /// </summary>
         public void Export(RadFixedDocument document, Stream output)
         {
-            throw new NotSupportedException("PDF export is not rebuilt by the Telerik stand-in.");
+            const double PointsPerDip = 72.0 / 96.0;
+            var pdf = new PdfSharp.Pdf.PdfDocument();
+            foreach (var page in document.Pages)
+            {
+                var pdfPage = pdf.AddPage();
+                pdfPage.Width = PdfSharp.Drawing.XUnit.FromPoint(page.Size.Width * PointsPerDip);
+                pdfPage.Height = PdfSharp.Drawing.XUnit.FromPoint(page.Size.Height * PointsPerDip);
+                using (var graphics = PdfSharp.Drawing.XGraphics.FromPdfPage(pdfPage))
+                {
+                    foreach (var image in page.Content)
+                    {
+                        using (var xImage = PdfSharp.Drawing.XImage.FromStream(new MemoryStream(image.Data)))
+                        {
+                            graphics.DrawImage(xImage, image.X * PointsPerDip, image.Y * PointsPerDip, image.Size.Width * PointsPerDip, image.Size.Height * PointsPerDip);
+                        }
+                    }
+                }
+            }
+            pdf.Save(output, false);
         }
     }
 }

@@ -1,9 +1,13 @@
 // Stand-in for Telerik Reporting, namespaces Telerik.Reporting.Processing and .Expressions: the processor
 // QuaveTix calls to render a report, the processed items its ItemDataBound handlers receive, and the
-// user aggregate interface. Rendering is not rebuilt.
+// user aggregate interface. Laying out a report is not rebuilt: rendering to PDF gives a valid PDF of
+// one page that names the report (written with PDFsharp), so the code after the call runs.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using PdfSharp.Pdf;
 using Telerik.Reporting.Drawing;
 
 namespace Telerik.Reporting.Processing
@@ -12,12 +16,41 @@ namespace Telerik.Reporting.Processing
     public class ReportProcessor
     {
         /// <summary>
-        /// Not rebuilt: laying out a report and writing it as PDF (or any format) is the work of the
-        /// library this stand-in does not replace, so it throws rather than return a false document.
+        /// Renders the report as PDF: laying it out is not rebuilt, so the document is one page that
+        /// names the report (its DocumentName, else its Name), in the standard Helvetica font, which
+        /// needs no font files. Formats other than PDF are not offered.
         /// </summary>
         public RenderingResult RenderReport(string format, ReportSource reportSource, Hashtable deviceInfo)
         {
-            throw new NotSupportedException("Report rendering (" + format + ") is not rebuilt by the Telerik stand-in.");
+            if (!string.Equals(format, "PDF", StringComparison.OrdinalIgnoreCase))
+            {
+                throw new NotSupportedException("Report rendering (" + format + ") is not rebuilt by the Telerik stand-in.");
+            }
+            var report = (reportSource as InstanceReportSource)?.ReportDocument;
+            var name = (report as Report)?.DocumentName ?? (report as Report)?.Name ?? report?.GetType().Name ?? string.Empty;
+
+            var document = new PdfDocument();
+            document.Info.Title = name;
+            var page = document.AddPage();
+            var font = new PdfDictionary(document);
+            font.Elements["/Type"] = new PdfName("/Font");
+            font.Elements["/Subtype"] = new PdfName("/Type1");
+            font.Elements["/BaseFont"] = new PdfName("/Helvetica");
+            font.Elements["/Encoding"] = new PdfName("/WinAnsiEncoding");
+            document.Internals.AddObject(font);
+            var fonts = new PdfDictionary(document);
+            fonts.Elements["/F1"] = font.Reference;
+            page.Resources.Elements["/Font"] = fonts;
+            var text = name.Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)");
+            var top = page.Height.Point - 72;
+            page.Contents.AppendContent().CreateStream(Encoding.GetEncoding(1252).GetBytes(
+                FormattableString.Invariant($"BT /F1 14 Tf 72 {top} Td ({text}) Tj ET")));
+
+            using (var stream = new MemoryStream())
+            {
+                document.Save(stream, false);
+                return new RenderingResult { DocumentBytes = stream.ToArray() };
+            }
         }
     }
 

@@ -1,5 +1,6 @@
 // Stand-in for Telerik UI for WPF: tree helpers, theme/localization helpers, element export and
-// drag-drop helpers as QuaveTix calls them.
+// drag-drop helpers as QuaveTix calls them. An element is exported as it is drawn: as a PNG, or as that
+// PNG placed on the sheet of an xlsx workbook (through ClosedXML). Drag tracking is not rebuilt.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -97,13 +98,17 @@ namespace Telerik.Windows.Media.Imaging
             encoder.Save(stream);
         }
 
-        /// <summary>
-        /// Not rebuilt: writing an element as an ExcelML image document, so it throws rather than write
-        /// a false file.
-        /// </summary>
+        /// <summary>Writes an xlsx workbook whose one sheet holds the element's image (PNG) at A1.</summary>
         public static void ExportToExcelMLImage(this FrameworkElement element, Stream stream)
         {
-            throw new NotSupportedException("ExcelML image export is not rebuilt by the Telerik stand-in.");
+            using (var image = new MemoryStream())
+            using (var workbook = new ClosedXML.Excel.XLWorkbook())
+            {
+                element.ExportToImage(image, new PngBitmapEncoder());
+                image.Position = 0;
+                workbook.Worksheets.Add("Sheet1").AddPicture(image);
+                workbook.SaveAs(stream);
+            }
         }
     }
 }
