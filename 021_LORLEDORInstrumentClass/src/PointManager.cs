@@ -206,7 +206,8 @@ namespace LORLEDOR.Instrument.Class
             }
 
             //Finds theh highest common compatibility or returns the most compatible instrument point
-            KeyValuePair<CompatibilityMatch, IInstrumentPoint> highestPreferredCompatibleInstrumentPoint = compatibilities.Where(mo => mo.Key >= compatibilityLevel).OrderByDescending(mo => mo.Key).FirstOrDefault();
+            // On a tie the instrument's own point goes before the generic point, which is the fallback.
+            KeyValuePair<CompatibilityMatch, IInstrumentPoint> highestPreferredCompatibleInstrumentPoint = compatibilities.Where(mo => mo.Key >= compatibilityLevel).OrderByDescending(mo => mo.Key).ThenBy(mo => mo.Value.GetType() == typeof(GenericPoint)).FirstOrDefault();
 
             //Return the generic device point if one could not be found
             if (highestPreferredCompatibleInstrumentPoint.Equals(default(KeyValuePair<CompatibilityMatch, IInstrumentPoint>)))

@@ -9,7 +9,9 @@ namespace QuaveTix.ValueConverters
 {
     /// <summary>
     /// ConfigurationType to the name shown for it (its Description) and back. Back, a name matches
-    /// the Description or the member name, ignoring case; an unknown name gives null.
+    /// the Description or the member name, ignoring case; any other name is a model name that a
+    /// legacy instrument reports (e.g. "REMOTE 5104", "APEXP3") and gives its legacy type, by the
+    /// words DeviceHelper.GetDeviceImage tells the models apart by, or LegacyOther. Empty gives null.
     /// </summary>
     public class ConfigurationTypeToName : IValueConverter
     {
@@ -43,7 +45,12 @@ namespace QuaveTix.ValueConverters
                     return configurationType;
             }
 
-            return null;
+            var model = name.Trim().ToUpperInvariant();
+            return model.Contains("APEXP") ? ConfigurationType.ApexP
+                : model.Contains("SOLAIR") ? ConfigurationType.Solair
+                : model.Contains("HANDHELD") || model.Contains("HH") ? ConfigurationType.Handheld
+                : model.Contains("VERTEX") ? ConfigurationType.Vertex
+                : ConfigurationType.LegacyOther;
         }
     }
 }

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Threading;
 using DconModule;
 using LegacyPortableDriver.Concretes;
-using LMSXChange.Tests.Lorledor;
+using DataCollectorExample;
 using LORLEDOR.Cache.Instrument.Setting;
 using LORLEDOR.DataStructures;
 using LORLEDOR.Instrument.Class.IcpDas_7017;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
+using DataCollectorExample;
 using LegacyPortableDriver.Concretes;
 using LORLEDOR.Communication.Modbus;
 using LORLEDOR.Core;
@@ -49,14 +50,17 @@ namespace LMSXChange.Tests.Lorledor
             return controller.AddInstrument("1", connection, new Dictionary<string, string> { ["Slave Address"] = "1" });
         }
 
-        [Fact]
-        public void AnInstrumentGetsTheBestDriverAndPoint()
+        [Theory]
+        [InlineData("APEX P5", typeof(global::LORLEDOR.Instrument.Class.ApexPoint.ApexPoint))]
+        [InlineData("REMOTE 5104", typeof(ModbusPoint))]
+        public void AnInstrumentGetsTheBestDriverAndPoint(string model, Type pointType)
         {
             // Map 1.50 is Exact for the v1.50 driver only; the UMC manifold driver reports FreeDriver.
-            // ApexPoint (BestMatch) goes before GenericPoint (Full) and ModbusPoint (Partial).
-            var point = AddInstrument(150, "APC", "APEX P5");
+            // ApexPoint (BestMatch) goes before GenericPoint (Full) and ModbusPoint (Partial); a Remote is Full for
+            // both ModbusPoint and GenericPoint, and the generic point, the fallback, loses the tie.
+            var point = AddInstrument(150, "APC", model);
 
-            Assert.IsType<global::LORLEDOR.Instrument.Class.ApexPoint.ApexPoint>(point);
+            Assert.IsType(pointType, point);
             Assert.IsType<global::LORLEDOR.Instrument.Driver.Modbus_v150.ModbusDriver>(point.Driver);
             Assert.Same(point, controller.FindInstrument(point.Id));
         }

@@ -76,6 +76,14 @@ namespace LMSXChange.Tests.Modbus
             }
         }
 
+        // LegacyManifoldPoint's base with the same override.
+        private class LegacyManifold : global::LORLEDOR.Instrument.Class.ManifoldPoint.ManifoldPoint
+        {
+            protected override void SaveCacheSettings()
+            {
+            }
+        }
+
         [Theory]
         [InlineData(149u, typeof(ModbusDriverV149))]
         [InlineData(150u, typeof(ModbusDriverV150))]
@@ -90,6 +98,26 @@ namespace LMSXChange.Tests.Modbus
             Assert.IsType(driverType, driver);
             Assert.Equal(3, ((ModbusDriverV149)driver).ModbusAddress);
             Assert.Equal(mapVersion.ToString(), ((DeviceSettings)point.Structure.Settings).ModbusRegisterMap);
+        }
+
+        [Fact]
+        public void AManifoldControllerIsRecognisedByItsDriver()
+        {
+            // As DeviceHelper finds a unified manifold controller and LegacyManifoldPoint loads and initializes it.
+            StartDevice(typeof(ModbusDriverV150), 150);
+            device.Set("Product Name", "CONTROLLER");
+            device.Set("Model Name", "UMC");
+            connection = DeviceHelper.Current.GetConnection(IPAddress.Loopback, device.Port);
+            driver = DeviceHelper.Current.GetModbusDriver(connection, 1);
+
+            using (var manifold = new LegacyManifold())
+            {
+                manifold.Load(Guid.NewGuid(), driver, new MockSettingCacheFactory(), new MockDataCacheFactory(), new MockLogger(), new MockConfigurationProvider());
+
+                Assert.IsType<global::LORLEDOR.Instrument.Driver.Modbus_v150.Concretes.ManifoldDriver>(driver);
+                Assert.Equal(global::LORLEDOR.Core.CompatibilityMatch.SaleableDriver, driver.GetDriverCompatibility());
+                Assert.True(manifold.Initialize());
+            }
         }
 
         [Fact]

@@ -45,7 +45,8 @@ namespace QuaveTix.ViewModels.DataDownload
                 validAnalogs = new ObservableCollection<bool>(analogs.Select(c => ParseValue(c.Value) != null)),
                 recordStatus = new RecordStatus
                 {
-                    alarm = particles.Any(c => (c as ChannelRecord)?.AlarmStatus == bool.TrueString),
+                    // A legacy record carries its own alarm flag (Data Status threshold bits) besides its channels'.
+                    alarm = (record as LegacyPortableDriver.Concretes.LegacyDeviceRecord)?.InAlarm == true || particles.Any(c => (c as ChannelRecord)?.AlarmStatus == bool.TrueString),
                     analogAlarm = analogs.Any(c => (c as ChannelRecord)?.AlarmStatus == bool.TrueString)
                 },
                 partial = new SimplifiedPartialOptions

@@ -26,8 +26,9 @@ namespace LMSXChange.Tests.QuaveTix.ViewModels
                 LegacyLocations = new List<Database.Model.LegacyLocation> { new Database.Model.LegacyLocation { LocationNumber = 9, ShortName = "LOC9" } };
             }
 
-            public void Receive(int location, int count, string temperatureF) => DataRecords.Add(ConvertDeviceRecordToSimpleSample(new DeviceRecord
+            public void Receive(int location, int count, string temperatureF, bool inAlarm = false) => DataRecords.Add(ConvertDeviceRecordToSimpleSample(new LegacyPortableDriver.Concretes.LegacyDeviceRecord
             {
+                InAlarm = inAlarm,
                 Location = location,
                 SampleTime = 60,
                 TimeStamp = new DateTimeOffset(2024, 1, 1, 12, location, 0, TimeSpan.Zero),
@@ -37,6 +38,17 @@ namespace LMSXChange.Tests.QuaveTix.ViewModels
                     new ChannelRecord { ChannelType = "Analog", Label = "TEMP", Value = temperatureF, AlarmStatus = "False", Settings = new ChannelSettings { Units = "F" } }
                 }
             }));
+        }
+
+        [Fact]
+        public void ARecordFlaggedInAlarmIsKeptInAlarm()
+        {
+            // LegacyModbusPoint flags the record from its Data Status threshold bits; its channels' flags stay false.
+            var download = new Download();
+            download.Receive(1, 100, "70", inAlarm: true);
+            download.Receive(1, 100, "70");
+
+            Assert.Equal(new[] { true, false }, download.DataRecords.Select(r => r.recordStatus.alarm));
         }
 
         [Theory]

@@ -4,13 +4,12 @@ using System.Linq;
 using LORLEDOR.Cache.Instrument.Setting;
 using LORLEDOR.DataStructures;
 
-namespace LMSXChange.Tests.Lorledor
+namespace DataCollectorExample
 {
     using DataCollector = global::LORLEDOR.Cache.Instrument.Setting.DataCollector;
 
     /// <summary>
-    /// Test helper: a setting cache kept in memory, standing in for the data collector host's
-    /// stored connections and instruments.
+    /// The host's setting cache, kept in memory: the data collector, its connections and instruments.
     /// </summary>
     public class MemorySettingCacheFactory : ISettingCacheFactory
     {
