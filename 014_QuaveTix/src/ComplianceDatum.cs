@@ -1,21 +1,13 @@
 using System;
 using System.Collections.Generic;
-using QuaveTix.CleanRoomStandards;
 
 namespace QuaveTix
 {
     /// <summary>
-    /// The data of a compliance report: the certification that judges it, the instruments that took
-    /// the samples, one row per particle size and location, and the enabled particle sizes that have
-    /// no valid sample.
+    /// The data of a compliance report, as the report designer (ComplianceReport.cs) binds it.
     /// </summary>
     public class ComplianceDatum
     {
-        public CertBase ReferenceCertification { get; set; }
-        public List<Database.Model.Instrument> Instruments { get; set; }
-        public List<Location> Locations { get; set; }
-        public List<string> MissingChannels { get; set; }
-
         /// <summary>
         /// One row of the report: a particle size at one location. The report binds these members
         /// by name, so they are properties of a class (tuple element names are gone at run time).

@@ -19,58 +19,6 @@ namespace QuaveTix
     {
         public static IReportDocument GenerateComplianceReportDocument(Database.Model.ComplianceReport complianceReport)
         {
-            var complianceDatum = GetComplianceDatum(complianceReport);
-            var referenceCertification = complianceDatum.ReferenceCertification;
-            var channelData = complianceDatum.Locations;
-            var missingChannels = complianceDatum.MissingChannels;
-
-            var reportTelerik = new ComplianceReport(referenceCertification)
-            {
-                ReportName = { Value = complianceReport.Name },
-            };
-            // A pass needs at least one row, no failed location, no failed particle size, and a
-            // result for every enabled channel. A location with a null result counts as not failed
-            // here.
-            reportTelerik.CertificationStatus.Value = (channelData.Any())
-                && !(channelData.Any() && channelData.Any(location => location.IsLocationFailure.GetValueOrDefault() || location.IsParticleSizeFailure))
-                && !missingChannels.Any() ? (string)Application.Current.TryFindResource("Label_Compliance_Report_Pass") : (string)Application.Current.TryFindResource("Label_Compliance_Report_Fail");
-            reportTelerik.CreatedBy.Value = complianceReport.CreatedByUsername;
-            reportTelerik.ReportDateValue.Value = (complianceReport.CreatedOn.ToLocalTime()).ToString(CultureInfo.CurrentCulture);
-            // An explicit report start date takes priority. Otherwise the earliest computed sample
-            // start is used, and the field is null when there is no data.
-            reportTelerik.SampleDataStart.Value = complianceReport.DataStartDate != null ? complianceReport.DataStartDate.Value.ToLocalTime().ToString(CultureInfo.CurrentCulture) : channelData.Any() ? channelData.Min(locationData => locationData.MinSampleTimestamp)?.ToLocalTime().ToString(CultureInfo.CurrentCulture) : null;
-            reportTelerik.SampleDataEnd.Value = complianceReport.DataEndDate != null ? complianceReport.DataEndDate.Value.ToLocalTime().ToString(CultureInfo.CurrentCulture) : channelData.Any() ? channelData.Max(locationData => locationData.MaxSampleTimestamp)?.ToLocalTime().ToString(CultureInfo.CurrentCulture) : null;
-            reportTelerik.SubReportInstruments.ReportSource = new InstanceReportSource()
-            {
-                ReportDocument = new Reports.InstrumentsReport
-                {
-                    DataSource = complianceDatum.Instruments,
-                },
-            };
-            reportTelerik.DataSource = channelData;
-            // A report with no data at all shows the no-data message. The missing-size message
-            // only appears when some data exists, so the two never show together.
-            if (!channelData.Any())
-            {
-                reportTelerik.Label_Global_Error.Value = (string)Application.Current.TryFindResource("Label_Errors");
-                reportTelerik.GlobalError.Value = (string)Application.Current.TryFindResource("Tooltip_Compliance_Report_No_Data");
-            }
-            else if (missingChannels.Any())
-            {
-                reportTelerik.Label_Global_Error.Value = (string)Application.Current.TryFindResource("Label_Errors");
-                reportTelerik.GlobalError.Value = string.Format((string)Application.Current.TryFindResource("Tooltip_Particle_Sizes_No_Data"),
-                    string.Join(",", missingChannels));
-            }
-
-            return reportTelerik;
-        }
-
-        /// <summary>
-        /// Reads the stored samples a compliance report selects and works out, per particle size
-        /// and location, the counts, averages, limits, failures and the 95% UCL the report shows.
-        /// </summary>
-        public static ComplianceDatum GetComplianceDatum(Database.Model.ComplianceReport complianceReport)
-        {
             // Get the particle sizes from the report
             List<string> channelSizes = complianceReport.CertificationAlarmLimits
                 .Where(i => i.IsEnabled)
@@ -271,10 +219,7 @@ namespace QuaveTix
                                 {
                                     location.SampleVolumeMin = sampleVolume;
                                 }
-                                double concentration = certification.GetType() == typeof(Fed209E) ? (double)reader[$"DataNormalizedFT3{index}"] : (double)reader[$"DataNormalizedM3{index}"];
-                                location.ConcentrationSum += concentration;
-                                if (location.ConcentrationMin == null || concentration < location.ConcentrationMin) location.ConcentrationMin = concentration;
-                                if (location.ConcentrationMax == null || concentration > location.ConcentrationMax) location.ConcentrationMax = concentration;
+                                location.ConcentrationSum += certification.GetType() == typeof(Fed209E) ? (double)reader[$"DataNormalizedFT3{index}"] : (double)reader[$"DataNormalizedM3{index}"];
 
                                 // Track min sample timestamps
                                 // Get the sample timestamp from the database
@@ -399,13 +344,45 @@ namespace QuaveTix
             // is found by comparing the enabled sizes against the rows.
             var missingChannels = channelSizes.Where(particleSize => !channelData.Any(location => location.ParticleSize == particleSize)).ToList();
 
-            return new ComplianceDatum
+            var reportTelerik = new ComplianceReport(referenceCertification)
             {
-                ReferenceCertification = referenceCertification,
-                Instruments = instrumentIdToCertification.Values.Select(i => i.instrument).OrderBy(i => i.SerialNumber).ToList(),
-                Locations = channelData,
-                MissingChannels = missingChannels,
+                ReportName = { Value = complianceReport.Name },
             };
+            // A pass needs at least one row, no failed location, no failed particle size, and a
+            // result for every enabled channel. A location with a null result counts as not failed
+            // here.
+            reportTelerik.CertificationStatus.Value = (channelData.Any())
+                && !(channelData.Any() && channelData.Any(location => location.IsLocationFailure.GetValueOrDefault() || location.IsParticleSizeFailure))
+                && !missingChannels.Any() ? (string)Application.Current.TryFindResource("Label_Compliance_Report_Pass") : (string)Application.Current.TryFindResource("Label_Compliance_Report_Fail");
+            reportTelerik.CreatedBy.Value = complianceReport.CreatedByUsername;
+            reportTelerik.ReportDateValue.Value = (complianceReport.CreatedOn.ToLocalTime()).ToString(CultureInfo.CurrentCulture);
+            // An explicit report start date takes priority. Otherwise the earliest computed sample
+            // start is used, and the field is null when there is no data.
+            reportTelerik.SampleDataStart.Value = complianceReport.DataStartDate != null ? complianceReport.DataStartDate.Value.ToLocalTime().ToString(CultureInfo.CurrentCulture) : channelData.Any() ? channelData.Min(locationData => locationData.MinSampleTimestamp)?.ToLocalTime().ToString(CultureInfo.CurrentCulture) : null;
+            reportTelerik.SampleDataEnd.Value = complianceReport.DataEndDate != null ? complianceReport.DataEndDate.Value.ToLocalTime().ToString(CultureInfo.CurrentCulture) : channelData.Any() ? channelData.Max(locationData => locationData.MaxSampleTimestamp)?.ToLocalTime().ToString(CultureInfo.CurrentCulture) : null;
+            reportTelerik.SubReportInstruments.ReportSource = new InstanceReportSource()
+            {
+                ReportDocument = new Reports.InstrumentsReport
+                {
+                    DataSource = instrumentIdToCertification.Values.Select(i => i.instrument).OrderBy(i => i.SerialNumber).ToList(),
+                },
+            };
+            reportTelerik.DataSource = channelData;
+            // A report with no data at all shows the no-data message. The missing-size message
+            // only appears when some data exists, so the two never show together.
+            if (!channelData.Any())
+            {
+                reportTelerik.Label_Global_Error.Value = (string)Application.Current.TryFindResource("Label_Errors");
+                reportTelerik.GlobalError.Value = (string)Application.Current.TryFindResource("Tooltip_Compliance_Report_No_Data");
+            }
+            else if (missingChannels.Any())
+            {
+                reportTelerik.Label_Global_Error.Value = (string)Application.Current.TryFindResource("Label_Errors");
+                reportTelerik.GlobalError.Value = string.Format((string)Application.Current.TryFindResource("Tooltip_Particle_Sizes_No_Data"),
+                    string.Join(",", missingChannels));
+            }
+
+            return reportTelerik;
         }
     }
 }

@@ -190,7 +190,8 @@ namespace LORLEDOR.Instrument.Driver.Modbus_v149
         /// </summary>
         Halt = InstrumentStop,
 
-        // commands that have no code above
+        // commands that have no code above: the tree does not give their codes, so 0x15 - 0x19
+        // are chosen here (the next free codes); a real instrument's codes go here.
 
         /// <summary>
         /// let the pump follow the sampling

@@ -34,8 +34,6 @@ namespace LibUsbDotNet
         public event EventHandler<EndpointDataEventArgs> DataReceived;
 
         public abstract bool DataReceivedEnabled { get; set; }
-
-        protected void OnDataReceived(EndpointDataEventArgs args) => DataReceived?.Invoke(this, args);
     }
 
     public abstract class UsbEndpointWriter : UsbEndpointBase

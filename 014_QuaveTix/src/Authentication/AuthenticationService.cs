@@ -341,25 +341,6 @@ namespace QuaveTix.Authentication
 		}
 
 		/// <summary>
-		/// Opens a context in which the signed-in user is checked to still exist, for work done in
-		/// that user's name (e.g. creating an account). The caller disposes the context. With no
-		/// one signed in (users disabled) the context is returned as it is.
-		/// </summary>
-		public ConfigDbContext VerifyCurrentUserFromDatabase()
-		{
-			var db = new ConfigDbContext();
-			var username = AuthenticatedUsername;
-
-			if (username != null && !db.Users.Any(user => user.Username.ToLower() == username.ToLower()))
-			{
-				db.Dispose();
-				throw new InvalidOperationException($"The signed-in user {username} no longer exists.");
-			}
-
-			return db;
-		}
-
-		/// <summary>
 		/// Validates the credentials that have been provided for a user.
 		/// </summary>
 		/// <param name="username">The username of the user.</param>

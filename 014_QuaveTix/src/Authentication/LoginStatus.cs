@@ -1,20 +1,18 @@
 namespace QuaveTix.Authentication
 {
     /// <summary>
-    /// Outcome of a sign-in attempt; only Success (OK) lets the user in. An expired password
-    /// (PasswordAgeExpired) lets the user in but requires a password change, so the two names
-    /// are one value.
+    /// Outcome of a sign-in attempt; only OK means the user got in.
     /// </summary>
     public enum LoginStatus
     {
-        Success,
-        OK = Success,
+        OK,
         InvalidUsername,
-        InvalidPassword,
-        IncorrectPassword = InvalidPassword,
+        IncorrectPassword,
         AccountIsLocked,
-        PasswordAgeExpired,
-        PasswordChangeRequired = PasswordAgeExpired,
-        Error
+        PasswordChangeRequired,
+        Error,
+        Success = OK,
+        InvalidPassword = IncorrectPassword,
+        PasswordAgeExpired = PasswordChangeRequired
     }
 }

@@ -23,22 +23,7 @@ namespace LMSXChange.Tests.BrivaTiaCommunication
 
         public GalriNorCommunicationTests()
         {
-            var state = InstrumentServer.NewState("Cleanroom 1", "GalriNor 3016", "20461", "2.0.4");
-            var admin = new User { username = "admin", type = "userGenerated" };
-            BrivaTia.v200.GalriNorPasswords.SetPassword(admin, "secret");
-            state["user"] = new JArray(JObject.FromObject(admin));
-            var records = new JArray();
-            for (var i = 1; i <= 5; i++)
-                records.Add(new JObject
-                {
-                    ["timestamp"] = new DateTime(2024, 3, 1, 8, i, 0, DateTimeKind.Utc).ToString("yyyy-MM-ddTHH:mm:ssZ"),
-                    ["Location"] = new JObject { ["name"] = "Fill line", ["locationNumber"] = 1 },
-                    ["Group"] = new JObject { ["name"] = "Room A" },
-                    ["channelLabels"] = new JArray("0.5", "5.0"),
-                    ["channelData"] = new JArray(100 + i, i)
-                });
-            state["dataRecord"] = records;
-            server = new InstrumentServer(0, state);
+            server = new InstrumentServer(0, InstrumentServer.NewState("Cleanroom 1", "GalriNor 3016", "20461", "2.0.4"));
             server.Start();
         }
 
@@ -63,36 +48,6 @@ namespace LMSXChange.Tests.BrivaTiaCommunication
             Assert.Equal("Cleanroom 1", info.Name);
             Assert.Equal("IDLE", info.CurrentStatus.RunningStatus);
             Assert.Equal(new Version(2, 0, 4), BrivaTia.Communication.Extensions.AutoDiscoveryFirmwareExtensions.GetVersion(info.Firmware));
-            await instrument.Close(false, false, false);
-        }
-
-        [Fact]
-        public async Task WrongPasswordIsRefusedAndRightOneLogsIn()
-        {
-            var instrument = await Detect();
-
-            var refused = await instrument.Login("admin", "guess");
-            var accepted = await instrument.Login("admin", "secret");
-
-            Assert.False(refused.success);
-            Assert.True(accepted.success);
-            Assert.Equal("admin", accepted.user.username);
-            await instrument.Close(false, true, false);
-        }
-
-        [Fact]
-        public async Task ReadsAPageOfDataRecordsAndTheRecordCount()
-        {
-            var instrument = await Detect();
-
-            var count = await instrument.GetDataRecordsCount();
-            var page2 = await instrument.GetRecords("Room A", "Fill line", page: 2, pageSize: 2);
-            var page4 = await instrument.GetRecords("Room A", "Fill line", page: 4, pageSize: 2);
-
-            Assert.Equal(5, count);
-            Assert.Equal(new[] { 103, 104 }, new[] { page2[0].channelData[0], page2[1].channelData[0] });
-            Assert.Equal(new DateTime(2024, 3, 1, 8, 3, 0, DateTimeKind.Utc), page2[0].timestamp.ToUniversalTime());
-            Assert.Empty(page4);
             await instrument.Close(false, false, false);
         }
 

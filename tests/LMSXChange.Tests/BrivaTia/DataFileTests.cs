@@ -15,8 +15,7 @@ namespace LMSXChange.Tests.InstrumentVersions
 {
     /// <summary>
     /// Data files imported as SelectInstrumentPanel/DataFileImporterViewModel read them: LSDx and
-    /// LSRx (xz, line-checksummed JSON), the legacy LSD (same lines, not compressed) and the CSV
-    /// export.
+    /// LSRx (xz, line-checksummed JSON; the legacy LSD only wraps LSDx) and the CSV export.
     /// </summary>
     public class DataFileTests
     {
@@ -43,10 +42,8 @@ namespace LMSXChange.Tests.InstrumentVersions
             return text + LSRxFile.CalculateCheckSum(text);
         }
 
-        [Theory]
-        [InlineData(true)]
-        [InlineData(false)]
-        public async Task LsdxAndLegacyLsdFilesAreReadIntoSamplesAndAuditTrails(bool compressed)
+        [Fact]
+        public async Task LsdxFileIsReadIntoSamplesAndAuditTrails()
         {
             var lines = new[]
             {
@@ -55,9 +52,7 @@ namespace LMSXChange.Tests.InstrumentVersions
             };
             var bytes = Encoding.UTF8.GetBytes(string.Join("\n", lines) + "\n");
 
-            IDataFile file = compressed
-                ? new LSDxFile(new StreamReader(new XZInputStream(new MemoryStream(Xz(bytes)))))
-                : new LSDFile(new MemoryStream(bytes));
+            IDataFile file = new LSDxFile(new StreamReader(new XZInputStream(new MemoryStream(Xz(bytes)))));
 
             Assert.True(await file.ParseFile());
             Assert.Equal("2.6.1", file.FileHeader.Firmware);

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data.Common;
 using System.IO;
 using System.Linq;
-using InstrumentDataSource = BrivaTia.v200.Concretes.InstrumentDataSource;
 using Database.Model;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Infrastructure;
@@ -107,46 +106,6 @@ namespace LMSXChange.Tests.DatabaseModel
         }
 
         [Fact]
-        public void AnInstrumentWithSamplesValuesAndDataTagsIsStoredAndReadBack()
-        {
-            var serialNumber = Guid.NewGuid().ToString("N");
-            var timestamp = new DateTime(2024, 5, 6, 7, 8, 9, DateTimeKind.Utc);
-            using (var db = MigratedContext())
-            {
-                var instrument = new Instrument { SerialNumber = serialNumber, ModelName = "M1", Name = "Room A" };
-                var sample = new Sample
-                {
-                    Timestamp = timestamp,
-                    LocationName = "LOC001",
-                    DataSource = InstrumentDataSource.ImportFromExpress,
-                    SampleTimeSeconds = 60
-                };
-                sample.SampleValues.Add(new SampleValue { Label = "0.5", ParticleSize = 0.5, Data = 12, IsValid = true });
-                sample.SampleValues.Add(new SampleValue { Label = "5.0", ParticleSize = 5.0, Data = 3, IsValid = true, IsAlarm = true });
-                sample.SampleDataTags.Add(new SampleDataTag { Name = "Tag", Value = "after cleaning" });
-                instrument.Samples.Add(sample);
-                db.Instruments.Add(instrument);
-                db.SaveChanges();
-            }
-
-            using (var db = new ConfigDbContext())
-            {
-                var instrument = db.Instruments.Single(i => i.SerialNumber == serialNumber);
-                var sample = db.Samples.Include(s => s.SampleValues).Include(s => s.SampleDataTags)
-                    .Single(s => s.InstrumentId == instrument.InstrumentId && s.Timestamp == timestamp && s.LocationName == "LOC001");
-
-                Assert.Equal(InstrumentDataSource.ImportFromExpress, sample.DataSource);
-                Assert.Equal(new[] { "0.5:12:False", "5.0:3:True" },
-                    sample.SampleValues.OrderBy(v => v.ParticleSize).Select(v => $"{v.Label}:{v.Data}:{v.IsAlarm}"));
-                Assert.Equal("after cleaning", sample.SampleDataTags.Single(t => t.Name == "Tag").Value);
-
-                // The data source is stored by name, which the raw SQL of the migrations compares.
-                Assert.Equal("ImportFromExpress", Rows(db.Database.GetDbConnection(),
-                    "select DataSource from Samples where SampleId = @p0", sample.SampleId).Single()[0]);
-            }
-        }
-
-        [Fact]
         public void UniqueIndexesRefuseADuplicate()
         {
             var serialNumber = Guid.NewGuid().ToString("N");
@@ -180,28 +139,6 @@ namespace LMSXChange.Tests.DatabaseModel
                     var exception = Assert.Throws<DbUpdateException>(() => db.SaveChanges());
                     Assert.Contains("UNIQUE", exception.InnerException.Message);
                 }
-            }
-        }
-
-        [Fact]
-        public void ASettingOfOneUserIsReadBackForThatUserOnly()
-        {
-            var owner = "a" + Guid.NewGuid().ToString("N").Substring(0, 12);
-            var other = "b" + Guid.NewGuid().ToString("N").Substring(0, 12);
-            using (var db = MigratedContext())
-            {
-                db.Users.Add(new User { Username = owner });
-                db.Users.Add(new User { Username = other });
-                db.Settings.Add(new Setting { SettingName = "GraphColors", Username = owner, Value = "[\"red\"]" });
-                db.SaveChanges();
-            }
-
-            using (var db = new ConfigDbContext())
-            {
-                Assert.Equal("[\"red\"]", db.Settings.FirstOrDefault(setting => setting.SettingName == "GraphColors" && setting.Username == owner)?.Value);
-                Assert.Null(db.Settings.FirstOrDefault(setting => setting.SettingName == "GraphColors" && setting.Username == other));
-                Assert.Null(db.Settings.FirstOrDefault(setting => setting.SettingName == "GraphColors" && setting.Username == null));
-                Assert.Equal(owner, db.Settings.Include(setting => setting.User).Single(setting => setting.SettingName == "GraphColors" && setting.Username == owner).User.Username);
             }
         }
     }

@@ -2,9 +2,7 @@ using System;
 using System.Data.SQLite;
 using System.IO;
 using Database.Model;
-using Microsoft.EntityFrameworkCore;
 using QuaveTix.Logging;
-using QuaveTix.Settings;
 using Serilog;
 using Serilog.Events;
 using Xunit;
@@ -12,38 +10,12 @@ using Xunit;
 namespace LMSXChange.Tests.Start
 {
     /// <summary>
-    /// The steps of the program's start (LMSXChange.App.OnStartup) that run without WPF: the data
-    /// folder and the migrated database, and the logger of App.CreateLogger writing to Logs.db.
+    /// The steps of the program's start (LMSXChange.App.OnStartup) that run without WPF: the logger
+    /// of App.CreateLogger writing to Logs.db (the migrated database: ConfigDbContextTests).
     /// </summary>
     [Collection("LMSXChange.db")]
     public class StartTests
     {
-        [Fact]
-        public void StartOnAnEmptyDataFolderCreatesAndMigratesTheDatabase()
-        {
-            // Under Mono the backslash is part of the file name, so the file is removed on its own too.
-            if (Directory.Exists(ConfigDbContext.AppDataPath))
-                Directory.Delete(ConfigDbContext.AppDataPath, true);
-            File.Delete(ConfigDbContext.AppDataPath + "\\LMSXChange.db");
-
-            Directory.CreateDirectory(ConfigDbContext.AppDataPath);
-            lock (ConfigDbContext.MigrationLock)
-            {
-                using (var db = new ConfigDbContext())
-                {
-                    db.Database.Migrate();
-                }
-            }
-
-            using (var db = new ConfigDbContext())
-            {
-                Assert.Empty(db.Database.GetPendingMigrations());
-                Assert.Equal(db.Database.GetMigrations(), db.Database.GetAppliedMigrations());
-            }
-            // The start's next step, AuthenticationService.Current, reads this setting: its default on a new database.
-            Assert.Equal(10, SettingsService.Current.AutoLogoutTimeInMinutes);
-        }
-
         [Fact]
         public void ALoggedEventLandsAsARowInLogsDb()
         {

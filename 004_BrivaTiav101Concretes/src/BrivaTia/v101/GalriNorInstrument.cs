@@ -488,6 +488,12 @@ namespace BrivaTia.v101
             }
         }
 
+        /// <summary>
+        /// The later versions' form of the read, as DataImportManager calls it: instanceCount attempts in all.
+        /// </summary>
+        public Task<T> GetPropertyGroup<T>(string groupName, object options, int timeout, int instanceCount) =>
+            GetPropertyGroup<T>(groupName, options, timeout, retry: instanceCount - 1);
+
         public async Task<Recipe> GetRecipe(
             int recipeNumber,
             bool includeDefault = false,

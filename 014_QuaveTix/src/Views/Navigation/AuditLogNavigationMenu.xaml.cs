@@ -49,7 +49,7 @@ namespace QuaveTix.Views.Navigation
             // Tabs are matched by Header against the item's ContentType; with no match, tab is
             // null and the tab selection is cleared.
             TabItem tab = ContentTab.Items.Cast<TabItem>()
-                .FirstOrDefault(item => Equals(item.Header, selectedMenuItem.ContentType));
+                .FirstOrDefault(item => item.Header.Equals(selectedMenuItem.ContentType));
             if (ContentTab.SelectedItem == null || !ContentTab.SelectedItem.Equals(tab))
             {
                 ContentTab.SelectedItem = tab;

@@ -98,7 +98,7 @@ namespace QuaveTix.Views.Navigation
             // Picks the tab whose Header equals the item's ContentType value. If none matches,
             // selectedTab is null and the tab selection is cleared.
             var selectedTab = this.ContentTab.Items.Cast<TabItem>()
-                                                   .FirstOrDefault(tab => Equals(tab.Header, selectedMenuItem.ContentType));
+                                                   .FirstOrDefault(tab => tab.Header.Equals(selectedMenuItem.ContentType));
             // Assigns only when the tab differs, so an already selected tab does not get a
             // redundant selection change.
             if (this.ContentTab.SelectedItem is null || !this.ContentTab.SelectedItem.Equals(selectedTab))

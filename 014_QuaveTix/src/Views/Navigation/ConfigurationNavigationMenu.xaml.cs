@@ -368,7 +368,7 @@ namespace QuaveTix.Views.Navigation
           object selectedItem = ((Selector) this.NavigationView).SelectedItem;
           if (!(selectedItem is QuaveTix.ViewModels.Navigation.ConfigurationMenuItem itemToDisplay))
             return;
-          TabItem tabItem = this.ContentTab.Items.Cast<TabItem>().FirstOrDefault<TabItem>(tab => Equals(tab.Header, (object) itemToDisplay.ContentType));
+          TabItem tabItem = this.ContentTab.Items.Cast<TabItem>().FirstOrDefault<TabItem>(tab => tab.Header.Equals((object) itemToDisplay.ContentType));
           // The tab is reassigned only when it differs from the one already shown.
           if (this.ContentTab.SelectedItem != null && this.ContentTab.SelectedItem.Equals((object) tabItem))
             return;

@@ -89,7 +89,7 @@ namespace QuaveTix.Views.Navigation
                 // Nothing blocks the move, so the tab whose Header equals the item's ContentType
                 // is shown; with no match, tab is null.
                 TabItem tab = ContentTab.Items.Cast<TabItem>()
-                    .FirstOrDefault(item => Equals(item.Header, selectedMenuItem.ContentType));
+                    .FirstOrDefault(item => item.Header.Equals(selectedMenuItem.ContentType));
                 if (ContentTab.SelectedItem == null || !ContentTab.SelectedItem.Equals(tab))
                 {
                     ContentTab.SelectedItem = tab;

@@ -509,7 +509,7 @@ namespace QuaveTix.Views.Navigation
 
             // Tabs are found by a Header equal to the item's ContentType, as set in the XAML. A
             // menu type with no such tab clears the tab selection.
-            var selectedTab = ContentTab.Items.Cast<TabItem>().FirstOrDefault(tab => Equals(tab.Header, selectedMenuItem.ContentType));
+            var selectedTab = ContentTab.Items.Cast<TabItem>().FirstOrDefault(tab => tab.Header.Equals(selectedMenuItem.ContentType));
             // Assigning only on a change avoids a selection change for the tab already shown.
             if (ContentTab.SelectedItem == null || !ContentTab.SelectedItem.Equals(selectedTab))
             {

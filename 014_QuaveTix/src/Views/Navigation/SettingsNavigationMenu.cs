@@ -137,7 +137,7 @@ namespace QuaveTix.Views.Navigation
             // Tabs are found by a Header equal to the selected item's ContentType.
             var selectedTab = ContentTab.Items.Cast<TabItem>()
                                         .FirstOrDefault(
-                                                        tab => Equals(tab.Header, selectedMenuItem.ContentType));
+                                                        tab => tab.Header.Equals(selectedMenuItem.ContentType));
 
             // Assigning only on a change avoids a selection change for the tab already shown.
             if (ContentTab.SelectedItem == null || !ContentTab.SelectedItem.Equals(selectedTab))

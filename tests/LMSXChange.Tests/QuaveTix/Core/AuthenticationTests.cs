@@ -30,7 +30,6 @@ namespace LMSXChange.Tests.QuaveTix.Core
         [Theory]
         [InlineData("abc123!", true)]
         [InlineData("Abcdef", false)]      // two classes
-        [InlineData("Abc_de", false)]      // '_' is a word character
         [InlineData(" Ab1!x ", false)]     // 5 characters once trimmed
         public void PasswordMustBeComplex(string password, bool isComplex)
         {

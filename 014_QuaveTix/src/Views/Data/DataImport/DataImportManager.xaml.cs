@@ -655,7 +655,7 @@ public partial class DataImportManager
                             complianceReports = await apexInstrumentV200.GetPropertyGroup<JArray>(GalriNorInstrumentGroups.DataReport, true, 0, instanceCount: 3);
                             break;
                         case BrivaTia.v101.GalriNorInstrument apexInstrumentV101:
-                            complianceReports = await apexInstrumentV101.GetPropertyGroup<JArray>(GalriNorInstrumentGroups.DataReport, true, 0, retry: 2);
+                            complianceReports = await apexInstrumentV101.GetPropertyGroup<JArray>(GalriNorInstrumentGroups.DataReport, true, 0, instanceCount: 3);
                             break;
                         default:
                             throw new NotSupportedException();
