@@ -7,6 +7,7 @@ using BrivaTia.v210.Concretes;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
+using System.Collections;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -74,6 +75,9 @@ namespace BrivaTia.Instrument
         /// <summary>
         /// Reads a config (JSON text, or any config object) as the config class T, e.g. to upgrade
         /// an older config: the validation moves to the key T uses and its version becomes T's.
+        /// What the older model lacks is filled as a new file of T's version has it: lists it does
+        /// not hold are empty, its locations are in no group (0) with no preset (0), and a config
+        /// without permission levels gets the built-in levels of that version's new file.
         /// </summary>
         public static T Convert<T>(object config) where T : class, IInstrumentConfigBase
         {
@@ -86,6 +90,16 @@ namespace BrivaTia.Instrument
             var validation = json["validationNew"] is JObject validationNew && !string.IsNullOrEmpty((string)validationNew["version"])
                 ? validationNew
                 : json["validation"] as JObject;
+            foreach (var location in (json["locations"] as JArray)?.OfType<JObject>() ?? Enumerable.Empty<JObject>())
+            {
+                foreach (var key in new[] { "groups", "presets" })
+                {
+                    if (location[key] == null || location[key].Type == JTokenType.Null)
+                    {
+                        location[key] = new JArray(0);
+                    }
+                }
+            }
             var result = json.ToObject<T>();
             if (result == null)
             {
@@ -94,6 +108,21 @@ namespace BrivaTia.Instrument
 
             result.Validation = validation?.ToObject<Validation>() ?? result.Validation ?? new Validation();
             result.Validation.Version = ConfigFileVersionOf(typeof(T)) ?? result.Validation.Version;
+            foreach (var property in typeof(T).GetProperties(BindingFlags.Public | BindingFlags.Instance).Where(p => p.CanWrite && typeof(IList).IsAssignableFrom(p.PropertyType)))
+            {
+                var list = (IList)property.GetValue(result);
+                if (property.Name == "UserGroups" && !(list?.Count > 0))
+                {
+                    using (var newFile = new MemoryStream(InstrumentConfigExt.GenerateNewConfig("GalriNor3.lscx", result.Validation.Version)))
+                    {
+                        property.SetValue(result, property.GetValue(GetInstrumentConfig(newFile)));
+                    }
+                }
+                else if (list == null)
+                {
+                    property.SetValue(result, Activator.CreateInstance(property.PropertyType));
+                }
+            }
             return result;
         }
 
@@ -130,6 +159,35 @@ namespace BrivaTia.Instrument
             stream.Write(bytes, 0, bytes.Length);
             stream.Flush();
             return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// Reads the configuration of the instrument of a discovery entry, over a connection of its
+        /// own, and writes it as an .lscx file. A v1.01 instrument's configuration is converted to
+        /// the 2.00 model, as an imported v1.01 file is, with the model of the entry.
+        /// </summary>
+        public static async Task SaveConfigToStream(AutoDiscoverResponse apex, Stream stream)
+        {
+            var instrument = await JsonInterfaces.ApexFactory.Connect(apex, persistent: false).ConfigureAwait(false);
+            try
+            {
+                IInstrumentConfigBase config;
+                if (instrument is v101.GalriNorInstrument v101Instrument)
+                {
+                    var converted = Convert<v200.Concretes.InstrumentConfig>(await v101Instrument.GetConfig().ConfigureAwait(false));
+                    converted.Validation.Model = apex.ModelName;
+                    config = converted;
+                }
+                else
+                {
+                    config = await ((IGalriNorInstrumentWithStandardConcretes)instrument).GetConfig().ConfigureAwait(false);
+                }
+                await SaveConfigToStream(config, stream).ConfigureAwait(false);
+            }
+            finally
+            {
+                await instrument.Close().ConfigureAwait(false);
+            }
         }
 
         private static Type ConfigTypeOf(string configFileVersion)

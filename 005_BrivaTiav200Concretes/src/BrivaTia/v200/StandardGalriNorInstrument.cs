@@ -218,15 +218,16 @@ namespace BrivaTia.v200
         }
 
         /// <summary>
-        /// Prepares a config for upload to another instrument: every collection keeps only the
-        /// user-generated entries (users: all but templates) and their ids are cleared, so the
-        /// instrument creates them anew.
+        /// Prepares a config for upload to another instrument, as the v1.01 CleanConfig does:
+        /// locations and recipes keep only the user-generated entries (users: all but templates)
+        /// and their ids are cleared, so the instrument creates them anew. The other lists, with
+        /// their system entries (the built-in permission levels), stay as they are.
         /// </summary>
         protected static TConfig CleanConfigCollections(TConfig config)
         {
             foreach (var property in config.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
             {
-                if (!property.CanRead || !(property.GetValue(config) is IList items) || items.IsReadOnly || !property.PropertyType.IsGenericType)
+                if (!new[] { "Locations", "Recipes", "Users" }.Contains(property.Name) || !property.CanRead || !(property.GetValue(config) is IList items) || items.IsReadOnly || !property.PropertyType.IsGenericType)
                     continue;
 
                 var isUsers = property.Name == "Users";

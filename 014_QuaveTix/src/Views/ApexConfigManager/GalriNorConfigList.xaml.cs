@@ -118,10 +118,7 @@ namespace QuaveTix.Views.ApexConfigManager
 
                     using (var stream = new MemoryStream())
                     {
-                        // The configuration is read from the instrument over a connection of its own.
-                        var instrument = (BrivaTia.v200.IGalriNorInstrumentWithStandardConcretes)await BrivaTia.Instrument.JsonInterfaces.ApexFactory.Connect(apex, persistent: false);
-                        await ConfigurationHelper.SaveConfigToStream(await instrument.GetConfig(), stream);
-                        await instrument.Close();
+                        await ConfigurationHelper.SaveConfigToStream(apex, stream);
                         configurationFile.FileContent = stream.ToArray();
                     }
 
@@ -536,8 +533,9 @@ namespace QuaveTix.Views.ApexConfigManager
             {
                 // The join works by display name. A legacy entry already in ConfigList with the
                 // same name as a stored list is replaced by a fresh view model, which avoids
-                // duplicates on reload. Lscx and Unknown entries are never replaced.
-                var joined = db.LegacyLocationLists
+                // duplicates on reload. Lscx and Unknown entries are never replaced. The stored
+                // lists are read first, as a join with an in-memory list runs on the client.
+                var joined = db.LegacyLocationLists.AsEnumerable()
                     .GroupJoin(ConfigList.Where(config => config.ConfigType != ConfigurationType.Unknown &&
                                                           config.ConfigType != ConfigurationType.LscxConfig),
                         ll => ll.Name, cl => cl.Name, (ll, jl) => new { ll, jl })
