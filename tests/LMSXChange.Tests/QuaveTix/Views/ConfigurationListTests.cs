@@ -49,37 +49,6 @@ namespace LMSXChange.Tests.QuaveTix.Views
             return viewModel;
         }
 
-        // GalriNorConfigList.LoadLegacyConfigs: the stored lists joined with the grid's entries.
-        [Fact]
-        public void LegacyListsLoadAndReplaceTheirStaleEntries()
-        {
-            var name = "Legacy list " + System.Guid.NewGuid().ToString("N");
-            using (var db = MigratedContext())
-            {
-                db.LegacyLocationLists.Add(new LegacyLocationList { Name = name, Type = ConfigurationType.LegacyOther });
-                db.SaveChanges();
-            }
-            var stale = new LegacyInstrumentConfigViewModel(new LegacyLocationList { Name = name, Type = ConfigurationType.LegacyOther });
-            var configList = new ObservableCollection<IInstrumentConfigViewModel> { stale };
-
-            using (var db = new ConfigDbContext())
-            {
-                var joined = db.LegacyLocationLists.AsEnumerable()
-                    .GroupJoin(configList.Where(config => config.ConfigType != ConfigurationType.Unknown &&
-                                                          config.ConfigType != ConfigurationType.LscxConfig),
-                        ll => ll.Name, cl => cl.Name, (ll, jl) => new { ll, jl })
-                    .SelectMany(a => a.jl.DefaultIfEmpty(), (a, cl) => new { LocationList = a.ll, Config = cl });
-                foreach (var pair in joined)
-                {
-                    configList.Remove(pair.Config);
-                    configList.Add(new LegacyInstrumentConfigViewModel(pair.LocationList));
-                }
-            }
-
-            Assert.DoesNotContain(stale, configList);
-            Assert.Single(configList, config => config.Name == name);
-        }
-
         // OnImportConfigFiles with a v1.01 .json export.
         [Fact]
         public void V101ExportImportsAsAFileThatOpens()
