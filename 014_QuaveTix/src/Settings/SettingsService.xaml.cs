@@ -190,7 +190,7 @@ namespace QuaveTix.Settings
 
         public bool IsCsvFileImportEnabled
         {
-            get => false;
+            get => GetSettingValue<bool>(nameof(IsCsvFileImportEnabled));
             set => SetSettingValue(value);
         }
 
