@@ -1,6 +1,3 @@
-using System;
-using System.Globalization;
-using System.Windows.Data;
 using Database.Model;
 
 namespace QuaveTix.ValueConverters
@@ -9,7 +6,7 @@ namespace QuaveTix.ValueConverters
     /// True for the configuration types kept in GalriNor configuration files (the types the create
     /// dialog offers, and GalriNor/GalriNor Pro); false for the legacy and DDTP types and null.
     /// </summary>
-    public class ConfigurationTypeIsGalriNor : IValueConverter
+    public class ConfigurationTypeIsGalriNor
     {
         public static ConfigurationTypeIsGalriNor Current { get; } = new ConfigurationTypeIsGalriNor();
 
@@ -29,16 +26,6 @@ namespace QuaveTix.ValueConverters
                 default:
                     return false;
             }
-        }
-
-        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
-        {
-            return Convert(value as ConfigurationType?);
-        }
-
-        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
-        {
-            throw new NotSupportedException();
         }
     }
 }
