@@ -247,9 +247,7 @@ namespace QuaveTix.ViewModels
         /// Recomputes the full hash on every read, so each binding refresh serializes the whole
         /// configuration. It stays true until LastUpdatedHash is set after a load or a save.
         /// </summary>
-        [PropertyChanged.DoNotNotify]
         public bool UnsavedChanges => GetDataHash() != LastUpdatedHash;
-        [PropertyChanged.DoNotNotify]
         protected string LastUpdatedHash { get; set; }
 
         private ObservableCollection<IUserViewModel> _users;
@@ -317,7 +315,6 @@ namespace QuaveTix.ViewModels
 
         }
 
-        [PropertyChanged.DoNotNotify]
         public AuditLogger AuditLogger { get; set; }
 
         public LocationViewModel CreateLocation(string locationName = null, bool updateLocationLists = true)

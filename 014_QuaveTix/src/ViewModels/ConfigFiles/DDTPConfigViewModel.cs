@@ -40,7 +40,6 @@ namespace QuaveTix.ViewModels.ConfigFiles
         private bool _modbusDelaySupport;
         private DDTPViewModel _settings;
 
-        [PropertyChanged.DoNotNotify]
         public AuditLogger AuditLogger { get; set; }
 
         #endregion
@@ -129,14 +128,12 @@ namespace QuaveTix.ViewModels.ConfigFiles
         [AuditLogging(DisableChangeLogging = true)]
         public int? UserCount => null;
 
-        [PropertyChanged.DoNotNotify]
         protected string LastUpdatedHash { get; set; }
         /// <summary>
         /// LastUpdatedHash is set only after a successful save, never after a load. A freshly
         /// loaded model therefore reports unsaved changes until the first save. A null hash from a
         /// serialization failure also compares unequal to a stored hash.
         /// </summary>
-        [PropertyChanged.DoNotNotify]
         public virtual bool UnsavedChanges => GetDataHash() != LastUpdatedHash;
 
         #endregion
