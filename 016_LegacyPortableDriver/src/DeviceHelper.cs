@@ -14,6 +14,8 @@ using LORLEDOR.Communication.Modbus;
 using LORLEDOR.Core;
 using LORLEDOR.DataStructures;
 using LORLEDOR.Instrument.Driver;
+using ModbusDriverV149 = LORLEDOR.Instrument.Driver.Modbus_v149.ModbusDriver;
+using ModbusDriverV150 = LORLEDOR.Instrument.Driver.Modbus_v150.ModbusDriver;
 
 namespace LegacyPortableDriver
 {
@@ -170,7 +172,7 @@ namespace LegacyPortableDriver
     {
       // Stays 0 when every read fails; the check after the scan relies on that.
       var version = (uint)0;
-      IDriver driver = new LORLEDOR.Instrument.Driver.Modbus_v149.ModbusDriver();
+      IDriver driver = new ModbusDriverV149();
 
       driver.LoadDriver(connection, slaveAddress);
 
@@ -214,7 +216,7 @@ namespace LegacyPortableDriver
             // through it, so the value kept is the one the V150 driver reports.
             if (version > 149)
             {
-              driver = new LORLEDOR.Instrument.Driver.Modbus_v150.ModbusDriver();
+              driver = new ModbusDriverV150();
               version = GetRegisterMapVersion(driver, connection, x);
             }
 
@@ -243,7 +245,7 @@ namespace LegacyPortableDriver
 
           if (version > 149)
           {
-            driver = new LORLEDOR.Instrument.Driver.Modbus_v150.ModbusDriver();
+            driver = new ModbusDriverV150();
             version = GetRegisterMapVersion(driver, connection, slaveAddress);
           }
 
