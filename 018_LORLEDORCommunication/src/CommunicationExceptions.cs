@@ -7,13 +7,6 @@ namespace LORLEDOR.Communication
 	/// </summary>
 	public class ModbusCommunicationException : Exception
 	{
-		public ModbusCommunicationException()
-		{
-		}
-
-		public ModbusCommunicationException(string message) : base(message)
-		{
-		}
 	}
 
 	/// <summary>
@@ -21,10 +14,6 @@ namespace LORLEDOR.Communication
 	/// </summary>
 	public class ModbusGatewayTargetException : Exception
 	{
-		public ModbusGatewayTargetException()
-		{
-		}
-
 		public ModbusGatewayTargetException(string message) : base(message)
 		{
 		}

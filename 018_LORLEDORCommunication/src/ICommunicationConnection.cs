@@ -20,10 +20,6 @@ namespace LORLEDOR.Communication
 		/// </summary>
 		bool LoadConnection(ConnectionTypes type, IEnumerable<KeyValuePair<string, string>> settings);
 
-		void Connect();
-
-		void TerminateConnection();
-
 		bool AddInstrument(IInstrumentPoint instrument);
 
 		bool RemoveInstrument(IInstrumentPoint instrument);

@@ -26,8 +26,6 @@ namespace LORLEDOR.Instrument.Class
 
         IInstrument CachedInstrument { get; }
 
-        IConnection Connection { get; set; }
-
         TimeSpan ClockUpdateTime { get; set; }
 
         CompatibilityMatch GetDeviceCompatibility(IDriver driver);
@@ -40,16 +38,10 @@ namespace LORLEDOR.Instrument.Class
 
         IEnumerable<KeyValuePair<string, bool>> ChangeSettings(IEnumerable<KeyValuePair<string, string>> settings);
 
-        bool ProcessCommand(string command, IEnumerable<KeyValuePair<string, string>> settings);
-
         bool SaveSettings();
 
         bool Start();
 
         bool Stop();
-
-        bool StartFullCacheDownload();
-
-        bool UpdateClock(DateTimeOffset? time = null);
     }
 }

@@ -23,7 +23,6 @@ namespace BrivaTia.Communication
     /// </summary>
     public interface IJsonSocket : IDisposable
     {
-        event ConnectEvent OnConnect;
         event DisconnectEvent OnDisconnect;
         event NewMessageEvent OnNewMessage;
 

@@ -10,7 +10,5 @@ namespace LORLEDOR.Cache
         void BeginTransaction();
 
         void Commit();
-
-        void RollBack();
     }
 }

@@ -4,12 +4,6 @@ namespace LORLEDOR.DataStructures
     {
         string Name { get; set; }
 
-        string Description { get; set; }
-
-        string Grouping { get; set; }
-
-        string DataType { get; set; }
-
         object Data { get; set; }
     }
 

@@ -12,12 +12,5 @@ namespace LORLEDOR.DataStructures
     /// </summary>
     public class InvalidLocationException : Exception
     {
-        public InvalidLocationException()
-        {
-        }
-
-        public InvalidLocationException(string message) : base(message)
-        {
-        }
     }
 }

@@ -19,13 +19,10 @@ namespace LORLEDOR.DataStructures
     }
 
     /// <summary>
-    /// A stored channel setting: name and value.
+    /// A stored channel setting.
     /// </summary>
     public class ChannelSettingKeyValue
     {
-        public Property Name { get; set; }
-
-        public Property Value { get; set; }
     }
 
     /// <summary>

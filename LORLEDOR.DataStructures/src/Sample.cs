@@ -5,8 +5,6 @@ namespace LORLEDOR.DataStructures
 {
     public interface ISample
     {
-        IChannel Channel { get; set; }
-
         int ChannelNumber { get; set; }
 
         string ChannelType { get; set; }

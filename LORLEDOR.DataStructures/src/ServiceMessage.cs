@@ -4,11 +4,7 @@ namespace LORLEDOR.DataStructures
     {
         string Type { get; set; }
 
-        bool Success { get; set; }
-
         object Data { get; set; }
-
-        string Message { get; set; }
     }
 
     public class ServiceMessage : IServiceMessage

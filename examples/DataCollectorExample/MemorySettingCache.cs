@@ -37,8 +37,6 @@ namespace DataCollectorExample
 
         public void Commit() { }
 
-        public void RollBack() { }
-
         public void Dispose() { }
 
         public DataCollector SelectDataCollector() => store.DataCollector;

@@ -20,8 +20,6 @@ namespace DataCollectorExample
 
         private class ConsoleLogger : ILogger
         {
-            public string FilePath => "";
-
             public LogType LoggingLevel => LogType.Warning;
 
             public void Log(string message, LogType level)

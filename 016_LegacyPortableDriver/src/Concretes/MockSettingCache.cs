@@ -20,7 +20,7 @@ namespace LegacyPortableDriver.Concretes
         }
 
         /// <summary>
-        /// Transactions are not supported; calling any of the three transaction methods throws.
+        /// Transactions are not supported; calling either transaction method throws.
         /// </summary>
         public void BeginTransaction()
         {
@@ -28,11 +28,6 @@ namespace LegacyPortableDriver.Concretes
         }
 
         public void Commit()
-        {
-            throw new NotImplementedException();
-        }
-
-        public void RollBack()
         {
             throw new NotImplementedException();
         }
