@@ -20,11 +20,9 @@ namespace DataCollectorExample
 
         private class ConsoleLogger : ILogger
         {
-            public LogType LoggingLevel => LogType.Warning;
-
             public void Log(string message, LogType level)
             {
-                if (level >= LoggingLevel)
+                if (level >= LogType.Warning)
                     Console.Error.WriteLine($"{level}: {message}");
             }
         }
