@@ -20,13 +20,9 @@ namespace DataCollectorExample
 
         private class ConsoleLogger : ILogger
         {
-            public string FilePath => "";
-
-            public LogType LoggingLevel => LogType.Warning;
-
             public void Log(string message, LogType level)
             {
-                if (level >= LoggingLevel)
+                if (level >= LogType.Warning)
                     Console.Error.WriteLine($"{level}: {message}");
             }
         }
