@@ -385,15 +385,8 @@ namespace Telerik.Windows.Controls.GridView.SpreadsheetStreamingExport
         /// <summary>The item's value at the member path (a DataRowView's column or a property chain); DBNull reads as null.</summary>
         private static object GetValue(object item, string memberPath)
         {
-            if (string.IsNullOrEmpty(memberPath))
-            {
-                return null;
-            }
-            foreach (var member in memberPath.Split('.'))
-            {
-                item = item == null ? null : TypeDescriptor.GetProperties(item)[member]?.GetValue(item);
-            }
-            return item is DBNull ? null : item;
+            var value = Telerik.Windows.Data.OperatorValueFilterDescriptorBase.GetMemberValue(item, memberPath);
+            return value is DBNull ? null : value;
         }
 
         /// <summary>What the export reads of a column on the grid's thread.</summary>
