@@ -220,17 +220,12 @@ namespace DconModule
         private string FormatValue(double value, string typeCode, int width)
         {
             int format = DataFormat & 0x03;
+            double fullScale = typeCode == "1A" || typeCode == "0D" || typeCode == "06" || typeCode == "07" ? 20.0 : 10.0;
             if (format == 2)
-            {
-                double fullScale = typeCode == "1A" || typeCode == "0D" || typeCode == "06" || typeCode == "07" ? 20.0 : 10.0;
                 return ((short)Math.Round(value / fullScale * 32767)).ToString("X4").PadRight(width == 12 ? 12 : 4, '0');
-            }
 
             if (format == 1)
-            {
-                double fullScale = typeCode == "1A" || typeCode == "0D" || typeCode == "06" || typeCode == "07" ? 20.0 : 10.0;
                 value = value / fullScale * 100;
-            }
 
             string pattern = width == 12 ? "+00000.00000;-00000.00000" : "+00.000;-00.000";
             return value.ToString(pattern, CultureInfo.InvariantCulture);
