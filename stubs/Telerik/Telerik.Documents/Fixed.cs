@@ -10,20 +10,14 @@ using Telerik.Windows.Documents.Fixed.Model;
 namespace Telerik.Windows.Documents.Fixed
 {
     /// <summary>
-    /// A PDF document read from a stream, for RadPdfViewer.DocumentSource. It keeps the bytes; the
-    /// viewer does not draw them (rendering is not rebuilt).
+    /// A PDF document from a stream, for RadPdfViewer.DocumentSource. The viewer does not draw it
+    /// (rendering is not rebuilt), so nothing reads the stream.
     /// </summary>
     public class PdfDocumentSource
     {
         public PdfDocumentSource(Stream stream)
         {
-            var copy = new MemoryStream();
-            stream.CopyTo(copy);
-            Data = copy.ToArray();
         }
-
-        /// <summary>The document's bytes as read.</summary>
-        internal byte[] Data { get; }
     }
 }
 
