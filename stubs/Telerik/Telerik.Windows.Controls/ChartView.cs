@@ -88,8 +88,6 @@ namespace Telerik.Windows.Controls.ChartView
     {
         None,
         Horizontal,
-        Vertical,
-        Both,
     }
 
     /// <summary>Lets the user pan and zoom (no drawing here, so no user gesture reaches it).</summary>
@@ -137,9 +135,6 @@ namespace Telerik.Windows.Controls.ChartView
     public enum ChartAnnotationLabelLocation
     {
         Left,
-        Right,
-        Top,
-        Bottom,
     }
 
     /// <summary>Where and how an annotation's label is placed.</summary>

@@ -22,11 +22,9 @@ using Telerik.Windows.Data;
 
 namespace Telerik.Windows.Controls
 {
+    /// <summary>Named by a using alias only; the grids' SelectionMode is WPF's.</summary>
     public enum GridViewSelectionMode
     {
-        Single,
-        Multiple,
-        Extended,
     }
 
     /// <summary>The added and removed items of a grid selection change.</summary>
