@@ -4,6 +4,7 @@
 using System;
 using System.Data.SQLite;
 using System.IO;
+using System.Linq;
 using Serilog.Core;
 using Serilog.Events;
 using Serilog.Formatting.Json;
@@ -26,18 +27,8 @@ namespace Serilog.Sinks.SQLite
         public void Emit(LogEvent logEvent)
         {
             var properties = new StringWriter();
-            var valueFormatter = new JsonValueFormatter(typeTagName: null);
-            properties.Write('{');
-            var separator = "";
-            foreach (var property in logEvent.Properties)
-            {
-                properties.Write(separator);
-                separator = ",";
-                JsonValueFormatter.WriteQuotedJsonString(property.Key, properties);
-                properties.Write(':');
-                valueFormatter.Format(property.Value, properties);
-            }
-            properties.Write('}');
+            new JsonValueFormatter(typeTagName: null).Format(
+                new StructureValue(logEvent.Properties.Select(property => new LogEventProperty(property.Key, property.Value))), properties);
 
             lock (writeLock)
             {
