@@ -156,7 +156,7 @@ namespace Telerik.Windows.Controls
         private static void OnValueChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var picker = (RadTimeSpanPicker)d;
-            picker.ValueChanged?.Invoke(picker, new TimeSpanPicker.ValueChangedEventArgs((TimeSpan?)e.OldValue, (TimeSpan?)e.NewValue));
+            picker.ValueChanged?.Invoke(picker, new TimeSpanPicker.ValueChangedEventArgs((TimeSpan?)e.NewValue));
         }
     }
 
@@ -267,16 +267,13 @@ namespace Telerik.Windows.Controls
 
 namespace Telerik.Windows.Controls.TimeSpanPicker
 {
-    /// <summary>The old and new value of a RadTimeSpanPicker.</summary>
+    /// <summary>The new value of a RadTimeSpanPicker.</summary>
     public class ValueChangedEventArgs : EventArgs
     {
-        public ValueChangedEventArgs(TimeSpan? oldValue, TimeSpan? newValue)
+        public ValueChangedEventArgs(TimeSpan? newValue)
         {
-            OldValue = oldValue;
             NewValue = newValue;
         }
-
-        public TimeSpan? OldValue { get; }
 
         public TimeSpan? NewValue { get; }
     }

@@ -1,6 +1,6 @@
 // Stand-in for Telerik UI for WPF: RadWindow, written from QuaveTix's callers (LorledorWindow and the
 // window views, Helpers/TelerikRadWindowExt). A window-like content control: Show/ShowDialog host it
-// in a WPF Window, Close asks OnClosing first, Closed reports the DialogResult.
+// in a WPF Window, Close asks OnClosing first, Closed follows.
 using System;
 using System.ComponentModel;
 using System.Windows;
@@ -168,18 +168,12 @@ namespace Telerik.Windows.Controls
 
         private void RaiseClosed()
         {
-            Closed?.Invoke(this, new WindowClosedEventArgs(DialogResult));
+            Closed?.Invoke(this, new WindowClosedEventArgs());
         }
     }
 
-    /// <summary>What a closed RadWindow reports.</summary>
+    /// <summary>That a RadWindow has closed (its handler reads nothing from it).</summary>
     public class WindowClosedEventArgs : EventArgs
     {
-        public WindowClosedEventArgs(bool? dialogResult)
-        {
-            DialogResult = dialogResult;
-        }
-
-        public bool? DialogResult { get; }
     }
 }
