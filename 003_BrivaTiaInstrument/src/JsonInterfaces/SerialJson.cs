@@ -239,6 +239,10 @@ namespace BrivaTia.Instrument.JsonInterfaces
             catch (Exception err)
             {
                 System.Diagnostics.Debug.WriteLine(err.Message);
+                if (!((CancellationTokenSource) cancellationObject).IsCancellationRequested)
+                {
+                    ClosePort();
+                }
             }
         }
 
