@@ -76,6 +76,17 @@ namespace LMSXChange.Tests.InstrumentVersions
         }
 
         [Fact]
+        public async Task LsrxFileOfANewerVersionIsRefused()
+        {
+            var header = (JObject)Header.DeepClone();
+            header["version"] = 3.0;
+            var report = new JObject { ["name"] = "ISO 14644", ["channelData"] = new JArray(Sample(1, 100)) };
+            var file = new LSRxFile(new StreamReader(new MemoryStream(Encoding.UTF8.GetBytes(Line(header) + "\n" + Line(report) + "\n"))));
+
+            Assert.False(await file.ParseFile());
+        }
+
+        [Fact]
         public async Task BadChecksumIsRefused()
         {
             var good = Line(Sample(1, 100));

@@ -72,7 +72,7 @@ namespace BrivaTia.v200.LSDxFileFormat
                 {
                     // The header must be consumed before the report line because both come from
                     // the same reader in order; this call advances the stream by one line.
-                    if (FileHeader == null) ParseHeader();
+                    if (FileHeader == null && ParseHeader() == null) return false;
                     var contents = ReadLine(fileStream.ReadLine());
                     Report = JObject.Parse(contents);
                     var channelData = (JArray)Report["channelData"];
