@@ -64,9 +64,9 @@ namespace BrivaTia.v200.Concretes
             }
         }
         /// <summary>
-        /// This property has no DataMember attribute, so it is skipped when serializing. After a
-        /// round trip it comes back null, even when the other analog lists are filled.
+        /// Serialized alongside the other analog lists, so it survives a round trip with them.
         /// </summary>
+        [DataMember(Name = "analogDataUnits")]
         public ObservableCollection<string> analogDataUnits
         {
             get { return _analogDataUnits; }

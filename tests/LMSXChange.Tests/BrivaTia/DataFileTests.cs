@@ -1,11 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
+using global::BrivaTia.v200.Concretes;
 using global::BrivaTia.v200.CsvFileFormat;
 using global::BrivaTia.v200.LSDxFileFormat;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using SharpCompress.Compressors.Xz;
 using Xunit;
@@ -84,6 +87,21 @@ namespace LMSXChange.Tests.InstrumentVersions
             var file = new LSRxFile(new StreamReader(new MemoryStream(Encoding.UTF8.GetBytes(Line(header) + "\n" + Line(report) + "\n"))));
 
             Assert.False(await file.ParseFile());
+        }
+
+        [Fact]
+        public void SampleKeepsItsAnalogUnitsThroughJson()
+        {
+            var sample = new SimplifiedSample
+            {
+                analogLabels = new ObservableCollection<string> { "Temp" },
+                analogData = new ObservableCollection<double?> { 21.5 },
+                analogDataUnits = new ObservableCollection<string> { "C" }
+            };
+
+            var copy = JsonConvert.DeserializeObject<SimplifiedSample>(JsonConvert.SerializeObject(sample));
+
+            Assert.Equal(new[] { "C" }, copy.analogDataUnits);
         }
 
         [Fact]
