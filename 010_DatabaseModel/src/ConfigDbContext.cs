@@ -271,7 +271,7 @@ namespace Database.Model
 
         protected override void OnConfiguring(DbContextOptionsBuilder optionsBuilder)
         {
-            SQLiteConnection connection = new SQLiteConnection (@"Data Source=" + AppDataPath + "\\LMSXChange.db");
+            SQLiteConnection connection = _connection = new SQLiteConnection (@"Data Source=" + AppDataPath + "\\LMSXChange.db");
             connection.Open ();
 
             using (SQLiteCommand command = connection.CreateCommand ())
@@ -297,5 +297,14 @@ namespace Database.Model
         /// context construction.
         /// </summary>
         public static object MigrationLock { get; } = new object();
+
+        private SQLiteConnection _connection;
+
+        public override void Dispose()
+        {
+            base.Dispose();
+            _connection?.Dispose();
+            _connection = null;
+        }
     }
 }
