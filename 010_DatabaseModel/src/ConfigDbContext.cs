@@ -196,10 +196,12 @@ namespace Database.Model
                 .Property(sample => sample.DataSource)
                 .HasConversion<string>();
 
-            // Rows inserted without a Type get LegacyOther from the database default.
+            // Rows inserted by SQL without a Type get LegacyOther from the database default; EF
+            // always writes Type, as its first member GalriNor3 equals the enum's default.
             modelBuilder.Entity<LegacyLocationList>()
                 .Property(list => list.Type)
                 .HasDefaultValue(ConfigurationType.LegacyOther)
+                .ValueGeneratedNever()
                 .HasConversion<string>();
 
             // LocationNumber is unique within one list. The alternate key also lets other entities

@@ -141,5 +141,21 @@ namespace LMSXChange.Tests.DatabaseModel
                 }
             }
         }
+
+        [Fact]
+        public void LocationListKeepsItsFirstEnumType()
+        {
+            int listId;
+            using (var db = MigratedContext())
+            {
+                var list = new LegacyLocationList { Name = "Apex Z3 list", Type = ConfigurationType.GalriNor3 };
+                db.LegacyLocationLists.Add(list);
+                db.SaveChanges();
+                listId = list.LegacyLocationListId;
+            }
+
+            using (var db = new ConfigDbContext())
+                Assert.Equal(ConfigurationType.GalriNor3, db.LegacyLocationLists.Single(list => list.LegacyLocationListId == listId).Type);
+        }
     }
 }
