@@ -303,7 +303,7 @@ namespace QuaveTix.Helpers
                             {
                                 InstrumentId = instrument.InstrumentId,
                                 DataSource = dataSource,
-                                Timestamp = sampleFromInstrument.timestamp,
+                                Timestamp = sampleFromInstrument.timestamp.ToUniversalTime(),
                                 LocationName = sampleFromInstrument.location?.name,
                                 RecipeName = sampleFromInstrument.recipe?.name,
                                 PresetName = sampleFromInstrument.preset?.name,

@@ -438,7 +438,7 @@ namespace QuaveTix.Views.Data.DataImport
                             {
                                 InstrumentId = instrument.InstrumentId,
                                 DataSource = dataSource,
-                                Timestamp = sampleFromInstrument.timestamp,
+                                Timestamp = sampleFromInstrument.timestamp.ToUniversalTime(),
                                 LocationName = sampleFromInstrument.location?.name,
                                 RecipeName = sampleFromInstrument.recipe?.name,
                                 PresetName = sampleFromInstrument.preset?.name,
