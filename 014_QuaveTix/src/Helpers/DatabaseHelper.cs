@@ -134,7 +134,7 @@ namespace QuaveTix.Helpers
 
             // Adding the location to the list's collection lets EF set the foreign key. A location
             // already in this list is left where it is.
-            if (currentLocation.LegacyLocationListId != list.LegacyLocationListId)
+            if (list.LegacyLocationListId == 0 || currentLocation.LegacyLocationListId != list.LegacyLocationListId)
             {
                 list.LegacyLocations.Add(currentLocation);
             }
@@ -953,10 +953,13 @@ namespace QuaveTix.Helpers
             {
                 // Drops samples that have no value for any of the requested channels.
                 textQuery += $"and (" + string.Join(" or ", distinctChannels.Select((distinctChannelSize, index) => $"sv{index}.Data is not null")) + ") ";
-                // Filter strings must match the size formatted as "0.0###". For example, 5 becomes
-                // "5.0" and 0.30 becomes "0.3".
+                // Filter strings are parsed as sizes, with any "L" removed, and compared with each
+                // channel's size. When no channel matches, the clause matches nothing.
                 if (filterParticleSizes?.Any() is true)
-                    textQuery += $"and (" + string.Join(" or ", distinctChannels.Select((distinctChannelSize, index) => new { distinctChannelSize, index }).Where(c => c.distinctChannelSize.IsParticleChannel && filterParticleSizes.Any(f => f == c.distinctChannelSize.ParticleSize.Value.ToString("0.0###", CultureInfo.InvariantCulture))).Select(c => $"sv{c.index}.Data is not null")) + ") ";
+                {
+                    var particleSizePhrase = string.Join(" or ", distinctChannels.Select((distinctChannelSize, index) => new { distinctChannelSize, index }).Where(c => c.distinctChannelSize.IsParticleChannel && filterParticleSizes.Any(f => double.TryParse(f?.Replace("L", string.Empty), NumberStyles.Any, CultureInfo.InvariantCulture, out var filterSize) && filterSize == c.distinctChannelSize.ParticleSize.Value)).Select(c => $"sv{c.index}.Data is not null"));
+                    textQuery += $"and ({(particleSizePhrase.Length > 0 ? particleSizePhrase : "1=2")}) ";
+                }
                 if (filterEnvironmentals?.Any() is true)
                     textQuery += $"and (" + string.Join(" or ", distinctChannels.Select((distinctChannelSize, index) => new { distinctChannelSize, index }).Where(c => !c.distinctChannelSize.IsParticleChannel && filterEnvironmentals.Any(f => f == c.distinctChannelSize.Label)).Select(c => $"sv{c.index}.Data is not null")) + ") ";
             }

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Database.Model;
 using Microsoft.EntityFrameworkCore;
+using QuaveTix.Helpers;
 using QuaveTix.ViewModels.ConfigFiles;
 using QuaveTix.ViewModels.Locations;
 using Xunit;
@@ -67,6 +68,24 @@ namespace LMSXChange.Tests.QuaveTix.ViewModels
                 Assert.Equal(3, db.LegacyLocations.Count(l => l.LegacyLocationListId == list.LegacyLocationListId));
                 Assert.Contains(db.AuditLogs.Where(a => a.ConfigFileName == list.Name).ToList(), a => a.PropertyName == "Name" && a.After == "\"Clean room A\"");
             }
+        }
+
+        [Fact]
+        public void NewListIsUpsertedWithItsNewLocations()
+        {
+            Directory.CreateDirectory(ConfigDbContext.AppDataPath);
+            using (var db = new ConfigDbContext())
+                db.Database.Migrate();
+            var viewModel = new LegacyLocationListViewModel
+            {
+                Name = "New legacy list " + System.Guid.NewGuid().ToString("N"), Type = ConfigurationType.LegacyOther,
+                Locations = new LegacyLocationsViewModel { new LegacyLocationViewModel { LocationNumber = 1, Name = "Location 001", ShortName = "LOC001" } }
+            };
+
+            var list = viewModel.Upsert();
+
+            using (var db = new ConfigDbContext())
+                Assert.Equal("LOC001", db.LegacyLocations.Single(l => l.LegacyLocationListId == list.LegacyLocationListId).ShortName);
         }
     }
 }
