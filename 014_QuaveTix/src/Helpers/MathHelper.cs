@@ -126,11 +126,10 @@ namespace QuaveTix.Helpers
         /// </summary>
         public static double Calculate95UCL2Decimal(this List<double?> locationMeans)
         {
-            // Null means are dropped for the mean and deviation, but the unfiltered count is what
-            // gets passed on.
+            // Null means are dropped for the mean, deviation and count.
             var means= locationMeans.Where(locationMean=>locationMean.HasValue).Select(locationMean=>locationMean.Value).ToList();
             var sd = StandardDeviation(means);
-            return Calculate95UCL2Decimal(Mean(means), StandardError(sd, locationMeans.Count), locationMeans.Count);
+            return Calculate95UCL2Decimal(Mean(means), StandardError(sd, means.Count), means.Count);
         }
         public static double Calculate95UCL2Decimal(double channelMean, double channelStandardError, int numberOfLocations)
         {
@@ -147,7 +146,7 @@ namespace QuaveTix.Helpers
         {
             var means = locationMeans.Where(locationMean => locationMean.HasValue).Select(locationMean => locationMean.Value).ToList();            
             var sd = StandardDeviation(means);
-            return Calculate95UCL1Decimal(Mean(means), StandardError(sd, locationMeans.Count), locationMeans.Count);
+            return Calculate95UCL1Decimal(Mean(means), StandardError(sd, means.Count), means.Count);
         }
 
         public static double Calculate95UCL1Decimal(double channelMean, double channelStandardError, int numberOfLocations)

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using BrivaTia.v200.Concretes;
@@ -56,6 +57,15 @@ namespace LMSXChange.Tests.QuaveTix.Core
             Assert.Equal(10 + 6.31 * 0.5, MathHelper.Calculate95UCL2Decimal(10, 0.5, 2), 10);
             Assert.Equal(0, MathHelper.Calculate95UCL2Decimal(10, 0.5, 1));
             Assert.Equal(0, MathHelper.Calculate95UCL2Decimal(10, 0.5, 10));
+        }
+
+        // Locations without a mean are left out of the count as well as the mean and deviation.
+        [Fact]
+        public void The95UclCountsOnlyLocationsWithAMean()
+        {
+            var means = new List<double?> { 10, 12, null };
+            Assert.Equal(11 + 6.31, MathHelper.Calculate95UCL2Decimal(means), 10);
+            Assert.Equal(11 + 6.30, MathHelper.Calculate95UCL1Decimal(means), 10);
         }
 
         // Minimum locations and samples of the room, and the volume each sample needs.
