@@ -118,10 +118,10 @@ namespace QuaveTix.Reports
             ModbusSlaveAddress.Value = viewModel.Settings.DipSwitchSettings.ModbusAddress;
 
             // Ethernet Information (if present)
-            if (viewModel.Settings.InstrumentVersion == InstrumentVersion.AutoSelect ||
+            if (viewModel.Settings.InstrumentVersion == InstrumentVersion.Ethernet ||
                 viewModel.Settings.InstrumentVersion == InstrumentVersion.SoftwareSettings)
             {
-                // Network details are filled only for AutoSelect or SoftwareSettings. Every other
+                // Network details are filled only for Ethernet or SoftwareSettings. Every other
                 // instrument version hides the whole Ethernet group instead.
                 EthernetInfoLabel.Value = (string)Application.Current.TryFindResource("Label_Ethernet_Information");
                 MacAddressLabel.Value = (string)Application.Current.TryFindResource("Label_Mac_Address");
