@@ -165,6 +165,16 @@ namespace QuaveTix.Reports
             // parameters are not displayed for that type.
             if (viewModel.Settings.ProtocolSerialSettings.ProtocolType != QuaveTix.ViewModels.ProtocolType.MODBUS_TCP)
             {
+                ProtocolBaudrateLablel.Visible = true;
+                ProtocolBaudRate.Visible = true;
+                ProtocolStopBitsLabel.Visible = true;
+                ProtocolStopBits.Visible = true;
+                ProtocolAddressLabel.Visible = true;
+                ProtocolAddress.Visible = true;
+                ProtocolDataBitsLabel.Visible = true;
+                ProtocolDataBits.Visible = true;
+                ProtocolParityLabel.Visible = true;
+                ProtocolParity.Visible = true;
                 ProtocolBaudrateLablel.Value = (string)Application.Current.TryFindResource("Label_Protocol_Baudrate");
                 ProtocolBaudRate.Value = viewModel.Settings.ProtocolSerialSettings.BaudRate.ToString();
                 ProtocolStopBitsLabel.Value = (string)Application.Current.TryFindResource("Label_Protocol_Stop_Bits");
@@ -179,9 +189,8 @@ namespace QuaveTix.Reports
             }
             else
             {
-                // As with the Ethernet group, these items are only ever hidden here. Switching
-                // away from MODBUS_TCP on a later reload fills in their values but does not make
-                // them visible again.
+                // These items are hidden here. Switching away from MODBUS_TCP on a later reload
+                // fills in their values and makes them visible again in the branch above.
                 ProtocolBaudrateLablel.Visible = false;
                 ProtocolBaudRate.Visible = false;
                 ProtocolStopBitsLabel.Visible = false;
