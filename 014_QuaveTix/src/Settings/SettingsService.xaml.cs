@@ -8,6 +8,7 @@ using Microsoft.EntityFrameworkCore;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
@@ -454,7 +455,15 @@ namespace QuaveTix.Settings
             proc.StartInfo.Verb = "runas";
             proc.StartInfo.Arguments = @"/c %windir%\System32\pnputil.exe " + flags + " \"" + driverPath + "\"";
 
-            proc.Start();
+            try
+            {
+                proc.Start();
+            }
+            catch (Win32Exception)
+            {
+                proc.Dispose();
+                return false;
+            }
             proc.WaitForExit();
             var exitCode = proc.ExitCode;
             proc.Dispose();
