@@ -275,10 +275,13 @@ namespace QuaveTix.ViewModels.ConfigFiles
             {
                 char[] selectedChannels = { '0', '0', '0', '0', '0', '0', '0', '0' };
                 // Inverse of the load mapping: channel N sets character 8 - N, so channel 1 is the
-                // rightmost bit. Both slots must be non-null here and their channel numbers must
-                // lie between 1 and 8, otherwise the index is out of range.
+                // rightmost bit. The first slot must be non-null here, an empty second slot sets
+                // no bit, and channel numbers must lie between 1 and 8, otherwise the index is out of range.
                 selectedChannels[8 - Settings.Display1stChannelSelected.ChannelNumber] = '1';
-                selectedChannels[8 - Settings.Display2ndChannelSelected.ChannelNumber] = '1';
+                if (Settings.Display2ndChannelSelected != null)
+                {
+                    selectedChannels[8 - Settings.Display2ndChannelSelected.ChannelNumber] = '1';
+                }
                 // The binary string is converted to its decimal value for the device. Example:
                 // channels 1 and 3 give "00000101", written as "5". If both slots hold the same
                 // channel only one bit is set.
