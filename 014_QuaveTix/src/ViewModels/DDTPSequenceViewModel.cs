@@ -13,7 +13,7 @@ namespace QuaveTix.ViewModels
         private int sampleTime;
         private int holdTime;
         private int purgeTime;
-        private int maxLocation;
+        private int maxLocation = 32;
         private const int MinSampleSetting = 0;
         private const int MinSampleTime = 6;
         private const int MaxSampleTime = 86399;
@@ -87,12 +87,12 @@ namespace QuaveTix.ViewModels
                     return;
                 }
 
-                // The first step needs a location from 1 to 32. Later steps may also use 0.
+                // The first step needs a location from 1 to maxLocation. Later steps may also use 0.
                 var minLocation = Index == 0 ? 1 : 0;
 
                 var old = Location;
                 // A value outside the range is dropped without a change event.
-                if (value >= minLocation && value <= 32)
+                if (value >= minLocation && value <= maxLocation)
                 {
                     location = value;
                     OnPropertyChanged(nameof(Location), old, Location);
