@@ -436,6 +436,7 @@ namespace QuaveTix.ViewModels.DataDownload
         {
             DataDownloadProgress = 0;
             IsDownloading = true;
+            this.DataRecords.Clear();
             // Calibration and firmware are read before any records are downloaded. Firmware is
             // null if any part of the status chain is missing.
             this._recordsPackage = new BulkDataRecords { SerialNumber = this.instrument.InstrumentInfo.SerialNumber, 

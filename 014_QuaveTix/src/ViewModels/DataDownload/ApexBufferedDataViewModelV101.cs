@@ -161,6 +161,7 @@ namespace QuaveTix.ViewModels.DataDownload
         {
             DataDownloadProgress = 0;
             IsDownloading = true;
+            DataRecords.Clear();
             // Serial number, calibration, firmware and the channel flag are captured before any
             // samples are fetched. Firmware is null if any step of the status chain is missing.
             recordsPackage = new BulkDataRecords

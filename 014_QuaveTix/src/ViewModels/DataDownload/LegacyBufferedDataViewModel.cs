@@ -164,6 +164,7 @@ namespace QuaveTix.ViewModels.DataDownload
             // Clears state from any earlier run and stops any transfer in progress before the
             // header is rebuilt.
             MissingLocations.Clear();
+            DataRecords.Clear();
             await InstrumentPoint.StopDataDownload();
             DataDownloadProgress = 0;
             lock (BufferingLock)
