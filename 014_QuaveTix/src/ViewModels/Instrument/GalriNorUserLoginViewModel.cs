@@ -183,10 +183,10 @@ public class GalriNorUserLoginViewModel : INotifyPropertyChanged
         }
 
         if (Instrument != null)
-            Instrument.InstrumentInfo.LoggedInUser = User;
+            Instrument.InstrumentInfo.LoggedInUser = loggedIn ? User : null;
         else if (ConfigFile != null)
         {
-            ConfigFile.LoggedInUser = User;
+            ConfigFile.LoggedInUser = loggedIn ? User : null;
             ConfigFile.LoggedInUserPermissions = LoggedInUserPermissions;
         }
 
