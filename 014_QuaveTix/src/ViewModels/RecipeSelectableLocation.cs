@@ -377,7 +377,7 @@ namespace QuaveTix.ViewModels
             for (int i = 0; i < ManualPreset.channelParam.channelMax; i++)
             {
                 hasAlarmLimit |= ManualPreset.channelParam.channelEnable[i] &&
-                                  Validator.GetAlarmLimit(target.Calibration.ChannelParam.ChannelLabels[i]) != null;
+                                  Validator?.GetAlarmLimit(target.Calibration.ChannelParam.ChannelLabels[i]) != null;
             }
 
             if (hasAlarmLimit)
@@ -403,11 +403,11 @@ namespace QuaveTix.ViewModels
             // written.
             if (propertyChangedEventArgs.PropertyName == "sampleTime")
             {
-                if (ManualPreset.sampleParam.sampleTime < Validator.MinSampleTime)
+                if (Validator != null && ManualPreset.sampleParam.sampleTime < Validator.MinSampleTime)
                 {
                     ManualPreset.sampleParam.sampleTime = Validator.MinSampleTime;
                 }
-                else if (ManualPreset.sampleParam.sampleTime > Validator.MaxSampleTime)
+                else if (Validator != null && ManualPreset.sampleParam.sampleTime > Validator.MaxSampleTime)
                 {
                     ManualPreset.sampleParam.sampleTime = Validator.MaxSampleTime;
                 }
