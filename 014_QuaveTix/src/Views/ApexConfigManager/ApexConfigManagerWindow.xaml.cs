@@ -264,7 +264,7 @@ namespace QuaveTix.Views.ApexConfigManager
         /// </summary>
         private async void MainTabControl_OnPreviewSelectionChanged(object sender, RadSelectionChangedEventArgs e)
         {
-            var tab = e.AddedItems[0];
+            var tab = e.AddedItems?.Count > 0 ? e.AddedItems[0] : null;
             var newTabToSelect = tab as RadTabItem;
 
             // Only continue if we are changing tabs
@@ -408,7 +408,7 @@ namespace QuaveTix.Views.ApexConfigManager
             }
 
             // Only continue if we are changing tabs
-            if (!(e.AddedItems[0] is RadTabItem newTabToSelect)) return;
+            if (e.AddedItems == null || e.AddedItems.Count == 0 || !(e.AddedItems[0] is RadTabItem newTabToSelect)) return;
 
             // This event is also fired when the tab control gets reset
             // This resets the bound ViewModel when we see that the tab changed
