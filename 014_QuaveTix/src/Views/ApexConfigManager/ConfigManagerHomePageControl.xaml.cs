@@ -291,12 +291,15 @@ namespace QuaveTix.Views.ApexConfigManager
 
                     lock (AutoDiscoveryViewModel.devicesLock)
                     {
-                        // In memory, every discovered legacy instrument loses its location list,
-                        // not only those that used the removed one. The list is copied under
-                        // devicesLock before it is changed.
+                        // In memory, only discovered legacy instruments that used the removed
+                        // location list lose it. The list is copied under devicesLock before it
+                        // is changed.
                         foreach (var instrument in ApexAutoDiscoveryList.AutoDiscoveryViewModel.Devices.OfType<LegacyInstrument>().ToList())
                         {
-                            instrument.LocationList = null;
+                            if (instrument.LocationList?.LegacyLocationListId == locationList.LegacyLocationListId)
+                            {
+                                instrument.LocationList = null;
+                            }
                         }
                     }
                 }
