@@ -429,7 +429,8 @@ namespace QuaveTix.Views.ApexConfigView.Certifications.Settings
 				return;
 			}
 
-			if (!ValidType((e.AddedItems[0] as Telerik.Windows.Controls.RadComboBoxItem).Content.ToString()))
+			if (e.AddedItems.Count > 0
+			    && !ValidType((e.AddedItems[0] as Telerik.Windows.Controls.RadComboBoxItem).Content.ToString()))
 			{
 				if (sender is Telerik.Windows.Controls.RadComboBox cb
 				    && e.RemovedItems.Count == 1)
