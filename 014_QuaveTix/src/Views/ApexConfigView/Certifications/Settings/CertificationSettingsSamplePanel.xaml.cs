@@ -110,8 +110,7 @@ namespace QuaveTix.Views.ApexConfigView.Certifications.Settings
             }
 
             // With a single allowed unit there is nothing to choose, so the box becomes read-only.
-            if (FlowUnitsTextBox.Items.Count == 1)
-                FlowUnitsTextBox.IsReadOnly = true;
+            FlowUnitsTextBox.IsReadOnly = FlowUnitsTextBox.Items.Count == 1;
 
             // Re-raising FlowUnits makes the combo match its selection against the newly filled
             // items.
