@@ -117,10 +117,10 @@ public partial class UsbPanel : UserControl, INotifyPropertyChanged
 	{
 		switch (GalriNorViewModel?.Settings.outputParam)
 		{
-			case InstrumentSettingsOutputParam v200:
+			case InstrumentSettingsOutputParam v200 when v200.printOptions != null:
 				v200.printOptions.outputOnAlarm = v200.printOptions.outputOnSample = v200.printOptions.outputAverage = false;
 				break;
-			case BrivaTia.v230.Concretes.InstrumentSettingsOutputParam v230:
+			case BrivaTia.v230.Concretes.InstrumentSettingsOutputParam v230 when v230.printOptions != null:
 				v230.printOptions.outputOnAlarm = v230.printOptions.outputOnSample = v230.printOptions.outputAverage = false;
 				break;
 			default:
