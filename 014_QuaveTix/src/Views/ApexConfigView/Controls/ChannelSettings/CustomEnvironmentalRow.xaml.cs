@@ -36,7 +36,7 @@ namespace QuaveTix.Views.ApexConfigView.Controls.ChannelSettings
             DependencyProperty.Register(nameof(AlertUnits), typeof(string), typeof(CustomEnvironmentalRow), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
 
         public static readonly DependencyProperty AvailableAlertUnitsProperty =
-            DependencyProperty.Register(nameof(AvailableAlertUnits), typeof(string), typeof(CustomEnvironmentalRow), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+            DependencyProperty.Register(nameof(AvailableAlertUnits), typeof(string), typeof(CustomEnvironmentalRow), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnAvailableAlertUnitsChanged));
 
         public static readonly DependencyProperty SampleTimeProperty =
             DependencyProperty.Register(nameof(SampleTime), typeof(int), typeof(CustomEnvironmentalRow), new FrameworkPropertyMetadata(default(int), FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
@@ -76,6 +76,14 @@ namespace QuaveTix.Views.ApexConfigView.Controls.ChannelSettings
             // rebinding to a new row does not convert values that are already in that row's units.
             // Only the combo box's DataContextChanged handler clears it.
             IsDataContextChanging = true;
+        }
+
+        private static void OnAvailableAlertUnitsChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var row = (CustomEnvironmentalRow)d;
+            string[] alertUnits = row.AvailableAlertUnits?.Split(',');
+            row.ComboBoxAlertUnits.ItemsSource = alertUnits;
+            row.ComboBoxAlertUnits.IsEnabled = alertUnits == null ? false : alertUnits.Length > 1;
         }
 
         private void ComboBoxAlertUnits_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
