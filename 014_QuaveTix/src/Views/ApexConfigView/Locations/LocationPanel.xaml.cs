@@ -167,7 +167,7 @@ namespace QuaveTix.Views.ApexConfigView.Locations
             {
                 // Pressing Enter on the last row appends a new location. Enter on any other row
                 // does nothing here.
-                if (this.Locations.SelectedItem == GalriNorViewModelBase?.Locations.Items.Last())
+                if (this.Locations.SelectedItem == GalriNorViewModelBase?.Locations.Items.LastOrDefault())
                 {
                     AddNewLocation();
                 }
