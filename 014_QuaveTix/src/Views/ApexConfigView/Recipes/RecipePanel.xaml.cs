@@ -139,7 +139,7 @@ namespace QuaveTix.Views.ApexConfigView.Recipes
             // Enter on the last recipe adds another one. On any other row it does nothing.
             if (e.Key == Key.Return)
             {
-                if (ReferenceEquals(RecipesList.SelectedItem, viewModel?.Recipes.Last()))
+                if (ReferenceEquals(RecipesList.SelectedItem, viewModel?.Recipes.LastOrDefault()))
                 {
                     AddNewRecipe();
                 }
