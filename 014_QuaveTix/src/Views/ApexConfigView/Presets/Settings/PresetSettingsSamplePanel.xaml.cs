@@ -269,6 +269,7 @@ namespace QuaveTix.Views.ApexConfigView.Presets.Settings
         private void UpdateFlowUnitOptions()
         {
             FlowUnitsTextBox.Items.Clear();
+            FlowUnitsTextBox.IsReadOnly = false;
             foreach (string i in viewModel.Validator.GetAllowedFlowUnits)
             {
                 FlowUnitsTextBox.Items.Add(i);

@@ -200,6 +200,7 @@ namespace QuaveTix.Views.ApexConfigView.Recipes.Settings
         public void UpdateFlowUnitOptions()
         {
             FlowUnitsTextBox.Items.Clear();
+            FlowUnitsTextBox.IsReadOnly = false;
             if (ViewModel?.Validator == null)
                 return;
 
