@@ -76,8 +76,10 @@ namespace QuaveTix.Views.ApexConfigView.Settings
                     break;
                 case "raw":
                     Csv_RawNorm_Raw.IsChecked = true;
+                    Csv_RawNorm_Normalized.IsChecked = false;
                     break;
                 case "norm":
+                    Csv_RawNorm_Raw.IsChecked = false;
                     Csv_RawNorm_Normalized.IsChecked = true;
                     break;
             }
@@ -91,8 +93,10 @@ namespace QuaveTix.Views.ApexConfigView.Settings
                     break;
                 case "raw":
                     Pdf_RawNorm_Raw.IsChecked = true;
+                    Pdf_RawNorm_Normalized.IsChecked = false;
                     break;
                 case "norm":
+                    Pdf_RawNorm_Raw.IsChecked = false;
                     Pdf_RawNorm_Normalized.IsChecked = true;
                     break;
             }
