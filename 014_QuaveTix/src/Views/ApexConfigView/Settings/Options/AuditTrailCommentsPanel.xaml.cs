@@ -38,7 +38,7 @@ namespace QuaveTix.Views.ApexConfigView.Settings.Options
 
         private void OnDataContextChanged(object sender, DependencyPropertyChangedEventArgs dependencyPropertyChangedEventArgs)
         {
-            if (DataContext == null)
+            if (DataContext == null || AuditTrailParam == null)
             {
                 GridViewAuditTrailComments.ItemsSource = null;
                 return;
