@@ -46,8 +46,8 @@ namespace QuaveTix.Views.ApexConfigView.Settings.Options
             // the choice.
             comboBox.ItemsSource = new[]
             {
-                (Text: (string) TryFindResource("Data_Tag_When_Post_Sample"), Value: "Post Sample"), //0
-                (Text: (string) TryFindResource("Data_Tag_When_Pre_Sample"), Value: "Pre Sample")
+                new { Text = (string) TryFindResource("Data_Tag_When_Post_Sample"), Value = "Post Sample" }, //0
+                new { Text = (string) TryFindResource("Data_Tag_When_Pre_Sample"), Value = "Pre Sample" }
             };
         }
 
