@@ -46,7 +46,7 @@ namespace QuaveTix.Views.ApexConfigView.Settings
                 }
 
                 // If we are disabling the global channel, check that it is not the last one enabled
-                if (value == false)
+                if (value == false && ChannelIndex < 6)
                 {
                     // Only the first six entries are counted; if at most one of those is on,
                     // turning this one off is ignored so a channel stays enabled.

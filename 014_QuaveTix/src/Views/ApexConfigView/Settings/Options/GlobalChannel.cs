@@ -57,7 +57,7 @@ namespace QuaveTix.Views.ApexConfigView.Settings.Options
                 // Clearing is refused when at most one of the first six channels is on, so the
                 // last enabled one there stays checked; channels past index 5 are not counted, so
                 // clearing them is never blocked by this rule.
-                if (newValue == false)
+                if (newValue == false && ChannelIndex < 6)
                 {
                     // prevent setting all checkboxes to false
                     // only NH3 (6) has a unique rule where VA-H can also be unchecked
