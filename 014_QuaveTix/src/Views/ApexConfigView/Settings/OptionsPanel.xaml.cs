@@ -435,6 +435,7 @@ namespace QuaveTix.Views.ApexConfigView.Settings
                             if (e.NewValue.Value.TotalSeconds < 60)
                             {
                                 GalriNorViewModel.Settings.timeoutParam.timer = 60;
+                                rsp.GetBindingExpression(RadTimeSpanPicker.ValueProperty).UpdateTarget();
                             }
                         }
                         else if (rsp == SampleTimerPicker)
@@ -454,6 +455,7 @@ namespace QuaveTix.Views.ApexConfigView.Settings
                             if (e.NewValue.Value.TotalSeconds < 300)
                             {
                                 AuthenticationParamV210.accountLockDuration = 300;
+                                rsp.GetBindingExpression(RadTimeSpanPicker.ValueProperty).UpdateTarget();
                             }
                         }
                     }

@@ -287,6 +287,7 @@ namespace QuaveTix.Views.ApexConfigView.Settings.Options
                             if (e.NewValue.Value.TotalSeconds < 60)
                             {
                                 this.GalriNorViewModel.Settings.timeoutParam.timer = 60;
+                                picker.GetBindingExpression(Telerik.Windows.Controls.RadTimeSpanPicker.ValueProperty).UpdateTarget();
                             }
                         }
                         else if (picker == this.TimerPickerAccountLockDuration && (this.AuthenticationParamV210 != null))
@@ -294,6 +295,7 @@ namespace QuaveTix.Views.ApexConfigView.Settings.Options
                             if (e.NewValue.Value.TotalSeconds < 300)
                             {
                                 this.AuthenticationParamV210.accountLockDuration = 300;
+                                picker.GetBindingExpression(Telerik.Windows.Controls.RadTimeSpanPicker.ValueProperty).UpdateTarget();
                             }
                         }
                     }
