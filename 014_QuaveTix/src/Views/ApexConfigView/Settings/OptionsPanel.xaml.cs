@@ -443,11 +443,13 @@ namespace QuaveTix.Views.ApexConfigView.Settings
                             if (e.NewValue.Value.TotalSeconds < 6)
                             {
                                 GalriNorViewModel.Settings.zeroCountParam.timer = 6;
+                                rsp.GetBindingExpression(RadTimeSpanPicker.ValueProperty).UpdateTarget();
                             }
                             else if (e.NewValue.Value.TotalHours > 1)
                             {
                                 GalriNorViewModel.Settings.zeroCountParam.timer =
                                     (int)TimeSpan.FromHours(1).TotalSeconds;
+                                rsp.GetBindingExpression(RadTimeSpanPicker.ValueProperty).UpdateTarget();
                             }
                         }
                         else if (rsp == TimerPickerAccountLockDuration && AuthenticationParamV210 != null)

@@ -46,10 +46,12 @@ namespace QuaveTix.Views.ApexConfigView.Settings.Options
                         if (e.NewValue.Value.TotalSeconds < 6)
                         {
                             this.GalriNorViewModel.Settings.zeroCountParam.timer = 6;
+                            picker.GetBindingExpression(Telerik.Windows.Controls.RadTimeSpanPicker.ValueProperty).UpdateTarget();
                         }
                         else if (e.NewValue.Value.TotalHours > 1)
                         {
                             this.GalriNorViewModel.Settings.zeroCountParam.timer = (int)TimeSpan.FromHours(1).TotalSeconds;
+                            picker.GetBindingExpression(Telerik.Windows.Controls.RadTimeSpanPicker.ValueProperty).UpdateTarget();
                         }
                     }
                 }
