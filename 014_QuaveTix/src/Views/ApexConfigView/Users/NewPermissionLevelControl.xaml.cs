@@ -75,6 +75,15 @@ namespace QuaveTix.Views.ApexConfigView.Users
                 ActiveDirectoryHelper.ActiveDirectoryGroupSummaryQueryCompleted -=
                     ActiveDirectoryHelperOnActiveDirectoryGroupSummaryQueryCompleted;
             };
+            // Attaches the handler again when the control returns to the tree, without adding it
+            // twice.
+            Loaded += (sender, args) =>
+            {
+                ActiveDirectoryHelper.ActiveDirectoryGroupSummaryQueryCompleted -=
+                    ActiveDirectoryHelperOnActiveDirectoryGroupSummaryQueryCompleted;
+                ActiveDirectoryHelper.ActiveDirectoryGroupSummaryQueryCompleted +=
+                    ActiveDirectoryHelperOnActiveDirectoryGroupSummaryQueryCompleted;
+            };
         }
 
         /// <summary>
@@ -83,6 +92,7 @@ namespace QuaveTix.Views.ApexConfigView.Users
         /// </summary>
         private void OnDataContextChanged(object sender, System.Windows.DependencyPropertyChangedEventArgs e)
         {
+            SelectedADGroups.Clear();
             // When authenticationParam is not an AuthenticationParam, null included, the method
             // stops here. The tree then gets no items, no query is started, and the AD grids stay
             // empty.
@@ -106,6 +116,11 @@ namespace QuaveTix.Views.ApexConfigView.Users
                 // Selecting this tab means the control does not open on the disabled Configuration
                 // tab.
                 TabItemPermissions.IsSelected = true;
+            }
+            else
+            {
+                TabItemConfiguration.IsEnabled = true;
+                RadTreeListViewPermissions.IsEnabled = true;
             }
 
             // Only an explicit true picks the 2.03 tree. False or no value falls back to the older
@@ -936,6 +951,7 @@ namespace QuaveTix.Views.ApexConfigView.Users
         /// </summary>
         private void ButtonCancel_OnClick(object sender, System.Windows.RoutedEventArgs e)
         {
+            Result = MessageBoxResult.None;
             UpdateSampleParamPermissions();
             this.HideOverlay();
         }
