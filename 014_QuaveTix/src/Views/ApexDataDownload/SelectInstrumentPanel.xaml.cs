@@ -223,6 +223,7 @@ namespace QuaveTix.Views.ApexDataDownload
             }
 
             foreach (var fileName in openFileDialog.FileNames)
+            lock (_lsdxFileListLock)
             {
                 // Rows are keyed by full path, so a file the background search already found is
                 // not added twice.
@@ -308,11 +309,18 @@ namespace QuaveTix.Views.ApexDataDownload
                             continue;
                         }
 
-                        lsdxFileList.Add(new LSDProperty
+                        try
                         {
-                            FileInfo = new FileInfo(lsdxFile),
-                            FileHeader = GetFileHeader(lsdxFile),
-                        });
+                            lsdxFileList.Add(new LSDProperty
+                            {
+                                FileInfo = new FileInfo(lsdxFile),
+                                FileHeader = GetFileHeader(lsdxFile),
+                            });
+                        }
+                        catch
+                        {
+                            // A file whose header cannot be read is left out; the others are still added
+                        }
                     }
                 }
             }
@@ -401,7 +409,7 @@ namespace QuaveTix.Views.ApexDataDownload
                 return;
             }
 
-            var instrument = InstrumentList.SelectedInstruments.Single();
+            var instrument = InstrumentList.SelectedInstruments.First();
             // A cached entry must be connected before download. A null result shows an error and
             // ends the download.
             if (instrument is CachedInstrumentConnection)
