@@ -115,9 +115,9 @@ namespace QuaveTix.Views.ApexUploadConfig
                 while (!(loaded = await this.LoadConfigFile(instrumentConfig).ConfigureAwait(true)) && retryCount < retryLimit)
                 {
                     retryCount++;
-                    // Thread.Sleep runs on the UI thread because of ConfigureAwait(true), so the
-                    // panel is frozen for the ten seconds between attempts.
-                    Thread.Sleep(TimeSpan.FromSeconds(10));
+                    // The delay is awaited and resumes on the UI thread because of
+                    // ConfigureAwait(true), so the panel stays responsive for the ten seconds between attempts.
+                    await Task.Delay(TimeSpan.FromSeconds(10)).ConfigureAwait(true);
                 }
 
                 if (!loaded)
@@ -259,7 +259,7 @@ namespace QuaveTix.Views.ApexUploadConfig
 #pragma warning disable ERP022 // catch clause suppresses any error
                 // The instrument gets ten seconds after the failed upload before the previous
                 // configuration is sent back.
-                Thread.Sleep(TimeSpan.FromSeconds(10));
+                await Task.Delay(TimeSpan.FromSeconds(10)).ConfigureAwait(true);
 
                     try
                     {
