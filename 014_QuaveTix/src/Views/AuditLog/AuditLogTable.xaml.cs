@@ -109,7 +109,7 @@ namespace QuaveTix.Views.AuditLog
                     {
                     }
                 }
-                catch (IOException)
+                catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
                 {
                     new ConfirmationDialog
                     {
@@ -169,7 +169,16 @@ namespace QuaveTix.Views.AuditLog
                 await UpdateTableFromQuery(false);
             }
             else
-                throw new NotImplementedException("Attempting to export audit log records to an unsupported file type");
+            {
+                lorledorProgressBar.HideOverlay();
+
+                new ConfirmationDialog
+                {
+                    MessageText = TryFindResource("Message_File_Unavailable") as string
+                }.ShowConfirmationDialogOverlay();
+
+                return;
+            }
 
             void Export(SpreadStreamExportFormat exportFormat, IExportableColumn createdOnColumn, IExportableColumn descriptionColumn)
             {

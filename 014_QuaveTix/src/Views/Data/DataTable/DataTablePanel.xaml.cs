@@ -408,7 +408,7 @@ namespace QuaveTix.Views.Data.DataTable
                     {
                     }
                 }
-                catch (IOException)
+                catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
                 {
                     new QuaveTix.Controls.ConfirmationDialog
                     {
@@ -439,7 +439,10 @@ namespace QuaveTix.Views.Data.DataTable
             {
                 // Any other extension typed into the dialog ends here, after the preference has
                 // already been stored.
-                throw new NotImplementedException("Attempting to export data records to an unsupported file type");
+                new QuaveTix.Controls.ConfirmationDialog
+                {
+                    MessageText = (string)TryFindResource("Message_File_Unavailable")
+                }.ShowConfirmationDialogOverlay();
             }
         }
 
