@@ -43,10 +43,13 @@ namespace QuaveTix.Views.Authentication
 			// Nothing is created unless a handler is attached to OnSaveAccountOptions.
 			if (OnSaveAccountOptions != null)
 			{
-				// An empty or non-AccountType selection makes the as-cast null, so this throws
-				// before any database work.
-				VM.AccountType = (AccountType_ComboBox.SelectedItem as AccountType).TypeName;
-				VM.Level = (AccountType_ComboBox.SelectedItem as AccountType).Level;
+				// An empty or non-AccountType selection makes the as-cast null, so nothing
+				// is created and no database work is done.
+				var selectedType = AccountType_ComboBox.SelectedItem as AccountType;
+				if (selectedType == null)
+					return;
+				VM.AccountType = selectedType.TypeName;
+				VM.Level = selectedType.Level;
 
 				try
 				{
@@ -55,6 +58,7 @@ namespace QuaveTix.Views.Authentication
 					using (db = AuthenticationService.Current.VerifyCurrentUserFromDatabase())
 					{
 						AuthenticationService.Current.CreateNewUser(db, VM.Username, VM.FirstName, VM.LastName, VM.AccountType, VM.Level, VM.ClearTextPassword);
+						OnSaveAccountOptions(this, EventArgs.Empty);
 					}
 				}
 				catch (Exception ex)
