@@ -137,9 +137,15 @@ namespace QuaveTix.Views.AutoDiscovery
                 }
             };
             progressBar.ShowOverlay();
-            ILorledorInstrument device = await AutoDiscoveryViewModel.ConnectToCachedInstrument(cachedInstrumentConnection);
-            progressBar.HideOverlay();
-            return device;
+            try
+            {
+                ILorledorInstrument device = await AutoDiscoveryViewModel.ConnectToCachedInstrument(cachedInstrumentConnection);
+                return device;
+            }
+            finally
+            {
+                progressBar.HideOverlay();
+            }
         }
 
         public ApexAutoDiscoveryList()
