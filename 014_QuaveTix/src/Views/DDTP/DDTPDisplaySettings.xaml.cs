@@ -107,7 +107,7 @@ namespace QuaveTix.Views.DDTP
         }
         private void OnChannelOpenDropDownComboBox(object sender, System.EventArgs e)
         {
-            if (!(DataContext is ApexRDDTPConfigViewModel viewModel) || !viewModel.Settings.DisplayWindowSupported)
+            if (!(DataContext is ApexRDDTPConfigViewModel viewModel) || viewModel.Settings == null || !viewModel.Settings.DisplayWindowSupported)
                 return;
 
             if (!(sender is Telerik.Windows.Controls.RadComboBox comboBox))
@@ -128,7 +128,7 @@ namespace QuaveTix.Views.DDTP
 
         private void OnChannelDisplayDropDownClose(object sender, System.EventArgs e)
         {
-            if (!(DataContext is ApexRDDTPConfigViewModel viewModel) || !viewModel.Settings.DisplayWindowSupported)
+            if (!(DataContext is ApexRDDTPConfigViewModel viewModel) || viewModel.Settings == null || !viewModel.Settings.DisplayWindowSupported)
                 return;
 
             if (!(sender is Telerik.Windows.Controls.RadComboBox comboBox))
