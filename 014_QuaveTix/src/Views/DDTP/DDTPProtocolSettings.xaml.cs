@@ -242,7 +242,7 @@ namespace QuaveTix.Views.DDTP
         {
             // If the box shows nothing or a non-ProtocolType value, all three grids keep their
             // previous visibility. Protocol types not listed below are treated the same way.
-            object selection = ProtocolTypeComboBox.SelectionBoxItem;
+            object selection = ProtocolTypeComboBox.SelectedItem;
 
             if (selection is ProtocolType)
             {
