@@ -36,6 +36,7 @@ namespace QuaveTix.Views.DDTP
                     {
                         return;
                     }
+                    lorledorProgressBar?.HideOverlay();
                     var cancellationToken = new CancellationTokenSource();
                     // A new bar is created each time the view becomes visible and replaces the
                     // field, so later progress and load events act on the latest one. Its value
