@@ -117,7 +117,16 @@ namespace QuaveTix.Views.Data.ComplianceReport
 
                 // The PDF is built on a thread-pool thread under an indeterminate progress bar,
                 // and the record is inserted only after this completes.
-                await Task.Run(() => QuaveTix.ComplianceReport.GenerateComplianceReportPdf(complianceReport, QuaveTix.ComplianceReport.GenerateComplianceReportDocument(complianceReport)));
+                try
+                {
+                    await Task.Run(() => QuaveTix.ComplianceReport.GenerateComplianceReportPdf(complianceReport, QuaveTix.ComplianceReport.GenerateComplianceReportDocument(complianceReport)));
+                }
+                catch (Exception)
+                {
+                    lorledorProgressBar.HideOverlay();
+                    new ConfirmationDialog { MessageText = (string)TryFindResource("Message_Compliance_Report_Creation_Fail") }.ShowConfirmationDialogOverlay();
+                    return;
+                }
 
                 lorledorProgressBar.HideOverlay();
 
@@ -216,7 +225,16 @@ namespace QuaveTix.Views.Data.ComplianceReport
                 };
                 lorledorProgressBar.ShowOverlay();
 
-                await Task.Run(() => QuaveTix.ComplianceReport.GenerateComplianceReportPdf(copyComplianceReport, QuaveTix.ComplianceReport.GenerateComplianceReportDocument(copyComplianceReport)));
+                try
+                {
+                    await Task.Run(() => QuaveTix.ComplianceReport.GenerateComplianceReportPdf(copyComplianceReport, QuaveTix.ComplianceReport.GenerateComplianceReportDocument(copyComplianceReport)));
+                }
+                catch (Exception)
+                {
+                    lorledorProgressBar.HideOverlay();
+                    new ConfirmationDialog { MessageText = (string)TryFindResource("Message_Compliance_Report_Creation_Fail") }.ShowConfirmationDialogOverlay();
+                    return;
+                }
 
                 lorledorProgressBar.HideOverlay();
 
