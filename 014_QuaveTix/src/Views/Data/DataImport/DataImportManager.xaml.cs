@@ -226,7 +226,7 @@ public partial class DataImportManager
 
                     if (!await TelerikRadWindowExt.ShowTaskOverlay(missingLocationsOverlay))
                     {
-                        return;
+                        throw new OperationCanceledException();
                     }
 
                     if (legacyMissingLocations.Resolution == LegacyMissingLocationResolution.Replace)
@@ -266,7 +266,16 @@ public partial class DataImportManager
             }
 
             // Put all the data together so that it is all together in the database
-            await DataImportHelper.InsertRecords(dataPackageList, assumedParticleDensity);
+            var (insertSucceeded, _, _, _, _) = await DataImportHelper.InsertRecords(dataPackageList, assumedParticleDensity);
+            if (!insertSucceeded)
+            {
+                offerToDeleteBuffer = false;
+            }
+        }
+        catch (OperationCanceledException)
+        {
+            // Cancelling the missing-locations dialog stores nothing, so the buffer is kept.
+            offerToDeleteBuffer = false;
         }
         catch (Exception ex)
         {
@@ -379,7 +388,15 @@ public partial class DataImportManager
                 AutoDiscovery = autoDiscoverResponse
             }).ToList())
         {
-            await DownloadDataWithNewConnection(instrumentInfo);
+            try
+            {
+                await DownloadDataWithNewConnection(instrumentInfo);
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, $"Error connecting to instrument: {instrumentInfo.AutoDiscovery?.ModelName}");
+                TelerikRadWindowExt.ShowConfirmationDialogOverlay(new ConfirmationDialog { MessageText = (string)TryFindResource("Message_Error_Connection_Failed") });
+            }
         }
 
         var legacyInstruments = instruments.OfType<LegacyInstrument>().ToList();
