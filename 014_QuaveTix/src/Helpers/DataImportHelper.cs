@@ -185,11 +185,14 @@ namespace QuaveTix.Helpers
                     // The instrument row is saved before any samples so its InstrumentId can be
                     // used in every sample and audit log that follows.
                     var instrument = DatabaseHelper.Upsert(recordInstrument, db);
-                    instrument.FlowRate = calibration.FlowParam.FlowRate;
-                    instrument.FlowRateUnits = calibration.FlowParam.FlowRateUnits;
+                    if (calibration?.FlowParam != null)
+                    {
+                        instrument.FlowRate = calibration.FlowParam.FlowRate;
+                        instrument.FlowRateUnits = calibration.FlowParam.FlowRateUnits;
+                    }
                     // A model name containing "Vertex" or "LPC", or flow units in mlpm, marks the
                     // instrument as a liquid particle counter.
-                    instrument.IsLiquidParticleCounter = instrument.ModelName?.ContainsIgnoreCase("Vertex") == true || instrument.ModelName?.ContainsIgnoreCase("LPC") == true || calibration.FlowParam.FlowRateUnits?.ContainsIgnoreCase("mlpm") == true;
+                    instrument.IsLiquidParticleCounter = instrument.ModelName?.ContainsIgnoreCase("Vertex") == true || instrument.ModelName?.ContainsIgnoreCase("LPC") == true || calibration?.FlowParam?.FlowRateUnits?.ContainsIgnoreCase("mlpm") == true;
                     if (instrument.IsLiquidParticleCounter)
                     {
                         if (recordInstrument is LegacyPortableDriver.Concretes.LegacyInstrument legacy)

@@ -300,12 +300,15 @@ namespace QuaveTix.Views.Data.DataImport
                     // The instrument row is upserted and its flow settings saved before any
                     // sample, so instrument.InstrumentId is valid for the duplicate lookups below.
                     var instrument = recordInstrument.Upsert(db);
-                    instrument.FlowRate = calibration.FlowParam.FlowRate;
-                    instrument.FlowRateUnits = calibration.FlowParam.FlowRateUnits;
+                    if (calibration?.FlowParam != null)
+                    {
+                        instrument.FlowRate = calibration.FlowParam.FlowRate;
+                        instrument.FlowRateUnits = calibration.FlowParam.FlowRateUnits;
+                    }
                     instrument.IsLiquidParticleCounter =
                         instrument.ModelName?.ContainsIgnoreCase("Vertex") == true ||
                         instrument.ModelName?.ContainsIgnoreCase("LPC") == true ||
-                        calibration.FlowParam.FlowRateUnits?.ContainsIgnoreCase("mlpm") == true;
+                        calibration?.FlowParam?.FlowRateUnits?.ContainsIgnoreCase("mlpm") == true;
 
                     if (instrument.IsLiquidParticleCounter)
                     {
@@ -819,7 +822,7 @@ namespace QuaveTix.Views.Data.DataImport
                     var index = GetIndexOfLabel(sample.channelLabels.ToList(), DistinctChannelSizes[i]);
                     // Channels that are missing, invalid or past the end of validChannels stay
                     // null, so their cell is blank.
-                    if (index >= 0 && index < sample.validChannels.Count && sample.validChannels[index])
+                    if (index >= 0 && index < sample.validChannels.Count && index < sample.channelData.Count && sample.validChannels[index])
                     {
                         generalSample.AllData[i] = sample.channelData[index];
                     }
