@@ -406,9 +406,9 @@ namespace QuaveTix.Views.Data.DataTable {
                 using var db = new ConfigDbContext();
 
                 filterInstruments = SelectedDataTable.InstrumentsCsv?.Split(',').Select(int.Parse).Select(instrumentId =>
-                    db.Instruments.SingleOrDefault(instrument => instrument.InstrumentId == instrumentId)).Select(instrument => new SimpleInstrument {
-                        DisplayText = instrument.ToString(),
-                        InstrumentId = instrument.InstrumentId
+                    (instrumentId, instrument: db.Instruments.SingleOrDefault(instrument => instrument.InstrumentId == instrumentId))).Select(pair => new SimpleInstrument {
+                        DisplayText = pair.instrument?.ToString() ?? pair.instrumentId.ToString(),
+                        InstrumentId = pair.instrumentId
                     }).ToList();
 
                 filterChannels = SelectedDataTable.ParticleSizesCsv?.Split(',');
@@ -715,6 +715,8 @@ namespace QuaveTix.Views.Data.DataTable {
                    DataMemberBindingPath = gridViewBoundColumnBase.DataMemberBinding.Path.Path
                }).ToList();
 
+            var auditIdentifier = TryFindResource("AuditLog_Data_Exported_PDF") as string;
+
             // The report renders off the UI thread. FileMode.Create overwrites an existing file,
             // and the audit entry is written only after the bytes are saved.
             await Task.Run(() => {
@@ -729,7 +731,7 @@ namespace QuaveTix.Views.Data.DataTable {
                     outStream.Write(renderingResult.DocumentBytes, 0, renderingResult.DocumentBytes.Length);
                 }
                 DatabaseHelper.Record(new Database.Model.AuditLog() {
-                    Identifier = TryFindResource("AuditLog_Data_Exported_PDF") as string,
+                    Identifier = auditIdentifier,
                     Username = AuthenticationService.Current.AuthenticatedUsername,
                     CreatedOn = DateTime.UtcNow
                 });
