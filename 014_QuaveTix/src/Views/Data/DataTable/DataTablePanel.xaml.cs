@@ -77,11 +77,12 @@ namespace QuaveTix.Views.Data.DataTable
 
         private void OnLoaded(object sender, RoutedEventArgs e)
         {
-            // The first Loaded event only flips the flag. Later Loaded events reload the current
-            // table.
+            // The first Loaded event sets the flag and loads the first table. Later Loaded events
+            // reload the current table.
             if (!IsFirstDataTableLoadCompleted)
             {
                 IsFirstDataTableLoadCompleted = true;
+                RefreshLoadedDataTable();
                 return;
             }
 

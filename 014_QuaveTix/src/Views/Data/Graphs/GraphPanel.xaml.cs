@@ -187,13 +187,14 @@ namespace QuaveTix.Views.Data.Graphs
             this.Loaded += OnLoaded;
         }
         /// <summary>
-        /// The first Loaded only sets the flag. Each later Loaded reloads the graph.
+        /// The first Loaded sets the flag and loads a graph. Each later Loaded reloads the graph.
         /// </summary>
         private async void OnLoaded(object sender, RoutedEventArgs e)
         {
             if (!this.IsFirstGraphLoadCompleted)
             {
                 this.IsFirstGraphLoadCompleted = true;
+                await this.RefreshLoadedGraph();
                 return;
             }
 
