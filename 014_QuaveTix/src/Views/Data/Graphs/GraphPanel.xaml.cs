@@ -203,7 +203,7 @@ namespace QuaveTix.Views.Data.Graphs
         /// <summary>
         /// With no graph selected, it opens the graph with the latest LastAccessed and stamps it as
         /// accessed now. An empty table leaves nothing selected. With a graph selected, it rebuilds
-        /// that graph's view model and resets both hashes.
+        /// that graph's view model and resets the current hash, keeping the last saved hash.
         /// </summary>
         public async Task RefreshLoadedGraph()
         {
@@ -233,8 +233,10 @@ namespace QuaveTix.Views.Data.Graphs
                 // Clearing first gets past the equality check in the setter, which would otherwise
                 // skip the rebuild.
                 var oldGraph = this.SelectedGraph;
+                var oldLastSavedGraphHash = this.LastSavedGraphHash;
                 this.SelectedGraph = null;
                 this.SelectedGraph = oldGraph;
+                this.LastSavedGraphHash = oldLastSavedGraphHash;
             }
         }
         private void OnAdd(object sender, RoutedEventArgs e)
@@ -493,13 +495,14 @@ namespace QuaveTix.Views.Data.Graphs
                 try
                 {
                     // Opening and closing the chosen file tests that it can be written before any
-                    // UI is rearranged. An IOException shows the unavailable message and stops.
+                    // UI is rearranged. An IOException or UnauthorizedAccessException shows the
+                    // unavailable message and stops.
                     using (Stream stream = saveDialog.OpenFile())
                     {
                         // This check will throw if the user can't access the filename
                     }
                 }
-                catch (IOException)
+                catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
                 {
                     // error writing to file
                     var dialog = new ConfirmationDialog()
@@ -514,6 +517,17 @@ namespace QuaveTix.Views.Data.Graphs
             }
 
             var extension = System.IO.Path.GetExtension(filename);
+            if (!(extension.Equals(".png", StringComparison.InvariantCultureIgnoreCase)
+                || extension.Equals(".pdf", StringComparison.InvariantCultureIgnoreCase)
+                || extension.Equals(".xlsx", StringComparison.InvariantCultureIgnoreCase)))
+            {
+                var unsupportedDialog = new ConfirmationDialog()
+                {
+                    MessageText = (string)this.TryFindResource("Message_File_Unavailable")
+                };
+                unsupportedDialog.ShowConfirmationDialogOverlay(null, false);
+                return;
+            }
             // The chosen extension becomes the default filter next time.
             SettingsService.Current.PreferredGraphExportFileFormat = extension;
 
