@@ -45,11 +45,12 @@ public partial class DataFileImporterControl
   #region Event Handlers
 
   /// <summary>
-  /// An exception from Init or the save escapes this async void handler, so OnFinished is not
-  /// raised.
+  /// An exception from Init or the save is shown as a failure, and OnFinished is still raised.
   /// </summary>
   private async void OnInitialized(object sender, EventArgs eventArgs)
   {
+    try
+    {
     if(await viewModel.Init())
     {
       StatusLabel.Content = (string)TryFindResource("Message_Saving_Records");
@@ -73,6 +74,13 @@ public partial class DataFileImporterControl
     }
     else
     {
+      StatusLabel.Content = (string)TryFindResource("Message_File_Corrupt");
+      StatusLabel.Foreground = Brushes.Red;
+    }
+    }
+    catch(Exception)
+    {
+      ProgressBar.IsIndeterminate = false;
       StatusLabel.Content = (string)TryFindResource("Message_File_Corrupt");
       StatusLabel.Foreground = Brushes.Red;
     }
