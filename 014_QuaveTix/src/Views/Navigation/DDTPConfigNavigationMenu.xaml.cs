@@ -468,9 +468,10 @@ namespace QuaveTix.Views.Navigation
         /// </summary>
         private async void SaveChanges(object sender, RoutedEventArgs e)
         {
+            LorledorProgressBar progressBar = null;
             try
             {
-                var progressBar = new LorledorProgressBar
+                progressBar = new LorledorProgressBar
                 {
                     ProgressLabel = (string) TryFindResource("Label_Saving_Configuration"),
                     ProgressBar =
@@ -545,6 +546,7 @@ namespace QuaveTix.Views.Navigation
                 // Failures are logged as warnings and shown with the same message as a rejected
                 // save.
                 Serilog.Log.Warning(failure, "Error saving the DDTP configuration changes");
+                progressBar?.HideOverlay();
                 new ConfirmationDialog
                 {
                     MessageText = (string) TryFindResource("Error_Legacy_Configuration_Update_Failure")
