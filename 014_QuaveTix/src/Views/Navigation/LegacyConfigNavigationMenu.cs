@@ -197,6 +197,8 @@ namespace QuaveTix.Views.Navigation
 
                     break;
                 case LegacyInstrumentConfigViewModel _:
+                    ButtonExpressDownload.Visibility = Visibility.Visible;
+
                     // Location
                     previousDataContext = e.NewValue;
                     Items.Add(new ConfigurationMenuItem()
