@@ -273,9 +273,11 @@ namespace QuaveTix.Views.UserAuthentication
                 {
                     // Usernames are compared case-insensitively, matching the self-delete check
                     // above.
-                    var otherLocalAdmins = this.db.Users.Where( user => user.AccountType == "local" &&
-                                                                        user.Level == (int)AccessLevel.SystemAdministrator &&
-                                                                        user.Username.ToLower() != selectedUser.Username.ToLower() );
+                    var otherLocalAdmins = this.db.Users.AsEnumerable().Where( user => user.AccountType == "local" &&
+                                                                        user.IsAdmin &&
+                                                                        !string.Equals( user.Username,
+                                                                                        selectedUser.Username,
+                                                                                        StringComparison.OrdinalIgnoreCase ) );
 
                     if( otherLocalAdmins.Any() == false )
                     {
