@@ -45,7 +45,7 @@ namespace LegacyPortableDriver.Concretes
                 // APEXR3P contains both.
                 var regexAsPoint = new Regex("(?i)APEXR[0-9]+P(?-i)");
 
-                var modelNameUpper = Structure?.Settings?.ModelName.ToUpperInvariant() ?? "";
+                var modelNameUpper = Structure?.Settings?.ModelName?.ToUpperInvariant() ?? "";
 
                 if (regexAsPoint.IsMatch(modelNameUpper))
                 {
@@ -476,7 +476,7 @@ namespace LegacyPortableDriver.Concretes
 
         public async Task<bool> UpdateStatus()
         {
-            var oldStatus = Structure.Status;
+            var oldStatus = DeviceHelper.Current.CloneStatus(Structure.Status);
 
             try
             {
