@@ -174,7 +174,8 @@ namespace LegacyPortableDriver.Concretes
                 {
                     // Uses value's Kind: a Local or Unspecified time gets the local offset, so it
                     // reads back unchanged through LocalDateTime.
-                    Instrument.Structure.Status.LastContact = new DateTimeOffset(value);
+                    // MinValue stands for no contact and is stored as null, which the getter maps back.
+                    Instrument.Structure.Status.LastContact = value == DateTime.MinValue ? (DateTimeOffset?)null : new DateTimeOffset(value);
                 }
 
                 this.NotifyChange(nameof(LastContact));
@@ -310,7 +311,18 @@ namespace LegacyPortableDriver.Concretes
             this.Port = newInstrument.Port;
             this.SerialNumber = newInstrument.SerialNumber;
             this.LastContact = newInstrument.LastContact;
+            if (this.Instrument != null)
+            {
+                this.Instrument.StatusChanged -= this.Instrument_StatusChanged;
+                this.Instrument.LastContactChanged -= this.Instrument_LastContactChanged;
+            }
+
             this.Instrument = legacyInstrument?.Instrument;
+            if (this.Instrument != null)
+            {
+                this.Instrument.StatusChanged += this.Instrument_StatusChanged;
+                this.Instrument.LastContactChanged += this.Instrument_LastContactChanged;
+            }
         }
 
         #endregion ILorledorInstrument Members
