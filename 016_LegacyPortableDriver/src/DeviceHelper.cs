@@ -469,9 +469,8 @@ namespace LegacyPortableDriver
       catch (Exception ex)
       {
         driver?.Dispose();
-        // Disposes the connection even though it may be shared and still in Connections with other
-        // instruments on it.
-        connection?.Dispose();
+        // Releases the connection only when no other registered instrument still uses it.
+        RemoveConnection(connection);
         throw new LegacyDeviceUnsupportedException("This device is not supported.", ex);
       }
 
