@@ -117,7 +117,7 @@ namespace LORLEDOR.Communication.Modbus
 
         public byte[] ReadRegisters(ModbusCommand command, byte devAddress, UInt16 address, UInt16 count, bool firstContacted = false)
         {
-            var queueId = default(Guid);
+            var queueId = Guid.NewGuid();
 
             lock (slaveLock)
             {
