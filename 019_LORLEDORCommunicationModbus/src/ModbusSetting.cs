@@ -66,8 +66,8 @@ namespace LORLEDOR.Communication.Modbus
 		/// <returns>Returns the string value of the setting, if this setting is made up of registers holding data, otherwise a string representation of the type.</returns>
 		public override string ToString()
 		{
-			// Data must be set first, or this throws NullReferenceException.
-			return Data.ToString();
+			// Falls back to the type name when Data has not been set.
+			return Data != null ? Data.ToString() : base.ToString();
 		}
 
 		/// <summary>
