@@ -249,6 +249,7 @@ namespace LORLEDOR.Instrument.Class.ApexPoint {
                 else {
                     channel.ThresholdHigh = threshold;
                 }
+                retVal = true;
             }
             else {
                 retVal = base.ChangeSetting(setting);
@@ -390,15 +391,15 @@ namespace LORLEDOR.Instrument.Class.ApexPoint {
             var oldChangeTime = default(DateTimeOffset?);
 
             // The old timestamp setting is fetched inside the same lock as the read, so it is the
-            // instance the read will refresh; its data is taken afterwards on line 367.
+            // instance the read will refresh; its data is taken before the read runs.
             var readings = TalkToInstrument(() => {
                 lock(communicationLock) {
                     oldChangeTimeSetting = driver.GetSetting("Last Setting Change Timestamp");
+                    oldChangeTime = oldChangeTimeSetting != null && oldChangeTimeSetting.Data != null ? (DateTimeOffset?)oldChangeTimeSetting.Data : default(DateTimeOffset?);
                     return driver.Read(new string[] {"Location ID", "Extended Device Status", "Extended Serial Number", "Last Sample Timestamp", "Last Setting Change Timestamp",
                     "Run-time Particle Alarm High", "Run-time Particle Alarm Low", "Run-time Analog Alarm High", "Run-time Analog Alarm Low" });
                 }
             });
-            oldChangeTime = oldChangeTimeSetting != null && oldChangeTimeSetting.Data != null ? (DateTimeOffset?)oldChangeTimeSetting.Data : default(DateTimeOffset?);
 
             var lastSample = readings["Last Sample Timestamp"];
             var newStatus = readings["Extended Device Status"];
@@ -540,7 +541,7 @@ namespace LORLEDOR.Instrument.Class.ApexPoint {
             }
 
             // Verify this is new data
-            if(lastTime.HasValue && (long)(lastTime.Value - currentTime.Value).TotalSeconds == 0 && !isBufferRead) {
+            if(!isBufferRead && lastTime.HasValue && (long)(lastTime.Value - currentTime.Value).TotalSeconds == 0) {
                 return null;
             }
 

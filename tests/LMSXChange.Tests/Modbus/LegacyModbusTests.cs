@@ -120,6 +120,42 @@ namespace LMSXChange.Tests.Modbus
             }
         }
 
+        // An Apex's status poll, as its heartbeat runs it, with the messages it sends.
+        private class Apex : global::LORLEDOR.Instrument.Class.ApexPoint.ApexPoint
+        {
+            public readonly List<string> Messages = new List<string>();
+
+            public void Poll() => LoadStatus();
+
+            protected override void SendMessage(global::LORLEDOR.Core.MessageType type, bool success, object data, string message) => Messages.Add(message);
+        }
+
+        [Fact]
+        public void AnApexReportsSettingsChangedOnTheInstrument()
+        {
+            StartDevice(typeof(ModbusDriverV150), 150);
+            device.Set("Model Name", "APEX P5");
+            device.Set("Last Setting Change Timestamp", new DateTimeOffset(2026, 1, 2, 3, 0, 0, TimeSpan.Zero));
+            connection = DeviceHelper.Current.GetConnection(IPAddress.Loopback, device.Port);
+            driver = DeviceHelper.Current.GetModbusDriver(connection, 1);
+
+            var id = Guid.NewGuid();
+            using (var apex = new Apex())
+            {
+                apex.Load(id, driver, new DataCollectorExample.MemorySettingCacheFactory { Instruments = { new global::LORLEDOR.Cache.Instrument.Setting.Instrument { Id = id } } }, new MockDataCacheFactory(), new MockLogger(), new MockConfigurationProvider());
+                Assert.True(apex.Initialize());
+                apex.Poll();
+                apex.Messages.Clear();
+
+                // The sample time is changed on the instrument, which stamps the change.
+                device.Set("Sample Time", TimeSpan.FromSeconds(120));
+                device.Set("Last Setting Change Timestamp", new DateTimeOffset(2026, 1, 2, 3, 5, 0, TimeSpan.Zero));
+                apex.Poll();
+
+                Assert.Contains(apex.Messages, m => m.StartsWith("Status Change"));
+            }
+        }
+
         [Fact]
         public void SettingsAndStatusAreReadFromTheInstrument()
         {
