@@ -1545,7 +1545,7 @@ namespace LORLEDOR.Instrument.Class.DconPoint
 			try
 			{
 				//if moduleConfig in memory != device module config.
-				if (((deviceModuleConfig == null || this.moduleConfig == null) && !this.moduleConfig.ToString().Equals(deviceModuleConfig.ToString())) || statusChanged)
+				if (((deviceModuleConfig != null && this.moduleConfig != null) && !this.moduleConfig.ToString().Equals(deviceModuleConfig.ToString())) || statusChanged)
 				{
 					this.SendMessage(MessageType.Error, true, this.Structure, string.Format("Status Change: The device at location \"{0}\" had a status change.", this.Structure.Settings.Location.ToString()));
 				}
