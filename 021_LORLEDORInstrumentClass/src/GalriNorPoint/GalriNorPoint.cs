@@ -413,7 +413,7 @@ namespace LORLEDOR.Instrument.Class.GalriNorPoint
             var location = locID ?? driver.GetSetting("Location ID");
             // Location ID is used unless it is empty or zero, in which case Location Number is
             // read instead.
-            if (string.IsNullOrEmpty(location?.Data as string) || (int)location.Data == 0)
+            if (location?.Data == null || (location.Data as string) == string.Empty || (location.Data is int && (int)location.Data == 0))
             {
                 location = locNumber ?? driver.GetSetting("Location Number");
             }//End if
