@@ -882,13 +882,13 @@ namespace LORLEDOR.Instrument.Class
                 var instrument = cache.SelectInstruments(id: this.Id).FirstOrDefault();
 
                 // Collection of cached instrument settings
-                List<KeyValuePair<string, string>> cachedSettings = instrument.InstrumentSetting.Settings.Select(s => new KeyValuePair<string, string>(s.Name.Value, s.Value.Value)).ToList();
+                List<KeyValuePair<string, string>> cachedSettings = instrument?.InstrumentSetting.Settings.Select(s => new KeyValuePair<string, string>(s.Name.Value, s.Value.Value)).ToList();
 
                 // List of all instrument settings from this object.
                 var currentSettings = GetCacheSettingList();
 
                 // Connection
-                var connection = this.Connection != null ? cache.SelectConnections(id: this.Connection.Id).FirstOrDefault() : instrument.Connection;
+                var connection = this.Connection != null ? cache.SelectConnections(id: this.Connection.Id).FirstOrDefault() : instrument?.Connection;
                 this.Connection = connection;
 
                 IList<KeyValuePair<string, string>> newSettingList = null;

@@ -1480,13 +1480,13 @@ namespace LORLEDOR.Instrument.Class
             {
                 var instrument = cacheService.SelectInstruments(Id).FirstOrDefault();
 
-                var instrumentSettings = instrument.InstrumentSetting.Settings.Select(s => new KeyValuePair<string, string>(s.Name.Value, s.Value.Value)).ToList();
+                var instrumentSettings = instrument?.InstrumentSetting.Settings.Select(s => new KeyValuePair<string, string>(s.Name.Value, s.Value.Value)).ToList();
 
                 var cachedSettings = GetCacheSettingList();
 
                 // The cache connection is looked up again so the Connection property holds the
                 // cached instance.
-                var connection = Connection == null ? instrument.Connection : cacheService.SelectConnections(Connection.Id).FirstOrDefault();
+                var connection = Connection == null ? instrument?.Connection : cacheService.SelectConnections(Connection.Id).FirstOrDefault();
                 Connection = connection;
                 IList<KeyValuePair<string, string>> settingList = null;
                 try

@@ -1154,7 +1154,7 @@ namespace LORLEDOR.Instrument.Class
                 // connection when none is set.
                 Connection = Connection != null
                     ? cache.SelectConnections(((IEntity)Connection).Id, null, null).FirstOrDefault()
-                    : instrument.Connection;
+                    : instrument?.Connection;
 
                 IList<KeyValuePair<string, string>> cacheSettings = new List<KeyValuePair<string, string>>();
                 try
