@@ -77,7 +77,7 @@ namespace LORLEDOR.Instrument.Class.IcpDas_7045
 
                 var newWatchdogStatusTemp = new WatchdogStatus(newWatchdogStatusSettings);
                 var watchdogConfigTemp = newWatchdogConfigSettings.Data as IWatchdogConfiguration;
-                if (newWatchdogConfigSettings != null && !watchdogConfigTemp.ToString().Equals(watchdogConfig.ToString()))
+                if (watchdogConfigTemp != null && !watchdogConfigTemp.ToString().Equals(watchdogConfig.ToString()))
                 {
                     // The watchdog status is written only when it currently reports a timeout. It
                     // is placed before the watchdog configuration in the write list.
@@ -188,7 +188,7 @@ namespace LORLEDOR.Instrument.Class.IcpDas_7045
         /// </summary>
         public Boolean ResetStates(List<String> states)
         {
-            var retVal = false;
+            var retVal = true;
 
             foreach(var state in states)
             {
@@ -198,6 +198,7 @@ namespace LORLEDOR.Instrument.Class.IcpDas_7045
                 if (stateSetting != null && !stateSetting.Data.ToString().Equals("False"))
                 {
                     var setSuccess = EnableTowerState(state, false);
+                    retVal &= setSuccess;
                 }
             }
 
@@ -787,7 +788,7 @@ namespace LORLEDOR.Instrument.Class.IcpDas_7045
             var moduleConfigSetting = instrumentSettings["Module Configuration"];
             var moduleConfigTemp = moduleConfigSetting?.Data as IModuleConfiguration;
             var newWatchdogConfigSettings = instrumentSettings["Watchdog Configuration"];
-            var watchdogConfigTemp = moduleConfigSetting == null ? null : newWatchdogConfigSettings.Data as IWatchdogConfiguration;
+            var watchdogConfigTemp = newWatchdogConfigSettings == null ? null : newWatchdogConfigSettings.Data as IWatchdogConfiguration;
             var newWatchdogStatusSettings = instrumentSettings["Watchdog Status"];
             var watchdogStatus = newWatchdogStatusSettings == null ? null : new WatchdogStatus(newWatchdogStatusSettings);
 
