@@ -2051,8 +2051,12 @@ namespace LORLEDOR.Instrument.Class
                 else if (!clockUpdateTimer.Enabled && Math.Abs(instrumentClockOffset) >= instrumentClockOffsetMax)
                 {
                     // The interval is measured to ClockUpdateTime on today's date. If that time
-                    // has already passed today, the interval is negative.
+                    // has already passed today, the same time on the next day is used.
                     var interval = ((DateTimeOffset.Now.Date + ClockUpdateTime) - DateTimeOffset.Now.DateTime).TotalMilliseconds;
+                    if (interval <= 0)
+                    {
+                        interval += TimeSpan.FromDays(1).TotalMilliseconds;
+                    }
                     clockUpdateTimer.Interval = interval;
                     clockUpdateTimer.Start();
                 }
@@ -2381,6 +2385,11 @@ namespace LORLEDOR.Instrument.Class
                                     //  Get next tuple and see if we are finished with the download.
                                     bufferQueue.TryDequeue(out queueRecord);
                                 }
+                            }
+
+                            if (count == null || count.Data == null)
+                            {
+                                dataBufferCancellationToken.Token.WaitHandle.WaitOne(30000);
                             }
                         }
 
