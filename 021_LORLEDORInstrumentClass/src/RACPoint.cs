@@ -106,8 +106,8 @@ namespace LORLEDOR.Instrument.Class
         /// <param name="setting">A key value pair containing the setting to change.</param>
         protected override bool ChangeSetting(KeyValuePair<string, string> setting)
         {
-            // changed is never set to true, so the final line always returns false and
-            // base.ChangeSetting is not reached for other keys.
+            // changed is never set to true, so the portable mode check returns false; other
+            // keys are passed to base.ChangeSetting.
             bool changed = false;
 
             //Check if device is in portable mode. If it is, then ignore all settings
@@ -156,7 +156,7 @@ namespace LORLEDOR.Instrument.Class
             }
 
             //Pass settings along to base
-            return changed && base.ChangeSetting(setting);
+            return base.ChangeSetting(setting);
         }
 
         /// <summary>
@@ -430,9 +430,9 @@ namespace LORLEDOR.Instrument.Class
 
             //Set the timer to update the real time clock at 1 second.
             clockUpdateTimer.Elapsed += UpdateClockEvent;
-            // System.Timers intervals are in milliseconds, so this is 1 ms, not the 1 second the
+            // System.Timers intervals are in milliseconds, so this is 1000 ms, the 1 second the
             // comment above states.
-            clockUpdateTimer.Interval = 1;
+            clockUpdateTimer.Interval = 1000;
             clockUpdateTimer.Stop();
 
             // Check if a driver was given to this instrument
@@ -497,8 +497,8 @@ namespace LORLEDOR.Instrument.Class
 
             //Set the timer to update the real time clock at 1 second.
             clockUpdateTimer.Elapsed += UpdateClockEvent;
-            // This is 1 ms, as in the other Load overload.
-            clockUpdateTimer.Interval = 1;
+            // This is 1000 ms, as in the other Load overload.
+            clockUpdateTimer.Interval = 1000;
             clockUpdateTimer.Stop();
 
             // Check if a driver was given to this instrument

@@ -238,4 +238,21 @@ namespace LMSXChange.Tests.Modbus
             Assert.Equal("GOWNING", device.Get("Location Name 002"));
         }
     }
+
+    public class RACPointTests
+    {
+        private class Rac : RACPoint
+        {
+            public bool Change(string key, string value) => ChangeSetting(new KeyValuePair<string, string>(key, value));
+        }
+
+        [Fact]
+        public void SettingsOtherThanTheSampleCycleAndTimeReachTheBasePoint()
+        {
+            var point = new Rac();
+
+            Assert.True(point.Change("Location Number", "7"));
+            Assert.Equal(7, point.Structure.Settings.Location);
+        }
+    }
 }
