@@ -350,7 +350,7 @@ namespace LORLEDOR.Instrument.Class
                     }
                     else
                     {
-                        this.settings.Location = deviceSettings.ContainsKey("Location Number") ? (int)deviceSettings["Location Number"].Data : 0;
+                        this.settings.Location = deviceSettings.ContainsKey("Location Number") ? Convert.ToInt32(deviceSettings["Location Number"].Data) : 0;
                     }
 
                     InstrumentSettingKeyValue kvSampleCycles = settings.FirstOrDefault(s => s.Name.Value == "Sample Cycle");
@@ -461,13 +461,13 @@ namespace LORLEDOR.Instrument.Class
             if (!expressConnection)
             {
                 bool? remoteMode = deviceStatus.ContainsKey("Remote Mode") ? deviceStatus["Remote Mode"].Data as bool? : null;
-                // Remote control is re-enabled when remote mode equals portableMode, i.e. when the
+                // The configured control mode is re-applied when remote mode equals portableMode, i.e. when the
                 // device's control mode disagrees with the configured one; express connections
                 // leave the mode alone.
                 if (remoteMode != null &&
                     this.portableMode == remoteMode)
                 {
-                    Driver.ProcessCommand("EnableRemoteControl", null);
+                    Driver.ProcessCommand(this.portableMode ? "EnableLocalControl" : "EnableRemoteControl", null);
                 }
             }
 
@@ -583,12 +583,12 @@ namespace LORLEDOR.Instrument.Class
             if (!status.Initialized) { this.status.Initialized = this.Initialize(); }
             DeviceRecord currentRecord = ProcessRawRecord(rawRecord);
 
-            System.Console.WriteLine($"CurrentRecordTimestamp : {this.CurrentRecordTimestamp.Value.DateTime}, record Timestamp: {currentRecord.TimeStamp.Value.DateTime}");
+            System.Console.WriteLine($"CurrentRecordTimestamp : {this.CurrentRecordTimestamp?.DateTime}, record Timestamp: {currentRecord.TimeStamp.Value.DateTime}");
             // Gap detection only runs for live records and only when this process downloads the
             // buffer itself; express connections leave it to the remote side.
-            if (!LocalBufferDownloadCancel && currentRecord.Type == "Live")
+            if (!LocalBufferDownloadCancel && currentRecord.Type == SampleType.Normal.ToString())
             {
-                if (PossibleDataGap(this.CurrentRecordTimestamp.Value.DateTime, currentRecord.TimeStamp.Value.DateTime))
+                if (PossibleDataGap(this.CurrentRecordTimestamp?.DateTime, currentRecord.TimeStamp.Value.DateTime))
                 {
                     // There is a potential data gap that is bigger than the sample window (sample + hold) that we need to
                     // make sure we get this time frame for the instrument, Maybe.
@@ -936,9 +936,6 @@ namespace LORLEDOR.Instrument.Class
                     ? (object)(int)new TimeSpan(0, 0, (int)settings.InitialDelay.Value).TotalSeconds
                     : initialDelay.Data;
                 locationNumber.Data = settings.Location;
-                // This replaces the int value set a few lines above with the nullable uint from
-                // settings.
-                sampleCycle.Data = settings.SampleCycles;
 
                 // Only timing, cycle and location are written to the device; serial, names and
                 // calibration date are updated in the driver's copy only.

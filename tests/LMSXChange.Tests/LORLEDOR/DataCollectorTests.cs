@@ -6,6 +6,7 @@ using DataCollectorExample;
 using LegacyPortableDriver.Concretes;
 using LORLEDOR.Communication.Modbus;
 using LORLEDOR.Core;
+using LORLEDOR.DataStructures;
 using LORLEDOR.Instrument.Class;
 using LORLEDOR.Instruments;
 using ModbusDevice;
@@ -84,6 +85,33 @@ namespace LMSXChange.Tests.Lorledor
             configuration["LORLEDOR.Instrument.Class.PointManager.CompatibilityLevel"] = CompatibilityMatch.Exact.ToString();
 
             Assert.Null(AddInstrument(149, "APC", "REMOTE 5104"));
+        }
+    }
+
+    /// <summary>
+    /// Live samples of a socket instrument (GalriNor) as the driver hands them to the point.
+    /// </summary>
+    public class SocketPointTests
+    {
+        private class LivePoint : SocketPoint
+        {
+            public override bool Initialize() => true;
+
+            public void Receive(DateTimeOffset time) => RecievedSample(new DeviceRecord { TimeStamp = time, InstrumentSettings = new DeviceSettings() });
+
+            public int QueuedGaps => bufferQueue.Count;
+        }
+
+        [Fact]
+        public void ALiveSampleAfterAGapQueuesTheMissingSpan()
+        {
+            var point = new LivePoint();
+            var start = new DateTimeOffset(2026, 1, 2, 3, 0, 0, TimeSpan.Zero);
+
+            point.Receive(start);
+            point.Receive(start.AddMinutes(5));
+
+            Assert.Equal(1, point.QueuedGaps);
         }
     }
 }
