@@ -46,6 +46,8 @@ namespace LMSXChange.Tests.Dcon
             var converter = new Module7017mCAsciiConverter();
 
             Assert.Equal("005", converter.ConvertToAscii(null, Setting("Sample Time", typeof(uint)), new TimeSpan(0, 0, 5)));
+            // A sample time the point leaves as read from the module is written back as it was.
+            Assert.Equal("005", converter.ConvertToAscii(null, Setting("Sample Time", typeof(uint)), converter.ConvertAscii(null, Setting("Sample Time", typeof(uint)), "005")));
             Assert.Equal("0000001F", converter.ConvertToAscii(null, Setting("Reading Index", typeof(uint)), 31u));
             Assert.Equal("1", converter.ConvertToAscii(null, Setting("Buffer Command", typeof(uint)), 1));
             Assert.Equal("07", converter.ConvertToAscii(null, Setting("Channel 003 Data Configuration", typeof(string)), "07"));

@@ -273,7 +273,7 @@ namespace LORLEDOR.Instrument.Driver.IcpDas.Dcon_7017mC.Concretes
                     {
                         // Sample Time is written as whole seconds padded to three digits, e.g. 5
                         // seconds gives "005".
-                        data = ((TimeSpan)value).TotalSeconds.ToString("000");
+                        data = value is TimeSpan ? ((TimeSpan)value).TotalSeconds.ToString("000") : Convert.ToUInt16(value).ToString("000");
                     }
                 }
                 else
