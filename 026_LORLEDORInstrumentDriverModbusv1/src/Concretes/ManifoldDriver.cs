@@ -34,10 +34,9 @@ namespace LORLEDOR.Instrument.Driver.Modbus_v150.Concretes
                 {
                     try
                     {
-                        // This driver reads "Register Map Version", while the init list names
-                        // "Modbus Register Map Version".
-                        var settings = this.Read(new[] { "Product Name", "Model Name", "Register Map Version" }, retryExcludedException);
-                        mapVersion = settings.First(s => s.Key.Equals("Register Map Version")).Value;
+                        // This driver reads "Modbus Register Map Version", the name the init list uses.
+                        var settings = this.Read(new[] { "Product Name", "Model Name", "Modbus Register Map Version" }, retryExcludedException);
+                        mapVersion = settings.First(s => s.Key.Equals("Modbus Register Map Version")).Value;
                         productName = settings.First(s => s.Key.Equals("Product Name")).Value;
                         modelName = settings.First(s => s.Key.Equals("Model Name")).Value;
 
