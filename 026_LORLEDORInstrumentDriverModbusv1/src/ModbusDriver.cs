@@ -218,8 +218,7 @@ namespace LORLEDOR.Instrument.Driver.Modbus_v150
             var command301Store = RegisterMap.GetSetting("Command Register");
             if (command301Store == null) return success;
 
-            // A name that does not parse as a CommandRegister value returns false and never
-            // reaches the base driver.
+            // A name that does not parse as a CommandRegister value is passed to the base driver.
             if (Enum.TryParse(command, out s))
             {
                 switch (s)
@@ -242,6 +241,10 @@ namespace LORLEDOR.Instrument.Driver.Modbus_v150
                         success = base.ProcessCommand(command, settings, retryExcludedException);
                         break;
                 }
+            }
+            else
+            {
+                success = base.ProcessCommand(command, settings, retryExcludedException);
             }
             return success;
         }
