@@ -196,10 +196,12 @@ namespace Database.Model
                 .Property(sample => sample.DataSource)
                 .HasConversion<string>();
 
-            // Rows inserted without a Type get LegacyOther from the database default.
+            // Rows inserted by SQL without a Type get LegacyOther from the database default; EF
+            // always writes Type, as its first member GalriNor3 equals the enum's default.
             modelBuilder.Entity<LegacyLocationList>()
                 .Property(list => list.Type)
                 .HasDefaultValue(ConfigurationType.LegacyOther)
+                .ValueGeneratedNever()
                 .HasConversion<string>();
 
             // LocationNumber is unique within one list. The alternate key also lets other entities
@@ -271,7 +273,7 @@ namespace Database.Model
 
         protected override void OnConfiguring(DbContextOptionsBuilder optionsBuilder)
         {
-            SQLiteConnection connection = new SQLiteConnection (@"Data Source=" + AppDataPath + "\\LMSXChange.db");
+            SQLiteConnection connection = _connection = new SQLiteConnection (@"Data Source=" + AppDataPath + "\\LMSXChange.db");
             connection.Open ();
 
             using (SQLiteCommand command = connection.CreateCommand ())
@@ -297,5 +299,14 @@ namespace Database.Model
         /// context construction.
         /// </summary>
         public static object MigrationLock { get; } = new object();
+
+        private SQLiteConnection _connection;
+
+        public override void Dispose()
+        {
+            base.Dispose();
+            _connection?.Dispose();
+            _connection = null;
+        }
     }
 }

@@ -1480,13 +1480,13 @@ namespace LORLEDOR.Instrument.Class
             {
                 var instrument = cacheService.SelectInstruments(Id).FirstOrDefault();
 
-                var instrumentSettings = instrument.InstrumentSetting.Settings.Select(s => new KeyValuePair<string, string>(s.Name.Value, s.Value.Value)).ToList();
+                var instrumentSettings = instrument?.InstrumentSetting.Settings.Select(s => new KeyValuePair<string, string>(s.Name.Value, s.Value.Value)).ToList();
 
                 var cachedSettings = GetCacheSettingList();
 
                 // The cache connection is looked up again so the Connection property holds the
                 // cached instance.
-                var connection = Connection == null ? instrument.Connection : cacheService.SelectConnections(Connection.Id).FirstOrDefault();
+                var connection = Connection == null ? instrument?.Connection : cacheService.SelectConnections(Connection.Id).FirstOrDefault();
                 Connection = connection;
                 IList<KeyValuePair<string, string>> settingList = null;
                 try
@@ -2051,8 +2051,12 @@ namespace LORLEDOR.Instrument.Class
                 else if (!clockUpdateTimer.Enabled && Math.Abs(instrumentClockOffset) >= instrumentClockOffsetMax)
                 {
                     // The interval is measured to ClockUpdateTime on today's date. If that time
-                    // has already passed today, the interval is negative.
+                    // has already passed today, the same time on the next day is used.
                     var interval = ((DateTimeOffset.Now.Date + ClockUpdateTime) - DateTimeOffset.Now.DateTime).TotalMilliseconds;
+                    if (interval <= 0)
+                    {
+                        interval += TimeSpan.FromDays(1).TotalMilliseconds;
+                    }
                     clockUpdateTimer.Interval = interval;
                     clockUpdateTimer.Start();
                 }
@@ -2381,6 +2385,11 @@ namespace LORLEDOR.Instrument.Class
                                     //  Get next tuple and see if we are finished with the download.
                                     bufferQueue.TryDequeue(out queueRecord);
                                 }
+                            }
+
+                            if (count == null || count.Data == null)
+                            {
+                                dataBufferCancellationToken.Token.WaitHandle.WaitOne(30000);
                             }
                         }
 

@@ -77,11 +77,12 @@ namespace QuaveTix.Views.Data.DataTable
 
         private void OnLoaded(object sender, RoutedEventArgs e)
         {
-            // The first Loaded event only flips the flag. Later Loaded events reload the current
-            // table.
+            // The first Loaded event sets the flag and loads the first table. Later Loaded events
+            // reload the current table.
             if (!IsFirstDataTableLoadCompleted)
             {
                 IsFirstDataTableLoadCompleted = true;
+                RefreshLoadedDataTable();
                 return;
             }
 
@@ -408,7 +409,7 @@ namespace QuaveTix.Views.Data.DataTable
                     {
                     }
                 }
-                catch (IOException)
+                catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
                 {
                     new QuaveTix.Controls.ConfirmationDialog
                     {
@@ -439,7 +440,10 @@ namespace QuaveTix.Views.Data.DataTable
             {
                 // Any other extension typed into the dialog ends here, after the preference has
                 // already been stored.
-                throw new NotImplementedException("Attempting to export data records to an unsupported file type");
+                new QuaveTix.Controls.ConfirmationDialog
+                {
+                    MessageText = (string)TryFindResource("Message_File_Unavailable")
+                }.ShowConfirmationDialogOverlay();
             }
         }
 
