@@ -29,7 +29,7 @@ namespace BrivaTia.Communication.Concretes
                     return;
 
                 alarmStatus = value;
-                this.OnPropertyChanged(ab.AlarmStatus);
+                this.OnPropertyChanged(PropertyChangeArgs.AlarmStatus);
             }
         }
 
@@ -42,7 +42,7 @@ namespace BrivaTia.Communication.Concretes
                     return;
 
                 flowStatus = value;
-                this.OnPropertyChanged(ab.FlowStatus);
+                this.OnPropertyChanged(PropertyChangeArgs.FlowStatus);
             }
         }
 
@@ -55,7 +55,7 @@ namespace BrivaTia.Communication.Concretes
                     return;
 
                 laserStatus = value;
-                this.OnPropertyChanged(ab.LaserStatus);
+                this.OnPropertyChanged(PropertyChangeArgs.LaserStatus);
             }
         }
 
@@ -71,7 +71,7 @@ namespace BrivaTia.Communication.Concretes
                     return;
 
                 runningStatus = value;
-                this.OnPropertyChanged(ab.RunningStatus);
+                this.OnPropertyChanged(PropertyChangeArgs.RunningStatus);
             }
         }
 
@@ -84,7 +84,7 @@ namespace BrivaTia.Communication.Concretes
                     return;
 
                 sensorStatus = value;
-                this.OnPropertyChanged(ab.SensorStatus);
+                this.OnPropertyChanged(PropertyChangeArgs.SensorStatus);
             }
         }
 
@@ -99,7 +99,7 @@ namespace BrivaTia.Communication.Concretes
                     return;
 
                 usersEnabled = value;
-                this.OnPropertyChanged(ab.UsersEnabled);
+                this.OnPropertyChanged(PropertyChangeArgs.UsersEnabled);
             }
         }
 
@@ -145,7 +145,7 @@ namespace BrivaTia.Communication.Concretes
                     return;
 
                 mean = value;
-                this.OnPropertyChanged(ab.Mean);
+                this.OnPropertyChanged(PropertyChangeArgs.Mean);
             }
         }
 
@@ -159,7 +159,7 @@ namespace BrivaTia.Communication.Concretes
                     return;
 
                 main = value;
-                this.OnPropertyChanged(ab.Main);
+                this.OnPropertyChanged(PropertyChangeArgs.Main);
             }
         }
 

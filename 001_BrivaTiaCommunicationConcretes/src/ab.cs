@@ -5,7 +5,7 @@ namespace BrivaTia.Communication.Concretes
     /// <summary>
     /// The change notifications of AutoDiscoveryStatus and AutoDiscoveryFirmware, made once.
     /// </summary>
-    internal static class ab
+    internal static class PropertyChangeArgs
     {
         public static readonly PropertyChangedEventArgs AlarmStatus = new PropertyChangedEventArgs(nameof(AlarmStatus));
         public static readonly PropertyChangedEventArgs FlowStatus = new PropertyChangedEventArgs(nameof(FlowStatus));
