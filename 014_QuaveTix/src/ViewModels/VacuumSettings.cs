@@ -19,7 +19,7 @@ namespace QuaveTix.ViewModels
         private int alarmHigh;
         private int alarmLow;
         private bool alarmEnabled;
-        private int cv;
+        private int currentValue;
 
         #endregion
 
@@ -27,12 +27,12 @@ namespace QuaveTix.ViewModels
 
         public int CurrentValue
         {
-            get { return cv; }
+            get { return currentValue; }
             set
             {
-                if (cv == value) return;
+                if (currentValue == value) return;
                 var before = CurrentValue;
-                cv = value;
+                currentValue = value;
                 var after = CurrentValue;
                 OnPropertyChanged(nameof(CurrentValue), before, after);
             }

@@ -35,16 +35,16 @@ namespace QuaveTix.ViewModels.ConfigFiles
 {
     public class GalriNorConfigFileViewModel : GalriNorViewModelBase, IInstrumentConfigViewModel, IDisposable
     {
-        private ConfigurationFile ejb;
+        private ConfigurationFile _configurationFile;
         private readonly System.Timers.Timer NameChangeTimer = new System.Timers.Timer(1000) { AutoReset = false };
 
         [AuditLogging(DisableChangeLogging = true, DisableChangeLoggingOnChildren = true)]
         public ConfigurationFile ConfigurationFile
         {
-            get => ejb;
+            get => _configurationFile;
             private set
             {
-                if (Equals(ejb, value))
+                if (Equals(_configurationFile, value))
                 {
                     return;
                 }
@@ -53,7 +53,7 @@ namespace QuaveTix.ViewModels.ConfigFiles
 
                 string beforeValue = Name;
 
-                ejb = value;
+                _configurationFile = value;
 
                 string afterValue = Name;
 

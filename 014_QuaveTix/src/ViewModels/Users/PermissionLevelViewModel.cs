@@ -11,18 +11,18 @@ namespace QuaveTix.ViewModels.Users
     {
         public string Name => UserGroup?.name;
         
-        private UserGroup dpl;
+        private UserGroup userGroup;
         public UserGroup UserGroup
         {
-            get => dpl;
+            get => userGroup;
             protected set
             {
                 // Raises notices for both Name and UserGroup, since Name is read from the group.
-                if (Equals(dpl, value))
+                if (Equals(userGroup, value))
                     return;
                 var oldName = Name;
                 var oldVal = UserGroup;
-                dpl = value;
+                userGroup = value;
                 var newName = Name;
                 OnPropertyChanged(nameof(Name), oldName, newName);
                 var newVal = UserGroup;
