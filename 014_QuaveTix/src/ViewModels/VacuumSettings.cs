@@ -12,10 +12,10 @@ namespace QuaveTix.ViewModels
         #region Fields
 
         /// <summary>
-        /// The lowest value either limit may take. MinAlarmLow below is the highest.
+        /// The lowest value either limit may take. HighestLimit below is the highest.
         /// </summary>
-        private const int MaxAlarmHigh = -115000;
-        private const int MinAlarmLow = 0;
+        private const int LowestLimit = -115000;
+        private const int HighestLimit = 0;
         private int alarmHigh;
         private int alarmLow;
         private bool alarmEnabled;
@@ -47,10 +47,10 @@ namespace QuaveTix.ViewModels
                 var before = AlarmHigh;
                 // Out-of-range input is replaced by the nearest bound and set again, so the event
                 // reports the clamped value. For example, -200000 becomes -115000 and 5 becomes 0.
-                if (value < MaxAlarmHigh) AlarmHigh = (MaxAlarmHigh);
+                if (value < LowestLimit) AlarmHigh = (LowestLimit);
                 else
                 {
-                    if (value > (MinAlarmLow)) AlarmHigh = (MinAlarmLow);
+                    if (value > (HighestLimit)) AlarmHigh = (HighestLimit);
                     else
                     {
                         alarmHigh = (value);
@@ -68,10 +68,10 @@ namespace QuaveTix.ViewModels
                 if (alarmLow == value) return;
 
                 var before = AlarmLow;
-                if (value < MaxAlarmHigh) AlarmLow = (MaxAlarmHigh);
+                if (value < LowestLimit) AlarmLow = (LowestLimit);
                 else
                 {
-                    if (value > MinAlarmLow) AlarmLow = (MinAlarmLow);
+                    if (value > HighestLimit) AlarmLow = (HighestLimit);
                     else
                     {
                         alarmLow = value;
