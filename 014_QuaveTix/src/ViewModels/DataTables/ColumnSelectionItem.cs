@@ -36,10 +36,10 @@ namespace QuaveTix.ViewModels.DataTables
 				{
 					return;
 				}
-				var num = DisplayName;
+				var before = DisplayName;
 				this.displayName = value;
-				var num2 = this.DisplayName;
-				OnPropertyChanged("DisplayName", num, num2);
+				var after = this.DisplayName;
+				OnPropertyChanged("DisplayName", before, after);
 			}
 		}
 		public string SystemName
@@ -54,10 +54,10 @@ namespace QuaveTix.ViewModels.DataTables
 				{
 					return;
 				}
-				var num = this.SystemName;
+				var before = this.SystemName;
 				this.systemName = value;
-				var num2 = this.SystemName;
-				OnPropertyChanged("SystemName", num, num2);
+				var after = this.SystemName;
+				OnPropertyChanged("SystemName", before, after);
 			}
 		}
 
@@ -73,10 +73,10 @@ namespace QuaveTix.ViewModels.DataTables
 				{
 					return;
 				}
-				var num = this.FilterText;
+				var before = this.FilterText;
 				this.filterText = value;
-				var num2 = this.FilterText;
-				OnPropertyChanged("FilterText", num, num2);
+				var after = this.FilterText;
+				OnPropertyChanged("FilterText", before, after);
 			}
 		}
 

@@ -56,11 +56,11 @@ public class GraphControlLine : INotifyPropertyChanged
 
             // DisplayName depends on Pattern[0]. Its old value is read before the field changes so
             // the interceptor gets a true before/after pair.
-            var tmp = DisplayName;
-            var tmp2 = pattern;
+            var oldDisplayName = DisplayName;
+            var oldPattern = pattern;
             pattern = value;
-            OnPropertyChanged(nameof(DisplayName), tmp, DisplayName);
-            OnPropertyChanged(nameof(Pattern), tmp2, pattern);
+            OnPropertyChanged(nameof(DisplayName), oldDisplayName, DisplayName);
+            OnPropertyChanged(nameof(Pattern), oldPattern, pattern);
         }
     }
 
@@ -76,11 +76,11 @@ public class GraphControlLine : INotifyPropertyChanged
 
             // StrokeThickness follows Selected, so its old value is captured before the flag
             // flips.
-            var tmp = StrokeThickness;
-            var tmp2 = selected;
+            var oldStrokeThickness = StrokeThickness;
+            var oldSelected = selected;
             selected = value;
-            OnPropertyChanged(nameof(StrokeThickness), tmp, StrokeThickness);
-            OnPropertyChanged(nameof(Selected), tmp2, selected);
+            OnPropertyChanged(nameof(StrokeThickness), oldStrokeThickness, StrokeThickness);
+            OnPropertyChanged(nameof(Selected), oldSelected, selected);
         }
     }
 
@@ -93,13 +93,13 @@ public class GraphControlLine : INotifyPropertyChanged
 
             // DisplayName and StrokeThickness both read this field, so each gets its own
             // before/after notification.
-            var tmp = DisplayName;
-            var tmp2 = StrokeThickness;
-            var tmp3 = savedStrokeThickness;
+            var oldDisplayName = DisplayName;
+            var oldStrokeThickness = StrokeThickness;
+            var oldSavedStrokeThickness = savedStrokeThickness;
             savedStrokeThickness = value;
-            OnPropertyChanged(nameof(DisplayName), tmp, DisplayName);
-            OnPropertyChanged(nameof(StrokeThickness), tmp2, StrokeThickness);
-            OnPropertyChanged(nameof(SavedStrokeThickness), tmp3, savedStrokeThickness);
+            OnPropertyChanged(nameof(DisplayName), oldDisplayName, DisplayName);
+            OnPropertyChanged(nameof(StrokeThickness), oldStrokeThickness, StrokeThickness);
+            OnPropertyChanged(nameof(SavedStrokeThickness), oldSavedStrokeThickness, savedStrokeThickness);
         }
     }
     public double StrokeThickness => Selected ? GraphSeriesViewModel.DefaultSelectedThickness : SavedStrokeThickness;
@@ -113,11 +113,11 @@ public class GraphControlLine : INotifyPropertyChanged
             }
 
             // DisplayName begins with Value, so it is notified as well.
-            var tmp = DisplayName;
-            var tmp2 = this.value;
+            var oldDisplayName = DisplayName;
+            var oldValue = this.value;
             this.value = value;
-            OnPropertyChanged(nameof(DisplayName), tmp, DisplayName);
-            OnPropertyChanged(nameof(Value), tmp2, this.value);
+            OnPropertyChanged(nameof(DisplayName), oldDisplayName, DisplayName);
+            OnPropertyChanged(nameof(Value), oldValue, this.value);
         }
 
     }
