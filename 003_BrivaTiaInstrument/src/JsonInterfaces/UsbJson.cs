@@ -156,7 +156,7 @@ namespace BrivaTia.Instrument.JsonInterfaces
         /// The frame is written in one call. An error or a short write throws
         /// GalriNorConnectionException.
         /// </summary>
-        public void Send(string message, int timeOutMilliseconds = 90000)
+        public void Send(string message, int timeOutMilliseconds = TimeOutMilliseconds)
         {
             var fullMessage = Encoding.UTF8.GetBytes($"{SerialJson.StartMessageDelimiter}{message}{SerialJson.EndMessageDelimiter}");
 
