@@ -37,19 +37,19 @@ namespace QuaveTix.ViewModels.ConfigFiles
             {
                 WifiCertsViewModel e = this;
                 // Setting an equal value raises no notifications.
-                if (object.Equals((object)this.selectedCert, (object)value))
+                if (object.Equals(this.selectedCert, value))
                     return;
                 object before1;
-                object before2 = (object)e.SelectedCert;
+                object before2 = e.SelectedCert;
                 // CanDeleteCert depends on SelectedCert, so its value is captured before and after
                 // the change so that both properties get a notification. CanDeleteCert is raised
                 // first.
-                before1 = (object)e.CanDeleteCert;
+                before1 = e.CanDeleteCert;
                 this.selectedCert = value;
                 object after1;
-                after1 = (object)e.CanDeleteCert;
+                after1 = e.CanDeleteCert;
                 e.OnPropertyChanged(nameof(CanDeleteCert), before1, after1);
-                object after2 = (object)e.SelectedCert;
+                object after2 = e.SelectedCert;
                 e.OnPropertyChanged(nameof(SelectedCert), before2, after2);
             }
         }
@@ -88,7 +88,7 @@ namespace QuaveTix.ViewModels.ConfigFiles
                     if (((IGalriNorInstrumentBase)instrument)?.InstrumentInfo != null)
                     {
                         Database.Model.Instrument dbInstrument = DatabaseHelper.Upsert(
-                            (ILorledorInstrument)((IGalriNorInstrumentBase)instrument).InstrumentInfo, context, null);
+                            instrument.InstrumentInfo, context, null);
                         // The instrument row is saved before its InstrumentId is read for the
                         // audit entry.
                         context.SaveChanges();
@@ -128,7 +128,7 @@ namespace QuaveTix.ViewModels.ConfigFiles
                     if (((IGalriNorInstrumentBase)instrument)?.InstrumentInfo != null)
                     {
                         Database.Model.Instrument dbInstrument = DatabaseHelper.Upsert(
-                            (ILorledorInstrument)((IGalriNorInstrumentBase)instrument).InstrumentInfo, context, null);
+                            instrument.InstrumentInfo, context, null);
                         context.SaveChanges();
                         instrumentId = dbInstrument.InstrumentId;
                     }
@@ -159,16 +159,16 @@ namespace QuaveTix.ViewModels.ConfigFiles
             private set
             {
                 WifiCertsViewModel e = this;
-                if (object.Equals((object)this.wifiCerts, (object)value))
+                if (object.Equals(this.wifiCerts, value))
                     return;
                 object before1;
-                object before2 = (object)e.WifiCerts;
-                before1 = (object)e.IsInitialized;
+                object before2 = e.WifiCerts;
+                before1 = e.IsInitialized;
                 this.wifiCerts = value;
                 object after1;
-                after1 = (object)e.IsInitialized;
+                after1 = e.IsInitialized;
                 e.OnPropertyChanged(nameof(IsInitialized), before1, after1);
-                object after2 = (object)e.WifiCerts;
+                object after2 = e.WifiCerts;
                 e.OnPropertyChanged(nameof(WifiCerts), before2, after2);
             }
         }
@@ -184,7 +184,7 @@ namespace QuaveTix.ViewModels.ConfigFiles
                 do
                 {
                     comparand = handler;
-                    PropertyChangedEventHandler value1 = (PropertyChangedEventHandler)Delegate.Combine((Delegate)comparand, (Delegate)value);
+                    PropertyChangedEventHandler value1 = (PropertyChangedEventHandler)Delegate.Combine(comparand, value);
                     handler = System.Threading.Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this.propertyChanged, value1, comparand);
                 }
                 while (handler != comparand);
@@ -197,7 +197,7 @@ namespace QuaveTix.ViewModels.ConfigFiles
                 do
                 {
                     comparand = handler;
-                    PropertyChangedEventHandler value1 = (PropertyChangedEventHandler)Delegate.Remove((Delegate)comparand, (Delegate)value);
+                    PropertyChangedEventHandler value1 = (PropertyChangedEventHandler)Delegate.Remove(comparand, value);
                     handler = System.Threading.Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this.propertyChanged, value1, comparand);
                 }
                 while (handler != comparand);
@@ -215,7 +215,7 @@ namespace QuaveTix.ViewModels.ConfigFiles
             PropertyChangedEventHandler handler = this.propertyChanged;
             if (handler == null)
                 return;
-            handler((object)this, new PropertyChangedEventArgs(propertyName));
+            handler(this, new PropertyChangedEventArgs(propertyName));
         }
 
         /// <summary>
@@ -228,7 +228,7 @@ namespace QuaveTix.ViewModels.ConfigFiles
         {
             // Raising is wrapped in an action, and the interceptor decides whether and when it
             // runs.
-            Action onPropertyChanged = (Action)(() => this.RaisePropertyChanged(propertyName));
+            Action onPropertyChanged = () => this.RaisePropertyChanged(propertyName);
 
             // Intercept all property changes
             PropertyChangedNotificationInterceptor.Intercept(this, onPropertyChanged, propertyName, before, after);

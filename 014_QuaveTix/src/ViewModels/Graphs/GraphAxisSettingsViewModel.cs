@@ -58,7 +58,7 @@ namespace QuaveTix.ViewModels.Graphs
                 get => this._dataType;
                 set
                 {
-                    if (object.Equals((object) this._dataType, (object) value))
+                    if (object.Equals(this._dataType, value))
                         return;
 
                     this.OnPropertyChanged(nameof(DataType), this._dataType, this._dataType = value);
@@ -230,7 +230,7 @@ namespace QuaveTix.ViewModels.Graphs
             get => this._dataTypes;
             set
             {
-                if (object.Equals((object)this._dataTypes, (object)value))
+                if (object.Equals(this._dataTypes, value))
                     return;
 
                 this.OnPropertyChanged(nameof(DataTypes), _dataTypes, _dataTypes = value);
@@ -271,7 +271,7 @@ namespace QuaveTix.ViewModels.Graphs
             get => this._locations;
             set
             {
-                if (object.Equals((object)this._locations, (object)value))
+                if (object.Equals(this._locations, value))
                     return;
 
                 this.OnPropertyChanged(nameof(Locations), _locations, _locations = value);
@@ -391,7 +391,7 @@ namespace QuaveTix.ViewModels.Graphs
             get => this._selectedControlLines;
             set
             {
-                if (object.Equals((object)this._selectedControlLines, (object)value))
+                if (object.Equals(this._selectedControlLines, value))
                     return;
 
                 var before = _selectedControlLines;
@@ -412,7 +412,7 @@ namespace QuaveTix.ViewModels.Graphs
 
             set
             {
-                if (object.Equals((object)this._selectedDataType, (object)value))
+                if (object.Equals(this._selectedDataType, value))
                     return;
 
                 var before = _selectedDataType;
@@ -434,7 +434,7 @@ namespace QuaveTix.ViewModels.Graphs
 
             set
             {
-                if (object.Equals((object)this._selectedLocation, (object)value))
+                if (object.Equals(this._selectedLocation, value))
                     return;
 
                 var before = _selectedLocation;

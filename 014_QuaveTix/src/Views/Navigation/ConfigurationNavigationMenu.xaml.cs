@@ -26,7 +26,7 @@ namespace QuaveTix.Views.Navigation
 {
     public partial class ConfigurationNavigationMenu : UserControl, INotifyPropertyChanged
     {
-        public static readonly DependencyProperty ActivePanelProperty = DependencyProperty.Register(nameof (ActivePanel), typeof (MainPanel.MainPanelType), typeof (ConfigurationNavigationMenu), new PropertyMetadata((object) MainPanel.MainPanelType.ConfigSelection));
+        public static readonly DependencyProperty ActivePanelProperty = DependencyProperty.Register(nameof (ActivePanel), typeof (MainPanel.MainPanelType), typeof (ConfigurationNavigationMenu), new PropertyMetadata(MainPanel.MainPanelType.ConfigSelection));
 
         private DateTime viewModelClosed;
         private System.Collections.ObjectModel.ObservableCollection<QuaveTix.ViewModels.Navigation.ConfigurationMenuItem> items = null!;
@@ -46,7 +46,7 @@ namespace QuaveTix.Views.Navigation
             DateTime oldValue = this.ViewModelClosed;
             this.viewModelClosed = value;
             DateTime newValue = this.ViewModelClosed;
-            this.OnPropertyChanged(nameof (ViewModelClosed), (object) oldValue, (object) newValue);
+            this.OnPropertyChanged(nameof (ViewModelClosed), oldValue, newValue);
           }
         }
 
@@ -55,12 +55,12 @@ namespace QuaveTix.Views.Navigation
           get => this.items;
           set
           {
-            if (object.Equals((object) this.items, (object) value))
+            if (object.Equals(this.items, value))
               return;
             System.Collections.ObjectModel.ObservableCollection<QuaveTix.ViewModels.Navigation.ConfigurationMenuItem> oldValue = this.Items;
             this.items = value;
             System.Collections.ObjectModel.ObservableCollection<QuaveTix.ViewModels.Navigation.ConfigurationMenuItem> newValue = this.Items;
-            this.OnPropertyChanged(nameof (Items), (object) oldValue, (object) newValue);
+            this.OnPropertyChanged(nameof (Items), oldValue, newValue);
           }
         }
 
@@ -72,9 +72,9 @@ namespace QuaveTix.Views.Navigation
             if (this.ActivePanel == value)
               return;
             MainPanel.MainPanelType oldValue = this.ActivePanel;
-            this.SetValue(ConfigurationNavigationMenu.ActivePanelProperty, (object) value);
+            this.SetValue(ConfigurationNavigationMenu.ActivePanelProperty, value);
             MainPanel.MainPanelType newValue = this.ActivePanel;
-            this.OnPropertyChanged(nameof (ActivePanel), (object) oldValue, (object) newValue);
+            this.OnPropertyChanged(nameof (ActivePanel), oldValue, newValue);
           }
         }
 
@@ -104,13 +104,13 @@ namespace QuaveTix.Views.Navigation
           }
           this.PreviewKeyDown += new System.Windows.Input.KeyEventHandler(this.OnKeyDown);
           this.InitializeComponent();
-          ((Selector) this.NavigationView).SelectionChanged += new SelectionChangedEventHandler(this.NavigationViewSelectionChanged);
+          this.NavigationView.SelectionChanged += new SelectionChangedEventHandler(this.NavigationViewSelectionChanged);
           this.DataContextChanged += new DependencyPropertyChangedEventHandler(this.OnDataContextChanged);
         }
 
         protected void RaisePropertyChanged(string propertyName)
         {
-          this.PropertyChanged?.Invoke((object) this, new PropertyChangedEventArgs(propertyName));
+          this.PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
 
         protected void OnPropertyChanged(string propertyName, object before, object after)
@@ -126,7 +126,7 @@ namespace QuaveTix.Views.Navigation
             // rebuild it.
             if (this.TabItemUsers.Content is Views.ApexConfigView.Users.UsersPanelV200)
               return;
-            this.TabItemUsers.Content = (object) new Views.ApexConfigView.Users.UsersPanelV200();
+            this.TabItemUsers.Content = new Views.ApexConfigView.Users.UsersPanelV200();
           }
           else
           {
@@ -135,7 +135,7 @@ namespace QuaveTix.Views.Navigation
             // version, or one at or below "2.00", keeps whatever users panel is already there.
             if (version == null || string.CompareOrdinal(this.ViewModel!.Validation.Version, "2.00") <= 0 || this.TabItemUsers.Content is Views.ApexConfigView.Users.UsersPanelV210)
               return;
-            this.TabItemUsers.Content = (object) new Views.ApexConfigView.Users.UsersPanelV210();
+            this.TabItemUsers.Content = new Views.ApexConfigView.Users.UsersPanelV210();
           }
         }
 
@@ -158,7 +158,7 @@ namespace QuaveTix.Views.Navigation
             throw new Exception("A change was made to the view model, and that change was not recorded by the audit logger");
           LorledorProgressBar progressBar = new LorledorProgressBar()
           {
-            ProgressLabel = (string) this.TryFindResource((object) "Label_Closing_Configuration"),
+            ProgressLabel = (string) this.TryFindResource("Label_Closing_Configuration"),
             ProgressBar = {
               IsIndeterminate = true
             }
@@ -167,12 +167,12 @@ namespace QuaveTix.Views.Navigation
           // The short delay lets the overlay show before the UI-thread work starts.
           // ApplyDataSnapshot must go through the dispatcher because it sets DataContext, which
           // belongs to the UI thread.
-          await Task.Run((Func<Task>) (async () =>
+          await Task.Run(async () =>
           {
             await Task.Delay(10);
-            Application.Current.Dispatcher.Invoke((Action) (() => this.ApplyDataSnapshot(auditLogEntryWithDataSnapshot)));
-            viewModel.AuditLogger.ResetLogger((object) viewModel, new Func<object>(viewModel.GetDataSnapshot));
-          }));
+            Application.Current.Dispatcher.Invoke(() => this.ApplyDataSnapshot(auditLogEntryWithDataSnapshot));
+            viewModel.AuditLogger.ResetLogger(viewModel, new Func<object>(viewModel.GetDataSnapshot));
+          });
           TelerikRadWindowExt.HideOverlay(progressBar);
         }
 
@@ -188,7 +188,7 @@ namespace QuaveTix.Views.Navigation
           {
             ConfirmationDialog confirmationDialog = new ConfirmationDialog(MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk)
             {
-              MessageText = ((string) this.TryFindResource((object) "Message_Discard_Changes_Confirmation"))
+              MessageText = ((string) this.TryFindResource("Message_Discard_Changes_Confirmation"))
             };
             TelerikRadWindowExt.ShowConfirmationDialogOverlay(confirmationDialog, new Action(async () =>
             {
@@ -214,7 +214,7 @@ namespace QuaveTix.Views.Navigation
             // change.
             navigationMenu.ViewModelClosed = DateTime.UtcNow;
           }
-          navigationMenu.DataContext = (object?) null;
+          navigationMenu.DataContext = null;
           navigationMenu.ActivePanel = MainPanel.MainPanelType.ConfigSelection;
         }
 
@@ -233,7 +233,7 @@ namespace QuaveTix.Views.Navigation
           {
             ConfirmationDialog confirmationDialog = new ConfirmationDialog(MessageBoxButtons.OKCancel, MessageBoxIcon.Asterisk)
             {
-              MessageText = ((string) Application.Current.TryFindResource((object) "Message_Confirm_Delete_Empty_Groups"))
+              MessageText = ((string) Application.Current.TryFindResource("Message_Confirm_Delete_Empty_Groups"))
             };
             TelerikRadWindowExt.ShowConfirmationDialogOverlay(confirmationDialog, new Action(async () =>
             {
@@ -259,7 +259,7 @@ namespace QuaveTix.Views.Navigation
             {
               ConfirmationDialog confirmationDialog = new ConfirmationDialog(MessageBoxButtons.YesNoCancel, MessageBoxIcon.Asterisk)
               {
-                MessageText = ((string) this.TryFindResource((object) "Message_Confirm_Instrument_Upload_Modified_Data_Tags"))
+                MessageText = ((string) this.TryFindResource("Message_Confirm_Instrument_Upload_Modified_Data_Tags"))
               };
               TelerikRadWindowExt.ShowConfirmationDialogOverlay(confirmationDialog, new Action(async () =>
               {
@@ -286,7 +286,7 @@ namespace QuaveTix.Views.Navigation
             Log.Warning(ex, "Error saving configuration changes");
             TelerikRadWindowExt.ShowConfirmationDialogOverlay(new ConfirmationDialog()
             {
-              MessageText = ((string) this.TryFindResource((object) "Error_Instrument_Communication_Failure"))
+              MessageText = ((string) this.TryFindResource("Error_Instrument_Communication_Failure"))
             });
           }
         }
@@ -311,11 +311,11 @@ namespace QuaveTix.Views.Navigation
         {
           // Only names are compared, as JSON arrays, so order and count matter. ["A","B"] against
           // ["B","A"] counts as different.
-          string instrumentTagNames = JsonConvert.SerializeObject((object) instrumentDataTags.Select(d => new { d.name }));
+          string instrumentTagNames = JsonConvert.SerializeObject(instrumentDataTags.Select(d => new { d.name }));
           ObservableCollection<DataTagViewModel> dataTags = this.ViewModel!.DataTags;
           var viewModelTags = dataTags?.Select(d => new { d.DataTag.name });
           // Null view-model tags serialize as "null", which never equals the instrument's array.
-          string viewModelTagNames = JsonConvert.SerializeObject((object?) viewModelTags);
+          string viewModelTagNames = JsonConvert.SerializeObject(viewModelTags);
           return instrumentTagNames != viewModelTagNames;
         }
 
@@ -328,7 +328,7 @@ namespace QuaveTix.Views.Navigation
           if (!saved)
             TelerikRadWindowExt.ShowConfirmationDialogOverlay(new ConfirmationDialog()
             {
-              MessageText = ((string) this.TryFindResource((object) "Error_Instrument_Communication_Failure"))
+              MessageText = ((string) this.TryFindResource("Error_Instrument_Communication_Failure"))
             });
         }
 
@@ -355,9 +355,9 @@ namespace QuaveTix.Views.Navigation
           // DataContext is cleared and set back to the same object because setting an unchanged
           // value raises no change, and bindings would otherwise keep showing the old data. Each
           // change also runs OnDataContextChanged.
-          this.DataContext = (object?) null;
+          this.DataContext = null;
           galriNorViewModelBase.LoadDataSnapshot(obj);
-          this.DataContext = (object) galriNorViewModelBase;
+          this.DataContext = galriNorViewModelBase;
           galriNorViewModelBase.AuditLogger.AuditLogEntries = auditLogEntries;
           galriNorViewModelBase.AuditLogger.CurrentLogIndex = auditLogEntry;
           this.ViewModel!.AuditLogger.OnPropertyChanged();
@@ -365,14 +365,14 @@ namespace QuaveTix.Views.Navigation
 
         private void NavigationViewSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-          object selectedItem = ((Selector) this.NavigationView).SelectedItem;
+          object selectedItem = this.NavigationView.SelectedItem;
           if (!(selectedItem is QuaveTix.ViewModels.Navigation.ConfigurationMenuItem itemToDisplay))
             return;
-          TabItem tabItem = this.ContentTab.Items.Cast<TabItem>().FirstOrDefault<TabItem>(tab => tab.Header.Equals((object) itemToDisplay.ContentType));
+          TabItem tabItem = this.ContentTab.Items.Cast<TabItem>().FirstOrDefault<TabItem>(tab => tab.Header.Equals(itemToDisplay.ContentType));
           // The tab is reassigned only when it differs from the one already shown.
-          if (this.ContentTab.SelectedItem != null && this.ContentTab.SelectedItem.Equals((object) tabItem))
+          if (this.ContentTab.SelectedItem != null && this.ContentTab.SelectedItem.Equals(tabItem))
             return;
-          this.ContentTab.SelectedItem = (object) tabItem;
+          this.ContentTab.SelectedItem = tabItem;
         }
 
         private void OnKeyDown(object sender, KeyEventArgs e)

@@ -62,8 +62,8 @@ namespace QuaveTix.Views.ApexConfigView.Settings
                 var availableTimeZonesBefore = (Object) AvailableTimeZones;
                 var timeZoneBefore = (Object) TimeZone;
                 _availableTimeZones = value;
-                OnPropertyChanged("TimeZone", timeZoneBefore, (Object) TimeZone);
-                OnPropertyChanged("AvailableTimeZones", availableTimeZonesBefore, (Object) AvailableTimeZones);
+                OnPropertyChanged("TimeZone", timeZoneBefore, TimeZone);
+                OnPropertyChanged("AvailableTimeZones", availableTimeZonesBefore, AvailableTimeZones);
             }
         }
 
@@ -96,7 +96,7 @@ namespace QuaveTix.Views.ApexConfigView.Settings
                     GalriNorViewModel.Settings.dateTimeParam.timeZone = value.Offset;
                     GalriNorViewModel.Settings.dateTimeParam.locale = value.Locale;
                 }
-                OnPropertyChanged("TimeZone", before, (Object) TimeZone);
+                OnPropertyChanged("TimeZone", before, TimeZone);
             }
         }
 
