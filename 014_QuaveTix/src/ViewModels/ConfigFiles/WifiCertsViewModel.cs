@@ -35,22 +35,21 @@ namespace QuaveTix.ViewModels.ConfigFiles
             get { return selectedCert; }
             set
             {
-                WifiCertsViewModel e = this;
                 // Setting an equal value raises no notifications.
                 if (object.Equals(this.selectedCert, value))
                     return;
-                object before1;
-                object before2 = e.SelectedCert;
+                object oldCanDeleteCert;
+                object oldSelectedCert = SelectedCert;
                 // CanDeleteCert depends on SelectedCert, so its value is captured before and after
                 // the change so that both properties get a notification. CanDeleteCert is raised
                 // first.
-                before1 = e.CanDeleteCert;
+                oldCanDeleteCert = CanDeleteCert;
                 this.selectedCert = value;
-                object after1;
-                after1 = e.CanDeleteCert;
-                e.OnPropertyChanged(nameof(CanDeleteCert), before1, after1);
-                object after2 = e.SelectedCert;
-                e.OnPropertyChanged(nameof(SelectedCert), before2, after2);
+                object newCanDeleteCert;
+                newCanDeleteCert = CanDeleteCert;
+                OnPropertyChanged(nameof(CanDeleteCert), oldCanDeleteCert, newCanDeleteCert);
+                object newSelectedCert = SelectedCert;
+                OnPropertyChanged(nameof(SelectedCert), oldSelectedCert, newSelectedCert);
             }
         }
 
@@ -158,18 +157,17 @@ namespace QuaveTix.ViewModels.ConfigFiles
             // Only Init replaces the list. Add and delete change it in place.
             private set
             {
-                WifiCertsViewModel e = this;
                 if (object.Equals(this.wifiCerts, value))
                     return;
-                object before1;
-                object before2 = e.WifiCerts;
-                before1 = e.IsInitialized;
+                object oldIsInitialized;
+                object oldWifiCerts = WifiCerts;
+                oldIsInitialized = IsInitialized;
                 this.wifiCerts = value;
-                object after1;
-                after1 = e.IsInitialized;
-                e.OnPropertyChanged(nameof(IsInitialized), before1, after1);
-                object after2 = e.WifiCerts;
-                e.OnPropertyChanged(nameof(WifiCerts), before2, after2);
+                object newIsInitialized;
+                newIsInitialized = IsInitialized;
+                OnPropertyChanged(nameof(IsInitialized), oldIsInitialized, newIsInitialized);
+                object newWifiCerts = WifiCerts;
+                OnPropertyChanged(nameof(WifiCerts), oldWifiCerts, newWifiCerts);
             }
         }
 
