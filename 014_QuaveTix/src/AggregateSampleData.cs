@@ -5,7 +5,7 @@ namespace QuaveTix
 {
     /// <summary>
     /// Sums and ranges of the valid samples of one particle size at one location (moved from
-    /// ComplianceReport.6.cs, which is another version of the report and is left out of the build).
+    /// ComplianceReport.OtherVersionDataSource.cs, which is another version of the report and is left out of the build).
     /// </summary>
     public class AggregateSampleData
     {

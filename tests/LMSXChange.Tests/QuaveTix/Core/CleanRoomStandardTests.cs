@@ -8,7 +8,7 @@ using Xunit;
 namespace LMSXChange.Tests.QuaveTix.Core
 {
     /// <summary>
-    /// The clean-room standards as the compliance report builds them (ComplianceReport.2): a room,
+    /// The clean-room standards as the compliance report builds them (ComplianceReport.DocumentFromStoredReport): a room,
     /// the report's particle sizes as calibrated channels, all enabled. Only members that do not
     /// read WPF resources are called (labels and validation messages do).
     /// </summary>
