@@ -1,5 +1,5 @@
-// Stand-in for LibUsbDotNet (the package is not served): the members 003 UsbJson/SerialService and
-// 014 ApexUsbAutoDiscovery call. A USB device is not rebuilt: AllDevices lists none, so callers go
+// Stand-in for LibUsbDotNet (the package is not served): the members BrivaTia.Instrument UsbJson/SerialService and
+// QuaveTix ApexUsbAutoDiscovery call. A USB device is not rebuilt: AllDevices lists none, so callers go
 // on with serial ports and the network.
 using System;
 using System.Collections.Generic;

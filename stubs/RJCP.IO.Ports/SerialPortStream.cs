@@ -1,5 +1,5 @@
-// Stand-in for RJCP.IO.Ports.SerialPortStream (the package is not served): the members 003
-// SerialJson/SerialService call, handed on to System.IO.Ports.SerialPort.
+// Stand-in for RJCP.IO.Ports.SerialPortStream (the package is not served): the members
+// BrivaTia.Instrument SerialJson/SerialService call, handed on to System.IO.Ports.SerialPort.
 using System;
 using System.IO.Ports;
 
