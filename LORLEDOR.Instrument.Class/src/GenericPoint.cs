@@ -632,7 +632,7 @@ namespace LORLEDOR.Instrument.Class
             if (typeof(uint?) == type)
             {
                 uint? tempVal;
-                tempVal = uint.TryParse(value, out uint outVal) ? outVal : (uint?)null;
+                tempVal = uint.TryParse(value, out uint outVal) ? outVal : null;
                 return tempVal;
             }
             else if (typeof(uint) == type)
@@ -649,7 +649,7 @@ namespace LORLEDOR.Instrument.Class
             else if (typeof(System.DateTimeOffset?) == type)
             {
                 System.DateTimeOffset? tempVal;
-                tempVal = System.DateTimeOffset.TryParse(value, out System.DateTimeOffset outVal) ? outVal : (System.DateTimeOffset?)null;
+                tempVal = System.DateTimeOffset.TryParse(value, out System.DateTimeOffset outVal) ? outVal : null;
                 return tempVal;
             }
             else if (typeof(bool) == type)

@@ -945,7 +945,7 @@ namespace LORLEDOR.Instrument.Class
             }
 
             // Returns null rather than an empty list when the sample has no faults.
-            return retVal.Count > 0 ? retVal : (List<string>)null;
+            return retVal.Count > 0 ? retVal : null;
         }
 
         protected virtual int GetScanInterval(DateTimeOffset? lastSample = null, ScanType scanType = ScanType.Unknown)
@@ -1177,7 +1177,7 @@ namespace LORLEDOR.Instrument.Class
         protected virtual void LoadRealTimeClock()
         {
             var clockSetting = TalkToInstrument(() => Driver.Read("Clock"));
-            DateTimeOffset? rtClock = clockSetting is {} && clockSetting.Data != null ? (DateTimeOffset)clockSetting.Data : (DateTimeOffset?)null;
+            DateTimeOffset? rtClock = clockSetting is {} && clockSetting.Data != null ? (DateTimeOffset)clockSetting.Data : null;
 
             var computerTime = DateTimeOffset.Now;
             if (rtClock == null)
@@ -1241,7 +1241,7 @@ namespace LORLEDOR.Instrument.Class
                     {
                         // The device reports Hold Time, Sample Time and Initial Delay as
                         // TimeSpans; the cache keeps whole seconds.
-                        settings.SampleCycles = (uint)(settingObjects.ContainsKey("Sample Cycle") ? (uint)settingObjects["Sample Cycle"].Data : 0);
+                        settings.SampleCycles = settingObjects.ContainsKey("Sample Cycle") ? (uint)settingObjects["Sample Cycle"].Data : 0;
                     }
 
                     var holdTimeSetting = cachedSettings.FirstOrDefault(s => s.Name.Value == "Hold Time");
@@ -1251,7 +1251,7 @@ namespace LORLEDOR.Instrument.Class
                     }
                     else
                     {
-                        settings.HoldTime = !settingObjects.ContainsKey("Hold Time") ? (uint?)null : (uint)((TimeSpan)settingObjects["Hold Time"].Data).TotalSeconds;
+                        settings.HoldTime = !settingObjects.ContainsKey("Hold Time") ? null : (uint)((TimeSpan)settingObjects["Hold Time"].Data).TotalSeconds;
                     }
 
                     var sampleTimeSetting = cachedSettings.FirstOrDefault(s => s.Name.Value == "Sample Time");
@@ -1261,7 +1261,7 @@ namespace LORLEDOR.Instrument.Class
                     }
                     else
                     {
-                        settings.SampleTime = !settingObjects.ContainsKey("Sample Time") ? (uint?)null : (uint)((TimeSpan)settingObjects["Sample Time"].Data).TotalSeconds;
+                        settings.SampleTime = !settingObjects.ContainsKey("Sample Time") ? null : (uint)((TimeSpan)settingObjects["Sample Time"].Data).TotalSeconds;
                     }
 
                     var initialDelaySetting = cachedSettings.FirstOrDefault(s => s.Name.Value == "Initial Delay");
@@ -1271,7 +1271,7 @@ namespace LORLEDOR.Instrument.Class
                     }
                     else
                     {
-                        settings.InitialDelay = !settingObjects.ContainsKey("Initial Delay") ? (uint?)null : (uint)((TimeSpan)settingObjects["Initial Delay"].Data).TotalSeconds;
+                        settings.InitialDelay = !settingObjects.ContainsKey("Initial Delay") ? null : (uint)((TimeSpan)settingObjects["Initial Delay"].Data).TotalSeconds;
                     }
 
                     LoadDeviceOptions(cachedSettings, settingObjects);
@@ -1302,7 +1302,7 @@ namespace LORLEDOR.Instrument.Class
                 }
             }
 
-            settings.CalibrationDueDate = !settingObjects.ContainsKey("Calibration Due Date") ? (DateTimeOffset?)null : (DateTimeOffset)settingObjects["Calibration Due Date"].Data;
+            settings.CalibrationDueDate = !settingObjects.ContainsKey("Calibration Due Date") ? null : (DateTimeOffset)settingObjects["Calibration Due Date"].Data;
 
             var bitmap = settingObjects.ContainsKey("Device Status") ? (IBitmap)settingObjects["Device Status"].Data : null;
             if (bitmap != null)
@@ -1313,7 +1313,7 @@ namespace LORLEDOR.Instrument.Class
             }
 
             var flowUnit = settingObjects.ContainsKey("Flow Unit") ? settingObjects["Flow Unit"].Data.ToString() : null;
-            var flowRate = (uint)(settingObjects.ContainsKey("Flow Rate") ? (uint)settingObjects["Flow Rate"].Data : 0);
+            var flowRate = settingObjects.ContainsKey("Flow Rate") ? (uint)settingObjects["Flow Rate"].Data : 0;
             // The flow rate is stored in hundredths. A raw value of 283 with unit "L/min" becomes
             // "2.83 L/min".
             settings.FlowRate = $"{flowRate / 100.0:0.00} {flowUnit}";

@@ -361,7 +361,7 @@ namespace LORLEDOR.Instrument.Class
                     }
                     else
                     {
-                        this.settings.SampleCycles = deviceSettings.ContainsKey("Sample Cycle") ? Convert.ToUInt32(deviceSettings["Sample Cycle"].Data) : (uint)0;
+                        this.settings.SampleCycles = deviceSettings.ContainsKey("Sample Cycle") ? Convert.ToUInt32(deviceSettings["Sample Cycle"].Data) : 0;
                     }
 
                     InstrumentSettingKeyValue kvHold = settings.FirstOrDefault(s => s.Name.Value == "Hold Time");
@@ -372,7 +372,7 @@ namespace LORLEDOR.Instrument.Class
                     }
                     else
                     {
-                        this.settings.HoldTime = deviceSettings.ContainsKey("Hold Time") ? Convert.ToUInt32(deviceSettings["Hold Time"].Data) : (uint)0;
+                        this.settings.HoldTime = deviceSettings.ContainsKey("Hold Time") ? Convert.ToUInt32(deviceSettings["Hold Time"].Data) : 0;
                     }
                     InstrumentSettingKeyValue kvSample = settings.FirstOrDefault(s => s.Name.Value == "Sample Time");
                     uint sample;
@@ -382,7 +382,7 @@ namespace LORLEDOR.Instrument.Class
                     }
                     else
                     {
-                        this.settings.SampleTime = deviceSettings.ContainsKey("Sample Time") ? Convert.ToUInt32(deviceSettings["Sample Time"].Data) : (uint)0;
+                        this.settings.SampleTime = deviceSettings.ContainsKey("Sample Time") ? Convert.ToUInt32(deviceSettings["Sample Time"].Data) : 0;
                     }
                     InstrumentSettingKeyValue kvInitialDelay = settings.FirstOrDefault(s => s.Name.Value == "Initial Delay");
                     uint initialDelay;
@@ -392,7 +392,7 @@ namespace LORLEDOR.Instrument.Class
                     }
                     else
                     {
-                        this.settings.InitialDelay = deviceSettings.ContainsKey("Initial Delay") ? Convert.ToUInt32(deviceSettings["Initial Delay"].Data) : (uint)0;
+                        this.settings.InitialDelay = deviceSettings.ContainsKey("Initial Delay") ? Convert.ToUInt32(deviceSettings["Initial Delay"].Data) : 0;
                     }
                 }
             }
@@ -445,7 +445,7 @@ namespace LORLEDOR.Instrument.Class
             LORLEDOR.Core.ISetting locationSetting = Driver.GetSetting("Location Number");
             // Location is read as unsigned and then cast to int, matching how the device reports
             // it.
-            int? settingLocationNumber = locationSetting?.Data != null ? (int?)(int)Convert.ToUInt32(locationSetting.Data) : null;
+            int? settingLocationNumber = locationSetting?.Data != null ? (int)Convert.ToUInt32(locationSetting.Data) : null;
             int? settingSampleTime = (int?)Driver.GetSetting("Sample Time")?.Data;
             int? settingHoldTime = (int?)Driver.GetSetting("Hold Time")?.Data;
             int? settingInitialDelay = (int?)Driver.GetSetting("Initial Delay")?.Data;
@@ -474,8 +474,8 @@ namespace LORLEDOR.Instrument.Class
             string runningState = deviceStatus.ContainsKey("Running State") ? deviceStatus["Running State"].Data as string : string.Empty;
 
             string driverSerialNumber = deviceStatus.ContainsKey("Serial Number") ? deviceStatus["Serial Number"].Data.ToString() : null;
-            int? driverLocationNumber = deviceStatus.ContainsKey("Location Number") ? (int?)Convert.ToInt32(deviceStatus["Location Number"].Data) : null;
-            int? driverSampleTime = deviceStatus.ContainsKey("Sample Time") ? (int?)Convert.ToInt32(deviceStatus["Sample Time"].Data) : null;
+            int? driverLocationNumber = deviceStatus.ContainsKey("Location Number") ? Convert.ToInt32(deviceStatus["Location Number"].Data) : null;
+            int? driverSampleTime = deviceStatus.ContainsKey("Sample Time") ? Convert.ToInt32(deviceStatus["Sample Time"].Data) : null;
             int? driverHoldTime = deviceStatus.ContainsKey("Hold Time") ? deviceStatus["Hold Time"].Data as int? : null;
             int? driverInitialDelay = deviceStatus.ContainsKey("Initial Delay") ? deviceStatus["Initial Delay"].Data as int? : null;
             GalriNorDeviceStatus.UsersEnabled = deviceStatus.ContainsKey("Users Enabled") ? ((deviceStatus["Users Enabled"].Data is bool) ? (bool)deviceStatus["Users Enabled"].Data : false) : false;
@@ -923,17 +923,17 @@ namespace LORLEDOR.Instrument.Class
                 serialNumber.Data = settings.SerialNumber == null ? 0u : uint.Parse(settings.SerialNumber);
                 productName.Data = settings.ProductName;
                 modelName.Data = settings.ModelName;
-                calibrationDueDate.Data = settings.CalibrationDueDate.HasValue ? (object)settings.CalibrationDueDate.Value : calibrationDueDate.Data;
-                sampleCycle.Data = settings.SampleCycles.HasValue ? (object)(int)settings.SampleCycles.Value : sampleCycle.Data;
+                calibrationDueDate.Data = settings.CalibrationDueDate.HasValue ? settings.CalibrationDueDate.Value : calibrationDueDate.Data;
+                sampleCycle.Data = settings.SampleCycles.HasValue ? (int)settings.SampleCycles.Value : sampleCycle.Data;
                 holdTime.Data = settings.HoldTime.HasValue
-                    ? (object)(int)new TimeSpan(0, 0, (int)settings.HoldTime.Value).TotalSeconds
+                    ? (int)new TimeSpan(0, 0, (int)settings.HoldTime.Value).TotalSeconds
                     : holdTime.Data;
                 // A sample time of zero is never written; the driver's current value is kept.
                 sampleTime.Data = settings.SampleTime.HasValue && settings.SampleTime.Value >= 1
-                    ? (object)(int)new TimeSpan(0, 0, (int)settings.SampleTime.Value).TotalSeconds
+                    ? (int)new TimeSpan(0, 0, (int)settings.SampleTime.Value).TotalSeconds
                     : sampleTime.Data;
                 initialDelay.Data = settings.InitialDelay.HasValue
-                    ? (object)(int)new TimeSpan(0, 0, (int)settings.InitialDelay.Value).TotalSeconds
+                    ? (int)new TimeSpan(0, 0, (int)settings.InitialDelay.Value).TotalSeconds
                     : initialDelay.Data;
                 locationNumber.Data = settings.Location;
 

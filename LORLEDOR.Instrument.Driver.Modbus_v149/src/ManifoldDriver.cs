@@ -80,10 +80,10 @@ namespace LORLEDOR.Instrument.Driver.Modbus_v149
 						DateTimeOffset instrumentTime;
 						if (clock == null || clock.Data == null)
 						{
-							return (DateTimeOffset?)null;
+							return null;
 						}
 						instrumentTime = AccountForFirmwareClockBug((DateTimeOffset)clock.Data, time);
-						if (Math.Abs((instrumentTime - time).TotalSeconds) > (double)driftWindowInSeconds)
+						if (Math.Abs((instrumentTime - time).TotalSeconds) > driftWindowInSeconds)
 						{
 							// Going past the drift window throws inside the retry delegate. If
 							// every attempt fails, the outer catch returns null.
@@ -93,7 +93,7 @@ namespace LORLEDOR.Instrument.Driver.Modbus_v149
 					}
 					catch (ModbusOperationException)
 					{
-						return (DateTimeOffset?)null;
+						return null;
 					}
 				};
 				return (retryExcludedException != null) ? repeater.Try(f, retryExcludedException) : repeater.Try(f);

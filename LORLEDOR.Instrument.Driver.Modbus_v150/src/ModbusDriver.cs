@@ -99,7 +99,7 @@ namespace LORLEDOR.Instrument.Driver.Modbus_v150
             IModbusSetting timestampSetting = RegisterMap.GetSetting("Current Data Timestamp");
             // This is the value held before the read below, so it is not the value used for the
             // sample timestamps.
-            var timestamp = (timestampSetting as ISetting).Data;
+            var timestamp = timestampSetting.Data;
             IModbusSetting sampleTimeSetting = RegisterMap.GetSetting("Current Data Sample Time");
             IModbusSetting locationSetting = RegisterMap.GetSetting("Current Data Location");
             IModbusSetting statusSetting = RegisterMap.GetSetting("Current Data Status");
@@ -115,18 +115,18 @@ namespace LORLEDOR.Instrument.Driver.Modbus_v150
             // The valid-channel bitmaps come from the setting objects themselves. This relies on
             // ModbusRead updating those same objects in place, since the bitmaps are cast here,
             // before the read.
-            var validParticleChannels = (IBitmap)(validParticleChannelsSetting as ISetting).Data;
-            var validAnalogChannels = (IBitmap)(validAnalogChannelsSettings as ISetting).Data;
+            var validParticleChannels = (IBitmap)validParticleChannelsSetting.Data;
+            var validAnalogChannels = (IBitmap)validAnalogChannelsSettings.Data;
 
             var values = ModbusRead(defaults, retryExcludedException);
             // Filtered from defaults rather than values, so each channel's Data is taken from the
             // setting object after the read.
-            var validAnalogChannelSettings = defaults.Where(s => (s as ISetting).Name.StartsWith("Analog Channel")).ToArray();
-            var validParticleChannelSettings = defaults.Where(s => (s as ISetting).Name.StartsWith("Particle Channel")).ToArray();
+            var validAnalogChannelSettings = defaults.Where(s => s.Name.StartsWith("Analog Channel")).ToArray();
+            var validParticleChannelSettings = defaults.Where(s => s.Name.StartsWith("Particle Channel")).ToArray();
             IChannel[] analogChannels = Channels.Where(c => c.ChannelName.StartsWith("Analog Channel")).ToArray();
             IChannel[] particleChannels = Channels.Where(c => c.ChannelName.StartsWith("Particle Channel")).ToArray();
 
-            var ts = (sampleTimeSetting as ISetting).Data;
+            var ts = sampleTimeSetting.Data;
             // Whole seconds, rounded. For example, a 1 minute sample time gives 60. Any value that
             // is not a TimeSpan leaves the sample time null.
             uint? sampleTime = ts is TimeSpan tSpan ? Convert.ToUInt32(tSpan.TotalSeconds) : new uint?();
@@ -140,7 +140,7 @@ namespace LORLEDOR.Instrument.Driver.Modbus_v150
             // next cast then throws.
             locationSetting = locationProp.Value;
             // A location that is not an int becomes null, and the samples then record location 0.
-            var location = (locationSetting as ISetting).Data as int?;
+            var location = locationSetting.Data as int?;
 
             // The loop runs over every option key but adds a sample only for options whose bit is
             // set in the valid-channel bitmap.
@@ -150,7 +150,7 @@ namespace LORLEDOR.Instrument.Driver.Modbus_v150
                 {
                     // This is a substring match, so an option key that appears inside several
                     // channel names picks the first one in the array.
-                    var valueSetting = validParticleChannelSettings.FirstOrDefault(c => (c as ISetting).Name.Contains(option));
+                    var valueSetting = validParticleChannelSettings.FirstOrDefault(c => c.Name.Contains(option));
                     if (valueSetting != null)
                     {
                         var channel = particleChannels.FirstOrDefault(c => c.ChannelName.Contains(option));
@@ -163,11 +163,11 @@ namespace LORLEDOR.Instrument.Driver.Modbus_v150
                                 ChannelNumber = channel.Identifier,
                                 ChannelType = channel.ChannelType,
                                 Location = location == null ? 0 : (int)location,
-                                Data = (valueSetting as ISetting).Data,
-                                DataStatus = (IBitmap)(statusSetting as ISetting).Data,
-                                InAlarm = ChannelIsInAlarm(channel, (valueSetting as ISetting).Data),
+                                Data = valueSetting.Data,
+                                DataStatus = (IBitmap)statusSetting.Data,
+                                InAlarm = ChannelIsInAlarm(channel, valueSetting.Data),
                                 SampleTime = sampleTime,
-                                Timestamp = (DateTimeOffset)((timestampSetting as ISetting).Data),
+                                Timestamp = (DateTimeOffset)timestampSetting.Data,
                             });
                     }
                 }
@@ -178,7 +178,7 @@ namespace LORLEDOR.Instrument.Driver.Modbus_v150
             {
                 if (validAnalogChannels.OptionEnabled(option))
                 {
-                    var valueSetting = validAnalogChannelSettings.FirstOrDefault(c => (c as ISetting).Name.Contains(option));
+                    var valueSetting = validAnalogChannelSettings.FirstOrDefault(c => c.Name.Contains(option));
                     if (valueSetting != null)
                     {
                         var channel = analogChannels.FirstOrDefault(c => c.ChannelName.Contains(option));
@@ -189,11 +189,11 @@ namespace LORLEDOR.Instrument.Driver.Modbus_v150
                                 ChannelNumber = channel.Identifier,
                                 ChannelType = channel.ChannelType,
                                 Location = location == null ? 0 : (int)location,
-                                Data = (valueSetting as ISetting).Data,
-                                DataStatus = (IBitmap)(statusSetting as ISetting).Data,
-                                InAlarm = ChannelIsInAlarm(channel, (valueSetting as ISetting).Data),
+                                Data = valueSetting.Data,
+                                DataStatus = (IBitmap)statusSetting.Data,
+                                InAlarm = ChannelIsInAlarm(channel, valueSetting.Data),
                                 SampleTime = sampleTime,
-                                Timestamp = (DateTimeOffset)((timestampSetting as ISetting).Data),
+                                Timestamp = (DateTimeOffset)timestampSetting.Data,
                             });
                     }
                 }
@@ -230,8 +230,8 @@ namespace LORLEDOR.Instrument.Driver.Modbus_v150
                     case CommandRegister.ShuntCheck:
                     case CommandRegister.ZeroCheck:
                     case CommandRegister.SetClock:
-                        (command301Store as ISetting).Data = (uint)s;
-                        success = Write(command301Store as ISetting, retryExcludedException);
+                        command301Store.Data = (uint)s;
+                        success = Write(command301Store, retryExcludedException);
                         break;
 
                     // A sample report event goes to the base driver, which may need the extra

@@ -1077,7 +1077,7 @@ namespace LORLEDOR.Instrument.Class.DconPoint
 				int subSample = (int)this.settings.SampleTime.Value;
 				// Integer division drops the remainder. SampleTime 10 with SubSamples 3 gives 3 s
 				// steps, so the cycle's sub-samples do not fill the whole sample time.
-				subSample = subSample / (int)this.SubSamples;
+				subSample = subSample / this.SubSamples;
 
 				// Worked example: SampleTime 30 and SubSamples 3 give a 10 s sub-interval. At
 				// subSampleIndex 1, with the last sample 12 s old, this is (10 - (12 - 10)) * 1000
@@ -1407,7 +1407,7 @@ namespace LORLEDOR.Instrument.Class.DconPoint
                 isAlarmTower.Data = true;
             }
 
-			moduleName.Data = this.moduleName == null ? string.Empty : this.moduleName as string;
+			moduleName.Data = this.moduleName == null ? string.Empty : this.moduleName;
 
 			// The model name falls back to the module name only when none was set.
 			if (string.IsNullOrEmpty(this.settings.ModelName))
@@ -1607,7 +1607,7 @@ namespace LORLEDOR.Instrument.Class.DconPoint
 
 			// Device-limit checks apply only to mA inputs with a known range. Only the 0–20 mA
 			// range is handled.
-			if (inputUnits != null && ((object)inputUnits.Data).Equals("mA") && inputMin != null && inputMax != null)
+			if (inputUnits != null && inputUnits.Data.Equals("mA") && inputMin != null && inputMax != null)
 			{
 				DeviceSetting lowLimitStatus = channel.ExtendedChannelSettings.FirstOrDefault(es => es.Name.Equals("LowLimitExceeded"));
 				DeviceSetting highLimitStatus = channel.ExtendedChannelSettings.FirstOrDefault(es => es.Name.Equals("HighLimitExceeded"));
@@ -1791,7 +1791,7 @@ namespace LORLEDOR.Instrument.Class.DconPoint
             // Each group's aggregate becomes one channel record.
             foreach (var sampleGroup in this.subSampleList.SelectMany(sl => sl).GroupBy(sl => new { ChannelNumber = sl.ChannelNumber, ChannelType = sl.ChannelType }).Select(s => new { ChannelNumber = s.Key.ChannelNumber, ChannelType = s.Key.ChannelType, Samples = s.ToArray() }).ToArray())
             {
-                Func<DeviceSetting, bool> lineNumberResult = es => es.Name.Equals("Line Number") && ((object)es.Data).Equals(sampleGroup.ChannelNumber);
+                Func<DeviceSetting, bool> lineNumberResult = es => es.Name.Equals("Line Number") && es.Data.Equals(sampleGroup.ChannelNumber);
 
                 // Channels are found through their Line Number setting. A group with no enabled
                 // channel is dropped, and null is returned when no group matches.
@@ -2245,7 +2245,7 @@ namespace LORLEDOR.Instrument.Class.DconPoint
                                 // Samples are matched to a channel by its Line Number setting, not
                                 // by channel Id, because ReadData rewrites ChannelNumber to the
                                 // line number.
-                                ChannelSettings agg = this.Structure.Channels.FirstOrDefault(c => c.ChannelType == sample.ChannelType && c.ExtendedChannelSettings.Any(es => es.Name == "Line Number" && ((object)es.Data).Equals(sample.ChannelNumber)));
+                                ChannelSettings agg = this.Structure.Channels.FirstOrDefault(c => c.ChannelType == sample.ChannelType && c.ExtendedChannelSettings.Any(es => es.Name == "Line Number" && es.Data.Equals(sample.ChannelNumber)));
 
                                 if (agg != null)
                                 {

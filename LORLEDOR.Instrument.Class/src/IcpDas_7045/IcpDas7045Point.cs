@@ -958,7 +958,7 @@ namespace LORLEDOR.Instrument.Class.IcpDas_7045
             });
 
 
-            savingSettings.Data = (Bitmap)data;
+            savingSettings.Data = data;
 
             return true;
         }

@@ -89,9 +89,9 @@ namespace LORLEDOR.Instrument.Driver.Modbus_v150.Concretes
             // of the shared one.
             var repeater = new Repeater(100, SetClockRetryNumber);
 
-            (command as ISetting).Data = (uint)CommandRegister.SetClock;
+            command.Data = (uint)CommandRegister.SetClock;
 
-            (dataSet as ISetting).Data = time.ToOffset(DateTimeOffset.Now.Offset);
+            dataSet.Data = time.ToOffset(DateTimeOffset.Now.Offset);
 
             try
             {
@@ -101,7 +101,7 @@ namespace LORLEDOR.Instrument.Driver.Modbus_v150.Concretes
                     {
                         // Every attempt writes the same time again. Nothing recomputes it for the
                         // time spent on earlier tries.
-                        Write(dataSet as ISetting, retryExcludedException);
+                        Write(dataSet, retryExcludedException);
                         clock = this.Read("Clock", retryExcludedException);
                         if (clock == null || clock.Data == null)
                             return null;
@@ -143,7 +143,7 @@ namespace LORLEDOR.Instrument.Driver.Modbus_v150.Concretes
             TimeSpan driftTs;
             Int32 retryCount = 0;
 
-            (command as ISetting).Data = (uint)CommandRegister.SetClock;
+            command.Data = (uint)CommandRegister.SetClock;
             // Each pass sends the current time plus ClockCommandDelay, which accounts for the
             // delay before the instrument applies it. Passes repeat until the drift is within
             // DefaultClockWindow or the retries run out.
@@ -153,10 +153,10 @@ namespace LORLEDOR.Instrument.Driver.Modbus_v150.Concretes
                 serverTime = DateTimeOffset.Now;
                 sendTime = serverTime.AddMilliseconds(ClockCommandDelay);
 
-                (s as ISetting).Data = sendTime;
+                s.Data = sendTime;
                 ModbusWrite(s, retryExcludedException);
                 clock = ModbusRead("Clock", retryExcludedException);
-                instrumentTime = AccountForFirmwareClockBug((DateTimeOffset)(clock as ISetting).Data, sendTime);
+                instrumentTime = AccountForFirmwareClockBug((DateTimeOffset)clock.Data, sendTime);
                 driftTs = instrumentTime - sendTime;
 
             } while (Math.Abs(driftTs.TotalSeconds) > DefaultClockWindow && retryCount < SetClockRetryNumber);
