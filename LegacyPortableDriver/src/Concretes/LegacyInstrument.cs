@@ -175,7 +175,7 @@ namespace LegacyPortableDriver.Concretes
                     // Uses value's Kind: a Local or Unspecified time gets the local offset, so it
                     // reads back unchanged through LocalDateTime.
                     // MinValue stands for no contact and is stored as null, which the getter maps back.
-                    Instrument.Structure.Status.LastContact = value == DateTime.MinValue ? (DateTimeOffset?)null : new DateTimeOffset(value);
+                    Instrument.Structure.Status.LastContact = value == DateTime.MinValue ? null : new DateTimeOffset(value);
                 }
 
                 this.NotifyChange(nameof(LastContact));

@@ -314,7 +314,7 @@ namespace QuaveTix.Helpers
                                 GroupName = sampleFromInstrument.group?.Name,
                                 UserName = sampleFromInstrument.user?.username,
                                 SampleTimeSeconds = sampleTime,
-                                IntendedSampleTimeSeconds = sampleTime == intendedSampleTime ? (int?)null : intendedSampleTime,
+                                IntendedSampleTimeSeconds = sampleTime == intendedSampleTime ? null : intendedSampleTime,
                                 FlowFaultStatus = (sampleFromInstrument.flowStatus?.bad == true ? FlowFaultStatus.BadFlow : FlowFaultStatus.None) | (sampleFromInstrument.flowStatus?.no == true ? FlowFaultStatus.NoFlow : FlowFaultStatus.None),
                                 LaserFaultStatus = (sampleFromInstrument.laserStatus?.power == true ? LaserFaultStatus.PowerNotStabilized : LaserFaultStatus.None) | (sampleFromInstrument.laserStatus?.current == true ? LaserFaultStatus.LowCurrent : LaserFaultStatus.None) | (sampleFromInstrument.laserStatus?.supply == true ? LaserFaultStatus.SupplyVoltageNotStabilized : LaserFaultStatus.None) | (sampleFromInstrument.laserStatus?.life == true ? LaserFaultStatus.ShortLaserLifetime : LaserFaultStatus.None),
                                 ServiceFaultStatus = sampleFromInstrument.serviceStatus?.calDue == true ? ServiceFaultStatus.CalibrationDue : ServiceFaultStatus.None,

@@ -125,7 +125,7 @@ namespace QuaveTix.Reports
             ModbusSlaveAddress.Value = viewModel.Settings.DipSwitchSettings.ModbusAddress;
 
             // Ethernet Information
-            if ((int)viewModel.Settings.InstrumentVersion == 0 || viewModel.Settings.InstrumentVersion == InstrumentVersion.SoftwareSettings)
+            if (viewModel.Settings.InstrumentVersion == 0 || viewModel.Settings.InstrumentVersion == InstrumentVersion.SoftwareSettings)
             {
                 EthernetInfoLabel.Value = (string)Application.Current.TryFindResource("Label_Ethernet_Information");
                 MacAddressLabel.Value = (string)Application.Current.TryFindResource("Label_Mac_Address");

@@ -1076,9 +1076,9 @@ namespace QuaveTix.ViewModels
                                 ? $" ({auditLog.CollectionIndexBefore + 1})"
                                 : null),
                         Before = AuditLogger.GetIdentifyingPropertyValue(new AuditLogPropertyChange() { Target = auditLog.Before })
-                                 ?? (auditLog.Before == null ? (string)null : JsonConvert.SerializeObject(auditLog.Before)),
+                                 ?? (auditLog.Before == null ? null : JsonConvert.SerializeObject(auditLog.Before)),
                         After = AuditLogger.GetIdentifyingPropertyValue(new AuditLogPropertyChange() { Target = auditLog.After })
-                                ?? (auditLog.After == null ? (string)null : JsonConvert.SerializeObject(auditLog.After)),
+                                ?? (auditLog.After == null ? null : JsonConvert.SerializeObject(auditLog.After)),
                         IsCollectionModified = auditLog.IsCollectionModified,
                         Username = AuthenticationService.Current.AuthenticatedUsername,
                         CreatedOn = auditLog.CreatedOn,
@@ -1094,7 +1094,7 @@ namespace QuaveTix.ViewModels
                 {
                     // The logger is reset off the UI thread behind a progress overlay. The finally
                     // block always hides the overlay, even if the reset throws.
-                    await Task.Run((Action)(() => AuditLogger.ResetLogger(this, GetDataSnapshot)));
+                    await Task.Run(() => AuditLogger.ResetLogger(this, GetDataSnapshot));
                 }
                 finally
                 {

@@ -141,7 +141,7 @@ namespace QuaveTix.Views.ApexUploadConfig
                 // In that case no result is shown on the panel.
                 if (galriNorInstrument != null)
                 {
-                    await ((IGalriNorInstrumentBase)this.galriNorInstrument).Close(true, true, false);
+                    await this.galriNorInstrument.Close(true, true, false);
                 }
 
                 return false;

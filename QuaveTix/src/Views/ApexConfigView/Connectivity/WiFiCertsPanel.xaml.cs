@@ -73,7 +73,7 @@ namespace QuaveTix.Views.ApexConfigView.Connectivity
                 if (password != null)
                     certificates.Import(rawCertificateData, password, X509KeyStorageFlags.Exportable);
                 else
-                    certificates.Import(rawCertificateData, (string)null, X509KeyStorageFlags.Exportable);
+                    certificates.Import(rawCertificateData, null, X509KeyStorageFlags.Exportable);
 
                 // Key parsing from PEM text only happens when none of the imported certificates
                 // already carries a private key.

@@ -49,7 +49,7 @@ namespace QuaveTix.Views.ApexConfigView.Settings
                 // Any sender other than the Data Table button maps to "Printer Emulation". The two
                 // strings must match the cases in OnDataContextChanged, or the saved choice won't
                 // show on reload.
-                var recordFormat = sender == (object)RadioButtonPrintPanelRecordFormatDataTable ? "Data Table" : "Printer Emulation";
+                var recordFormat = sender == RadioButtonPrintPanelRecordFormatDataTable ? "Data Table" : "Printer Emulation";
                 outputParam.printOptions.networkPrinterRecordFormat = recordFormat;
             }
         }

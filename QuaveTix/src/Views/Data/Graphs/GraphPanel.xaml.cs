@@ -89,17 +89,17 @@ namespace QuaveTix.Views.Data.Graphs
             get => this._selectedGraph;
             set
             {
-                if (object.Equals((object)this._selectedGraph, (object)value))
+                if (object.Equals(this._selectedGraph, value))
                     return;
-                object before1 = (object)this._SelectedGraph;
-                object before2 = (object)this.UnsavedChanges;
-                object before3 = (object)this.SelectedGraph;
+                object before1 = this._SelectedGraph;
+                object before2 = this.UnsavedChanges;
+                object before3 = this.SelectedGraph;
                 this._selectedGraph = value;
-                object after1 = (object)this.SelectedGraph;
+                object after1 = this.SelectedGraph;
                 this.OnPropertyChanged("SelectedGraph", before3, after1);
-                object after2 = (object)this.UnsavedChanges;
+                object after2 = this.UnsavedChanges;
                 this.OnPropertyChanged("UnsavedChanges", before2, after2);
-                object after3 = (object)this._SelectedGraph;
+                object after3 = this._SelectedGraph;
                 this.OnPropertyChanged("_SelectedGraph", before1, after3);
             }
         }
@@ -109,11 +109,11 @@ namespace QuaveTix.Views.Data.Graphs
             get => this._SelectedGraphViewModel;
             private set
             {
-                if (object.Equals((object)this._SelectedGraphViewModel, (object)value))
+                if (object.Equals(this._SelectedGraphViewModel, value))
                     return;
-                object before = (object)this.SelectedGraphViewModel;
+                object before = this.SelectedGraphViewModel;
                 this._SelectedGraphViewModel = value;
-                object after = (object)this.SelectedGraphViewModel;
+                object after = this.SelectedGraphViewModel;
                 this.OnPropertyChanged("SelectedGraphViewModel", before, after);
             }
         }
@@ -125,12 +125,12 @@ namespace QuaveTix.Views.Data.Graphs
             {
                 if (string.Equals(this._CurrentGraphHash, value, StringComparison.Ordinal))
                     return;
-                object before1 = (object)this.CurrentGraphHash;
-                object before2 = (object)this.UnsavedChanges;
+                object before1 = this.CurrentGraphHash;
+                object before2 = this.UnsavedChanges;
                 this._CurrentGraphHash = value;
-                object after1 = (object)this.UnsavedChanges;
+                object after1 = this.UnsavedChanges;
                 this.OnPropertyChanged("UnsavedChanges", before2, after1);
-                object after2 = (object)this.CurrentGraphHash;
+                object after2 = this.CurrentGraphHash;
                 this.OnPropertyChanged("CurrentGraphHash", before1, after2);
             }
         }
@@ -142,12 +142,12 @@ namespace QuaveTix.Views.Data.Graphs
             {
                 if (string.Equals(this._LastSavedGraphHash, value, StringComparison.Ordinal))
                     return;
-                object before1 = (object)this.LastSavedGraphHash;
-                object before2 = (object)this.UnsavedChanges;
+                object before1 = this.LastSavedGraphHash;
+                object before2 = this.UnsavedChanges;
                 this._LastSavedGraphHash = value;
-                object after1 = (object)this.UnsavedChanges;
+                object after1 = this.UnsavedChanges;
                 this.OnPropertyChanged("UnsavedChanges", before2, after1);
-                object after2 = (object)this.LastSavedGraphHash;
+                object after2 = this.LastSavedGraphHash;
                 this.OnPropertyChanged("LastSavedGraphHash", before1, after2);
             }
         }

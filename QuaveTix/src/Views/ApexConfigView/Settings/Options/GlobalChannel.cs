@@ -53,7 +53,7 @@ namespace QuaveTix.Views.ApexConfigView.Settings.Options
                 }
 
                 // checks the new value of the checkbox and ensures that it is allowed
-                bool newValue = (bool)value;
+                bool newValue = value;
                 // Clearing is refused when at most one of the first six channels is on, so the
                 // last enabled one there stays checked; channels past index 5 are not counted, so
                 // clearing them is never blocked by this rule.
