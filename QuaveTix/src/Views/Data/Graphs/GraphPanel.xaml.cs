@@ -91,16 +91,16 @@ namespace QuaveTix.Views.Data.Graphs
             {
                 if (object.Equals(this._selectedGraph, value))
                     return;
-                object before1 = this._SelectedGraph;
-                object before2 = this.UnsavedChanges;
-                object before3 = this.SelectedGraph;
+                object oldPrivateSelectedGraph = this._SelectedGraph;
+                object oldUnsavedChanges = this.UnsavedChanges;
+                object oldSelectedGraph = this.SelectedGraph;
                 this._selectedGraph = value;
-                object after1 = this.SelectedGraph;
-                this.OnPropertyChanged("SelectedGraph", before3, after1);
-                object after2 = this.UnsavedChanges;
-                this.OnPropertyChanged("UnsavedChanges", before2, after2);
-                object after3 = this._SelectedGraph;
-                this.OnPropertyChanged("_SelectedGraph", before1, after3);
+                object newSelectedGraph = this.SelectedGraph;
+                this.OnPropertyChanged("SelectedGraph", oldSelectedGraph, newSelectedGraph);
+                object newUnsavedChanges = this.UnsavedChanges;
+                this.OnPropertyChanged("UnsavedChanges", oldUnsavedChanges, newUnsavedChanges);
+                object newPrivateSelectedGraph = this._SelectedGraph;
+                this.OnPropertyChanged("_SelectedGraph", oldPrivateSelectedGraph, newPrivateSelectedGraph);
             }
         }
         private GraphsViewModel _SelectedGraphViewModel;
@@ -125,13 +125,13 @@ namespace QuaveTix.Views.Data.Graphs
             {
                 if (string.Equals(this._CurrentGraphHash, value, StringComparison.Ordinal))
                     return;
-                object before1 = this.CurrentGraphHash;
-                object before2 = this.UnsavedChanges;
+                object oldCurrentGraphHash = this.CurrentGraphHash;
+                object oldUnsavedChanges = this.UnsavedChanges;
                 this._CurrentGraphHash = value;
-                object after1 = this.UnsavedChanges;
-                this.OnPropertyChanged("UnsavedChanges", before2, after1);
-                object after2 = this.CurrentGraphHash;
-                this.OnPropertyChanged("CurrentGraphHash", before1, after2);
+                object newUnsavedChanges = this.UnsavedChanges;
+                this.OnPropertyChanged("UnsavedChanges", oldUnsavedChanges, newUnsavedChanges);
+                object newCurrentGraphHash = this.CurrentGraphHash;
+                this.OnPropertyChanged("CurrentGraphHash", oldCurrentGraphHash, newCurrentGraphHash);
             }
         }
         private string _LastSavedGraphHash;
@@ -142,13 +142,13 @@ namespace QuaveTix.Views.Data.Graphs
             {
                 if (string.Equals(this._LastSavedGraphHash, value, StringComparison.Ordinal))
                     return;
-                object before1 = this.LastSavedGraphHash;
-                object before2 = this.UnsavedChanges;
+                object oldLastSavedGraphHash = this.LastSavedGraphHash;
+                object oldUnsavedChanges = this.UnsavedChanges;
                 this._LastSavedGraphHash = value;
-                object after1 = this.UnsavedChanges;
-                this.OnPropertyChanged("UnsavedChanges", before2, after1);
-                object after2 = this.LastSavedGraphHash;
-                this.OnPropertyChanged("LastSavedGraphHash", before1, after2);
+                object newUnsavedChanges = this.UnsavedChanges;
+                this.OnPropertyChanged("UnsavedChanges", oldUnsavedChanges, newUnsavedChanges);
+                object newLastSavedGraphHash = this.LastSavedGraphHash;
+                this.OnPropertyChanged("LastSavedGraphHash", oldLastSavedGraphHash, newLastSavedGraphHash);
             }
         }
         /// <summary>
