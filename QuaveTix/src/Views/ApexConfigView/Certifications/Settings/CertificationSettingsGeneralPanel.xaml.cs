@@ -12,7 +12,7 @@ namespace QuaveTix.Views.ApexConfigView.Certifications.Settings
 		/// UpdateControls.
 		/// </summary>
 		public bool HideRoomStatusOptions;
-		private ViewModels.CertificationViewModel ckb;
+		private ViewModels.CertificationViewModel _viewModel;
 
 		public CertificationSettingsGeneralPanel()
 		{
@@ -237,12 +237,12 @@ namespace QuaveTix.Views.ApexConfigView.Certifications.Settings
 
 		public ViewModels.CertificationViewModel viewModel
 		{
-			get { return ckb; }
+			get { return _viewModel; }
 			private set
 			{
-				if (Equals(ckb, value))
+				if (Equals(_viewModel, value))
 					return;
-				ckb = value;
+				_viewModel = value;
 
 				// Every bound property reads through viewModel, so all of them are re-announced
 				// when it changes.
