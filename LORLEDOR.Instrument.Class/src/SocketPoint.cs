@@ -1444,12 +1444,12 @@ namespace LORLEDOR.Instrument.Class
             LORLEDOR.Core.ISetting mRes = TalkToInstrument(() => Driver.Read("Clock"));
             DateTimeOffset clockCheckTimestamp;
             TimeSpan? offset;
-            DateTime temp;
+            DateTime parsedClock;
             // Time is a string, so we have to convert it
             if (mRes != null)
             {
                 // Time is a string, so we have to convert it
-                clockTime = DateTime.TryParse(mRes.Data.ToString(), out temp) ? new DateTimeOffset?((DateTimeOffset)temp) : null;
+                clockTime = DateTime.TryParse(mRes.Data.ToString(), out parsedClock) ? new DateTimeOffset?((DateTimeOffset)parsedClock) : null;
             }
             else
             {
@@ -1611,7 +1611,7 @@ namespace LORLEDOR.Instrument.Class
         /// <returns>The created channel setting</returns>
         protected virtual ChannelSettings GetChannelSettings(IChannel channel)
         {
-            ChannelSettings imp = new ChannelSettings
+            ChannelSettings channelSettings = new ChannelSettings
             {
                 ChannelType = channel.ChannelType.Contains("Analog") ? "Analog" : "Particle",
                 Id = channel.Identifier,
@@ -1621,31 +1621,31 @@ namespace LORLEDOR.Instrument.Class
             if (channel.Settings.ContainsKey("Data Type"))
             {
                 string label = channel.Settings["Data Type"].Data as string;
-                imp.Label = label;
+                channelSettings.Label = label;
             }
             if (channel.Settings.ContainsKey("Data Unit"))
             {
                 string unit = channel.Settings["Data Unit"].Data as string;
-                imp.Units = unit;
+                channelSettings.Units = unit;
             }
             if (channel.Settings.ContainsKey("Channel Enable"))
             {
                 bool enabled = Convert.ToBoolean(channel.Settings["Channel Enable"].Data);
-                imp.Enabled = enabled;
+                channelSettings.Enabled = enabled;
             }
             if (channel.Settings.ContainsKey("Alarm Low Threshold"))
             {
                 // Analog thresholds are stored as float and cast directly; particle thresholds are
                 // counts and converted from unsigned.
                 double threshold = channel.ChannelType.Contains("Analog") ? (float)channel.Settings["Alarm Low Threshold"].Data : (double)Convert.ToUInt32(channel.Settings["Alarm Low Threshold"].Data);
-                imp.ThresholdLow = threshold;
+                channelSettings.ThresholdLow = threshold;
             }
             if (channel.Settings.ContainsKey("Alarm High Threshold"))
             {
                 double threshold = channel.ChannelType.Contains("Analog") ? (float)channel.Settings["Alarm High Threshold"].Data : (double)Convert.ToUInt32(channel.Settings["Alarm High Threshold"].Data);
-                imp.ThresholdHigh = threshold;
+                channelSettings.ThresholdHigh = threshold;
             }
-            return imp;
+            return channelSettings;
         }
 
         /// <summary>

@@ -1795,9 +1795,9 @@ namespace LORLEDOR.Instrument.Class.DconPoint
 
                 // Channels are found through their Line Number setting. A group with no enabled
                 // channel is dropped, and null is returned when no group matches.
-                ChannelSettings agg = this.Structure.Channels.FirstOrDefault(c => c.ChannelType == sampleGroup.ChannelType && c.ExtendedChannelSettings.Any(lineNumberResult) && c.Enabled);
+                ChannelSettings channelSettings = this.Structure.Channels.FirstOrDefault(c => c.ChannelType == sampleGroup.ChannelType && c.ExtendedChannelSettings.Any(lineNumberResult) && c.Enabled);
 
-                if (agg != null)
+                if (channelSettings != null)
                 {
                     if (deviceRecord == null)
                     {
@@ -1809,10 +1809,10 @@ namespace LORLEDOR.Instrument.Class.DconPoint
                     }
 
                     //Process the value since it exists(null/-1 check).
-                    double sampleValue = this.CalculateSampleValue(agg.Id, sampleGroup.ChannelType, sampleGroup.Samples);
+                    double sampleValue = this.CalculateSampleValue(channelSettings.Id, sampleGroup.ChannelType, sampleGroup.Samples);
 
                     //Check for faults
-                    List<string> faults = this.ProcessAlarms(agg.Id, sampleGroup.ChannelType, sampleValue, false);
+                    List<string> faults = this.ProcessAlarms(channelSettings.Id, sampleGroup.ChannelType, sampleValue, false);
 
                     //Send Sample
                     if (deviceRecord.TimeStamp == null)
@@ -1825,12 +1825,12 @@ namespace LORLEDOR.Instrument.Class.DconPoint
 
                     ChannelRecord channelRecord = new ChannelRecord()
                     {
-                        Id = agg.Id,
+                        Id = channelSettings.Id,
                         ChannelType = sampleGroup.ChannelType,
                         AlarmStatus = faults.Any().ToString(),
                         Value = sampleValue.ToString(),
-                        Settings = agg,
-                        Label = agg.Label,
+                        Settings = channelSettings,
+                        Label = channelSettings.Label,
                         FaultList = faults
                     };
 
@@ -2245,15 +2245,15 @@ namespace LORLEDOR.Instrument.Class.DconPoint
                                 // Samples are matched to a channel by its Line Number setting, not
                                 // by channel Id, because ReadData rewrites ChannelNumber to the
                                 // line number.
-                                ChannelSettings agg = this.Structure.Channels.FirstOrDefault(c => c.ChannelType == sample.ChannelType && c.ExtendedChannelSettings.Any(es => es.Name == "Line Number" && es.Data.Equals(sample.ChannelNumber)));
+                                ChannelSettings channelSettings = this.Structure.Channels.FirstOrDefault(c => c.ChannelType == sample.ChannelType && c.ExtendedChannelSettings.Any(es => es.Name == "Line Number" && es.Data.Equals(sample.ChannelNumber)));
 
-                                if (agg != null)
+                                if (channelSettings != null)
                                 {
                                     //Process the value since it exists(null/-1 check).
-                                    double sampleValue = this.CalculateSampleValue(agg.Id, sample.ChannelType, new ISample[] {sample});
+                                    double sampleValue = this.CalculateSampleValue(channelSettings.Id, sample.ChannelType, new ISample[] {sample});
 
                                     //Check for faults
-                                    this.ProcessAlarms(agg.Id, sample.ChannelType, sampleValue, true);
+                                    this.ProcessAlarms(channelSettings.Id, sample.ChannelType, sampleValue, true);
                                 }
                             }
                         }
