@@ -502,14 +502,14 @@ namespace LORLEDOR.Communication.Modbus
             frame[7] = function;
 
             // starting address
-            var tmp = BitConverter.GetBytes(IPAddress.HostToNetworkOrder((Int16)startAddress));
-            frame[8] = tmp[0];
-            frame[9] = tmp[1];
+            var startAddressBytes = BitConverter.GetBytes(IPAddress.HostToNetworkOrder((Int16)startAddress));
+            frame[8] = startAddressBytes[0];
+            frame[9] = startAddressBytes[1];
 
             // quantity
-            var tmp1 = BitConverter.GetBytes(IPAddress.HostToNetworkOrder((Int16)length));
-            frame[10] = tmp1[0];
-            frame[11] = tmp1[1];
+            var quantityBytes = BitConverter.GetBytes(IPAddress.HostToNetworkOrder((Int16)length));
+            frame[10] = quantityBytes[0];
+            frame[11] = quantityBytes[1];
 
             return frame;
         }

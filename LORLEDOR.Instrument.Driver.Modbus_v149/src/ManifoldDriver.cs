@@ -140,16 +140,16 @@ namespace LORLEDOR.Instrument.Driver.Modbus_v149
 		protected virtual DateTimeOffset AccountForFirmwareClockBug(DateTimeOffset instrumentTime, DateTimeOffset timeSent)
 		{
 			ISetting setting = GetSetting("Firmware Version");
-			if (setting == null || !int.TryParse(setting.Data.ToString(), out var result))
+			if (setting == null || !int.TryParse(setting.Data.ToString(), out var firmwareVersion))
 			{
 				return instrumentTime;
 			}
 			// Firmware at version 102 or below reports a date one month ahead. The length of the
 			// sent month is subtracted. Example: with a time sent in April, 30 days are removed.
-			if (result <= 102)
+			if (firmwareVersion <= 102)
 			{
-				int num = DateTime.DaysInMonth(timeSent.Year, timeSent.Month);
-				DateTimeOffset dateTimeOffset = instrumentTime.AddDays(num * -1);
+				int daysInSentMonth = DateTime.DaysInMonth(timeSent.Year, timeSent.Month);
+				DateTimeOffset dateTimeOffset = instrumentTime.AddDays(daysInSentMonth * -1);
 				// Rebuilding from DateTime gives the value the local machine offset.
 				instrumentTime = new DateTimeOffset(dateTimeOffset.DateTime);
 			}

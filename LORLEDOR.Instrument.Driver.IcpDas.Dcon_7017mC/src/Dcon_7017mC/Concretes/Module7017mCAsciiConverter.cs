@@ -107,18 +107,18 @@ namespace LORLEDOR.Instrument.Driver.IcpDas.Dcon_7017mC.Concretes
                 object value = null;
                 if (dSetting.DataType.Equals(typeof(IBitmap)) || dSetting.DataType.Equals(typeof(INibble)) || dSetting.DataType.Equals(typeof(int)))
                 {
-                    int temp = 0;
+                    int parsedValue = 0;
                     if (dSetting.Name.Equals("Communication Protocol"))
                     {
-                        temp = Convert.ToSByte(data, 2);
+                        parsedValue = Convert.ToSByte(data, 2);
                     }
                     else
                     {
                         // NumOfChannels doubles as the number base here, so these values are
                         // parsed as hexadecimal.
-                        temp = Convert.ToInt16(data, NumOfChannels);
+                        parsedValue = Convert.ToInt16(data, NumOfChannels);
                     }
-                    value = temp;
+                    value = parsedValue;
                 }
                 else if (dSetting.DataType.Equals(typeof(uint)))
                 {
