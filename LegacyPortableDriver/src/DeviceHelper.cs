@@ -363,14 +363,14 @@ namespace LegacyPortableDriver
     {
       // StatusList is copied into a new list, so changes to the source list after cloning do not
       // show up in the clone.
-      var status2 = new DeviceStatus
+      var clone = new DeviceStatus
       {
         Buffering = status.Buffering, Communicating = status.Communicating, Initialized = status.Initialized,
         LastContact = status.LastContact, NewData = status.NewData, Running = status.Running,
         Sampling = status.Sampling, StatusList = new List<KeyValuePair<string, bool>>(status.StatusList)
       };
 
-      return status2;
+      return clone;
     }
 
     /// <summary>

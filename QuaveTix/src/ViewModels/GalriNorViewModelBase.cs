@@ -843,27 +843,27 @@ namespace QuaveTix.ViewModels
 
             // The 2.00 and 2.30 output types keep print columns in different places, so each is
             // cleaned up on its own. Other output types only lose their CSV columns.
-            if (Settings.outputParam is BrivaTia.v200.Concretes.InstrumentSettingsOutputParam settings2)
+            if (Settings.outputParam is BrivaTia.v200.Concretes.InstrumentSettingsOutputParam v200OutputParam)
             {
-                var prop = settings2.printOptions.printDataTags?.FirstOrDefault(pdt => pdt.name == dataTag.Name);
+                var prop = v200OutputParam.printOptions.printDataTags?.FirstOrDefault(pdt => pdt.name == dataTag.Name);
                 if (prop != null)
                 {
-                    settings2.printOptions.printDataTags.Remove(prop);
+                    v200OutputParam.printOptions.printDataTags.Remove(prop);
                 }
             }
-            else if (Settings.outputParam is BrivaTia.v230.Concretes.InstrumentSettingsOutputParam settings3)
+            else if (Settings.outputParam is BrivaTia.v230.Concretes.InstrumentSettingsOutputParam v230OutputParam)
             {
-                var prop = settings3.printOptions.columnFormat?.FirstOrDefault(c => c.type == "dataTag" && c.fieldName == dataTag.Name); 
+                var prop = v230OutputParam.printOptions.columnFormat?.FirstOrDefault(c => c.type == "dataTag" && c.fieldName == dataTag.Name); 
                 if (prop != null)
                 {
-                    settings3.printOptions.columnFormat.Remove(prop);
+                    v230OutputParam.printOptions.columnFormat.Remove(prop);
                 }
                 
                 // Remove the nested columns from the pdf format options as well.
-                foreach (var csvField in settings3.pdfFormatOptions.columnFormat.Where(
+                foreach (var csvField in v230OutputParam.pdfFormatOptions.columnFormat.Where(
                                              csvField => csvField.type == "dataTag" && csvField.fieldName == dataTag.Name).ToList())
                 {
-                    settings3.pdfFormatOptions.columnFormat.Remove(csvField);
+                    v230OutputParam.pdfFormatOptions.columnFormat.Remove(csvField);
                 }
             }
             return true;
