@@ -666,12 +666,10 @@ namespace QuaveTix.Views.Data.DataTable {
                         }
                         break;
                     case string s:
-                        var sdt = s;
-
                         // Timestamp cells arrive as strings and are parsed with the current
                         // culture. Once parsed, Excel receives a real date value with the export
                         // date format; unparseable text is written unchanged.
-                        if ((isTimestampColumn || isStartTimeColumn) && DateTime.TryParse(sdt, out DateTime parsedDateTime)) {
+                        if ((isTimestampColumn || isStartTimeColumn) && DateTime.TryParse(s, out DateTime parsedDateTime)) {
                             args.Value = parsedDateTime;
                             args.Style.CellFormat.NumberFormat = TypedSpreadStreamExportRenderer.ExportDateFormat;
                         }
