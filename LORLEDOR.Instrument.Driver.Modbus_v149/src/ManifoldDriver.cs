@@ -65,7 +65,7 @@ namespace LORLEDOR.Instrument.Driver.Modbus_v149
 			Repeater repeater = new Repeater(100, SetClockRetryNumber);
 			// Command 13 is staged before the Data Set write so the device treats the written
 			// value as the clock.
-			settingCommandRegister.Data = 13u;
+			settingCommandRegister.Data = (uint)CommandRegister.SetClock;
 			// The target time is converted to the local offset, matching how the DateTimeOffset
 			// byte conversion encodes local time.
 			settingDataSet.Data = time.ToOffset(DateTimeOffset.Now.Offset);
@@ -109,7 +109,7 @@ namespace LORLEDOR.Instrument.Driver.Modbus_v149
 			IModbusSetting settingDataSet = RegisterMap.GetSetting("Data Set");
 			IModbusSetting settingClock = RegisterMap.GetSetting("Clock");
 			IModbusSetting settingCommandRegister = RegisterMap.GetSetting("Command Register");
-			settingCommandRegister.Data = 13u;
+			settingCommandRegister.Data = (uint)CommandRegister.SetClock;
 			int attempts = 0;
 			TimeSpan timeSpan;
 			DateTimeOffset dateTimeOffset;
