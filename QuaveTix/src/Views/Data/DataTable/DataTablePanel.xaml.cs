@@ -82,8 +82,6 @@ namespace QuaveTix.Views.Data.DataTable
             if (!IsFirstDataTableLoadCompleted)
             {
                 IsFirstDataTableLoadCompleted = true;
-                RefreshLoadedDataTable();
-                return;
             }
 
             RefreshLoadedDataTable();

@@ -194,8 +194,6 @@ namespace QuaveTix.Views.Data.Graphs
             if (!this.IsFirstGraphLoadCompleted)
             {
                 this.IsFirstGraphLoadCompleted = true;
-                await this.RefreshLoadedGraph();
-                return;
             }
 
             await this.RefreshLoadedGraph();
