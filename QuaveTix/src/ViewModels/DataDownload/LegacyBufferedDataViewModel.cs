@@ -193,6 +193,8 @@ namespace QuaveTix.ViewModels.DataDownload
             if (TotalRecords < 1)
             {
                 DataDownloadProgress = 100;
+                lock (BufferingLock)
+                    IsDownloading = false;
                 return true;
             }
 
@@ -211,6 +213,8 @@ namespace QuaveTix.ViewModels.DataDownload
             if (cancellationToken.IsCancellationRequested)
             {
                 DataRecords.Clear();
+                lock (BufferingLock)
+                    IsDownloading = false;
                 return false;
             }
 
