@@ -238,19 +238,19 @@ namespace QuaveTix.Views.Data.DataTable
                 {
                     tagsForDataFilters.Add(new ColumnSelectionItem()
                     {
-                        DisplayName = (string) TryFindResource("Data_Table_Tag"),
+                        DisplayName = Dispatcher.Invoke(() => (string) TryFindResource("Data_Table_Tag")),
                         SystemName = "Tag"
                     });
                     tagsForColumnSelection.Add(new ColumnSelectionItem()
                     {
-                        DisplayName = (string) TryFindResource("Data_Table_Tag"),
+                        DisplayName = Dispatcher.Invoke(() => (string) TryFindResource("Data_Table_Tag")),
                         SystemName = nameof(DataTableColumnSelection.DataTag)
                     });
                 }
 
                 // The tag names come from the sibling ViewDataTableControl, so this control must
-                // sit inside a DataTablePanel.
-                foreach (var distinctDataTagName in this.ParentOfType<DataTablePanel>().ViewDataTableControl.DistinctDataTagNames)
+                // sit inside a DataTablePanel. The visual tree is walked on the UI thread.
+                foreach (var distinctDataTagName in Dispatcher.Invoke(() => this.ParentOfType<DataTablePanel>().ViewDataTableControl.DistinctDataTagNames))
                 {
                     tagsForDataFilters.Add(new ColumnSelectionItem(distinctDataTagName));
                     // Column names use the form "DataTag:<name>" with commas removed, because
