@@ -75,7 +75,6 @@ namespace LORLEDOR.Instrument.Driver
         public IDriver FindCompatibleDriver(ICommunicationConnection connection, IInstrument instrument, int instrumentAddress)
         {
             // Variables
-            object compatibleLock = new object();
             // Create matching Objects
             List<KeyValuePair<CompatibilityMatch, IDriver>> matchingObjects = new List<KeyValuePair<CompatibilityMatch, IDriver>>();
             // A "DataCollector Driver" setting names a driver class to use without probing; a null
@@ -109,24 +108,24 @@ namespace LORLEDOR.Instrument.Driver
                     driverObject.LoadDriver(connection, instrumentAddress);
                     // The lock is taken before enqueueing so the pulse from the queued check
                     // cannot arrive before Monitor.Wait starts listening; Wait releases the lock
-                    // while blocked.
+                    // while blocked. Each candidate has its own lock, so a check that ends after
+                    // its wait timed out cannot wake the next candidate's wait.
+                    object compatibleLock = new object();
                     lock (compatibleLock)
                     {
                         // Wait budget grows with the instruments on the connection: with 3
                         // instruments it is (3 + 2) * 2000 = 10000 ms, used both for the queue
                         // item and the wait below.
                         int timeOut = (connection.Instruments.Count + 2) * 2000;
+                        // Set by the queued check and read only when its pulse ends the wait, so a
+                        // late check never touches matchingObjects.
+                        CompatibilityMatch driverCompatability = CompatibilityMatch.None;
                         QueueItem finder = new QueueItem(() =>
                         {
                             try
                             {
-                                CompatibilityMatch driverCompatability = driverObject.GetDriverCompatibility(
+                                driverCompatability = driverObject.GetDriverCompatibility(
                                     typeof(ModbusCommunicationException));
-                                if (driverCompatability != CompatibilityMatch.None)
-                                {
-                                    matchingObjects.Add(new KeyValuePair<CompatibilityMatch, IDriver>(
-                                        driverCompatability, driverObject));
-                                }
                             }
                             catch (Exception) { }
                             finally
@@ -142,7 +141,8 @@ namespace LORLEDOR.Instrument.Driver
                         // Queue the compatibility check in the communication queue
                         connection.LowPriorityEnQueue(finder);
                         // Wait for the queued call to do it's job
-                        Monitor.Wait(compatibleLock, timeOut);
+                        if (Monitor.Wait(compatibleLock, timeOut) && driverCompatability != CompatibilityMatch.None)
+                            matchingObjects.Add(new KeyValuePair<CompatibilityMatch, IDriver>(driverCompatability, driverObject));
                     }
                 }
                 catch (Exception) { }
