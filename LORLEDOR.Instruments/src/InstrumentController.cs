@@ -180,7 +180,10 @@ namespace LORLEDOR.Instruments
                 // InitializeInstrument rethrows InvalidLocationException. The point has already
                 // been added to the connection but not yet to Instruments.
                 instumentPoint = this.InitializeInstrument(instumentPoint);
-                this.Instruments.Add(instumentPoint);
+                lock (this.listLock)
+                {
+                    this.Instruments.Add(instumentPoint);
+                }
                 return instumentPoint;
             }
         }
@@ -447,8 +450,11 @@ namespace LORLEDOR.Instruments
                 // remove points
                 cacheConnection.GetInstruments().ToList().ForEach(i =>
                 {
-                    this.Instruments.Remove(i);
-                    i.Dispose();
+                    lock (this.listLock)
+                    {
+                        this.Instruments.Remove(i);
+                        i.Dispose();
+                    }
                 });
 
                 this.Connections.Remove(cacheConnection);
@@ -486,7 +492,10 @@ namespace LORLEDOR.Instruments
                     // InitializeConnection below then loads a real driver and replaces the point.
                     IInstrumentPoint newInstrumentPoint = this.GetInstrumentPoint(instrument, null);
 
-                    this.Instruments.Add(newInstrumentPoint);
+                    lock (this.listLock)
+                    {
+                        this.Instruments.Add(newInstrumentPoint);
+                    }
                     newConnectionPoint.AddInstrument(newInstrumentPoint);
                     newInstrumentPoint.OnNewSample += this.OnNewSampleData;
                     newInstrumentPoint.OnNewMessage += this.OnNewMessage;
