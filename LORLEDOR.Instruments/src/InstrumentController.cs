@@ -175,6 +175,8 @@ namespace LORLEDOR.Instruments
                 if (cacheInstrument == null)
                     return null;
                 var instumentPoint = this.LoadInstrument(cacheInstrument, connection.Connection);
+                if (instumentPoint == null)
+                    return null;
                 connection.AddInstrument(instumentPoint);
 
                 // InitializeInstrument rethrows InvalidLocationException. The point has already
@@ -491,6 +493,8 @@ namespace LORLEDOR.Instruments
                     // Uses the overload without a connection id and with a null driver.
                     // InitializeConnection below then loads a real driver and replaces the point.
                     IInstrumentPoint newInstrumentPoint = this.GetInstrumentPoint(instrument, null);
+                    if (newInstrumentPoint == null)
+                        continue;
 
                     lock (this.listLock)
                     {
@@ -738,6 +742,8 @@ namespace LORLEDOR.Instruments
                             // Points are loaded without a driver at startup. Drivers are attached
                             // later by InitializeInstruments.
                             var instrumentPoint = this.GetInstrumentPoint(instrument, cacheConnection.Id, null);
+                            if (instrumentPoint == null)
+                                continue;
 
                             this.Instruments.Add(instrumentPoint);
                             connection.AddInstrument(instrumentPoint);

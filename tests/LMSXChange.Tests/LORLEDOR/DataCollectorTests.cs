@@ -22,6 +22,7 @@ namespace LMSXChange.Tests.Lorledor
     public class DataCollectorTests : IDisposable
     {
         private readonly MockConfigurationProvider configuration = new MockConfigurationProvider();
+        private readonly MemorySettingCacheFactory settings = new MemorySettingCacheFactory();
         private ModbusTcpDevice device;
         private InstrumentController controller;
 
@@ -40,7 +41,7 @@ namespace LMSXChange.Tests.Lorledor
             device.Set("Model Name", model);
             device.Set("Serial Number", 4711u);
 
-            controller = new InstrumentController(configuration, new MockLogger(), new MemorySettingCacheFactory(), new MockDataCacheFactory());
+            controller = new InstrumentController(configuration, new MockLogger(), settings, new MockDataCacheFactory());
             var connection = controller.AddConnection("Line 1", ConnectionTypes.ModbusTCP, new Dictionary<string, string>
             {
                 ["IPAddress"] = "127.0.0.1",
@@ -81,10 +82,15 @@ namespace LMSXChange.Tests.Lorledor
         public void APointBelowTheConfiguredLevelIsRefused()
         {
             // A Remote is a Full match for ModbusPoint and GenericPoint, below Exact: no point is
-            // made, and AddInstrument returns null instead of failing.
+            // made, and AddInstrument returns null instead of failing. The instrument stays stored,
+            // and the next start leaves it out instead of failing.
             configuration["LORLEDOR.Instrument.Class.PointManager.CompatibilityLevel"] = CompatibilityMatch.Exact.ToString();
 
             Assert.Null(AddInstrument(149, "APC", "REMOTE 5104"));
+            Assert.Empty(controller.Instruments);
+            Assert.Single(settings.Instruments);
+            using (var restarted = new InstrumentController(configuration, new MockLogger(), settings, new MockDataCacheFactory()))
+                Assert.Empty(restarted.Instruments);
         }
     }
 
