@@ -175,12 +175,17 @@ namespace LORLEDOR.Instruments
                 if (cacheInstrument == null)
                     return null;
                 var instumentPoint = this.LoadInstrument(cacheInstrument, connection.Connection);
+                if (instumentPoint == null)
+                    return null;
                 connection.AddInstrument(instumentPoint);
 
                 // InitializeInstrument rethrows InvalidLocationException. The point has already
                 // been added to the connection but not yet to Instruments.
                 instumentPoint = this.InitializeInstrument(instumentPoint);
-                this.Instruments.Add(instumentPoint);
+                lock (this.listLock)
+                {
+                    this.Instruments.Add(instumentPoint);
+                }
                 return instumentPoint;
             }
         }
@@ -447,8 +452,11 @@ namespace LORLEDOR.Instruments
                 // remove points
                 cacheConnection.GetInstruments().ToList().ForEach(i =>
                 {
-                    this.Instruments.Remove(i);
-                    i.Dispose();
+                    lock (this.listLock)
+                    {
+                        this.Instruments.Remove(i);
+                        i.Dispose();
+                    }
                 });
 
                 this.Connections.Remove(cacheConnection);
@@ -485,8 +493,13 @@ namespace LORLEDOR.Instruments
                     // Uses the overload without a connection id and with a null driver.
                     // InitializeConnection below then loads a real driver and replaces the point.
                     IInstrumentPoint newInstrumentPoint = this.GetInstrumentPoint(instrument, null);
+                    if (newInstrumentPoint == null)
+                        continue;
 
-                    this.Instruments.Add(newInstrumentPoint);
+                    lock (this.listLock)
+                    {
+                        this.Instruments.Add(newInstrumentPoint);
+                    }
                     newConnectionPoint.AddInstrument(newInstrumentPoint);
                     newInstrumentPoint.OnNewSample += this.OnNewSampleData;
                     newInstrumentPoint.OnNewMessage += this.OnNewMessage;
@@ -729,6 +742,8 @@ namespace LORLEDOR.Instruments
                             // Points are loaded without a driver at startup. Drivers are attached
                             // later by InitializeInstruments.
                             var instrumentPoint = this.GetInstrumentPoint(instrument, cacheConnection.Id, null);
+                            if (instrumentPoint == null)
+                                continue;
 
                             this.Instruments.Add(instrumentPoint);
                             connection.AddInstrument(instrumentPoint);
