@@ -79,7 +79,7 @@ namespace LORLEDOR.Instrument.Class.Concretes
 		protected CancellationTokenSource dataBufferCancellationToken = new CancellationTokenSource();
 		protected ConcurrentQueue<KeyValuePair<DateTimeOffset?, DateTimeOffset?>> bufferQueue = new ConcurrentQueue<KeyValuePair<DateTimeOffset?, DateTimeOffset?>>();
         private IList<string> supportedModules = new List<string>() { "7017mC16" };
-        private DateTimeOffset defaultInitialDateTimeOffset = new DateTimeOffset(DateTime.MinValue);
+        private DateTimeOffset defaultInitialDateTimeOffset = new DateTimeOffset(DateTime.MinValue, TimeSpan.Zero);
 
         #endregion Fields
 
@@ -993,13 +993,13 @@ namespace LORLEDOR.Instrument.Class.Concretes
                                             this.BufferRecord = record;
                                             record = null;
                                         } while (commFailureCount < commFailureThreshold && allTries && !dataBufferCancellationToken.IsCancellationRequested);
-
-                                        // The finished range is dequeued here. The pair taken at
-                                        // the top was obtained with TryDequeue, so this removes
-                                        // the next queued entry.
-                                        bufferQueue.TryDequeue(out pair);
                                     }
                                 }
+
+                                // The range is left here, finished or with its buffer indexes not
+                                // to be had. The pair taken at the top was obtained with
+                                // TryDequeue, so this removes the next queued entry.
+                                bufferQueue.TryDequeue(out pair);
                             }
 
                             // On cancellation the Buffering flag is cleared and the change is

@@ -55,5 +55,31 @@ namespace LMSXChange.Tests.Dcon
                 Assert.DoesNotContain("$01LRFFFFFFFF", module.Received);
             }
         }
+
+        [Fact]
+        public void IcpDas7017mCPoint_LeavesARangeQueuedWhileItHasNoDriver()
+        {
+            var module = new DconModuleState(1, "7017mC16", 16) { BufferCommand = 1, OverwriteMode = 1 };
+            var id = Guid.NewGuid();
+
+            using (var server = new DconModuleServer(module))
+            using (var connection = DconDriverTests.Connect(server))
+            using (var point = new IcpDas7017mCPoint())
+            {
+                var driver = new Dcon7017mCDriver();
+                driver.LoadDriver(connection, 1);
+                point.Load(id, Guid.Empty, driver, new MemorySettingCacheFactory { Instruments = { new Instrument { Id = id } } }, null, new MockLogger(), new MockConfigurationProvider());
+                point.ChangeSettings(new Dictionary<string, string> { { "Analog Channel 1 Line Number", "3" } });
+                Assert.True(point.Initialize());
+
+                // As TalkToInstrument leaves the point once the module has stopped answering.
+                point.Driver = null;
+                Assert.True(point.StartFullCacheDownload());
+                Thread.Sleep(1000);
+
+                // The worker has gone back to waiting on an empty queue.
+                Assert.False(point.Structure.Status.Buffering);
+            }
+        }
     }
 }

@@ -7,6 +7,7 @@ using LegacyPortableDriver.Concretes;
 using DataCollectorExample;
 using LORLEDOR.Cache.Instrument.Setting;
 using LORLEDOR.DataStructures;
+using LORLEDOR.Instrument.Class.Concretes;
 using LORLEDOR.Instrument.Class.IcpDas_7017;
 using LORLEDOR.Instrument.Class.IcpDas_7067;
 using LORLEDOR.Instrument.Driver.IcpDas.Dcon_7017;
@@ -52,6 +53,25 @@ namespace LMSXChange.Tests.Dcon
                 var channel = (ChannelRecord)record.Channels.Single();
                 Assert.Equal(12.5, double.Parse(channel.Value));
                 Assert.Contains(module.Received, c => c == "#01");
+            }
+        }
+
+        [Fact]
+        public void IcpDas7017mCPoint_IsCreatedWhereTheLocalZoneIsEastOfUtc()
+        {
+            var zone = Environment.GetEnvironmentVariable("TZ");
+            Environment.SetEnvironmentVariable("TZ", "Asia/Tokyo");
+            TimeZoneInfo.ClearCachedData();
+            try
+            {
+                Assert.Equal(TimeSpan.FromHours(9), TimeZoneInfo.Local.BaseUtcOffset);
+
+                new IcpDas7017mCPoint().Dispose();
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TZ", zone);
+                TimeZoneInfo.ClearCachedData();
             }
         }
     }
