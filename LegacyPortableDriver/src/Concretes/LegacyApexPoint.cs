@@ -437,8 +437,12 @@ namespace LegacyPortableDriver.Concretes
             foreach (var update in updateSettings)
             {
                 // Copies the data onto the driver's own setting objects before writing, so the
-                // batches below send the new values.
-                update.DriverSetting.Data = update.DeviceSetting.Data;
+                // batches below send the new values. A given setting with no driver setting of its
+                // name is not written and makes the result false.
+                if (update.DriverSetting == null)
+                    result = false;
+                else
+                    update.DriverSetting.Data = update.DeviceSetting.Data;
             }
 
             //The number of processed location name settings.
@@ -452,7 +456,7 @@ namespace LegacyPortableDriver.Concretes
                 {
                     // Reads processed inside the awaited lambda, so the offset moves by ten only
                     // after the previous batch has finished writing.
-                    var lns = updateSettings.Select(ln => ln.DriverSetting).Skip(processed).Take(10);
+                    var lns = updateSettings.Select(ln => ln.DriverSetting).Where(ln => ln != null).Skip(processed).Take(10);
                     
                     if (!lns.Any())
                     {

@@ -49,9 +49,9 @@ namespace LegacyPortableDriver.Concretes
                 var regEx = new Regex("(?i)APEXR[0-9]+P(?-i)");
 
                 // ModelName is upper-cased here, so the Contains checks below are
-                // case-insensitive; a missing structure or settings falls back to the empty string
-                // and the default icon.
-                var model = Structure?.Settings?.ModelName.ToUpperInvariant() ?? "";
+                // case-insensitive; a missing structure, settings or model name falls back to the
+                // empty string and the default icon.
+                var model = Structure?.Settings?.ModelName?.ToUpperInvariant() ?? "";
 
                 // Order matters: the APEXR-digits-P pattern must be tested before the plain
                 // "APEXR" check, or those models would get the generic APEXR icon.
@@ -362,7 +362,8 @@ namespace LegacyPortableDriver.Concretes
                                    .Where(s => s.Key.StartsWith("Location Name "));
 
             // Left join of the supplied locations to driver settings by name; a location with no
-            // matching driver key gives a null DriverSetting.
+            // matching driver key gives a null DriverSetting, is not written and makes the result
+            // false.
             var updateSettings = locations
                                  .ToArray()
                                  .GroupJoin(locationSettings,
@@ -392,7 +393,10 @@ namespace LegacyPortableDriver.Concretes
             // below.
             foreach(var ds in updateSettings)
             {
-                ds.DriverSetting.Data = ds.DeviceSetting.Data;
+                if(ds.DriverSetting == null)
+                    result = false;
+                else
+                    ds.DriverSetting.Data = ds.DeviceSetting.Data;
             }
 
             var processed = 0;
@@ -400,7 +404,7 @@ namespace LegacyPortableDriver.Concretes
             {
                 await Task.Run(() =>
                                {
-                                   var useSettings = updateSettings.Select(ln => ln.DriverSetting).Skip(processed).Take(10);
+                                   var useSettings = updateSettings.Select(ln => ln.DriverSetting).Where(ln => ln != null).Skip(processed).Take(10);
 
                                    if(!useSettings.Any())
                                        return;
