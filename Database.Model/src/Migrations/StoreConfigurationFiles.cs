@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Infrastructure;
@@ -15,6 +16,11 @@ namespace Database.Model.Migrations
     [Migration("20191008183623_StoreConfigurationFiles")]
     public class StoreConfigurationFiles : Migration
     {
+        /// <summary>
+        /// The .lscx files read in by Up, to be deleted once their rows are committed.
+        /// </summary>
+        public static List<string> ImportedFiles { get; } = new List<string>();
+
         /// <summary>
         /// Schema steps are queued before the file import, so the table and its indexes are still
         /// created when the folder can't be read or holds no files.
@@ -88,10 +94,10 @@ namespace Database.Model.Migrations
                     migrationBuilder.InsertData("ConfigurationFiles",
                         new[] { "ConfigurationFileId", "Name", "Type", "CreatedByUsername", "CreatedOn", "ModifiedByUsername", "ModifiedOn", "GeneratedFrom", "FileContent" },
                         new object[] { Id++, Path.GetFileNameWithoutExtension(FullPath), "GalriNor", null, DateTime.UtcNow, null, DateTime.UtcNow, "XChange", File.ReadAllBytes(FullPath) });
-                    // Runs only when the read and the InsertData call did not throw. If the delete
-                    // itself fails, the row is still queued and the file stays, so running the
-                    // import again over that folder would add the same content a second time.
-                    File.Delete(FullPath); //Delete old file that has been successfully read in.
+                    // Runs only when the read and the InsertData call did not throw. The row is
+                    // only queued here, so the file is deleted by the caller once Migrate has
+                    // committed it; building the operations alone (a script) deletes nothing.
+                    ImportedFiles.Add(FullPath); //Old file that has been successfully read in, deleted once stored.
                 }
                 catch { } // If there is an issue it is ignored.
             }

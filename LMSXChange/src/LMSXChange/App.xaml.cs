@@ -3,6 +3,7 @@ using QuaveTix.Helpers;
 using QuaveTix.Logging;
 using QuaveTix.Views.ApexConfigManager;
 using Database.Model;
+using Database.Model.Migrations;
 using Microsoft.EntityFrameworkCore;
 using Serilog;
 using Serilog.Core;
@@ -79,6 +80,17 @@ namespace LMSXChange
                 using (var db = new ConfigDbContext())
                 {
                     db.Database.Migrate();
+                }
+
+                // The configuration files that a migration stored are deleted only now that the
+                // rows are committed; a file that can't be deleted stays.
+                foreach (var importedFile in StoreConfigurationFiles.ImportedFiles)
+                {
+                    try
+                    {
+                        File.Delete(importedFile);
+                    }
+                    catch { }
                 }
             }
 

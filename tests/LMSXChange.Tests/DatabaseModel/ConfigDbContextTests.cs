@@ -106,6 +106,26 @@ namespace LMSXChange.Tests.DatabaseModel
         }
 
         [Fact]
+        public void GeneratingTheMigrationScriptKeepsTheConfigurationFiles()
+        {
+            var folder = Path.Combine(ConfigDbContext.AppDataPath, Guid.NewGuid().ToString("N"));
+            var file = Path.Combine(folder, "Cleanroom.lscx");
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(file, "{}");
+            try
+            {
+                using (var db = new ConfigDbContext())
+                    Assert.Contains("INSERT INTO \"ConfigurationFiles\"", db.GetService<IMigrator>().GenerateScript());
+
+                Assert.True(File.Exists(file));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
         public void UniqueIndexesRefuseADuplicate()
         {
             var serialNumber = Guid.NewGuid().ToString("N");
