@@ -180,7 +180,7 @@ namespace QuaveTix.Views.Data.Graphs
         }
 
         /// <summary>
-        /// Axes are rebuilt first so that updated and new series get the current axis objects.
+        /// Axes are rebuilt first so that the series get the current axis objects.
         /// Stale series are removed before rows are processed. Rows are awaited one at a time, so
         /// series are added in the order of the rows.
         /// </summary>
@@ -189,6 +189,11 @@ namespace QuaveTix.Views.Data.Graphs
             UpdateAxis();
 
             RemoveMissingSeries();
+
+            // The dates or units may have changed since the last Apply, so every series is read anew.
+            tempData.Clear();
+            LeftData.Clear();
+            RightData.Clear();
 
             // The control lines of both axes are rebuilt on the new axis objects.
             ControlLines.Clear();
