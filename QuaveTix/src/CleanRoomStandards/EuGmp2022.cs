@@ -74,6 +74,11 @@ namespace QuaveTix.CleanRoomStandards
 
         public override Dictionary<string, Dictionary<string, double>> AlarmLimits { get; } 
 
+        /// <summary>
+        /// Unlike the 2008 grades, grade D is offered in operation too, where its limits are editable.
+        /// </summary>
+        public override IEnumerable<string> RoomStatusOptions => new[] { "at-rest", "in-operation" };
+
         #endregion
     }
 }

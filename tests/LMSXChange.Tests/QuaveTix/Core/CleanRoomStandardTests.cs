@@ -20,7 +20,7 @@ namespace LMSXChange.Tests.QuaveTix.Core
         {
             sizes = sizes.Length == 0 ? new[] { "0.3", "0.5", "1.0", "5.0" } : sizes;
             var roomParam = new RoomParam { roomType = certificationType, classOrGrade = classOrGrade, area = area, areaUnits = areaUnits, roomStatus = roomStatus, airflow = airflow };
-            var calibration = new Calibration { ChannelParam = new CalibrationChannelParam { ChannelLabels = new ObservableCollection<string>(sizes), ChannelMax = sizes.Length } };
+            var calibration = new Calibration { ChannelParam = new CalibrationChannelParam { ChannelLabels = new ObservableCollection<string>(sizes), ChannelMax = sizes.Length }, FlowParam = new FlowParam { FlowRate = 28.3, FlowRateUnits = "LPM" } };
             var channelParam = new ChannelParam { channelEnable = new ObservableCollection<bool>(sizes.Select(size => true)), channelMax = sizes.Length };
             var sampleParam = SampleParam.CreateDefault();
             var locations = Enumerable.Range(1, 4);
@@ -46,6 +46,17 @@ namespace LMSXChange.Tests.QuaveTix.Core
         public void ClassOrGradeLimitsFollowTheStandard(string certificationType, string classOrGrade, string roomStatus, string size, double? limit)
         {
             Assert.Equal(limit, Standard(certificationType, classOrGrade, roomStatus).GetAlarmLimit(size));
+        }
+
+        // EU GMP 2022 grade D in operation has user-set limits: a reset keeps the status, both limits are editable.
+        [Fact]
+        public void EuGmp2022GradeDKeepsInOperation()
+        {
+            var standard = Standard(EuGmp2022.CertificationType, "D", "in-operation");
+            standard.ResetParameters();
+
+            Assert.Equal("in-operation", standard.RoomState);
+            Assert.True(standard.IsAlarmLimitEditable("0.5"));
         }
 
         // The t table of the one-sided 95% UCL is read by location count; outside 2..9 it gives 0.
