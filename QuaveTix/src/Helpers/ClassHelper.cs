@@ -448,7 +448,6 @@ namespace QuaveTix.Helpers
                     case "03":
                     case "10":
                     case "11":
-                    case "12":
                     case "13":
                     case "20":
                     case "21":
@@ -459,6 +458,7 @@ namespace QuaveTix.Helpers
                         break;
 
                     case "02":
+                    case "12":
                     case "22":
                     case "23":
                         displays.Add(new KeyValuePair<int, DisplaySelection>(1, DisplaySelection.Information));

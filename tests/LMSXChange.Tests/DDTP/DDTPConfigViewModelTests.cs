@@ -93,16 +93,19 @@ namespace LMSXChange.Tests.DDTP
         }
 
         // One display channel selected: the second display slot stays empty and the save still writes.
+        // Display code "12" with cycles on shows the information screen, as with cycles off.
         [Fact]
         public async Task ApexRWithOneDisplayChannelSaves()
         {
             var state = DeviceState(("Model", "ApexR5"), ("CFG_Max_Number_Of_Channels", "2"), ("DisplayCFG_Analyze_Selection", "1"),
-                ("Label0", "0.3um"), ("Label1", "0.5um"), ("Active0", "1"), ("Active1", "1"));
+                ("Label0", "0.3um"), ("Label1", "0.5um"), ("Active0", "1"), ("Active1", "1"), ("DisplayCFG_Enabled", "1"),
+                ("DisplayCFG_Byte_54", "1"), ("DisplayCFG_Byte_55", "2"));
             using (var device = new DDTPDeviceStandIn(state))
             {
                 var viewModel = new ApexRDDTPConfigViewModel(new DDTPInstrument(new DeviceInterface(device.PortName), device.PortName));
                 Assert.True(await viewModel.Initialize());
                 Assert.Null(viewModel.Settings.Display2ndChannelSelected);
+                Assert.Equal(global::QuaveTix.ViewModels.DisplaySelection.Information, viewModel.Settings.Display1stScreen);
 
                 viewModel.Settings.SampleSettings.SampleTime = 90;
                 Assert.True(await viewModel.SaveChanges());
