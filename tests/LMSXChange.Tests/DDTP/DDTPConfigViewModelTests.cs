@@ -117,7 +117,7 @@ namespace LMSXChange.Tests.DDTP
         public async Task ManifoldReadsItsSettingsAndMovesToALocation()
         {
             var state = DeviceState(("Model", "Manifold32"), ("DDTPMODEL", "32"), ("MAX_SEQUENCES", "2"),
-                ("SEQPOS_V14X", "0"), ("VACCUM_SOURCE", "-40000.4"));
+                ("SEQPOS_V14X", "0"), ("VACCUM_SOURCE", "-40000.4"), ("PURGETIME", "30"));
             using (var device = new DDTPDeviceStandIn(state))
             {
                 var viewModel = new ManifoldDDTPConfigViewModel(new DDTPInstrument(new DeviceInterface(device.PortName), device.PortName));
@@ -125,6 +125,7 @@ namespace LMSXChange.Tests.DDTP
                 Assert.True(await viewModel.Initialize());
                 Assert.Equal(32, viewModel.Settings.MaxManifoldLocations);
                 Assert.Equal(-40000, viewModel.Settings.VacuumSettings.CurrentValue);
+                Assert.Equal(30, viewModel.Settings.ManualInterfaceSettings.SampleSettings.PurgeTime);
 
                 viewModel.MoveToLocation(5);
                 Assert.Equal("5", device.WaitForWrite("MOVETOLOC"));
