@@ -77,6 +77,8 @@ namespace Database.Model
     {
         public string Color { get; set; }
 
+        public string Label { get; set; }
+
         public int Pattern { get; set; }
 
         public int StrokeThickness { get; set; }

@@ -42,7 +42,7 @@ public class GraphControlLineSettingsViewModel : INotifyPropertyChanged
 
     public void LoadFromDataBaseObject(Database.Model.GraphControlLine settings)
     {
-        Pattern = settings.Pattern; StrokeThickness = settings.StrokeThickness;
+        Label = settings.Label; Pattern = settings.Pattern; StrokeThickness = settings.StrokeThickness;
         try
         {
             // If the stored colour cannot be converted, the line falls back to black instead of
@@ -64,6 +64,7 @@ public class GraphControlLineSettingsViewModel : INotifyPropertyChanged
     /// </summary>
     public Database.Model.GraphControlLine SaveToDataBaseObject() => new()
     {
+        Label = Label,
         Pattern = Pattern,
         StrokeThickness = StrokeThickness,
         Color = Color.ToString(),
