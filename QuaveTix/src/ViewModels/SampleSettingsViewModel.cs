@@ -29,18 +29,17 @@ namespace QuaveTix.ViewModels
         #region Properties
 
         /// <summary>
-        /// MaxSampleSetting is set last, so the times are clamped against the default 86399 rather
-        /// than maxSampleTime. For example, sampleTime 100000 with maxSampleTime 600 leaves
-        /// SampleTime at 86399 while MaxSampleSetting is 600.
+        /// MaxSampleSetting is set first, so the times are clamped against maxSampleTime. For
+        /// example, sampleTime 100000 with maxSampleTime 600 leaves SampleTime at 600.
         /// </summary>
         public SampleSettingsViewModel(int sampleTime, int holdTime, int delay, int cycles, int purgeTime = 0, int maxSampleTime = 86399)
         {
+            MaxSampleSetting = maxSampleTime;
             SampleTime = sampleTime;
             HoldTime = holdTime;
             DelayTime = delay;
             Cycles = cycles;
             PurgeTime = purgeTime;
-            MaxSampleSetting = maxSampleTime;
         }
 
         /// <inheritdoc />
