@@ -15,7 +15,8 @@ namespace LMSXChange.Tests.Dcon
 {
     /// <summary>
     /// The 7017mC logger download walks the module buffer from the newest record down to First
-    /// Buffer Index; with First Buffer Index 0 the walk must end there, not wrap to 0xFFFFFFFF.
+    /// Buffer Index; with First Buffer Index 0 the walk must end there, not wrap to 0xFFFFFFFF. A
+    /// range whose buffer indexes cannot be read is left, not retried at full speed.
     /// </summary>
     public class DconBufferDownloadTests
     {
