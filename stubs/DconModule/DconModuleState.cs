@@ -46,6 +46,8 @@ namespace DconModule
         public int Channels { get; set; }
         public int ChannelsEnabled { get; set; }
         public string[] ChannelTypeCodes { get; set; }
+        /// <summary>The channel type codes the module takes ($AA7CiRrr); null for any.</summary>
+        public string[] SupportedTypeCodes { get; set; }
         public double[] AnalogValues { get; set; }
         /// <summary>Digital module: output lines, input lines, and how many lines it has.</summary>
         public int Outputs { get; set; }
@@ -144,6 +146,8 @@ namespace DconModule
                         return "!" + (Outputs & 0xFF).ToString("X2") + (Inputs & 0xFF).ToString("X2") + "00";
                     return ok + ChannelsEnabled.ToString(Channels > 8 ? "X4" : "X2");
                 case "7":
+                    if (SupportedTypeCodes != null && !SupportedTypeCodes.Contains(body.Substring(4, 2)))
+                        return "?" + AA;
                     ChannelTypeCodes[Convert.ToInt32(body.Substring(2, 1), 16)] = body.Substring(4, 2);
                     return ok;
                 case "8":

@@ -353,8 +353,7 @@ namespace LORLEDOR.Instrument.Class.Concretes
 			if (setting.Key == "Channel Data Code" && !string.IsNullOrEmpty(setting.Value) && validTypeCodes.Contains(setting.Value))
 			{
 				channelDataCode = setting.Value;
-				response = true;
-				ChangeChannelDataCodes(setting.Value);
+				response = ChangeChannelDataCodes(setting.Value);
 
 				DeviceSetting channelDataCodeSetting = settings.ExtendedSettings.FirstOrDefault(es => es.Name.Equals("Channel Data Code"));
 				if (channelDataCodeSetting == null)
@@ -413,11 +412,11 @@ namespace LORLEDOR.Instrument.Class.Concretes
                 Start();
             }
 
-            // Every written setting is reported as successful, whatever the write result.
-            return writeResults.Select(st => new KeyValuePair<string, bool>(st.Key.Name, true)).ToList();
+            // Every written setting is reported with its write result.
+            return writeResults.Select(st => new KeyValuePair<string, bool>(st.Key.Name, st.Value)).ToList();
 		}
 
-		private void ChangeChannelDataCodes(string dataCode)
+		private bool ChangeChannelDataCodes(string dataCode)
 		{
 			// Scanning is paused while channel configurations are rewritten, and resumed only if
 			// it was running before.
@@ -441,7 +440,7 @@ namespace LORLEDOR.Instrument.Class.Concretes
 				}
 			}
 
-			this.TalkToInstrument<IDictionary<ISetting, bool>>(() => this.Driver.Write(settingsToBeChanged));
+			var writeResults = this.TalkToInstrument<IDictionary<ISetting, bool>>(() => this.Driver.Write(settingsToBeChanged));
             var readResults = this.TalkToInstrument<IDictionary<string, ISetting>>(() =>
             {
                 //Do a single read to reset the cache.
@@ -458,6 +457,8 @@ namespace LORLEDOR.Instrument.Class.Concretes
             {
                 Start();
             }
+
+            return writeResults.All(wr => wr.Value);
 		}
 
 		protected override IList<KeyValuePair<string, KeyValuePair<Type, Func<object, object>>>> GetCacheSettingList()
@@ -676,7 +677,7 @@ namespace LORLEDOR.Instrument.Class.Concretes
             {
                 // A record with the same second as the last one is dropped for live reads. Buffer
                 // reads keep it, because they walk backwards through older records.
-                if ((long)(oldTimestamp.Value - newTimestamp.Value).TotalSeconds == 0 && !isBufferRead)
+                if (!isBufferRead && (long)(oldTimestamp.Value - newTimestamp.Value).TotalSeconds == 0)
                 {
                     return null;
                 }
@@ -923,7 +924,10 @@ namespace LORLEDOR.Instrument.Class.Concretes
                                                 else
                                                 {
                                                     record = ProcessBufferedSamples(new List<IList<ISample>> { tempSamples });
-                                                    record.Type = SampleType.Historic.ToString();
+                                                    if (record != null)
+                                                    {
+                                                        record.Type = SampleType.Historic.ToString();
+                                                    }
                                                 }
                                             }
                                             catch (ModbusGatewayTargetException e)
@@ -1453,9 +1457,12 @@ namespace LORLEDOR.Instrument.Class.Concretes
 				else if (!clockUpdateTimer.Enabled && Math.Abs(this.instrumentClockOffset) >= instrumentClockOffsetMax)
 				{
 					// Smaller drifts above 10 s are deferred until ClockUpdateTime today. If that
-					// time has already passed, the interval is negative, and setting it would
-					// throw inside this lock.
+					// time has already passed today, the same time on the next day is used.
 					double interval = (DateTimeOffset.Now.Date + this.ClockUpdateTime - DateTimeOffset.Now.DateTime).TotalMilliseconds;
+					if (interval <= 0)
+					{
+						interval += TimeSpan.FromDays(1).TotalMilliseconds;
+					}
 					clockUpdateTimer.Interval = interval;
 					clockUpdateTimer.Start();
 				}

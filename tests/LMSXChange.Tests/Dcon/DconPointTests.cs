@@ -11,6 +11,7 @@ using LORLEDOR.Instrument.Class.Concretes;
 using LORLEDOR.Instrument.Class.IcpDas_7017;
 using LORLEDOR.Instrument.Class.IcpDas_7067;
 using LORLEDOR.Instrument.Driver.IcpDas.Dcon_7017;
+using LORLEDOR.Instrument.Driver.IcpDas.Dcon_7017mC;
 using LORLEDOR.Instrument.Driver.IcpDas.Dcon_7067;
 using Xunit;
 
@@ -72,6 +73,64 @@ namespace LMSXChange.Tests.Dcon
             {
                 Environment.SetEnvironmentVariable("TZ", zone);
                 TimeZoneInfo.ClearCachedData();
+            }
+        }
+
+        [Fact]
+        public void IcpDas7017mCPoint_ReportsAChannelDataCodeTheModuleRefuses()
+        {
+            var module = new DconModuleState(1, "7017mC16", 16) { SupportedTypeCodes = new[] { "07", "0D", "1A" } };
+            var id = Guid.NewGuid();
+
+            using (var server = new DconModuleServer(module))
+            using (var connection = DconDriverTests.Connect(server))
+            using (var point = new IcpDas7017mCPoint())
+            {
+                var driver = new Dcon7017mCDriver();
+                driver.LoadDriver(connection, 1);
+                point.Load(id, Guid.Empty, driver, new MemorySettingCacheFactory { Instruments = { new Instrument { Id = id } } }, null, new MockLogger(), new MockConfigurationProvider());
+                Assert.True(point.Initialize());
+
+                Assert.True(point.ChangeSettings(new Dictionary<string, string> { { "Channel Data Code", "0D" } }).First(c => c.Key == "Channel Data Code").Value);
+                Assert.All(module.ChannelTypeCodes, c => Assert.Equal("0D", c));
+
+                Assert.False(point.ChangeSettings(new Dictionary<string, string> { { "Channel Data Code", "08" } }).First(c => c.Key == "Channel Data Code").Value);
+                Assert.All(module.ChannelTypeCodes, c => Assert.Equal("0D", c));
+            }
+        }
+
+        [Fact]
+        public void IcpDas7017mCPoint_DefersAClockCorrectionToTomorrowWhenTodaysTimeHasPassed()
+        {
+            // The module clock runs 30 s behind: above the 10 s tolerance, below an instant update.
+            var module = new DconModuleState(1, "7017mC16", 16) { ClockOffset = TimeSpan.FromSeconds(-30) };
+            var id = Guid.NewGuid();
+
+            using (var server = new DconModuleServer(module))
+            using (var connection = DconDriverTests.Connect(server))
+            using (var point = new ClockCheckedPoint())
+            {
+                // 00:00:01 has passed today, save in the day's first second.
+                point.ClockUpdateTime = TimeSpan.FromSeconds(1);
+                var driver = new Dcon7017mCDriver();
+                driver.LoadDriver(connection, 1);
+                point.Load(id, Guid.Empty, driver, new MemorySettingCacheFactory { Instruments = { new Instrument { Id = id } } }, null, new MockLogger(), new MockConfigurationProvider());
+                Assert.True(point.Initialize());
+
+                point.CheckClock();
+
+                Assert.True(point.ClockUpdatePending);
+                Assert.DoesNotContain(module.Received.ToArray(), c => c.StartsWith("$01LK2"));
+            }
+        }
+
+        private class ClockCheckedPoint : IcpDas7017mCPoint
+        {
+            public bool ClockUpdatePending => clockUpdateTimer.Enabled;
+
+            public void CheckClock()
+            {
+                CheckInstrumentClock();
             }
         }
     }
