@@ -1992,7 +1992,7 @@ namespace LORLEDOR.Instrument.Class
             {
                 // A live record with the same timestamp as the last one is a repeat and is
                 // ignored.
-                if ((long)(((DateTimeOffset)deviceClock).Subtract((DateTimeOffset)timestamp)).TotalSeconds == 0 && !isBufferRead)
+                if (!isBufferRead && (long)(((DateTimeOffset)deviceClock).Subtract((DateTimeOffset)timestamp)).TotalSeconds == 0)
                 {
                     return null;
                 }

@@ -1743,8 +1743,13 @@ namespace LORLEDOR.Instrument.Class
                 // We are in a proper range so schedule an update
                 if (!clockUpdateTimer.Enabled && Math.Abs(instrumentClockOffset) >= instrumentClockOffsetMax)
                 {
-                    // We will update the clock no more than once a day
+                    // We will update the clock no more than once a day; if ClockUpdateTime has
+                    // already passed today, the same time on the next day is used.
                     var timerInterval = (DateTimeOffset.Now.Date + this.ClockUpdateTime - DateTimeOffset.Now.DateTime).TotalMilliseconds;
+                    if (timerInterval <= 0)
+                    {
+                        timerInterval += TimeSpan.FromDays(1).TotalMilliseconds;
+                    }
                     clockUpdateTimer.Interval = timerInterval;
                     clockUpdateTimer.Start();
                 }
