@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Threading.Tasks;
 using BrivaTia.Communication;
 using BrivaTia.Communication.Concretes;
@@ -156,6 +157,15 @@ namespace LMSXChange.Tests.BrivaTiaCommunication
             var communication = new GalriNorCommunication(new ScriptedSocket(), 300);
 
             Assert.Null(await communication.Connect(false, false));
+        }
+
+        [Fact]
+        public async Task AV101ClockUpdateThatCannotBeSentFailsInItsTask()
+        {
+            var socket = new ScriptedSocket { Answer = (request, reply) => throw new IOException("The link is down.") };
+            var instrument = new BrivaTia.v101.GalriNorInstrument(new GalriNorCommunication(socket, 300), new AutoDiscoverResponse());
+
+            await Assert.ThrowsAsync<IOException>(() => instrument.UpdateClock(new DateTime(2024, 3, 1, 8, 0, 0, DateTimeKind.Utc), true));
         }
 
         [Fact]

@@ -717,11 +717,10 @@ namespace BrivaTia.v101
         }
 
         /// <summary>
-        /// This is async void, so callers cannot await it and any exception after the first await
-        /// is raised on the synchronization context instead of being returned. The overload that
-        /// takes a timeout returns the outcome.
+        /// A failure of the send or of the settings read or write comes back in the returned task,
+        /// as in the other versions. The overload that takes a timeout returns the outcome.
         /// </summary>
-        public async void UpdateClock(DateTime newTime, bool enableJsonExceptions = false)
+        public async Task UpdateClock(DateTime newTime, bool enableJsonExceptions = false)
         {
             // The clock is sent as UTC in sortable "s" form, for example 2000-01-01T12:00:00, with
             // no zone suffix.
