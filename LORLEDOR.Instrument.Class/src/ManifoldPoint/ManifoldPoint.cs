@@ -179,7 +179,7 @@ namespace LORLEDOR.Instrument.Class.ManifoldPoint
         public override void Load(Guid instrumentId, Guid connectionId, IDriver driver, ISettingCacheFactory settingFactory
             , IDataCacheFactory dataFactory, ILogger logger, IConfigurationProvider configProvider)
         {
-            base.Load(instrumentId, driver, settingFactory, dataFactory, logger, configProvider);
+            base.Load(instrumentId, connectionId, driver, settingFactory, dataFactory, logger, configProvider);
             CacheSettingList = GetCacheSettingList();
         }
 
