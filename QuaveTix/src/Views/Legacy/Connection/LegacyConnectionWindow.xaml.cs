@@ -445,6 +445,9 @@ nameof(CancelButtonClicked), RoutingStrategy.Bubble, typeof(RoutedEventHandler),
         private async void ConnectButton_Click(object sender, RoutedEventArgs e)
         {
             IsIdle = false;
+            // Releases an instrument found by an earlier search (it stays registered under its Id
+            // otherwise) and gives this search a fresh, uncancelled token source.
+            ResetInstrument();
             bool connected;
             switch (ConnectionType)
             {
@@ -468,8 +471,13 @@ nameof(CancelButtonClicked), RoutingStrategy.Bubble, typeof(RoutedEventHandler),
             {
                 RaiseEvent(new LegacyConnectionEventArgs(InstrumentConnectedEvent, Instrument));
             }
+            else
+            {
+                Status = TryFindResource("Message_Error_Connection_Failed").ToString();
+            }
 
             IsIdle = true;
+            IsCancelAvailable = true;
         }
 
         private void ConnectionTypeComboBox_OnSelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
@@ -602,8 +610,8 @@ nameof(CancelButtonClicked), RoutingStrategy.Bubble, typeof(RoutedEventHandler),
             IsLegacy = false;
             ContinueButtonVisibility = Visibility.Collapsed;
             InstrumentIcon = DeviceHelper.GetDeviceImage(ConfigurationType.ToString());
-            // A fresh source per model change, so the source used by the next search does not
-            // belong to an earlier model.
+            // A fresh source per model change and per search, so a Cancel pressed during an earlier
+            // search does not end the next one.
             AddressCancellation = new CancellationTokenSource();
             // ProgressBar is declared after the combo boxes in the XAML, so it can still be null
             // when a selection change fires during InitializeComponent.
@@ -675,7 +683,7 @@ nameof(CancelButtonClicked), RoutingStrategy.Bubble, typeof(RoutedEventHandler),
             }
             catch
             {
-                // ignored
+                // The caller shows the failure in Status.
             }
 
             return false;
@@ -693,7 +701,7 @@ nameof(CancelButtonClicked), RoutingStrategy.Bubble, typeof(RoutedEventHandler),
             }
             catch
             {
-                // ignored
+                // The caller shows the failure in Status.
             }
             return false;
         }
@@ -729,7 +737,7 @@ nameof(CancelButtonClicked), RoutingStrategy.Bubble, typeof(RoutedEventHandler),
             }
             catch
             {
-                // ignored
+                // The caller shows the failure in Status.
             }
             // Every failure path, cancellation included, waits 3 seconds before returning, so the
             // window stays busy that long.
