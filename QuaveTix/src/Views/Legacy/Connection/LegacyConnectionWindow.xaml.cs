@@ -473,7 +473,7 @@ nameof(CancelButtonClicked), RoutingStrategy.Bubble, typeof(RoutedEventHandler),
             }
             else
             {
-                Status = TryFindResource("Message_Error_Connection_Failed").ToString();
+                Status = (string)TryFindResource("Message_Error_Connection_Failed");
             }
 
             IsIdle = true;
