@@ -359,6 +359,7 @@ namespace QuaveTix.Views.ApexConfigManager
         {
             var viewModel = instrumentConfig as LegacyInstrumentConfigViewModel;
             var configFile = instrumentConfig as GalriNorConfigFileViewModel;
+            var ddtpConfig = instrumentConfig as DDTPConfigViewModel;
 
             var (perms_configurable, perms_loggedInUserPermission) = GetUserConfigFilePermissions(instrumentConfig);
             if (!perms_configurable)
@@ -399,6 +400,18 @@ namespace QuaveTix.Views.ApexConfigManager
                     // Cleared so Initialize runs from a fresh state each time the file is opened.
                     instrumentConfig.IsInitiated = false;
                     await instrumentConfig.Initialize();
+
+                    // A DDTP config keeps its own AuditLogger, set while Initialize loads the
+                    // device settings, and opens as EditDDTPInstrument opens one.
+                    if (ddtpConfig != null)
+                    {
+                        Application.Current.Dispatcher.Invoke(() =>
+                        {
+                            OpenDDTPConfigView(ddtpConfig);
+                            ddtpConfig.OnSettingsLoaded();
+                        });
+                        return;
+                    }
 
                     // One AuditLogger per config object: created on the first open and reset on
                     // later opens. Legacy configs also pass their AuditLoggerTypes.
