@@ -503,13 +503,13 @@ namespace QuaveTix.ViewModels.DataDownload
 
         public async Task<bool> SaveToDatabase()
         {
-            // With no handler set, nothing is saved and true is still returned. If LoadData never
-            // ran, the handler receives null.
+            // Returns the handler's result; with no handler set, nothing is saved and false is
+            // returned. If LoadData never ran, the handler receives null.
             if (this.OnSaveData is object)
             {
-                await this.OnSaveData.Invoke(this._recordsPackage).ConfigureAwait(false);
+                return await this.OnSaveData.Invoke(this._recordsPackage).ConfigureAwait(false);
             }
-            return true;
+            return false;
         }
 
         /// <summary>

@@ -240,16 +240,16 @@ namespace QuaveTix.ViewModels.DataDownload
         }
 
         /// <summary>
-        /// Returns true whether or not a callback is set and whatever the callback returns. The
-        /// package is null until LoadData has run.
+        /// Returns the callback's result, or false when no callback is set. The package is null
+        /// until LoadData has run.
         /// </summary>
         public async Task<bool> SaveToDatabase()
         {
             if (OnSaveData != null)
             {
-                await OnSaveData(recordsPackage).ConfigureAwait(false);
+                return await OnSaveData(recordsPackage).ConfigureAwait(false);
             }
-            return true;
+            return false;
         }
 
         #endregion

@@ -320,11 +320,11 @@ namespace QuaveTix.ViewModels.DataDownload
 
         public async Task<bool> SaveToDatabase()
         {
-            // Always returns true; the callback's result is not checked, and without a callback
-            // nothing is saved.
+            // Reports the callback's result; without a callback nothing is saved and false is
+            // returned.
             if (OnSaveData != null)
-                await OnSaveData.Invoke(BulkPackage).ConfigureAwait(false);
-            return true;
+                return await OnSaveData.Invoke(BulkPackage).ConfigureAwait(false);
+            return false;
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using BrivaTia.v200.Concretes;
 using BrivaTia.v200.Concretes.DataDownload;
 using LORLEDOR.DataStructures;
@@ -14,7 +15,8 @@ namespace LMSXChange.Tests.QuaveTix.ViewModels
     /// Data downloaded from a legacy instrument whose records name a location the location list
     /// lacks, resolved as the data import does it (DataImportManager with its location assignment
     /// overlay). The instrument point itself (a WPF-typed interface) is left out: the records are
-    /// handed in as the download converts them.
+    /// handed in as the download converts them. Saving a download (legacy or Apex) reports what the
+    /// save callback returned.
     /// </summary>
     public class LegacyMissingLocationsTests
     {
@@ -80,6 +82,23 @@ namespace LMSXChange.Tests.QuaveTix.ViewModels
             if (locationName != null)
                 Assert.Equal(locationName, download.DataRecords.Last().location.name);
             Assert.Equal("Room 1", download.DataRecords[0].location.name);
+        }
+
+        [Theory]
+        [InlineData(0)]
+        [InlineData(1)]
+        [InlineData(2)]
+        public async Task SavingReportsWhatTheSaveCallbackReturned(int model)
+        {
+            // The legacy download and its two Apex siblings, each saved through its callback.
+            IBufferedData download = model == 0 ? new Download()
+                : model == 1 ? (IBufferedData)new ApexBufferedDataViewModel(null, null) : new ApexBufferedDataViewModelV101(null, null);
+
+            Assert.False(await download.SaveToDatabase());
+            download.OnSaveData = package => Task.FromResult(false);
+            Assert.False(await download.SaveToDatabase());
+            download.OnSaveData = package => Task.FromResult(true);
+            Assert.True(await download.SaveToDatabase());
         }
     }
 }
