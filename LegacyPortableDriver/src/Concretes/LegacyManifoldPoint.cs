@@ -113,9 +113,28 @@ namespace LegacyPortableDriver.Concretes
             return true;
         }
 
+        protected override void Heartbeat(object sender, System.Timers.ElapsedEventArgs args)
+        {
+            // The status is cloned before the base heartbeat changes it, so old and new values can
+            // be compared.
+            var oldStatus = DeviceHelper.Current.CloneStatus(Structure.Status);
+            base.Heartbeat(sender, args);
+
+            // LastContactChanged is raised on every heartbeat, even when the value did not change.
+            this.OnLastContactChanged(Structure?.Status?.LastContact);
+
+            if (DeviceHelper.Current.StatusChanged(oldStatus, Structure.Status))
+                this.OnStatusChanged(DeviceHelper.Current.CloneStatus(Structure.Status));
+        }
+
         protected void OnStatusChanged(IDeviceStatus deviceStatus)
         {
             this.StatusChanged?.Invoke(this, deviceStatus);
+        }
+
+        protected void OnLastContactChanged(DateTimeOffset? lastContact)
+        {
+            this.LastContactChanged?.Invoke(this, lastContact);
         }
 
         public Task<bool> StopDataDownload()
